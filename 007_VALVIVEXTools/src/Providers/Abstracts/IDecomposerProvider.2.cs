@@ -1,0 +1,12 @@
+using VALVIVEX.Tools.Log.EventReporting.Abstracts;
+
+namespace VALVIVEX.Tools.Providers.Abstracts
+{
+    /// <summary>
+    /// Uses the same CompositionType as the compositor provider.
+    /// </summary>
+    public interface IDecomposerProvider : IProvider
+    {
+        TDecomposer GetDecomposer<TDecomposer>(CompositionType compositionType) where TDecomposer : IDecomposer;
+    }
+}

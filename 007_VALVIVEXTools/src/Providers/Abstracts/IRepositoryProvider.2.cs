@@ -1,0 +1,12 @@
+using VALVIVEX.Tools.Repositories.Abstracts;
+
+namespace VALVIVEX.Tools.Providers.Abstracts
+{
+    /// <summary>
+    /// The repository is picked by RepositoryType.
+    /// </summary>
+    public interface IRepositoryProvider : IProvider
+    {
+        TRepository GetRepository<TRepository>(RepositoryType repositoryType) where TRepository : IRepository;
+    }
+}

@@ -1,0 +1,13 @@
+using VALVIVEX.Tools.Recipients.Abstracts;
+using VALVIVEX.Tools.Senders.Abstracts;
+
+namespace VALVIVEX.Tools.Providers.Abstracts
+{
+    /// <summary>
+    /// The sender is picked by recipient.
+    /// </summary>
+    public interface ISenderProvider : IProvider
+    {
+        TSender GetSender<TSender>(RecipientType recipientType) where TSender : ISender;
+    }
+}

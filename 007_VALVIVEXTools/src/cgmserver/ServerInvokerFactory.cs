@@ -1,0 +1,11 @@
+using valvivex.lib.cgmserver;
+
+namespace VALVIVEX.Tools.cgmserver
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    class ServerInvokerFactory
+    {
+    }
+}

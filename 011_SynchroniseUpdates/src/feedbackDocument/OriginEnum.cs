@@ -1,0 +1,17 @@
+#region Using Directives
+
+
+
+#endregion
+
+namespace feedbackDocument
+{
+    /// <summary>
+    /// Tells the feedback document whether it was created by the server or by a client.
+    /// </summary>
+    public enum OriginEnum
+    {
+        cgmserver,
+        client
+    }
+}

@@ -1,0 +1,104 @@
+using System;
+using System.Text;
+using System.IO;
+using System.Diagnostics;
+
+namespace valvivex.serverupdatelib
+{
+    public class CgmserverInfo
+    {
+        const string cgmserverProductCode = "{8FE2C676-72E8-4024-9066-710FE32112E8}";
+
+        private const int INSTALLSTATE_LOCAL = 3;
+        private const int INSTALLSTATE_SOURCE = 4;
+        private const int INSTALLSTATE_DEFAULT = 5;
+
+        public enum DirType
+        {
+            DocumentRoot,
+            ConfigRoot,
+            InstallLogs,
+            ReportFileLogs,
+            clientDir,
+            RootDir
+        };
+
+        /// <summary>
+        /// Builds paths from the directory that holds the setup component of the product, as
+        /// installed by MSI. It throws InvalidOperationException when the component is not in a
+        /// local, source or default state.
+        /// </summary>
+        public static string GetMxxDirPath(DirType dirType)
+        {
+            string result = null;
+            try
+            {
+                // The buffer holds 4096 characters; buflen2 passes that capacity to the MSI call.
+                StringBuilder sb = new StringBuilder(4096);
+                string setupProcomponentGuidstr2 = "{19D6CD19-7273-4CD4-9ABD-F98FC9334287}";
+                int buflen2 = sb.Capacity;
+
+                int setupInstalledResult = Dialog.Win32.Msi.MsiGetComponentPath(cgmserverProductCode, setupProcomponentGuidstr2, sb, ref buflen2);
+                switch (setupInstalledResult)
+                {
+
+                    case INSTALLSTATE_LOCAL:
+                    case INSTALLSTATE_SOURCE:
+                    case INSTALLSTATE_DEFAULT:
+                        break;
+                    default:
+                        throw new InvalidOperationException(string.Format("selhalo nacteni cesty komponenty setup.exe - productcode{0} ",cgmserverProductCode));
+
+                }
+
+                string setupMsiPath2 = sb.ToString();
+
+                string installpath = Path.GetDirectoryName(setupMsiPath2);
+               
+                 
+                switch (dirType)
+                {
+                    case DirType.ConfigRoot:
+                        // All other folders are under data under the install directory;
+                        // ReportFileLogs lies inside InstallLogs.
+                        result = Path.Combine(installpath, @"data\updates");
+                        break;
+
+                    case DirType.DocumentRoot:
+                        result = Path.Combine(installpath, @"data\web\package");
+                        break;
+
+                    case DirType.InstallLogs:
+                        result = Path.Combine(installpath, @"data\web\logs");
+                        break;
+                    case DirType.ReportFileLogs:
+                        result = Path.Combine(installpath, @"data\web\logs\reports");
+                        break;
+
+                    case DirType.clientDir:
+                        result = Path.Combine(installpath, @"data\web\package\client");
+                        break;
+                    case DirType.RootDir:
+                        result = installpath;
+                        break;
+
+
+                    default:
+                        throw new ArgumentException(string.Format("Neočekávaná hodnota dbType: {0}", dirType), "dbType");
+
+
+                }
+
+
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(ex.ToString());
+                throw;
+            }
+
+            return result;
+        }
+        
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Xml.Serialization;
+
+namespace valvivex.bradelix.Ciselniky
+{
+  /// <summary>
+  /// Služba na stáhnutí číselníku typů rozhodnutí 
+  /// </summary>
+  [Serializable]
+  [ComVisible(false)]
+  [XmlRoot(ElementName = "data")]
+  public class DTO_Ciselnik_TypRozhodnuti
+  {
+  }
+}

@@ -1,0 +1,46 @@
+using Newtonsoft.Json.Serialization;
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+
+namespace valvivex.bradelix;
+
+/// <summary>
+/// Resolvuje objekt JSON mapováním vlastností objektu JSON na serializaci javascriptovým způsobem.
+/// Provádí serializaci nebo deserializaci objektu JSON, pokud jsou názvy JSON členů a kódu 
+/// jazykově založeného .NET jiné. 
+/// Z instance kořenové DataContract třídy je getovám seznam mapování. 
+/// Nastavení je na instanci JsonSerializeSettings dostupné před prováděním operací serializace a deserializace.
+/// </summary>
+[ComVisible(false)]
+public class PacientCiselnikServiceDataContractResolver
+    : DefaultContractResolver, IServiceDataContractResolver, IDisposable
+{
+    /// <summary>
+    /// The map is used as given; a null map throws on the first property name resolved.
+    /// </summary>
+    private readonly Dictionary<string, string> _propertyNameMap;
+    public PacientCiselnikServiceDataContractResolver(Dictionary<string, string> propertyNameMap)
+    {
+        this._propertyNameMap = propertyNameMap;
+    }
+
+    public void Dispose()
+    {
+    }
+    protected override string ResolvePropertyName(string propertyName)
+    {
+        // Names found in the map replace the member name in JSON; all other names use the default
+        // naming.
+        return !this._propertyNameMap.TryGetValue(propertyName, out string result) ? base.ResolvePropertyName(propertyName) : result;
+    }
+    public Dictionary<string, string> Mapping()
+    {
+        // Only the capitalised member name is mapped. A lowercase "zadostInfo" is not in the map
+        // and goes through the default naming.
+        return new()
+        {
+            { "ZadostInfo","zadostInfo"},
+        };
+    }
+}

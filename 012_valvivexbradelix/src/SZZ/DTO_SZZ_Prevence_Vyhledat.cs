@@ -1,0 +1,12 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Xml.Serialization;
+
+namespace valvivex.bradelix.SZZ {
+	/// <summary>
+	/// Data Transfer Object pro prevence/vyhledat.
+	/// </summary>
+	[Serializable, ComVisible(false), XmlRoot(ElementName = "data")]
+	public class DTO_SZZ_Prevence_Vyhledat : DTO_SZZ_Vyhledat {
+	}
+}

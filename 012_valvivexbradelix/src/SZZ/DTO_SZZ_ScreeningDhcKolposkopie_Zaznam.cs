@@ -1,0 +1,23 @@
+namespace valvivex.bradelix.SZZ
+{
+    using System;
+    using valvivex.bradelix.Helpers;
+    using valvivex.bradelix.DTO;
+    using Newtonsoft.Json;
+    using System.Runtime.InteropServices;
+    using System.Xml.Serialization;
+
+    [ Serializable ]
+    [ ComVisible( false ) ]
+    public class DTO_SZZ_ScreeningDhcKolposkopie_Zaznam : DTO_SZZ_ScreeningZaznam
+    {
+        /// <summary>
+        /// Expert colposcopy result, coded as an item from a code list.
+        /// </summary>
+        [ XmlElement( ElementName = "vysledekexpertnikolposkopie" ) ]
+        [ JsonProperty( "vysledekExpertniKolposkopie", NullValueHandling = NullValueHandling.Ignore ) ]
+        public DTO_Common_PolozkaCiselniku VysledekExpertniKolposkopie { get; set; }
+
+
+    }
+}

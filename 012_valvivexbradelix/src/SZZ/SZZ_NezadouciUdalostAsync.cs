@@ -1,0 +1,166 @@
+using valvivex.bradelix.Modules;
+using System;
+using System.Runtime.InteropServices;
+
+namespace valvivex.bradelix.SZZ
+{
+	/// <summary>
+	/// COM-visible wrapper that starts the adverse-event services in the background. Each method
+	/// returns the identifier from ServiceManager.StartServiceAsync, converted to a string.
+	/// </summary>
+	[ComVisible(true)]
+	[Guid("9BE5DB26-A9A4-468C-86B5-E6930D54CCA5")]
+	public class SZZ_NezadouciUdalostAsync
+	{
+		#region IDisposable Support
+
+		/// <summary>
+		/// Hidden from COM. Once Dispose has run the flag stays true, and the service methods never
+		/// read it.
+		/// </summary>
+		[ComVisible(false)]
+		public bool Disposing { get; protected set; } = false;
+
+		/// <summary>
+		/// Repeated calls are harmless because the only effect is setting the flag.
+		/// </summary>
+		public void Dispose()
+		{
+			if (Disposing == false)
+			{
+				Disposing = true;
+			}
+		}
+
+		#endregion
+
+		#region public methods
+
+		/// <summary>
+		/// Search on stream input. The configuration and the request are forwarded as COM IStream
+		/// objects, unread by this class.
+		/// </summary>
+		[ComVisible(true)]
+		public System.String VyhledatXml(System.Runtime.InteropServices.ComTypes.IStream config, System.Runtime.InteropServices.ComTypes.IStream pozadavek)
+		{
+			return ServiceManager.StartServiceAsync(ModulesEnum.SZZ,
+													ServicesEnum.SZZ_EMERGENCY_NEZADOUCI_UDALOST_VYHLEDAT,
+													config,
+													pozadavek).ToString();
+		}
+		/// <summary>
+		/// String twin of VyhledatXml, targeting the same service constant.
+		/// </summary>
+		[ComVisible(true)]
+		public System.String VyhledatStr(System.String config, System.String pozadavek)
+		{
+			return ServiceManager.StartServiceAsync(ModulesEnum.SZZ,
+													ServicesEnum.SZZ_EMERGENCY_NEZADOUCI_UDALOST_VYHLEDAT,
+													config,
+													pozadavek).ToString();
+		}
+
+		/// <summary>
+		/// Creates an adverse-event record. The returned identifier is the caller's only reference
+		/// to the started operation.
+		/// </summary>
+		[ComVisible(true)]
+		public System.String ZalozitXml(System.Runtime.InteropServices.ComTypes.IStream config, System.Runtime.InteropServices.ComTypes.IStream pozadavek)
+		{
+			return ServiceManager.StartServiceAsync(ModulesEnum.SZZ,
+													ServicesEnum.SZZ_EMERGENCY_NEZADOUCI_UDALOST_ZALOZIT,
+													config,
+													pozadavek).ToString();
+		}
+		[ComVisible(true)]
+		public System.String ZalozitStr(System.String config, System.String pozadavek)
+		{
+			return ServiceManager.StartServiceAsync(ModulesEnum.SZZ,
+													ServicesEnum.SZZ_EMERGENCY_NEZADOUCI_UDALOST_ZALOZIT,
+													config,
+													pozadavek).ToString();
+		}
+
+		/// <summary>
+		/// Changes a record. Each Xml and Str pair must name the same service constant.
+		/// </summary>
+		[ComVisible(true)]
+		public System.String ZmenitXml(System.Runtime.InteropServices.ComTypes.IStream config, System.Runtime.InteropServices.ComTypes.IStream pozadavek)
+		{
+			return ServiceManager.StartServiceAsync(ModulesEnum.SZZ,
+													ServicesEnum.SZZ_EMERGENCY_NEZADOUCI_UDALOST_ZMENIT,
+													config,
+													pozadavek).ToString();
+		}
+		[ComVisible(true)]
+		public System.String ZmenitStr(System.String config, System.String pozadavek)
+		{
+			return ServiceManager.StartServiceAsync(ModulesEnum.SZZ,
+													ServicesEnum.SZZ_EMERGENCY_NEZADOUCI_UDALOST_ZMENIT,
+													config,
+													pozadavek).ToString();
+		}
+
+		/// <summary>
+		/// Invalidates a record.
+		/// </summary>
+		[ComVisible(true)]
+		public System.String ZneplatnitXml(System.Runtime.InteropServices.ComTypes.IStream config, System.Runtime.InteropServices.ComTypes.IStream pozadavek)
+		{
+			return ServiceManager.StartServiceAsync(ModulesEnum.SZZ,
+													ServicesEnum.SZZ_EMERGENCY_NEZADOUCI_UDALOST_ZNEPLATNIT,
+													config,
+													pozadavek).ToString();
+		}
+		[ComVisible(true)]
+		public System.String ZneplatnitStr(System.String config, System.String pozadavek)
+		{
+			return ServiceManager.StartServiceAsync(ModulesEnum.SZZ,
+													ServicesEnum.SZZ_EMERGENCY_NEZADOUCI_UDALOST_ZNEPLATNIT,
+													config,
+													pozadavek).ToString();
+		}
+
+		/// <summary>
+		/// Disputes a record.
+		/// </summary>
+		[ComVisible(true)]
+		public System.String ZpochybnitXml(System.Runtime.InteropServices.ComTypes.IStream config, System.Runtime.InteropServices.ComTypes.IStream pozadavek)
+		{
+			return ServiceManager.StartServiceAsync(ModulesEnum.SZZ,
+													ServicesEnum.SZZ_EMERGENCY_NEZADOUCI_UDALOST_ZPOCHYBNIT,
+													config,
+													pozadavek).ToString();
+		}
+		[ComVisible(true)]
+		public System.String ZpochybnitStr(System.String config, System.String pozadavek)
+		{
+			return ServiceManager.StartServiceAsync(ModulesEnum.SZZ,
+													ServicesEnum.SZZ_EMERGENCY_NEZADOUCI_UDALOST_ZPOCHYBNIT,
+													config,
+													pozadavek).ToString();
+		}
+
+		/// <summary>
+		/// Restores a record.
+		/// </summary>
+		[ComVisible(true)]
+		public System.String ObnovitXml(System.Runtime.InteropServices.ComTypes.IStream config, System.Runtime.InteropServices.ComTypes.IStream pozadavek)
+		{
+			return ServiceManager.StartServiceAsync(ModulesEnum.SZZ,
+													ServicesEnum.SZZ_EMERGENCY_NEZADOUCI_UDALOST_OBNOVIT,
+													config,
+													pozadavek).ToString();
+		}
+		[ComVisible(true)]
+		public System.String ObnovitStr(System.String config, System.String pozadavek)
+		{
+			return ServiceManager.StartServiceAsync(ModulesEnum.SZZ,
+													ServicesEnum.SZZ_EMERGENCY_NEZADOUCI_UDALOST_OBNOVIT,
+													config,
+													pozadavek).ToString();
+		}
+
+		#endregion
+	}
+}

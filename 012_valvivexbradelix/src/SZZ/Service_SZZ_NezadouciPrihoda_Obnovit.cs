@@ -1,0 +1,60 @@
+using valvivex.bradelix.Common;
+using valvivex.bradelix.Modules;
+using valvivex.bradelix.ServerClient;
+using Newtonsoft.Json;
+using System;
+using System.Xml;
+
+namespace valvivex.bradelix.SZZ
+{
+    /// <summary>
+    /// Request that restores an adverse reaction record. It follows the same pattern as the blood
+    /// group requests and is serialized with ELP_JsonWriter.
+    /// </summary>
+    class Service_SZZ_NezadouciPrihoda_Obnovit : ServiceData<DTO_SZZ_NezadouciPrihoda_Obnovit>
+	{
+		[JsonIgnore]
+		protected override ServicesEnum AssignedService { get; set; } = ServicesEnum.SZZ_EMERGENCY_NEZADOUCI_PRIHODA_OBNOVIT;
+
+		[JsonIgnore]
+		public override Interfaces.IServiceDataContractResolver ContractResolver { get; } = new SZZ_ServiceDataContractResolver(null);
+
+		[JsonIgnore]
+		public override Interfaces.IRequestContext ZadostInfo { get; protected set; }
+
+		[JsonIgnore]
+		protected override Interfaces.IRequestSerializer<DTO_SZZ_NezadouciPrihoda_Obnovit> RequestSerializer { get; set; } = new ELP_JsonWriter<DTO_SZZ_NezadouciPrihoda_Obnovit>();
+
+		[JsonIgnore]
+		protected override Interfaces.IContentTransformer ContentTransformer { get; set; } = new JsonContentTransformer();
+
+		/// <summary>
+		/// Default instance, replaced by FromXml on success.
+		/// </summary>
+		public override DTO_SZZ_NezadouciPrihoda_Obnovit ZadostData { get; set; } = new DTO_SZZ_NezadouciPrihoda_Obnovit();
+
+        /// <summary>
+        /// Returns false on any deserialization exception and stores that exception in
+        /// LastException. A null result also returns false, but without setting LastException.
+        /// </summary>
+        public override bool FromXml(string xml)
+        {
+			try
+			{
+				ZadostData = this.DeserializeXml<DTO_SZZ_NezadouciPrihoda_Obnovit>(xml);
+			}
+			catch (XmlException ex)
+			{
+				LastException = ex;
+				return false;
+			}
+			catch (Exception ex)
+			{
+				LastException = ex;
+				return false;
+			}
+
+			return ZadostData != null;
+		}
+    }
+}

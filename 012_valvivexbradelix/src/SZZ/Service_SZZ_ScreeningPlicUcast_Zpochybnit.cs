@@ -1,0 +1,49 @@
+namespace valvivex.bradelix.SZZ
+{
+    using valvivex.bradelix.Common;
+    using valvivex.bradelix.Interfaces;
+    using valvivex.bradelix.Modules;
+    using valvivex.bradelix.ServerClient;
+    using System;
+    using System.Runtime.InteropServices;
+    using System.Xml;
+
+    /// <summary>
+    /// Dispute handler for lung screening participation. It uses the shared ZmenaStavu request and
+    /// the SZZ writer.
+    /// </summary>
+    [ComVisible(false)]
+    internal class Service_SZZ_ScreeningPlicUcast_Zpochybnit : ServiceData<DTO_SZZ_ScreeningPlicUcast_ZmenaStavu>, IServiceExecutor, IServiceContract, IDisposable
+    {
+        public override bool FromXml(string xml)
+        {
+            // Parsing failures of any type are stored in LastException and return false.
+            // ZadostData keeps its previous value.
+            try
+            {
+                ZadostData = this.DeserializeXml<DTO_SZZ_ScreeningPlicUcast_ZmenaStavu>(xml);
+            }
+            catch (XmlException ex)
+            {
+                this.LastException = ex;
+                return false;
+            }
+            catch (Exception ex)
+            {
+                this.LastException = ex;
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// With the request type shared, this value alone marks the request as a dispute.
+        /// </summary>
+        protected override ServicesEnum AssignedService { get; set; } = ServicesEnum.SZZ_SCREENING_PLIC_UCAST_ZPOCHYBNIT;
+        public override IServiceDataContractResolver ContractResolver { get; } = new SZZ_ServiceDataContractResolver();
+        protected override IRequestSerializer<DTO_SZZ_ScreeningPlicUcast_ZmenaStavu> RequestSerializer { get; set; } = new SZZ_JsonWriter<DTO_SZZ_ScreeningPlicUcast_ZmenaStavu>();
+        protected override IContentTransformer ContentTransformer { get; set; } = new JsonContentTransformer();
+        public override DTO_SZZ_ScreeningPlicUcast_ZmenaStavu ZadostData { get; set; } = new DTO_SZZ_ScreeningPlicUcast_ZmenaStavu();
+    }
+}

@@ -1,0 +1,23 @@
+using System.Runtime.InteropServices;
+using System;
+
+namespace valvivex.bradelix.ServerClient.Server.Developer.Certificate
+{
+    /// <summary>
+    ///     server kontrakt pro předávání odvolání a omezení k zemřelým
+    /// </summary>
+    [ComVisible(false)]
+    [Obsolete("Varianta autentifikace přes certifikát již není MZCR podporována.")]
+    public class KRO_DeveloperContract_jwt : ValvivexServerContract_Crt
+    {
+        /// <summary>
+        ///     Id modulu (čísel, které je posílaný v hlavičce)
+        /// </summary>
+        public override ModulesEnum Module => ModulesEnum.KRO;
+
+        /// <summary>
+        ///     Cesta na serveru pro daný modul
+        /// </summary>
+        public override string ServerPath { get; set; } = "bradelix/registrOpravneni";
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Configuration;
+using System.Net;
+using System.Runtime.InteropServices;
+
+namespace valvivex.nia
+{
+    [ClassInterface(ClassInterfaceType.None)]
+    [ComVisible(false)]
+    internal static class ProxyHelper
+    {
+        /// <summary>
+        /// The proxy is used unless the proxy setting is missing, blank or "0"; any other value,
+        /// including "false", turns it on.
+        /// </summary>
+        public static IWebProxy IsProxy(WebRequest webRequest)
+        {
+            string n = ConfigurationManager.AppSettings["proxy"];
+            if (string.IsNullOrWhiteSpace(n) || "0".Equals(n))
+            {
+                if (webRequest != null)
+                {
+                    // The header value is "False" or "True", as bool.ToString gives them.
+                    webRequest.Headers.Add("X-VALVIVEX-ISPROXY", false.ToString());
+                }
+                return null;
+            }
+            else
+            {
+                if (webRequest != null)
+                {
+                    webRequest.Headers.Add("X-VALVIVEX-ISPROXY", true.ToString());
+                }
+                return WebRequest.DefaultWebProxy;
+            }
+        }
+    }
+}

@@ -1,0 +1,375 @@
+using PostgresSchemaUpgrade.Services;
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using System.Xml;
+using valvivex.tools;
+
+using System.Text.RegularExpressions;
+
+using System.Data.SqlClient;
+using Npgsql;
+
+
+namespace altetro
+{
+    /// <summary>
+    /// Encapsulates SQL restore of the main database in one txDirectory.
+    /// </summary>
+    public class PostgresDbRestoreMainDbOperation : IOperation
+    {
+        /// <summary>
+        /// Restore flow: Init prepares an empty postgres_new, Execute restores into it, Commit
+        /// swaps it in place of postgres and drops the old copy, Rollback drops postgres_new.
+        /// </summary>
+        const String dbName = "postgres";
+
+        const String dbNameNew = "postgres_new";
+
+        const String dbNameOld = "postgres_old";
+
+        string backupDir;
+
+        string connectionString;
+
+        string connectionStringNewDb;
+
+        string connectionStringOldDb;
+
+        string pgPort;
+
+        DirectoryHelper directoryHelper;
+
+        TraceSource trace;
+
+        public PostgresDbRestoreMainDbOperation(TraceSource trace, IPostgresDbBackupConfig oa)
+        {
+            this.trace = trace;
+
+            // Each connection points at a different database because PostgreSQL cannot rename or
+            // drop the database a session is connected to.
+            this.connectionString = String.Format("Server=127.0.0.1;Port={2};Database=postgres;User ID={0};Password={1};Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize=2", "valvivex", "<db-password>", oa.ResolvePostgressPort());
+
+            this.connectionStringNewDb = String.Format("Server=127.0.0.1;Port={2};Database={3};User ID={0};Password={1};Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize=2", "valvivex", "<db-password>", oa.ResolvePostgressPort(), dbNameNew);
+            this.connectionStringOldDb = String.Format("Server=127.0.0.1;Port={2};Database={3};User ID={0};Password={1};Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize=2", "valvivex", "<db-password>", oa.ResolvePostgressPort(), dbNameOld);
+
+            String backupDir = Path.Combine(oa.TemporaryBackupRootDir, dbName);
+            // Path.Combine never returns null, so this check cannot fire; a null root already
+            // throws inside Path.Combine.
+            if (backupDir == null)
+                throw new ArgumentNullException("Adresář pro zálohu nemá nastavenu hodnotu.", "backupDir");
+
+            String cgmserverRootDir = oa.ResolveValvivexServerRootDir();
+            if (cgmserverRootDir == null)
+                throw new ArgumentNullException("Nenalezen kořenový adresář CGMSERVERu.", "cgmserverRootDir");
+
+            String pgPort = oa.ResolvePostgressPort();
+            if (pgPort == null)
+                throw new ArgumentNullException("Nepodařilo se přečíst tcp port serveru postgres.", "pgPort");
+
+
+            directoryHelper = new DirectoryHelper(cgmserverRootDir);
+
+            this.pgPort = pgPort;
+
+            this.backupDir = backupDir;
+
+
+
+
+        }
+
+        #region ITxOperation Members
+
+        public void Commit()
+        {
+            // rename current db to _old
+            using (var conn = new NpgsqlConnection(this.connectionStringNewDb))
+            {
+                conn.Open();
+
+                using (var cmd = conn.CreateCommand())
+                {
+                    var cmdText = String.Format(
+                    @"SELECT pg_terminate_backend({0}) FROM pg_stat_activity WHERE {0} <> pg_backend_pid() AND datname='{1}'",
+                    conn.PostgreSqlVersion >= new Version("9.2") ? "pid" : "procpid",
+                    dbName
+                );
+                    this.trace.TraceInformation("terminate connections ...|{0}|{1}", cmdText, conn.PostgreSqlVersion);
+
+                    cmd.CommandText = cmdText;
+                    cmd.ExecuteNonQuery();
+                }
+                using (var cmd = conn.CreateCommand())
+                {
+                    var cmdText = String.Format(@"ALTER DATABASE {0} RENAME TO {1}", dbName, dbNameOld);
+
+                    cmd.CommandText = cmdText;
+
+                    this.trace.TraceInformation("PostgresDbRestoreMainDbOperation.Rollback|{0}", cmdText);
+
+                    cmd.ExecuteNonQuery();
+                }
+            }
+
+            // rename new to the db
+            using (var conn = new NpgsqlConnection(this.connectionStringOldDb))
+            {
+                conn.Open();
+
+                using (var cmd = conn.CreateCommand())
+                {
+                    var cmdText = String.Format(
+                    @"SELECT pg_terminate_backend({0}) FROM pg_stat_activity WHERE {0} <> pg_backend_pid() AND datname='{1}'",
+                    conn.PostgreSqlVersion >= new Version("9.2") ? "pid" : "procpid",
+                    dbNameNew
+                );
+                    this.trace.TraceInformation("terminate connections ...|{0}|{1}", cmdText, conn.PostgreSqlVersion);
+
+                    cmd.CommandText = cmdText;
+                    cmd.ExecuteNonQuery();
+                }
+                using (var cmd = conn.CreateCommand())
+                {
+                    var cmdText = String.Format(@"ALTER DATABASE {0} RENAME TO {1}", dbNameNew, dbName);
+
+                    this.trace.TraceInformation("PostgresDbRestoreMainDbOperation.Rollback|{0}", cmdText);
+
+                    cmd.CommandText = cmdText;
+                    cmd.ExecuteNonQuery();
+                }
+            }
+
+            // postgres exists again after the second rename, so this connection finds the restored
+            // database.
+            using (var conn = new NpgsqlConnection(this.connectionString))
+            {
+                conn.Open();
+
+                using (var cmd = conn.CreateCommand())
+                {
+                    var cmdText = String.Format(
+                    @"SELECT pg_terminate_backend({0}) FROM pg_stat_activity WHERE {0} <> pg_backend_pid() AND datname='{1}'",
+                    conn.PostgreSqlVersion >= new Version("9.2") ? "pid" : "procpid",
+                    dbNameOld
+                );
+                    this.trace.TraceInformation("terminate connections ...|{0}|{1}", cmdText, conn.PostgreSqlVersion);
+
+                    cmd.CommandText = cmdText;
+                    cmd.ExecuteNonQuery();
+                }
+
+                using (var cmd = conn.CreateCommand())
+                {
+                    // Dropping the previous main database is the last step; a failure before here
+                    // can leave it under postgres_old.
+                    var cmdText = String.Format(@"DROP DATABASE IF EXISTS {0}", dbNameOld);
+                    cmd.CommandText = cmdText;
+
+                    this.trace.TraceInformation("PostgresDbRestoreMainDbOperation.Rollback|{0}", cmdText);
+
+                    cmd.ExecuteNonQuery();
+                }
+            }
+
+        }
+
+        public void Execute(CancellationToken cancellationToken)
+        {
+
+            Process cmd = new Process();
+            ProcessStartInfo si = cmd.StartInfo;
+
+            si.FileName = directoryHelper.GetPostgresBinPath("pg_restore.exe");
+
+            // -d and --dbname name the same option, so the later --dbname=postgres_new decides the
+            // target; --no-password needs a password available from elsewhere, such as a pgpass
+            // file.
+            si.Arguments = String.Format("--exit-on-error --format=directory --host=127.0.0.1 --port={0} --verbose --username=valvivex --no-password -d postgres --dbname={2} \"{1}\"",
+                this.pgPort,
+                this.backupDir,
+                dbNameNew);
+
+            si.CreateNoWindow = true;
+            si.LoadUserProfile = false;
+            si.UseShellExecute = false;
+            si.WorkingDirectory = directoryHelper.GetTempDir();
+
+            si.RedirectStandardOutput = true;
+            si.RedirectStandardError = true;
+            // pg_restore output is decoded with the system ANSI code page.
+            si.StandardErrorEncoding = System.Text.Encoding.Default;
+            si.StandardOutputEncoding = System.Text.Encoding.Default;
+
+
+            this.trace.TraceInformation(si.FileName);
+            this.trace.TraceInformation(si.WorkingDirectory);
+            this.trace.TraceInformation(si.Arguments);
+
+
+            cmd.ErrorDataReceived += (sender, e) => this.trace.TraceInformation("|ERR|" + e.Data);
+            cmd.OutputDataReceived += (sender, e) => this.trace.TraceInformation("|OUT|" + e.Data);
+            System.Diagnostics.Trace.WriteLine(String.Format("Performing {0}", this.GetType().Name));
+
+            cmd.Start();
+            // Both streams are read asynchronously so that a full pipe cannot block the child
+            // process before WaitForExit.
+            cmd.BeginErrorReadLine();
+            cmd.BeginOutputReadLine();
+            cmd.WaitForExit();
+
+            // --exit-on-error makes any SQL error give a non-zero exit code, which aborts the
+            // restore here.
+            if (cmd.ExitCode != 0)
+                throw new InvalidOperationException(String.Format("Selhal pg_restore. ExitCode:{0}", cmd.ExitCode));
+
+        }
+
+        public void Init(CancellationToken cancellationToken)
+        {
+
+            // Leftovers of an earlier aborted run are removed before postgres_new is created
+            // empty.
+            using (var conn = new NpgsqlConnection(this.connectionString))
+            {
+                conn.Open();
+
+                using (var cmd = conn.CreateCommand())
+                {
+                    var cmdText = String.Format(
+                        @"SELECT pg_terminate_backend({0}) FROM pg_stat_activity WHERE {0} <> pg_backend_pid() AND datname='{1}'",
+                        conn.PostgreSqlVersion >= new Version("9.2") ? "pid" : "procpid",
+                        dbNameOld
+                    );
+                    this.trace.TraceInformation("terminate connections ...|{0}|{1}", cmdText, conn.PostgreSqlVersion);
+
+                    cmd.CommandText = cmdText;
+                    cmd.ExecuteNonQuery();
+                }
+
+                using (var cmd = conn.CreateCommand())
+                {
+                    var cmdText = String.Format(@"DROP DATABASE IF EXISTS {0}", dbNameOld);
+
+                    cmd.CommandText = cmdText;
+                    this.trace.TraceInformation("PostgresDbRestoreMainDbOperation.Constructor|{0}", cmdText);
+
+                    cmd.ExecuteNonQuery();
+                }
+
+                using (var cmd = conn.CreateCommand())
+                {
+                    var cmdText = String.Format(
+                    @"SELECT pg_terminate_backend({0}) FROM pg_stat_activity WHERE {0} <> pg_backend_pid() AND datname='{1}'",
+                    conn.PostgreSqlVersion >= new Version("9.2") ? "pid" : "procpid",
+                    dbNameNew
+                );
+                    this.trace.TraceInformation("terminate connections ...|{0}|{1}", cmdText, conn.PostgreSqlVersion);
+
+                    cmd.CommandText = cmdText;
+                    cmd.ExecuteNonQuery();
+                }
+
+                using (var cmd = conn.CreateCommand())
+                {
+                    var cmdText = String.Format(@"DROP DATABASE IF EXISTS {0}", dbNameNew);
+
+                    cmd.CommandText = cmdText;
+                    this.trace.TraceInformation("PostgresDbRestoreMainDbOperation.Constructor|{0}", cmdText);
+
+                    cmd.ExecuteNonQuery();
+                }
+
+                using (var cmd = conn.CreateCommand())
+                {
+                    var cmdText = String.Format(@"CREATE DATABASE {0}", dbNameNew);
+
+                    cmd.CommandText = cmdText;
+                    this.trace.TraceInformation("PostgresDbRestoreAndReplaceOperation.Constructor|{0}", cmdText);
+
+                    cmd.ExecuteNonQuery();
+                }
+
+            }
+
+            // Connects to the freshly created postgres_new and ends sessions on postgres before
+            // the restore runs.
+            using (var conn = new NpgsqlConnection(this.connectionStringNewDb))
+            {
+                conn.Open();
+
+                using (var cmd = conn.CreateCommand())
+                {
+                    var cmdText = String.Format(
+                    @"SELECT pg_terminate_backend({0}) FROM pg_stat_activity WHERE {0} <> pg_backend_pid() AND datname='{1}'",
+                    conn.PostgreSqlVersion >= new Version("9.2") ? "pid" : "procpid",
+                    dbName
+                );
+                    this.trace.TraceInformation("terminate connections ...|{0}|{1}", cmdText, conn.PostgreSqlVersion);
+
+                    cmd.CommandText = cmdText;
+                    cmd.ExecuteNonQuery();
+                }
+            }
+
+
+        }
+
+        public void Rollback()
+        {
+            // drop new db
+            using (var conn = new NpgsqlConnection(this.connectionString))
+            {
+                conn.Open();
+
+
+                using (var cmd = conn.CreateCommand())
+                {
+                    var cmdText = String.Format(
+                    @"DROP DATABASE IF EXISTS {0}",
+                    dbNameNew
+                );
+                    cmd.CommandText = cmdText;
+
+                    this.trace.TraceInformation("PostgresDbRestoreMainDbOperation.Rollback|{0}", cmdText);
+
+                    cmd.ExecuteNonQuery();
+                }
+            }
+
+        }
+
+        #endregion
+
+
+        #region IXmlTrackable Members
+
+        public void WriteXml(XmlWriter w)
+        {
+            w.WriteAttributeString("type", this.GetType().Name);
+
+            w.WriteElementString("backupDir", this.backupDir);
+
+            w.WriteElementString("cgmserverRootDir", this.directoryHelper.GetCgmserverRootDir());
+
+            w.WriteElementString("connectionString", Regex.Replace(this.connectionString, "Password=[^;]*", "Password=***"));
+
+            w.WriteElementString("connectionStringNewDb", Regex.Replace(this.connectionStringNewDb, "Password=[^;]*", "Password=***"));
+
+            w.WriteElementString("connectionStringOldDb", Regex.Replace(this.connectionStringOldDb, "Password=[^;]*", "Password=***"));
+
+            w.WriteElementString("dbName", dbName);
+
+            w.WriteElementString("dbNameNew", dbNameNew);
+
+            w.WriteElementString("dbNameOld", dbNameOld);
+
+            w.WriteElementString("pgPort", this.pgPort);
+
+        }
+
+        #endregion
+    }
+}
