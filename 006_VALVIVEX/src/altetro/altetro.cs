@@ -32,5 +32,5 @@ namespace altetro
     /// IClientGui passes these names as strings, so renaming a member breaks callers that send the
     /// old text.
     /// </summary>
-    public enum BackupType { FULLG3, FULL, SERVER, AIS, G3AIS }
+    public enum BackupType { FULLG3, FULL, SERVER, AIS, G3AIS, None, Full, OneDbData, OneDbBase, GeneralOnly, DbidOnly, RestoreDbidOnly, All, FullBackup, InitialFullBackup, IncrementalBackup, DifferenceBackup }
 }

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using valvivex.lib.raldezo;
+using raldezo;
 using valvivex.lib;
 
 namespace valvivex.lib

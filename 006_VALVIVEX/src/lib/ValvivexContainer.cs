@@ -14,7 +14,6 @@ namespace valvivex.lib
 	using valvivex.lib.Interfaces;
 	using valvivex.lib.qrcode;
 	using valvivex.lib.ValvivexAssist;
-	using valvivex.lib.Exceptions;
 	using valvivex.lib.cgmbrowser;
 	using valvivex.lib.ADEL;
 	using valvivex.lib.cgmserver;
@@ -117,6 +116,20 @@ namespace valvivex.lib
 				// timestamps sortable and unambiguous.
 				Trace.WriteLine($"EXCEPTION|{DateTime.Now:o}|{detailMessage}");
 				Trace.WriteLine(ex.ToString());
+			}
+		}
+
+		/// <summary>
+		/// Loads by the full name; a build that does not carry the strong-name key is found by its
+		/// simple name.
+		/// </summary>
+		private static Assembly LoadAssembly(string assembly)
+		{
+			try {
+				return Assembly.Load(assembly);
+			}
+			catch (System.IO.IOException) {
+				return Assembly.Load(new AssemblyName(assembly).Name);
 			}
 		}
 
@@ -290,7 +303,7 @@ namespace valvivex.lib
 					assembly = "VALVIVEX.Tools, PublicKeyToken=78e00a37dbb6a03f";
 					className = "VALVIVEX.Tools.AlteTro.ManifestDocumentFactory";
 				}
-				else  if (typeof(valvivex.lib.raldezo.IClientGui).FullName.Equals(tName)) {
+				else  if (typeof(raldezo.IClientGui).FullName.Equals(tName)) {
 					assembly = "raldezo, PublicKeyToken=78e00a37dbb6a03f";
 					// The three client interfaces share one class name, so the singleton cache
 					// below is shared between them.
@@ -300,11 +313,11 @@ namespace valvivex.lib
 					assembly = "valvivex.servermanager, PublicKeyToken=78e00a37dbb6a03f";
 					className = "ixberen.G2ConnectorFactory";
 				}
-				else  if (typeof(valvivex.lib.raldezo.IClientDirect).FullName.Equals(tName)) {
+				else  if (typeof(raldezo.IClientDirect).FullName.Equals(tName)) {
 					assembly = "raldezo, PublicKeyToken=78e00a37dbb6a03f";
 					className = RALDEZO_CLIENT_NAME;
 				}
-				else if (typeof(valvivex.lib.raldezo.IClient).FullName.Equals(tName)) {
+				else if (typeof(raldezo.IClient).FullName.Equals(tName)) {
 					assembly = "raldezo, PublicKeyToken=78e00a37dbb6a03f";
 					className = RALDEZO_CLIENT_NAME;
 				}
@@ -456,7 +469,7 @@ namespace valvivex.lib
 					}
 					// Throws when the assembly cannot be loaded, and CreateInstance returns null
 					// when the class is not found, so a null T can come back.
-					object res = (Assembly.Load(assembly) ??
+					object res = (LoadAssembly(assembly) ??
 									throw new DllNotFoundException("Nepodařilo se zavést knihovnu " + assembly))
 					   .CreateInstance(className, false, BindingFlags.Instance | BindingFlags.Public, null, arguments, System.Globalization.CultureInfo.CurrentCulture, null);
 					// Not synchronized: two threads resolving at the same moment can each create

@@ -1,4 +1,3 @@
-using valvivex.lib.Tools;
 using VALVIVEX.Tools.raldezo;
 using System;
 using System.Runtime.InteropServices.ComTypes;

@@ -23,9 +23,9 @@ namespace valvivex.lib.cgmserver
     public enum HttpMethod
     {
         /// <summary>
-        /// NONE is the last member, not the first, so an unset HttpMethod field defaults to GET.
+        /// NONE and Default come last, not first, so an unset HttpMethod field defaults to GET.
         /// </summary>
-        GET, POST, PUT, PATCH, DELETE, NONE
+        GET, POST, PUT, PATCH, DELETE, NONE, Default
     }
 
     public interface IDownloadInvokerFactory
