@@ -13,7 +13,7 @@ namespace valvivex.clickbox
         public Ares.AresZaznam ares { get; private set; }
         public bool Success { get; private set; }
 
-        public AresCheckArgs(Ares.AresZaznam ares, bool success)
+        public AresCheckArgs(Ares.AresZaznam ares, bool success = true)
         {
             this.ares = ares;
             this.Success = success;

@@ -1,5 +1,5 @@
 using System;
-using valvivex.clickbox.dto;
+using valvivex.clickbox.dto.ares;
 using System.Runtime.InteropServices;
 
 namespace valvivex.clickbox

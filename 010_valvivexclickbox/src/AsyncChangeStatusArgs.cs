@@ -13,7 +13,7 @@ namespace valvivex.clickbox {
         /// <summary>
         /// Completion is signalled by isCompleted. xmlOutput is optional and defaults to null.
         /// </summary>
-        public AsyncChangeStatusArgs(int status, string description, bool isCompleted, string xmlOutput = null) {
+        public AsyncChangeStatusArgs(int status, string description, bool isCompleted = false, string xmlOutput = null) {
             Status = status;
             Description = description;
             IsCompleted = isCompleted;

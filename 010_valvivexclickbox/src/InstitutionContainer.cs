@@ -10,7 +10,6 @@ using valvivex.clickbox.RegistrationProcess;
 using valvivex.clickbox.Services;
 using valvivex.clickbox.Tools;
 using valvivex.clickbox.Properties;
-using valvivex.clickbox.controls;
 
 namespace valvivex.clickbox
 {

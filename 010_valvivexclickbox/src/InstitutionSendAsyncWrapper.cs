@@ -64,7 +64,7 @@ namespace valvivex.clickbox {
                 service.SendToClickbox(requestMethod);
             } catch (Exception ex) {
                 logger.Logger.Exception(ex, false);
-                using (var w = new valvivex.lib.ExceptionWriter(ex)) {
+                using (var w = new ExceptionWriter(ex)) {
                     OnFinished?.Invoke(this, new FinishedAsyncEventArgs(w.ErrorCode, true, w.ToXml())); 
                 }
             }

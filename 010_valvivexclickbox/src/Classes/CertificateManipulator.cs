@@ -14,10 +14,6 @@ using valvivex.clickbox.logger;
 using valvivex.Tools.Xml;
 using valvivex.lib;
 using valvivex.lib.Certificates;
-using valvivex.lib.OwinInterfaces;
-using valvivex.lib.Utilities;
-using cgmeD.Certificates;
-using cgmeD.Core;
 using Newtonsoft.Json.Linq;
 
 namespace valvivex.clickbox.Classes

@@ -9,9 +9,7 @@ using valvivex.clickbox.logger;
 using valvivex.clickbox.Services;
 using valvivex.clickbox.Tools;
 using valvivex.clickbox.UI.Controls;
-using valvivex.clickbox.UI.Controls.RibbonEx;
 using valvivex.clickbox.UI.Forms;
-using VALVIVEX.Tools.UI.ModalProcess;
 using Xml = valvivex.clickbox.Tools.Xml;
 
 namespace valvivex.clickbox.RegistrationProcess

@@ -2,7 +2,6 @@ using System;
 using valvivex.clickbox.Tools;
 using valvivex.clickbox.logger;
 using System.Runtime.InteropServices;
-using valvivex.clickbox.Models;
 using valvivex.lib;
 using System.Collections.Generic;
 using System.Threading.Tasks;

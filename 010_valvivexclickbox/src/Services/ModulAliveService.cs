@@ -5,7 +5,6 @@ using System.Runtime.InteropServices.ComTypes;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml;
-using valvivex.clickbox.Controls;
 using valvivex.clickbox.dto;
 using valvivex.clickbox.logger;
 using valvivex.clickbox.Services;

@@ -30,9 +30,9 @@ namespace valvivex.clickbox.Services
         /// <param name="xmlOutput"></param>
         /// <returns></returns>
         public int OutboxListMessagesXml(
-            [MarshalAs(UnmanagedType.IStream), In] ComTypes.IStream xmlUser, 
-            [MarshalAs(UnmanagedType.IStream), In] ComTypes.IStream xmlData, 
-            [MarshalAs(UnmanagedType.IStream), Out] ComTypes.IStream xmlOutput)
+            [MarshalAs(UnmanagedType.Interface), In] ComTypes.IStream xmlUser, 
+            [MarshalAs(UnmanagedType.Interface), In] ComTypes.IStream xmlData, 
+            [MarshalAs(UnmanagedType.Interface), Out] ComTypes.IStream xmlOutput)
         {
             // The start time is passed back to ResultAndTrace so the log can record the call
             // duration.
@@ -106,9 +106,9 @@ namespace valvivex.clickbox.Services
         /// <param name="xmlData"></param>
         /// <param name="xmlOutput"></param>
         /// <returns></returns>
-        public int SendMessage([MarshalAs(UnmanagedType.IStream), In] ComTypes.IStream xmlUser, 
-                               [MarshalAs(UnmanagedType.IStream), In] ComTypes.IStream xmlData, 
-                               [MarshalAs(UnmanagedType.IStream), Out] ComTypes.IStream xmlOutput)
+        public int SendMessage([MarshalAs(UnmanagedType.Interface), In] ComTypes.IStream xmlUser, 
+                               [MarshalAs(UnmanagedType.Interface), In] ComTypes.IStream xmlData, 
+                               [MarshalAs(UnmanagedType.Interface), Out] ComTypes.IStream xmlOutput)
         {
             DateTime start = Logger.MethodAndTrace();
             int result;
@@ -177,9 +177,9 @@ namespace valvivex.clickbox.Services
         /// <param name="xmlData"></param>
         /// <param name="xmlOutput"></param>
         /// <returns></returns>
-        public int HistorieZprav([MarshalAs(UnmanagedType.IStream), In] ComTypes.IStream xmlUser, 
-                                 [MarshalAs(UnmanagedType.IStream), In] ComTypes.IStream xmlData, 
-                                 [MarshalAs(UnmanagedType.IStream), Out] ComTypes.IStream xmlOutput)
+        public int HistorieZprav([MarshalAs(UnmanagedType.Interface), In] ComTypes.IStream xmlUser, 
+                                 [MarshalAs(UnmanagedType.Interface), In] ComTypes.IStream xmlData, 
+                                 [MarshalAs(UnmanagedType.Interface), Out] ComTypes.IStream xmlOutput)
         {
             DateTime start = Logger.MethodAndTrace();
             int result;
@@ -248,9 +248,9 @@ namespace valvivex.clickbox.Services
         /// <param name="xmlOutput"></param>
         /// <returns></returns>
         public int CountUnsendMessages(
-            [MarshalAs(UnmanagedType.IStream), In] ComTypes.IStream xmlUser, 
-            [MarshalAs(UnmanagedType.IStream), In] ComTypes.IStream xmlData, 
-            [MarshalAs(UnmanagedType.IStream), Out] ComTypes.IStream xmlOutput)
+            [MarshalAs(UnmanagedType.Interface), In] ComTypes.IStream xmlUser, 
+            [MarshalAs(UnmanagedType.Interface), In] ComTypes.IStream xmlData, 
+            [MarshalAs(UnmanagedType.Interface), Out] ComTypes.IStream xmlOutput)
         {
             DateTime start = Logger.MethodAndTrace();
             int result;

@@ -277,7 +277,7 @@ namespace valvivex.clickbox.Services
         /// <param name="xmlUser"></param>
         /// <param name="xmlData"></param>
         /// <returns></returns>
-        public static int Json(String serviceName, Xml xmlUser, Xml xmlData, out Xml xmlOutput, RequestMethod requestMethod, CancellationTokenSource cancellationSource = null)
+        public static int Json(String serviceName, Xml xmlUser, Xml xmlData, out Xml xmlOutput, RequestMethod requestMethod = RequestMethod.POST, CancellationTokenSource cancellationSource = null)
         {
             int returnValue = -1;
             try

@@ -15,7 +15,7 @@ namespace valvivex.clickbox.Tools
     /// Třída obsahující pomocné fce
     /// </summary>
     [ComVisible(false)]
-    public static class Extended
+    public static partial class Helper
     {
         public static bool IsNullOrEmpty(this string value)
         {

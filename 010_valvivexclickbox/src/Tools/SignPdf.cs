@@ -38,7 +38,7 @@ namespace valvivex.clickbox.Tools {
 				// Append mode keeps earlier revisions and signatures valid.
 				PdfStamper stp = PdfStamper.CreateSignature(reader, fos, '\0', null, true);
 				PdfSignatureAppearance sap = stp.SignatureAppearance;
-				sap.SetCrypto(myCert.Akp, myCert.Chain, null, PdfSignatureAppearance.WINCER_SIGNED);
+				sap.SetCrypto(myCert.Akp, myCert.Chain, null, PdfSignatureAppearance.WincerSigned);
 
 				sap.SignDate = System.DateTime.Now;
 				sap.Reason = "Document Seal"; // Document seal
@@ -54,9 +54,9 @@ namespace valvivex.clickbox.Tools {
 				}
 				sap.Render = PdfSignatureAppearance.SignatureRender.NameAndDescription;
 
-				PdfSignature dic = new PdfSignature(PdfName.ADOBE_PPKLITE, PdfName.ADBE_PKCS7_DETACHED);
+				PdfSignature dic = new PdfSignature(PdfName.AdobePpklite, PdfName.AdbePkcs7Detached);
 				dic.Date = new PdfDate(sap.SignDate);
-				dic.Name = PdfPKCS7.GetSubjectFields(myCert.Chain[0]).GetField("CN");
+				dic.Name = PdfPkcs7.GetSubjectFields(myCert.Chain[0]).GetField("CN");
 				if (sap.Reason != null) dic.Reason = sap.Reason;
 				if (sap.Location != null) dic.Location = sap.Location;
 				if (sap.Contact != null) dic.Contact = sap.Contact;
@@ -96,10 +96,10 @@ namespace valvivex.clickbox.Tools {
 				estimatedSize += csize;
 				if(myCert.Ocsp!=null) estimatedSize += myCert.Ocsp.Length;
 
-				Dictionary<PdfName, int> exc = new Dictionary<PdfName, int>();
+				System.util.NullValueDictionary<PdfName, int> exc = new System.util.NullValueDictionary<PdfName, int>();
 				// Contents is written as hex, so each byte takes two characters, plus two for the
 				// angle brackets, e.g. 12000 becomes 24002.
-				exc[PdfName.CONTENTS] = estimatedSize * 2 + 2;
+				exc[PdfName.Contents] = estimatedSize * 2 + 2;
 				sap.PreClose(exc);
 
 				Org.BouncyCastle.Crypto.IDigest messageDigest = DigestUtilities.GetDigest(myCert.SignatureAlgorithm);
@@ -116,19 +116,19 @@ namespace valvivex.clickbox.Tools {
 				byte[] hash = new byte[messageDigest.GetDigestSize()];
 				messageDigest.DoFinal(hash, 0);
 
-				PdfPKCS7 sign;
+				PdfPkcs7 sign;
 				if (myCert.Provider == null) {
-					sign = new PdfPKCS7(myCert.Akp, myCert.Chain, crlBytes, myCert.SignatureAlgorithm, false);
+					sign = new PdfPkcs7(myCert.Akp, myCert.Chain, crlBytes, myCert.SignatureAlgorithm, false);
 				} else {
 					// With a provider the signature is made outside, so no private key is passed
 					// and the hash is given as an external digest.
-					sign = new PdfPKCS7(null, myCert.Chain, crlBytes, myCert.SignatureAlgorithm, true);
+					sign = new PdfPkcs7(null, myCert.Chain, crlBytes, myCert.SignatureAlgorithm, true);
 					sign.SetExternalDigest(new byte[256], hash, "RSA");
 				}
 
-				byte[] sh = sign.GetAuthenticatedAttributeBytes(hash, sap.SignDate, myCert.Ocsp);
+				byte[] sh = PdfPkcs7.GetAuthenticatedAttributeBytes(hash, sap.SignDate, myCert.Ocsp);
 				sign.Update(sh, 0, sh.Length);
-				byte[] encodedSign = sign.GetEncodedPKCS7(hash, sap.SignDate, myCert.Tsc, myCert.Ocsp, myCert.Provider);
+				byte[] encodedSign = sign.GetEncodedPkcs7(hash, sap.SignDate, myCert.Tsc, myCert.Ocsp);
 
 				// A signature larger than the reserved space cannot be written without breaking
 				// the byte ranges already fixed by PreClose.
@@ -141,7 +141,7 @@ namespace valvivex.clickbox.Tools {
 				System.Array.Copy(encodedSign, 0, paddedSig, 0, encodedSign.Length);
 
 				PdfDictionary dic2 = new PdfDictionary();
-				dic2.Put(PdfName.CONTENTS, new PdfString(paddedSig).SetHexWriting(true));
+				dic2.Put(PdfName.Contents, new PdfString(paddedSig).SetHexWriting(true));
 				sap.Close(dic2);
 
 				reader.Close();

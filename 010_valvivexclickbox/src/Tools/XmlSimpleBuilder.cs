@@ -48,7 +48,7 @@ namespace valvivex.clickbox.Tools
 
         public XmlSimpleBuilder(IStream inputXml)
         {
-            doc = XDocument.Load(new StreamAdaptor(inputXml));
+            doc = XDocument.Parse(StreamConventor.ToStr(inputXml));
         }
 
         /// <summary>

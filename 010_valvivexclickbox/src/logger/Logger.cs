@@ -9,9 +9,6 @@ using System.Text;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using valvivex.lib;
-using valvivex.lib.Configuration;
-using valvivex.lib.DataBase;
-using valvivex.lib.Favorites;
 using valvivex.lib.Helpers;
 
 namespace valvivex.clickbox.logger

@@ -23,7 +23,7 @@ namespace valvivex.clickbox.Communication.ServersClients
             {
                 // Tag names are lowercased so the lowercase lookups below match whatever case the
                 // config uses.
-                this._xmlConfig = value.TagNameToLower();
+                this._xmlConfig = XmlTool.TagNameToLower(value);
             }
         }
 

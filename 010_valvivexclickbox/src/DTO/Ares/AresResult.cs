@@ -1,5 +1,4 @@
 using valvivex.Tools;
-using valvivex.Tools.Poco.AresInfo;
 
 namespace valvivex.clickbox.DTO.Ares
 {

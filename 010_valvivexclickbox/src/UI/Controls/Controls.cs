@@ -92,7 +92,7 @@ namespace valvivex.clickbox.UI.Controls
         private RSACryptoServiceProvider provider = null;
         private string signatureAlgorithm = "";
         private X509Certificate[] chain = null;
-        private iTextSharp.text.pdf.ITSAClient tsc = null;
+        private iTextSharp.text.pdf.ITsaClient tsc = null;
 
 
         [DllImport("advapi32.dll", EntryPoint = "CryptEnumProviders", SetLastError = true, CharSet = CharSet.Auto)]
@@ -121,7 +121,7 @@ namespace valvivex.clickbox.UI.Controls
 
 
 
-        internal iTextSharp.text.pdf.ITSAClient Tsc
+        internal iTextSharp.text.pdf.ITsaClient Tsc
         {
             get { return tsc; }
             set { tsc = value; }
@@ -187,7 +187,8 @@ namespace valvivex.clickbox.UI.Controls
                 var pk12File = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 // The PKCS#12 store is opened with the PIN as its password. The first alias whose
                 // key entry is private is used.
-                Pkcs12Store pk12 = new Pkcs12Store(pk12File, password.ToCharArray());
+                Pkcs12Store pk12 = new Pkcs12StoreBuilder().Build();
+                pk12.Load(pk12File, password.ToCharArray());
                 pk12File.Close();
                 foreach (string aliasTemp in pk12.Aliases)
                 {
@@ -313,7 +314,7 @@ namespace valvivex.clickbox.UI.Controls
                 string[] crlAddresses;
                 try
                 {
-                    crlAddresses = iTextSharp.text.pdf.PdfPKCS7.GetCrlURL(chain[index]);
+                    crlAddresses = CrlDistributionPoints.Urls(chain[index]);
                 }
                 catch
                 {
@@ -645,7 +646,7 @@ namespace valvivex.clickbox.UI.Controls
             }
             else
             {
-                tsc = new iTextSharp.text.pdf.TSAClientBouncyCastle(tsaURL, tsaLogin, tsaPwd);
+                tsc = new iTextSharp.text.pdf.TsaClientBouncyCastle(tsaURL, tsaLogin, tsaPwd);
             }
         }
 
@@ -657,7 +658,7 @@ namespace valvivex.clickbox.UI.Controls
             }
             else
             {
-                tsc = new iTextSharp.text.pdf.TSAClientBouncyCastle(tsaURL, tsaLogin, tsaPwd, tsaSubjectSerialNumber);
+                tsc = new iTextSharp.text.pdf.TsaClientBouncyCastle(tsaURL, tsaLogin, tsaPwd);
             }
         }
 

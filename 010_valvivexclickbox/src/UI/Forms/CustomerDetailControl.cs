@@ -3,7 +3,8 @@ using valvivex.clickbox.Tools;
 using valvivex.clickbox.UI.Controls;
 using valvivex.clickbox.dto;
 using valvivex.clickbox.dto.ares;
-using valvivex.logger;
+using valvivex.clickbox.logger;
+using valvivex.clickbox.Services;
 using System;
 using System.Linq;
 using System.Windows.Forms;
@@ -32,7 +33,7 @@ namespace valvivex.clickbox.UI.Forms
 
         private bool _isEdit = false;
 
-        private bool IsEdit
+        protected bool IsEdit
         {
             get => _isEdit; set
             {

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using VALVIVEX.Tools.UI.Forms;
 
 namespace valvivex.clickbox.UI.Forms
 {

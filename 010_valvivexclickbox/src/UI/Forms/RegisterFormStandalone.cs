@@ -1,4 +1,3 @@
-using valvivex.clickbox.Connector;
 using valvivex.clickbox.logger;
 using valvivex.clickbox.Tools;
 using System;

@@ -16,7 +16,6 @@ using valvivex.clickbox.logger;
 using valvivex.clickbox.Services;
 using valvivex.clickbox.Tools;
 using valvivex.clickbox.UI.Controls;
-using CommonTools;
 using Newtonsoft.Json;
 using Form = System.Windows.Forms.Form;
 using Helper = valvivex.clickbox.Tools.Helper;
