@@ -337,9 +337,10 @@ namespace MSQL
                             break;
                     }
                     // The schema name serves as both user and password, so each schema implies a
-                    // login role of the same name.
+                    // login role of the same name. Npgsql 4 reads Encoding as a .NET encoding name
+                    // (UTF8) and calls the pool's idle time ConnectionIdleLifetime.
                     this.connectionString = String.Format( 
-                        "Server=127.0.0.1;Port={2};Database={3};User ID={0};Password={1};Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize={4};MinPoolSize=5;ConnectionLifeTime=300",
+                        "Server=127.0.0.1;Port={2};Database={3};User ID={0};Password={1};Encoding=UTF8;CommandTimeout=180;Pooling=True;MaxPoolSize={4};MinPoolSize=5;ConnectionIdleLifetime=300",
                         schemaName, schemaName, pgPort, databaseName, maxPoolSize);
                     this.dbHelper = new SchemaReaderHelperPostgres(schemaName);
                     break;

@@ -10,7 +10,7 @@ namespace MSQL
     /// </summary>
     public enum SqlDialect
     {
-        Postgres, Mssql
+        Postgres, Mssql, Sqlite
     }
 
     public interface ISchemaReaderHelper

@@ -6,10 +6,6 @@ namespace MSQL {
     using System.Data;
     using System.Data.Common;
     
-    using MSQL.Mssql;
-    using MSQL.Pgsql;
-    using MSQL.Sqlite;
-    
     public
     class SqlDatabaseConnection: IDisposable {
         

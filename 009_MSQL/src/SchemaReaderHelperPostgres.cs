@@ -27,7 +27,8 @@ namespace MSQL
             try
             {
                 var exType = ex.GetType();
-                if ("Npgsql.NpgsqlException".Equals(exType.FullName))
+                // Npgsql 4 raises the server's errors as its subclass PostgresException.
+                if ("Npgsql.NpgsqlException".Equals(exType.FullName) || "Npgsql.PostgresException".Equals(exType.FullName))
                     code = ex.GetType().InvokeMember("Code", BindingFlags.GetProperty, null, ex, new object[0]) as string;
             }
             catch (Exception ex2)
@@ -95,6 +96,10 @@ namespace MSQL
         public override DbType ProviderTypeToDbType(object providerType)
         {
             DbType type;
+            // Npgsql 4 gives the number of an NpgsqlDbType member (Integer, Boolean, Text, ...)
+            // where older versions gave the type's name; the member's name is matched below.
+            if (providerType is int)
+                providerType = Enum.ToObject(Type.GetType("NpgsqlTypes.NpgsqlDbType, Npgsql", true), providerType);
             string ptype = providerType.ToString().ToLowerInvariant();
             switch (ptype)
             {
@@ -102,6 +107,7 @@ namespace MSQL
                     type = DbType.Binary;
                     break;
                 case "int4":
+                case "integer":
                     type = DbType.Int32;
                     break;
                 case "text":
@@ -126,6 +132,7 @@ namespace MSQL
                     type = DbType.Date;
                     break;
                 case "bool":
+                case "boolean":
                     type = DbType.Boolean;
                     break;
                 case "xml":

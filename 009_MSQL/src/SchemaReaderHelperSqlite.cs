@@ -7,6 +7,8 @@ namespace MSQL
 {
     public class SchemaReaderHelperSqlite : SchemaReaderHelperGeneric
     {
+        public override SqlDialect Dialect { get { return SqlDialect.Sqlite; } }
+
         public override IEnumerable<string> ListTables(IDbConnection conn)
         {
             using (var cmd = conn.CreateCommand())

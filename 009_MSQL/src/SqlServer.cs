@@ -38,6 +38,12 @@ namespace MSQL {
     private Dictionary<string, databaseInfo> dbs = new Dictionary<string, databaseInfo>();
     private IValvivexServerConfig valvivexServerConfig;
 
+    /// <summary>
+    /// The form ValvivexContainer creates by reflection, which passes the base directory alone.
+    /// </summary>
+    public SqlServer(string baseDir)
+      : this(baseDir, false, null) { }
+
     public SqlServer(string baseDir, IValvivexServerConfig valvivexServerConfig = null)
       : this(baseDir, false, valvivexServerConfig) { }
 
@@ -45,12 +51,13 @@ namespace MSQL {
       Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|+SqlServer|{2}|{3}", ssIntf.DisplayName, DateTime.Now.ToString("o"), baseDir, autoMount));
 
       // baseDir is lower-cased, turned into a local path through Uri, and given exactly one
-      // trailing backslash. Moniker paths are built by plain string concatenation, so for example
-      // "C:\Data\\" becomes "c:\data\". A null baseDir is kept as null.
+      // trailing directory separator (a backslash on Windows). Moniker paths are built by plain
+      // string concatenation, so for example "C:\Data\\" becomes "c:\data\". A null baseDir is
+      // kept as null.
       if (baseDir != null) {
         string lower = baseDir.ToLower(CultureInfo.InvariantCulture);
         string local = new Uri(lower).LocalPath;
-        this.baseDir = local.TrimEnd(new char[] { '\\' }) + "\\";
+        this.baseDir = local.TrimEnd(new char[] { '\\', Path.DirectorySeparatorChar }) + Path.DirectorySeparatorChar;
       } else {
         this.baseDir = null;
       }
