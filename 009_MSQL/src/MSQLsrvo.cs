@@ -792,9 +792,10 @@ namespace MSQL {
         void setIndex(string parentTableName, SqlColumnList columnList,
                       IDbTransaction setTrans, IDbConnection con) {
             // Parent tables with no key columns are skipped, as there is nothing to insert.
+            // INSERT OR IGNORE is SQLite's statement, so only SQLite databases fill parents here.
             string[] oIndexColumnNames= db.Schema.GetIndexColumnNames(parentTableName);
             if(oIndexColumnNames.Length>0 && 
-               db.Schema.Helper.Dialect!=SqlDialect.Sqlite) { 
+               db.Schema.Helper.Dialect==SqlDialect.Sqlite) { 
                 var oSql= new StringBuilder();
                 // Inserting a key that already exists is ignored instead of failing, so repeated
                 // calls are allowed.

@@ -142,15 +142,16 @@ namespace MSQL {
         using (new DbConnectionLogger(con))
           con.Open();
         var sb = new StringBuilder();
-        sb.AppendFormat("ALTER TABLE {0} (", tableName);
+        sb.AppendFormat("ALTER TABLE {0} ", tableName);
         sb.Append(description);
-        sb.Append(")");
 
         var createSql = sb.ToString();
         var parameters = new SqlP[0];
 
         Sql.ExecuteNonQuery(con, null, createSql, parameters);
       }
+      // As after CREATE, the schema is reloaded so that later calls know the changed columns.
+      schr.LoadSchema();
     }
 
     public void DropTable(string tableName) {
