@@ -131,8 +131,9 @@ namespace ClickboxExample
                 + E("postalcode", "602 00") + E("phoneoffice", "542 123 456") + E("tarif", "1")
                 + "<doktor><firstname>Jana</firstname><lastname>Nováková</lastname><idclk>123456789</idclk><odb>001</odb><icp>12345678</icp><participant>1</participant></doktor></data>";
             if (Setting("auto", "0") == "1")
-                WizardUser.Start();
+                WizardUser.Start(Setting("shots", null));
             int code = starter.InstitutionRegisterStr((int)window.Handle, User(), input, out string output);
+            WizardUser.Stop();
             uid = Value(output, "vxinstitutionuid") ?? uid;
             key = Value(output, "institutionkey") ?? key;
             return "return " + code + ": " + output + Environment.NewLine + "uid=" + uid + " key=" + key;
@@ -141,14 +142,22 @@ namespace ClickboxExample
         /// <summary>The message-count monitor (Rx): started for the account, then asked for the count a few times.</summary>
         private string Monitor()
         {
-            var observable = starter.MonitorMessageCountAsIntervalStr(User(), Account());
+            var observable = (IObservable<string>)starter.MonitorMessageCountStr(User(), Account());
             var counts = new List<string>();
-            for (int i = 0; i < 3; i++)
-            {
-                System.Threading.Thread.Sleep(1500);
-                counts.Add(starter.GetMessageCount());
-            }
-            return "observable " + observable?.GetType().Name + ", counts: " + string.Join(" | ", counts);
+            using (var done = new System.Threading.ManualResetEventSlim())
+            using (observable.Subscribe(new Observer(counts.Add, done.Set)))
+                done.Wait(30000);
+            return "new messages seen: " + string.Join(", ", counts) + "; confirmed: " + starter.GetMessageCount();
+        }
+
+        private sealed class Observer : IObserver<string>
+        {
+            private readonly Action<string> next;
+            private readonly Action done;
+            public Observer(Action<string> next, Action done) { this.next = next; this.done = done; }
+            public void OnNext(string value) => next(value);
+            public void OnError(Exception error) => done();
+            public void OnCompleted() => done();
         }
 
         private static string Value(string xml, string name)

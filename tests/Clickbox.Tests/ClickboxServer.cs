@@ -1,0 +1,152 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Newtonsoft.Json.Linq;
+using valvivex.clickbox;
+using Xunit;
+
+namespace Clickbox.Tests
+{
+    /// <summary>
+    /// The clickbox routes of the vendor-server stand-in on https://127.0.0.1:(free port), with a
+    /// certificate made for that port and trusted by this user (as stubs/VendorServer/setup-cert.sh
+    /// does), and the library's ComStarter initialised against it as a host does.
+    /// </summary>
+    public sealed class ClickboxServer : IDisposable
+    {
+        private readonly HttpListener listener = new HttpListener();
+        private readonly VendorServer.ClickboxRoutes routes = new VendorServer.ClickboxRoutes();
+
+        public int Port { get; }
+        public ComStarter Starter { get; }
+
+        public ClickboxServer()
+        {
+            Port = FreePort();
+            MakeCertificate(Port);
+            listener.Prefixes.Add("https://127.0.0.1:" + Port + "/");
+            listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+            Starter = new ComStarter();
+            ComStarter.ShowErrorRequested = true;
+            Starter.Init("<initializeDoc><AisDbid>" + Guid.NewGuid() + "</AisDbid><NetType>1</NetType><ServerName>127.0.0.1</ServerName>"
+                + "<ServerPort>" + Port + "</ServerPort><aisDb><aisType>amicus</aisType><aisUrl>https://127.0.0.1/ais</aisUrl></aisDb></initializeDoc>");
+        }
+
+        public static string User => "<user><serverID>1</serverID><timeout>20000</timeout></user>";
+
+        /// <summary>An institution registered through the server's own registration call (the test's arrangement).</summary>
+        public (string Uid, string Key) Register(string ico, string email)
+        {
+            var started = Call("POST", "institution-register-async", new JObject { ["ico"] = ico, ["organisationname"] = "Ordinace " + ico, ["email"] = email, ["city"] = "Brno", ["tarif"] = 1 });
+            string job = (string)started["uid"];
+            Call("GET", "institution-register-async?uid=" + job, null);
+            var result = Call("GET", "institution-register-async?uid=" + job, null);
+            return ((string)result["vxinstitutionuid"], (string)result["institutionkey"]);
+        }
+
+        private JObject Call(string method, string path, JObject body)
+        {
+            using (var client = new WebClient())
+            {
+                client.Headers[HttpRequestHeader.Authorization] = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes("test:test"));
+                client.Headers[HttpRequestHeader.ContentType] = "application/json";
+                string url = "https://127.0.0.1:" + Port + "/clickbox/" + path;
+                return JObject.Parse(method == "GET" ? client.DownloadString(url) : client.UploadString(url, body.ToString()));
+            }
+        }
+
+        private void Serve()
+        {
+            while (listener.IsListening)
+            {
+                HttpListenerContext context;
+                try { context = listener.GetContext(); }
+                catch { return; }
+                ThreadPool.QueueUserWorkItem(_ =>
+                {
+                    string path = context.Request.Url.PathAndQuery;
+                    try
+                    {
+                        if (!path.StartsWith(routes.Prefix) || !routes.Handle(context, path.Substring(routes.Prefix.Length)))
+                        {
+                            context.Response.StatusCode = 404;
+                            context.Response.Close();
+                        }
+                    }
+                    catch
+                    {
+                        context.Response.StatusCode = 500;
+                        context.Response.Close();
+                    }
+                });
+            }
+        }
+
+        private static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// One certificate for the tests (made and trusted once, under its own subject so that it
+        /// stands beside other certificates for 127.0.0.1 in the trust store), copied to the port.
+        /// </summary>
+        private static void MakeCertificate(int port)
+        {
+            string config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            if (string.IsNullOrEmpty(config)) config = Path.Combine(Environment.GetEnvironmentVariable("HOME"), ".config");
+            string dir = Path.Combine(config, ".mono", "httplistener");
+            string cer = Path.Combine(dir, "clickbox-tests.cer"), pvk = Path.Combine(dir, "clickbox-tests.pvk");
+            Directory.CreateDirectory(dir);
+            if (!File.Exists(cer) || !File.Exists(pvk))
+            {
+                string work = Path.Combine(Path.GetTempPath(), "clickbox-cert-" + port);
+                Directory.CreateDirectory(work);
+                Run("openssl", "req -x509 -newkey rsa:2048 -nodes -sha256 -days 3650 -subj \"/CN=127.0.0.1/O=Clickbox tests\" -addext \"subjectAltName=IP:127.0.0.1\" "
+                    + "-addext \"basicConstraints=critical,CA:TRUE\" -addext \"keyUsage=critical,digitalSignature,keyEncipherment,keyCertSign\" "
+                    + "-addext \"extendedKeyUsage=serverAuth\" -keyout " + work + "/key.pem -out " + work + "/cert.pem");
+                Run("openssl", "rsa -in " + work + "/key.pem -outform PVK -pvk-none -out " + pvk);
+                Run("cert-sync", "--quiet --user " + work + "/cert.pem");
+                Run("openssl", "x509 -in " + work + "/cert.pem -outform DER -out " + cer);
+                Directory.Delete(work, true);
+            }
+            File.Copy(cer, Path.Combine(dir, port + ".cer"), true);
+            File.Copy(pvk, Path.Combine(dir, port + ".pvk"), true);
+        }
+
+        private static void Run(string file, string arguments)
+        {
+            var start = new ProcessStartInfo(file, arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            using (var process = Process.Start(start))
+            {
+                process.StandardOutput.ReadToEnd();
+                process.StandardError.ReadToEnd();
+                process.WaitForExit();
+                if (process.ExitCode != 0) throw new InvalidOperationException(file + " " + arguments + " failed");
+            }
+        }
+
+        public void Dispose()
+        {
+            Starter.Dispose();
+            listener.Close();
+            string dir = Path.GetDirectoryName(Path.Combine(Environment.GetEnvironmentVariable("XDG_CONFIG_HOME") ?? Path.Combine(Environment.GetEnvironmentVariable("HOME"), ".config"), ".mono", "httplistener", "x"));
+            File.Delete(Path.Combine(dir, Port + ".cer"));
+            File.Delete(Path.Combine(dir, Port + ".pvk"));
+        }
+    }
+
+    [CollectionDefinition("clickbox")]
+    public class ClickboxCollection : ICollectionFixture<ClickboxServer>
+    {
+    }
+}
