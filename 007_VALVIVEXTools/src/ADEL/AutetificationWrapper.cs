@@ -15,7 +15,7 @@ namespace VALVIVEX.Tools.ADEL
 			{
 				// NoAuthInfo gives null; otherwise the text is the method name, a space, then
 				// Credentials.
-				if (AutentificateMethod == AutentificateMethod.NoAuthInfo)
+				if (AutentificateMethod == AutentificateMethod.NONE)
 					return null;
 				else
 					return AutentificateMethod.ToString() + " " + Credentials;

@@ -277,10 +277,10 @@ namespace VALVIVEX.Tools.ADEL
                                     throw new ApplicationException("Aktuální verzi nelze zjistit. Server nebyl identifikován.", new Exception(string.Format("Byl požadován server s identifikátorem '{0}'.", getversion.ServerId)));
                             }
 
-                            var jobject = new CgmserverInvoker(0, dwl, HttpMethod.GET, null).Invoke(
-                                isDebug: 0,
-                                optUrl: $"{dwl.ServerScheme}://{dwl.ServerName}:{dwl.ServerPort}/{dwl.Modul}/",
-                                command: "version-cached-info?code=ADVERT"
+                            var jobject = new CgmserverInvoker(0, dwl, valvivex.lib.cgmserver.HttpMethod.GET, null).Invoke(
+                                hwnd: 0,
+                                contextPath: $"{dwl.ServerScheme}://{dwl.ServerName}:{dwl.ServerPort}/{dwl.Modul}/",
+                                function: "version-cached-info?code=ADVERT"
                             )?.TryParse();
                             // The server answers with a JSON object whose "version" is a
                             // yyyyMMddHHmmss stamp, for example "20141203134328". A missing or

@@ -1,5 +1,4 @@
 using VALVIVEX.Tools.Helpers;
-using valvivex.lib.log;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
 using VALVIVEX.Tools.Converters;
 using VALVIVEX.Tools.Helpers;
-using valvivex.lib.valvivexExceptions;
-using valvivex.lib.log;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Net;

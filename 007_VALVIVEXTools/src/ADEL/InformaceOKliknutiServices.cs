@@ -1,6 +1,5 @@
 using VALVIVEX.Tools.Converters;
 using VALVIVEX.Tools.Helpers;
-using valvivex.lib.valvivexExceptions;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,4 @@
 using VALVIVEX.Tools.Converters;
-using VALVIVEX.Tools.EventCompleted;
-using VALVIVEX.Tools.EventResponse;
 using Newtonsoft.Json.Linq;
 using System;
 using System.IO;

@@ -1,5 +1,4 @@
 using VALVIVEX.Tools.Converters;
-using VALVIVEX.Tools.EventRouter;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;

@@ -1,7 +1,5 @@
-using valvivex.lib.Adel.ServerAlive;
 using VALVIVEX.Tools.Converters;
 using VALVIVEX.Tools.Helpers;
-using VALVIVEX.Tools.EventResponse;
 using Newtonsoft.Json;
 using System;
 using System.IO;

@@ -1,5 +1,4 @@
 using VALVIVEX.Tools.Converters;
-using VALVIVEX.Tools.EventResponse;
 using Newtonsoft.Json;
 using System;
 using System.IO;

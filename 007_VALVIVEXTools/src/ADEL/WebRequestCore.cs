@@ -1,12 +1,10 @@
 using VALVIVEX.Tools.Helpers;
-using valvivex.lib.valvivexExceptions;
 using valvivex.lib.service;
 using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
-using valvivex.lib.Plugin;
 using System.Threading;
 
 namespace VALVIVEX.Tools.ADEL

@@ -191,7 +191,7 @@ namespace VALVIVEX.Tools.ADEL
                     HeadersAddSafe(rq, d.Key, d.Value);
 
             // Přihlašovací data
-            if (requestCore.Authorization.AutentificateMethod != AuthorizationHeader.Method.NoAutentification) {
+            if (requestCore.Authorization.AutentificateMethod != AutentificateMethod.NONE) {
                 // The Authorization value is added directly rather than through HeadersAddSafe, so
                 // it is not escaped and its log line masks letters, digits, '_', '.' and spaces.
                 HeadersAddSafe(rq, "X-VALVIVEX-TOKEN", requestCore.Authorization.Token);

@@ -150,7 +150,7 @@ namespace VALVIVEX.Tools.Converters
             }
         }
 
-        public static Boolean ToIStream(System.Runtime.InteropServices.ComTypes.IStream outStream, string inString)
+        public static Boolean ToIStream(this System.Runtime.InteropServices.ComTypes.IStream outStream, string inString)
         {
             try
             {

@@ -1,6 +1,7 @@
 namespace VALVIVEX.Tools.Distributor
 {
     using VALVIVEX.Tools.Converters;
+    using VALVIVEX.Tools.Helpers;
     using valvivex.lib;
     using valvivex.lib.Distributor;
     using Newtonsoft.Json.Linq;

@@ -3,6 +3,8 @@ using System.ComponentModel;
 using System.IO;
 using System.Runtime.InteropServices;
 using VALVIVEX.Tools.ComTypes;
+using FILETIME = VALVIVEX.Tools.ComTypes.FILETIME;
+using STATSTG = VALVIVEX.Tools.ComTypes.STATSTG;
 
 namespace VALVIVEX.Tools.Helpers
 {
@@ -135,7 +137,7 @@ namespace VALVIVEX.Tools.Helpers
             {
                 pwcsName = null,
                 type = 3,
-                cbSize = checked((long)this._data.Length),
+                cbSize = checked((ulong)this._data.Length),
                 mtime = ct,
                 ctime = ct,
                 atime = ToFileTime(DateTime.UtcNow),
@@ -192,8 +194,8 @@ namespace VALVIVEX.Tools.Helpers
 
             FILETIME ft = new FILETIME
             {
-                dwLowDateTime = unchecked((int)(ticks & 0x00000000ffffffff)),
-                dwHighDateTime = unchecked((int)((ticks >> 32) & 0x00000000ffffffff)),
+                dwLowDateTime = unchecked((uint)(ticks & 0x00000000ffffffff)),
+                dwHighDateTime = unchecked((uint)((ticks >> 32) & 0x00000000ffffffff)),
             };
             return ft;
         }

@@ -14,7 +14,7 @@ namespace VALVIVEX.Tools.cgmserver
     /// Invokes server functions over HTTPS on the host and port supplied by the core, sending
     /// identity headers on every request and returning the raw response bytes.
     /// </summary>
-    public class CgmserverInvoker : valvivex.lib.cgmserver.ICgmserverInvoker_v2
+    public class CgmserverInvoker : valvivex.lib.cgmserver.ICgmserverInvoker_v2, valvivex.lib.cgmserver.ICgmserverDavInvoker_v2
     {
         /// <summary>
         /// Semicolon-joined list that is searched with Contains, so a media type counts as text

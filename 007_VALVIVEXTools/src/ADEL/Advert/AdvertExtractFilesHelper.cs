@@ -1,6 +1,5 @@
 using valvivex.lib.Interfaces;
 using VALVIVEX.Tools.ADEL.Advert.Containers;
-using VALVIVEX.Tools.ADEL.Advert.Core;
 using VALVIVEX.Tools.ADEL.Advert.DTO;
 using VALVIVEX.Tools.ADEL.Core;
 using valvivex.lib;

@@ -11,7 +11,6 @@ using System.IO;
 using valvivex.lib.Adel;
 using System.Diagnostics;
 using System.Runtime.InteropServices.ComTypes;
-using VALVIVEX.Tools.Common;
 
 namespace VALVIVEX.Tools.ADEL.Advert
 {

@@ -1,5 +1,4 @@
 using valvivex.lib.Adel;
-using valvivex.lib.Adel.IntroScreen;
 using Newtonsoft.Json.Linq;
 using System;
 

@@ -1,6 +1,4 @@
 using VALVIVEX.Tools.Converters;
-using VALVIVEX.Tools.EventCompleted;
-using valvivex.lib.Adel.IntroScreen;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Net;

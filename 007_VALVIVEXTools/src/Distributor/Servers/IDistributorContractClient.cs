@@ -1,9 +1,7 @@
 using valvivex.lib;
-using valvivex.lib.Communication;
 using valvivex.lib.Distributor;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
-using VALVIVEX.Tools.Distributor.Enums;
 
 namespace VALVIVEX.Tools.Distributor.Servers
 {

@@ -3,6 +3,18 @@ using VALVIVEX.Tools.Log.EventReporting.Abstracts;
 namespace VALVIVEX.Tools.Providers.Abstracts
 {
     /// <summary>
+    /// One selector value is shared by the compositor and decomposer providers.
+    /// </summary>
+    public enum CompositionType
+    {
+        Undefined = 0,
+        Default = 1,
+        KeyNameFormat = 2,
+        CachedFileName = 3,
+        JsonFormat = 4
+    }
+
+    /// <summary>
     /// Contract for resolving a compositor by composition type.
     /// </summary>
     public interface ICompositorProvider: IProvider

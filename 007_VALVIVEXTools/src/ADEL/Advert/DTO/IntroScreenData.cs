@@ -1,6 +1,5 @@
 using valvivex.lib.Adel;
 using VALVIVEX.Tools.Helpers;
-using VALVIVEX.Tools.Logger;
 using System;
 using System.ComponentModel;
 using System.Diagnostics;

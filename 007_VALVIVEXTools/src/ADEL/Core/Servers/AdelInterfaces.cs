@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Security.Cryptography.X509Certificates;
 using System.Xml.Serialization;
-using VALVIVEX.Tools.ADEL.Core.Log;
 using valvivex.lib.service;
 using System.Runtime.InteropServices;
 using System.Collections;

@@ -12,7 +12,7 @@ namespace VALVIVEX.Tools.ADEL.Core.Servers
 {
     [ComVisible(false)]
     [Description("Definice uživatelské konfigurace pro připojení na VALVIVEX Adel.")]
-    class CustomContract : IAdelContract, valvivex.lib.Adel.IAdelContractClient
+    class CustomContract : IAdelContract, IAdelContractClient
     {
 
         #region IAdelContract
@@ -27,7 +27,7 @@ namespace VALVIVEX.Tools.ADEL.Core.Servers
         private string token;
         #endregion
 
-        #region valvivex.lib.Adel.IAdelContractClient
+        #region IAdelContractClient
         private AutetificationWrapper _autetification;
         public AutetificationWrapper Autentification
         {
@@ -64,7 +64,7 @@ namespace VALVIVEX.Tools.ADEL.Core.Servers
         }
         #endregion
 
-        #region valvivex.lib.Adel.IAdelContract
+        #region IAdelContract
         public IAdelContract GetContract(string token, string aisType, string aisUrl, string serverName, string serverPort)
         {
             string scheme = "https";

@@ -6,7 +6,7 @@ namespace VALVIVEX.Tools.ADEL.Core.Servers
 {
     [ComVisible(false)]
     [Description("Přímé připojení na produkční server VALVIVEX ADEL.")]
-    class ProductionContract : IAdelContract, valvivex.lib.Adel.IAdelContractClient
+    class ProductionContract : IAdelContract, IAdelContractClient
     {
 
         #region IAdelContract
@@ -21,9 +21,9 @@ namespace VALVIVEX.Tools.ADEL.Core.Servers
         private string token;
         #endregion
 
-        #region valvivex.lib.Adel.IAdelContractClient
-        private valvivex.lib.Adel.AutetificationWrapper _autetification;
-        public valvivex.lib.Adel.AutetificationWrapper Autentification
+        #region IAdelContractClient
+        private AutetificationWrapper _autetification;
+        public AutetificationWrapper Autentification
         {
             get
             {
@@ -31,18 +31,18 @@ namespace VALVIVEX.Tools.ADEL.Core.Servers
                 // do not affect an existing wrapper.
                 if (_autetification == null)
                 {
-                    _autetification = new valvivex.lib.Adel.AutetificationWrapper();
+                    _autetification = new AutetificationWrapper();
                     // Bearer is used only with a valid token and token authentication enabled in
                     // ConfigContract; otherwise fixed basic credentials apply.
                     if (_autetification.IsTokenValid(token) && ConfigContract.AutentificationViaToken)
                     {
-                        _autetification.AutentificateMethod = valvivex.lib.Adel.AutentificateMethod.Bearer;
+                        _autetification.AutentificateMethod = AutentificateMethod.Bearer;
                         _autetification.Credentials = token;
                         _autetification.Token = token;
                     }
                     else
                     {
-                        _autetification.AutentificateMethod = valvivex.lib.Adel.AutentificateMethod.basic;
+                        _autetification.AutentificateMethod = AutentificateMethod.basic;
                         _autetification.Credentials = "<BASIC_CREDENTIALS>";
                         _autetification.Token = null;
                     }
@@ -61,12 +61,12 @@ namespace VALVIVEX.Tools.ADEL.Core.Servers
         }
         #endregion
 
-        #region valvivex.lib.Adel.IAdelContract
+        #region IAdelContract
 
         /// <summary>
         /// The server name and port arguments are ignored; they always come from ConfigContract.
         /// </summary>
-        public valvivex.lib.Adel.IAdelContract GetContract(string token, string aisType, string aisUrl, string serverName, string serverPort)
+        public IAdelContract GetContract(string token, string aisType, string aisUrl, string serverName, string serverPort)
         {
             this.token = token;
 

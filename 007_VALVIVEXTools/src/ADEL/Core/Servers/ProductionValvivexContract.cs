@@ -6,7 +6,7 @@ namespace VALVIVEX.Tools.ADEL.Core.Servers
 {
     [ComVisible(false)]
     [Description("Připojení na produkční server VALVIVEX ADEL přes VALVIVEX Server.")]
-    class ProductionValvivexContract : IAdelContract, valvivex.lib.Adel.IAdelContractClient
+    class ProductionValvivexContract : IAdelContract, IAdelContractClient
     {
 
         #region IAdelContract
@@ -21,25 +21,25 @@ namespace VALVIVEX.Tools.ADEL.Core.Servers
         private string token;
         #endregion
 
-        #region valvivex.lib.Adel.IAdelContractClient
-        private valvivex.lib.Adel.AutetificationWrapper _autetification;
-        public valvivex.lib.Adel.AutetificationWrapper Autentification
+        #region IAdelContractClient
+        private AutetificationWrapper _autetification;
+        public AutetificationWrapper Autentification
         {
             get
             {
                 if (_autetification == null)
                 {
-                    _autetification = new valvivex.lib.Adel.AutetificationWrapper();
+                    _autetification = new AutetificationWrapper();
                     // Without a valid token, basic authentication is used with empty credentials.
                     if (_autetification.IsTokenValid(token))
                     {
-                        _autetification.AutentificateMethod = valvivex.lib.Adel.AutentificateMethod.Bearer;
+                        _autetification.AutentificateMethod = AutentificateMethod.Bearer;
                         _autetification.Credentials = token;
                         _autetification.Token = token;
                     }
                     else
                     {
-                        _autetification.AutentificateMethod = valvivex.lib.Adel.AutentificateMethod.basic;
+                        _autetification.AutentificateMethod = AutentificateMethod.basic;
                         _autetification.Credentials = "";
                         _autetification.Token = null;
                     }
@@ -58,8 +58,8 @@ namespace VALVIVEX.Tools.ADEL.Core.Servers
         public IDictionary<string, string> Headers { get; private set; } = new Dictionary<string, string>();
         #endregion
 
-        #region valvivex.lib.Adel.IAdelContract
-        public valvivex.lib.Adel.IAdelContract GetContract(string token, string aisType, string aisUrl, string serverName, string serverPort)
+        #region IAdelContract
+        public IAdelContract GetContract(string token, string aisType, string aisUrl, string serverName, string serverPort)
         {
             this.token = token;
             AisType = aisType;

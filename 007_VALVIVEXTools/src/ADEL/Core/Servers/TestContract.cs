@@ -7,7 +7,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Security.Cryptography;
 using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib.Zip;
-using VALVIVEX.Tools.Common;
 
 namespace VALVIVEX.Tools.ADEL.Core.Servers
 {

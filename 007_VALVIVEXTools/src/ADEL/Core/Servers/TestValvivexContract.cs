@@ -8,7 +8,6 @@ using System.Xml.Linq;
 using System.Security.Cryptography;
 using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib.Zip;
-using VALVIVEX.Tools.Common;
 
 namespace VALVIVEX.Tools.ADEL.Core.Servers
 {

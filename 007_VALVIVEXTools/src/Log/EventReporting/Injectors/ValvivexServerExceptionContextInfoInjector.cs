@@ -1,6 +1,7 @@
 using System;
 using VALVIVEX.Tools.Log.EventReporting.Analyzers;
 using VALVIVEX.Tools.Log.EventReporting.Model;
+using VALVIVEX.Tools.Log.EventReporting.Abstracts;
 
 namespace VALVIVEX.Tools.Log.EventReporting.Injectors
 {
