@@ -3,7 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
+using Org.BouncyCastle.Asn1;
+using Org.BouncyCastle.Asn1.Cms;
+using Org.BouncyCastle.Asn1.Pkcs;
 using Org.BouncyCastle.Asn1.X509;
+using Org.BouncyCastle.Crypto.Encodings;
+using Org.BouncyCastle.Crypto.Engines;
 using Org.BouncyCastle.Cms;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Generators;
@@ -138,7 +143,7 @@ namespace VALVIVEX.Tools.Alcatraz
             {
                 var pemObject = new Org.BouncyCastle.Utilities.IO.Pem.PemReader(reader).ReadPemObject()
                     ?? throw new ArgumentException("The text holds no private key.", nameof(pem));
-                var info = Org.BouncyCastle.Asn1.Pkcs.EncryptedPrivateKeyInfo.GetInstance(pemObject.Content);
+                var info = Org.BouncyCastle.Asn1.Pkcs.EncryptedPrivateKeyInfo.GetInstance(Asn1Object.FromByteArray(pemObject.Content));
                 return PrivateKeyFactory.DecryptKey(password.ToCharArray(), info);
             }
         }
@@ -149,7 +154,7 @@ namespace VALVIVEX.Tools.Alcatraz
 
         /// <summary>
         /// The data as CMS enveloped data (AES-256-CBC) in PEM, readable by each public key's private key and,
-        /// when a password is given, by the password (PBKDF2 and AES key wrap).
+        /// when a password is given, by the password (PBKDF2 and the RFC 3211 AES-CBC key wrap).
         /// </summary>
         public static string PemEncryptData(AsymmetricKeyParameter[] publicKeys, string password, byte[] data,
             string contentEncryptionOid, string keyWrapOid, byte[] salt, int? iterationCount)
@@ -159,11 +164,11 @@ namespace VALVIVEX.Tools.Alcatraz
 
             var generator = new CmsEnvelopedDataGenerator(Random);
             foreach (var key in publicKeys ?? new AsymmetricKeyParameter[0])
-                generator.AddKeyTransRecipient(key, SubjectKeyId(key));
+                generator.AddRecipientInfoGenerator(new RsaKeyTransRecipient(key, SubjectKeyId(key)));
             if (!string.IsNullOrEmpty(password))
             {
                 var pbeKey = new Pkcs5Scheme2Utf8PbeKey(password.ToCharArray(), salt ?? GenerateRandom(16), iterationCount ?? PbeIterationCount);
-                generator.AddPasswordRecipient(pbeKey, keyWrapOid ?? CmsEnvelopedGenerator.Aes256Wrap);
+                generator.AddPasswordRecipient(pbeKey, keyWrapOid ?? CmsEnvelopedGenerator.Aes256Cbc);
             }
             var enveloped = generator.Generate(new CmsProcessableByteArray(data), contentEncryptionOid ?? CmsEnvelopedGenerator.Aes256Cbc);
             return WritePem(new PemObject(CmsPemType, enveloped.GetEncoded()));
@@ -209,10 +214,39 @@ namespace VALVIVEX.Tools.Alcatraz
 
         private static byte[] SubjectKeyId(AsymmetricKeyParameter publicKey)
         {
-            return new SubjectKeyIdentifier(SubjectPublicKeyInfoFactory.CreateSubjectPublicKeyInfo(publicKey)).GetKeyIdentifier();
+            // The SHA-1 of the public key bits, as RFC 5280 derives a subject key identifier.
+            return DigestUtilities.CalculateDigest("SHA-1", SubjectPublicKeyInfoFactory.CreateSubjectPublicKeyInfo(publicKey).PublicKeyData.GetBytes());
         }
 
         #endregion
+
+        /// <summary>
+        /// A key-transport recipient named by its subject key identifier: the content key encrypted with the
+        /// recipient's RSA public key (PKCS#1 v1.5), as CMS rsaEncryption.
+        /// </summary>
+        private sealed class RsaKeyTransRecipient : RecipientInfoGenerator
+        {
+            private readonly AsymmetricKeyParameter publicKey;
+            private readonly byte[] subjectKeyId;
+
+            public RsaKeyTransRecipient(AsymmetricKeyParameter publicKey, byte[] subjectKeyId)
+            {
+                this.publicKey = publicKey;
+                this.subjectKeyId = subjectKeyId;
+            }
+
+            public RecipientInfo Generate(KeyParameter contentEncryptionKey, SecureRandom random)
+            {
+                var rsa = new Pkcs1Encoding(new RsaEngine());
+                rsa.Init(true, new ParametersWithRandom(publicKey, random));
+                byte[] key = contentEncryptionKey.GetKey();
+                byte[] wrapped = rsa.ProcessBlock(key, 0, key.Length);
+                return new RecipientInfo(new KeyTransRecipientInfo(
+                    new RecipientIdentifier(new DerOctetString(subjectKeyId)),
+                    new AlgorithmIdentifier(PkcsObjectIdentifiers.RsaEncryption, DerNull.Instance),
+                    new DerOctetString(wrapped)));
+            }
+        }
 
         private static string WritePem(PemObjectGenerator pemObject)
         {
