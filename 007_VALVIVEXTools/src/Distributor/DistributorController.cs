@@ -16,7 +16,7 @@ namespace VALVIVEX.Tools.Distributor
     /// </summary>
     [Description("Třída zprostředkuje služby pro získání verzí a souborů z Distributora."), ComVisible(true)]
     [Guid("CA50B080-7B95-437A-8E54-93D53A468AEA")]
-    internal class DistributorController : IDistributor
+    internal class DistributorController : IDistributorClient_v1
     {
 #pragma warning disable SCS0018, SCS0028, S4426, SCS0005
         /// <summary>

@@ -10,9 +10,9 @@ namespace VALVIVEX.Tools.Distributor
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// Lists the versions of a product on the distributor: posts the product's filters to
-    /// "{modul}/version-list?code={productCode}" of the contract's server and builds the items from the
-    /// JSON array it answers.
+    /// Lists the versions of a product on the distributor: posts one filter object (the product code as
+    /// "code", merged with each parameter's JSON: code, version, history, diff) to "{modul}/versions" of the
+    /// contract's server and builds the items from the JSON array it answers.
     /// </summary>
     [Description("Třída pro získání seznamu verzí z Distributora."), ComVisible(false)]
     internal class DistributorVersionService : IDisposable
@@ -32,13 +32,15 @@ namespace VALVIVEX.Tools.Distributor
 
         public Dictionary<Guid, IDistributorItem> GetVersions(string productCode, params IDistributorListOfVersionParam[] paramFilter)
         {
-            var filter = new JArray();
+            var filter = new JObject();
+            if (!string.IsNullOrEmpty(productCode))
+                filter["code"] = productCode;
             foreach (var param in paramFilter ?? new IDistributorListOfVersionParam[0])
-                filter.Add(param.ToJsonToken());
+                filter.Merge(param.ToJsonToken());
 
             var corePath = core.ServerScheme + "://" + core.ServerName + ":" + core.ServerPort + "/" + core.Modul + "/";
             string answer = serverInvoker.ServerInvoker.Invoke(ServerWithRecovery.Cgmserver, corePath,
-                "version-list?code=" + Uri.EscapeDataString(productCode ?? string.Empty), filter.ToString(Formatting.None));
+                "versions", filter.ToString(Formatting.None));
 
             var token = string.IsNullOrWhiteSpace(answer) ? new JArray() : JToken.Parse(answer);
             var list = token as JArray ?? (JArray)token["versions"] ?? new JArray();
