@@ -229,7 +229,8 @@ namespace VALVIVEX.Tools.Gdpr
                 httpBindingElement.KeepAliveEnabled = true;
             }
 
-            string ebookingUrl = WS_ENDPOINT_URL;
+            // The setting "gdprUrl" points the client at another agreements server.
+            string ebookingUrl = ConfigurationManager.AppSettings["gdprUrl"] ?? WS_ENDPOINT_URL;
             Trace.WriteLine(String.Format("ebookingUrl: {0}", ebookingUrl));
             EndpointAddress endpointAddress = new EndpointAddress(new Uri(ebookingUrl));
 
