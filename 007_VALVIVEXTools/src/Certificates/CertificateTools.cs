@@ -71,7 +71,7 @@ namespace VALVIVEX.Tools.Certificates
             try
             {
                 // Without a store name this opens the CurrentUser "My" (personal) store.
-                store = new X509Store(StoreLocation.CurrentUser);
+                store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
                 store.Open(OpenFlags.ReadWrite);
 
                 store.Add(certificate.InnerCertificate);
@@ -94,7 +94,7 @@ namespace VALVIVEX.Tools.Certificates
             X509Store store = null;
             try
             {
-                store = new X509Store(StoreLocation.CurrentUser);
+                store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
                 store.Open(OpenFlags.ReadWrite);
 
                 // The first match is removed and the loop stops, so duplicate certificates leave
@@ -125,7 +125,7 @@ namespace VALVIVEX.Tools.Certificates
             X509Store store = null;
             try
             {
-                store = new X509Store(StoreLocation.CurrentUser);
+                store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
                 store.Open(OpenFlags.ReadOnly);
 
                 // Each wrapper holds the certificate object the store returned; those stay usable
@@ -264,7 +264,7 @@ namespace VALVIVEX.Tools.Certificates
             X509Store store = null;
             try
             {
-                store = new X509Store(StoreLocation.CurrentUser);
+                store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
                 store.Open(OpenFlags.ReadOnly);
 
                 foreach (var c in store.Certificates)

@@ -1,0 +1,79 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography.X509Certificates;
+using valvivex.lib;
+using valvivex.lib.Certificates;
+using VALVIVEX.Tools.Certificates;
+using Xunit;
+
+namespace Tools.Tests
+{
+    // J4: certificates: tools, the local repository the factory creates, the personal store, and the UI's choice.
+    public class CertificatesTests
+    {
+        /// <summary>A self-signed certificate with its key as PKCS#12 (openssl), and the certificate alone as DER.</summary>
+        internal static (byte[] pfx, byte[] der) MakeCertificate(string subject, string password)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "cert-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                Run($"req -x509 -newkey rsa:2048 -nodes -days 30 -subj \"/CN={subject}\" -keyout \"{dir}/k.pem\" -out \"{dir}/c.pem\"");
+                Run($"pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -inkey \"{dir}/k.pem\" -in \"{dir}/c.pem\" -passout pass:{password} -out \"{dir}/c.pfx\"");
+                Run($"x509 -in \"{dir}/c.pem\" -outform DER -out \"{dir}/c.cer\"");
+                return (File.ReadAllBytes(Path.Combine(dir, "c.pfx")), File.ReadAllBytes(Path.Combine(dir, "c.cer")));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        private static void Run(string arguments)
+        {
+            using (var p = Process.Start(new ProcessStartInfo("openssl", arguments) { UseShellExecute = false, RedirectStandardError = true }))
+            {
+                p.StandardError.ReadToEnd();
+                p.WaitForExit();
+                Assert.Equal(0, p.ExitCode);
+            }
+        }
+
+        [Fact]
+        public void LocalRepositoryImportsListsAndTheStoreFindsAndRemoves()
+        {
+            var (pfx, der) = MakeCertificate("Lekar Test EZCA " + Guid.NewGuid().ToString("N").Substring(0, 8), "heslo");
+            var factory = new ValvivexContainer().Resolve<ICertificateRepositoryFactory2>();
+            var tools = new CertificateTools();
+            Certificate certificate = tools.CertificateFromByteArray(der);
+            Assert.Equal(der, tools.CertificateToByteArray(certificate));
+            var info = tools.CreateCertificateInfo(certificate.Issuer, certificate.SerialNumber);
+            try
+            {
+                var report = factory.CreateLocalCertificateRepository(0, "UzisCertificate").ImportCertificate(pfx, "heslo");
+                Assert.Equal(Environment.UserName, report.UserName);
+
+                var listed = factory.CreateLocalCertificateRepository(0, "UzisCertificate").LoadServerCertificates(null);
+                Assert.Single(listed, c => c.Thumbprint == certificate.Thumbprint);
+                Assert.DoesNotContain(factory.CreateLocalCertificateRepository(0, "SuklPersonalQulifiedCertificate").LoadServerCertificates(null),
+                    c => c.Thumbprint == certificate.Thumbprint);
+
+                Assert.NotNull(tools.FindCertificateInPersonalStore(info));
+                var ui = new ValvivexContainer().Resolve<IValvivexCertificateUI2>();
+                var selector = ui.LoadCertificateSelector(ui.SaveCertificateSelector(new VALVIVEX.Tools.UI.Certificates.CertificateSelector { Thumbprint = certificate.Thumbprint }));
+                // Mono's store keeps no private keys, so the choice lists certificates without one too.
+                var settings = ui.CreateCertificateFormSettings();
+                settings.ShowCertificatesWithoutPrivateKey = true;
+                var chosen = ui.SelectCertificateFromRepository(IntPtr.Zero, settings, selector, factory.CreateLocalCertificateRepository(0, "UNDEFINED"), "Certifikát");
+                Assert.Equal(certificate.Thumbprint, chosen.Thumbprint);
+            }
+            finally
+            {
+                tools.RemoveCertificateFromPersonalStore(info);
+            }
+            Assert.Null(tools.FindCertificateInPersonalStore(info));
+        }
+    }
+}
