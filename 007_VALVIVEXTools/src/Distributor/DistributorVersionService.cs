@@ -10,9 +10,9 @@ namespace VALVIVEX.Tools.Distributor
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// Lists the versions of a product on the distributor: posts one filter object (the product code as
-    /// "code", merged with each parameter's JSON: code, version, history, diff) to "{modul}/versions" of the
-    /// contract's server and builds the items from the JSON array it answers.
+    /// Lists the versions of a product's resources on the distributor: posts one filter object (the product
+    /// code as "product", merged with each parameter's JSON: code, version, history, diff) to
+    /// "{modul}/versions" of the contract's server and builds the items from the JSON array it answers.
     /// </summary>
     [Description("Třída pro získání seznamu verzí z Distributora."), ComVisible(false)]
     internal class DistributorVersionService : IDisposable
@@ -34,7 +34,7 @@ namespace VALVIVEX.Tools.Distributor
         {
             var filter = new JObject();
             if (!string.IsNullOrEmpty(productCode))
-                filter["code"] = productCode;
+                filter["product"] = productCode;
             foreach (var param in paramFilter ?? new IDistributorListOfVersionParam[0])
                 filter.Merge(param.ToJsonToken());
 
