@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using System.Data.SQLite;
+using System.Text;
+using VALVIVEX.Tools.ADEL;
+using Xunit;
+
+namespace Tools.Tests
+{
+    // J1: ADEL ads through AdelComStarter.
+    public class AdelTests
+    {
+        /// <summary>A local ad store (advert.db3) holding the given files.</summary>
+        internal static string MakeAdStore(params (string name, string text)[] files)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "adstore-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            using (var connection = new SQLiteConnection { ConnectionString = "Data Source=" + Path.Combine(folder, "advert.db3") })
+            {
+                connection.Open();
+                using (var command = connection.CreateCommand())
+                {
+                    command.CommandText = "CREATE TABLE files(name TEXT PRIMARY KEY, data BLOB)";
+                    command.ExecuteNonQuery();
+                }
+                foreach (var (name, text) in files)
+                    using (var command = connection.CreateCommand())
+                    {
+                        command.CommandText = "INSERT INTO files(name, data) VALUES (@name, @data)";
+                        var n = command.CreateParameter(); n.ParameterName = "@name"; n.Value = name; command.Parameters.Add(n);
+                        var d = command.CreateParameter(); d.ParameterName = "@data"; d.Value = Encoding.UTF8.GetBytes(text); command.Parameters.Add(d);
+                        command.ExecuteNonQuery();
+                    }
+            }
+            return folder;
+        }
+
+        private const string IntroScreens =
+            "<intro_screens>" +
+            "<intro_screen bannerLink=\"jaro.png\" campaignId=\"K-1\"><valid from=\"2026-01-01\" to=\"2026-03-31\"/><ais value=\"ALL\"/><specialtycode value=\"001\"/></intro_screen>" +
+            "<intro_screen bannerLink=\"zubar.png\" campaignId=\"K-2\"><valid from=\"2026-01-01\" to=\"2026-12-31\"/><ais value=\"PCDENT\"/><specialtycode value=\"014\"/></intro_screen>" +
+            "</intro_screens>";
+
+        [Fact]
+        public void IntroScreenIsDrawnFromTheLocalAdStore()
+        {
+            string store = MakeAdStore(("intro_screens.xml", IntroScreens), ("jaro.png", "banner"), ("buttons/ok.png", "button"));
+            try
+            {
+                var starter = new AdelComStarter();
+                try
+                {
+                    string Request(string ais, string specialty, string day) =>
+                        $"<request><config><serverid>0</serverid></config><data><ais>{ais}</ais><specialtycode>{specialty}</specialtycode>" +
+                        $"<advertdbfolder>{store}</advertdbfolder><displayedforday>{day}</displayedforday></data></request>";
+
+                    Assert.Equal("jaro.png|K-1", starter.GetIntroScreenStr(Request("PCDOKTOR", "001", "2026-02-10T08:00:00")));
+                    Assert.Equal("zubar.png|K-2", starter.GetIntroScreenStr(Request("PCDENT", "014", "2026-06-10T08:00:00")));
+                    Assert.Equal("", starter.GetIntroScreenStr(Request("PCDOKTOR", "001", "2026-06-10T08:00:00")));
+
+                    string files = starter.GetFilesFromAdvert(store, "intro_screens.xml", "*.png");
+                    Assert.True(File.Exists(Path.Combine(files, "jaro.png")));
+                    Assert.False(File.Exists(Path.Combine(files, "buttons", "ok.png")));
+                }
+                finally
+                {
+                    starter.Dispose();
+                }
+            }
+            finally
+            {
+                Directory.Delete(store, true);
+            }
+        }
+    }
+}
