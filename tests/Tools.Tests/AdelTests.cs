@@ -8,8 +8,64 @@ using Xunit;
 namespace Tools.Tests
 {
     // J1: ADEL ads through AdelComStarter.
-    public class AdelTests
+    public class AdelTests : IClassFixture<AdelTests.CustomAdelServer>
     {
+        /// <summary>The custom ADEL server (id 0) that the test settings point at, with one campaign.</summary>
+        public sealed class CustomAdelServer : IDisposable
+        {
+            public readonly string Data = Path.Combine(Path.GetTempPath(), "adel-" + Guid.NewGuid().ToString("N"));
+            private readonly System.Net.HttpListener listener;
+
+            public CustomAdelServer()
+            {
+                Directory.CreateDirectory(Data);
+                File.WriteAllText(Path.Combine(Data, "campaigns.json"),
+                    "[{\"campaignId\":\"K-7\",\"campaignLabel\":\"chripka\",\"placementCode\":\"RECEPT\",\"bannerLink\":\"chripka.png\"}]");
+                listener = AdelServer.Program.Start(12347, Data);
+            }
+
+            public void Dispose()
+            {
+                listener.Stop();
+                Directory.Delete(Data, true);
+            }
+        }
+
+        private readonly CustomAdelServer server;
+
+        public AdelTests(CustomAdelServer server)
+        {
+            this.server = server;
+        }
+
+        private const string Config = "<config><serverid>0</serverid><aistype>PCDOKTOR</aistype><token>t</token></config>";
+
+        [Fact]
+        public void CustomServerAnswersHealthCampaignParametersAndKeepsClicks()
+        {
+            var starter = new AdelComStarter();
+            try
+            {
+                Assert.True(starter.TestServiceStr($"<request>{Config}</request>", out string health));
+                Assert.Contains("UP", health);
+
+                string uuid = starter.ParametryKampaneAsycStr($"<request>{Config}<data><ais>PCDOKTOR</ais><specialtyCode>001</specialtyCode><placementCode>RECEPT</placementCode><userId>u1</userId></data></request>");
+                string parameters = null;
+                for (int i = 0; i < 100 && !starter.PickupMessageStr(uuid, out parameters); i++)
+                    System.Threading.Thread.Sleep(100);
+                Assert.Contains("K-7", parameters);
+
+                Assert.True(starter.SendInformaceOKliknutiStr($"<request>{Config}<data><campaignId>K-7</campaignId><userId>u1</userId></data></request>"));
+                string clicks = Path.Combine(server.Data, "clicks.jsonl");
+                for (int i = 0; i < 100 && !File.Exists(clicks); i++)
+                    System.Threading.Thread.Sleep(100);
+                Assert.Contains("K-7", File.ReadAllText(clicks));
+            }
+            finally
+            {
+                starter.Dispose();
+            }
+        }
         /// <summary>A local ad store (advert.db3) holding the given files.</summary>
         internal static string MakeAdStore(params (string name, string text)[] files)
         {
