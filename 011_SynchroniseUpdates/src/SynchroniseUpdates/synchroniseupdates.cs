@@ -6,7 +6,6 @@ using System.Linq;
 using System.Xml;
 
 using valvivex.lib;
-using valvivex.lib.synchroniseupdates;
 using valvivex.serverupdatelib;
 using ICSharpCode.SharpZipLib.Zip;
 using SharpBits.Base;

@@ -9,6 +9,14 @@ namespace Dialog.Win32
 	public class Msi
 	{
 		/// <summary>
+		/// Return values of MsiGetComponentPath and the buffer-too-small code, as the callers test them.
+		/// </summary>
+		public const int INSTALLSTATE_LOCAL = (int)INSTALLSTATE.INSTALLSTATE_LOCAL;
+		public const int INSTALLSTATE_SOURCE = (int)INSTALLSTATE.INSTALLSTATE_SOURCE;
+		public const int INSTALLSTATE_DEFAULT = (int)INSTALLSTATE.INSTALLSTATE_DEFAULT;
+		public const int ERROR_MORE_DATA = 234;
+
+		/// <summary>
 		/// These are Windows Installer error codes, used to name failures in check and checkSql.
 		/// ERROR_UNKNOWN (-1) is only a fallback label.
 		/// </summary>
@@ -175,7 +183,7 @@ namespace Dialog.Win32
 	    /// pcchValueBuf holds the buffer size going in and the value length coming out.
 	    /// </summary>
 	    [DllImport("msi", EntryPoint = "MsiGetProductInfo")]
-	    public static extern int MsiGetProductInfo(
+	    public static extern uint MsiGetProductInfo(
 			String szProduct,
 			String szProperty,
 			StringBuilder lpValueBuf,
@@ -257,14 +265,14 @@ namespace Dialog.Win32
 	    public static extern int MsiGetSummaryInformation(IntPtr hDatabase, 
 													      string szDatabasePath, 
 													      int uiUpdateCount, 
-													      ref IntPtr phSummaryInfo);
+													      out IntPtr phSummaryInfo);
 
 	    [DllImport("msi", EntryPoint = "MsiSummaryInfoGetProperty")]
 	    public static extern int MsiSummaryInfoGetProperty(IntPtr hSummaryInfo, 
 														   int uiProperty, 
-														   ref int puiDataType,
-														   ref int piValue, 
-														   ref FILETIME pftValue, 
+														   out int puiDataType,
+														   out int piValue, 
+														   out FILETIME pftValue, 
 														   StringBuilder szValueBuf, 
 														   ref int pcchValueBuf);
 

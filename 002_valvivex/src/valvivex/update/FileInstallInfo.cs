@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using Dialog.Win32;
-using Dialog.Win32.Msi;
+using static Dialog.Win32.Msi;
 using Trace = System.Diagnostics.Trace;
 
 namespace valvivex.update
@@ -255,11 +255,5 @@ namespace valvivex.update
         private string serverVersion;
         private string upgradeCode;
         private string version;
-    }
-
-    public enum InstallType
-    {
-        I, 
-        H
     }
 }

@@ -1,5 +1,4 @@
 using valvivex.constants;
-using valvivex.cs;
 using System;
 using System.CodeDom;
 using System.IO;

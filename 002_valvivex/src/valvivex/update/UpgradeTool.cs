@@ -18,7 +18,7 @@ namespace valvivex.update
     /// <summary>
     /// Rozhravi tool pro instalaci aktualizaci
     /// </summary>
-    public class UpgradeTool : IUpgradeTool
+    public class UpgradeTool : IUpgradeTool, IServerUpdatsRemotely
     {
         private readonly string KBNAME = "KB2918614";
 
@@ -615,6 +615,30 @@ namespace valvivex.update
                 throw;
             }
             return result;
+        }
+
+        /// <summary>
+        /// Asks the server for its downloaded server packages and installs them there, showing
+        /// the install progress screen while the server installs them one by one.
+        /// </summary>
+        public void GetServerUpdatesRemotely(string serial, string servername, string serverport)
+        {
+            RemoteServerUrl remoteServerUrl = new RemoteServerUrl(servername, serverport);
+            XmlDocument request = new XmlDocument();
+            XmlElement requestEl = request.CreateElement("serverUpdates");
+            requestEl.SetAttribute("serial", serial);
+            request.AppendChild(requestEl);
+
+            XmlElement serverPartUpdates = RemoteServerUrl.invokeWebMethod(requestEl, remoteServerUrl.GetServerUpdatesUrl);
+            XmlNodeList updates = serverPartUpdates == null ? null : serverPartUpdates.SelectNodes("updateInfo");
+            Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|GetServerUpdatesRemotely|{1}|{2}", ssIntf.DisplayName, DateTime.Now.ToString("o"), updates == null ? 0 : updates.Count));
+            if (updates != null && updates.Count > 0)
+            {
+                using (var progress = new progressbarServerupdates.Form1(updates, remoteServerUrl))
+                {
+                    progress.ShowDialog();
+                }
+            }
         }
 
         /// <summary>
