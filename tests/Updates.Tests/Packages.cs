@@ -28,7 +28,7 @@ namespace Updates.Tests
             string summary = string.Format(
                 "<summaryInfo><productCode>{0}</productCode><installType>{1}</installType><lastSaveDateString>{2}</lastSaveDateString>" +
                 "<revision>{{{3}}}</revision><productVersion>3.2.0.1</productVersion><hotfixDescription>{4}</hotfixDescription>{5}" +
-                "<misMsiInstall>1</misMsiInstall><changesXml/></summaryInfo>",
+                "<misMsiInstall>1</misMsiInstall><upgradeCode>{{00000000-0000-0000-0000-0000000000AA}}</upgradeCode><changesXml/></summaryInfo>",
                 productCode, installType, lastSave, Guid.NewGuid().ToString().ToUpper(), file,
                 hotfixName == null ? "" : "<hotfixName>" + hotfixName + "</hotfixName>");
             using (var zip = new ZipOutputStream(File.Create(path)))
@@ -40,6 +40,18 @@ namespace Updates.Tests
                 zip.CloseEntry();
             }
             return path;
+        }
+
+        public const string CGMCLIENT = "{3ED5E236-8C33-44A9-8A5E-64780464A80E}";
+
+        /// <summary>Installs products for the msi.dll stand-in: code and install folder pairs.</summary>
+        public static void InstallProducts(params string[] codeAndFolder)
+        {
+            string list = Path.Combine(TempDir(), "products.txt");
+            using (var w = new StreamWriter(list))
+                for (int i = 0; i < codeAndFolder.Length; i += 2)
+                    w.WriteLine("{0} InstallLocation={1}", codeAndFolder[i], codeAndFolder[i + 1]);
+            Environment.SetEnvironmentVariable("VALVIVEX_MSI_PRODUCTS", list);
         }
 
         public static int FreePort()

@@ -1,0 +1,89 @@
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Xml;
+using valvivex.lib;
+using valvivex.update;
+using Xunit;
+using static Updates.Tests.Packages;
+
+namespace Updates.Tests
+{
+    public class ServerPartsTests
+    {
+        private static XmlDocument UpdateList(string url, string serial, string key)
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml(Encoding.UTF8.GetString(WebPackages.rawWebRequest(url + "upgrade/upgrade.php", serial, key)));
+            return doc;
+        }
+
+        [Fact]
+        public void MedicalNetUpgradeGivesItsHotfixesAndTheNewerClientBuild()
+        {
+            string server = TempDir(), client = TempDir(), folder = TempDir();
+            InstallProducts(CGMSERVER, server, CGMCLIENT, client);
+            Directory.CreateDirectory(Path.Combine(server, "data", "medical-net", "License"));
+            Directory.CreateDirectory(Path.Combine(server, "data", "medical-net", "workingdata"));
+            File.WriteAllText(Path.Combine(server, "data", "medical-net", "License", "license.xml"), "<MedicalNet><InstallationId>MBX77.node</InstallationId></MedicalNet>");
+            File.WriteAllText(Path.Combine(server, "data", "medical-net", "workingdata", "ParticipantDirectory.xml"),
+                "<Participants><Participant><MailAddress>mbx77@net.example</MailAddress></Participant></Participants>");
+            string packages = Path.Combine(folder, "packages", "mn");
+            Mxx(packages, "mnfix.mxx", MEDICAL, "H", "20200101120000", "mnfix");
+            Mxx(packages, "client.mxx", CGMCLIENT, "I", "20200202120000");
+            Mxx(packages, "pcd.mxx", PCDOKTOR, "I", "20200202120000");
+            string url;
+            using (Server(folder, out url, "MN1 K1 " + MEDICAL + "," + CGMCLIENT + "," + PCDOKTOR))
+            {
+                var upgrade = (IMedicalNetUpgrade)new ValvivexContainer().Resolve<IMedicalNetUpgrade>();
+                Assert.True(upgrade.CanApplyUpgrade());
+                Assert.Equal("mbx77", upgrade.GetUserId());
+
+                XmlElement result = upgrade.GetMedicalNetUpgradeXml(UpdateList(url, "MN1", "K1").DocumentElement);
+
+                Assert.Equal(url + "packages/mn/mnfix.mxx", ((XmlElement)result.SelectSingleNode("ServerPartUpdates/updateInfo/hotfixInfo")).GetAttribute("location"));
+                XmlNodeList build = result.SelectNodes("updateInfo/hotfixInfo");
+                Assert.Equal(1, build.Count);
+                Assert.Equal(url + "packages/mn/client.mxx", ((XmlElement)build[0]).GetAttribute("location"));
+            }
+        }
+
+        [Fact]
+        public void ServerUpdatesFromTheContainerKeepOnlyServerProductsOldestFirst()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<hotfixInfoCollection>" +
+                Hotfix(MEDICAL, "20200303000000", "http://u/p/m.mxx") + Hotfix(PCDOKTOR, "20200101000000", "http://u/p/c.mxx") +
+                Hotfix(CGMSERVER, "20200202000000", "http://u/p/s.mxx") + "</hotfixInfoCollection>");
+            var factory = new ValvivexContainer().Resolve<ServerUpdates.IServerUpdatesFactory>();
+
+            XmlElement parts = factory.CreateServerUpdates(doc).GetServerUpdates();
+
+            XmlNodeList locations = parts.SelectNodes("updateInfo/hotfixInfo/@location");
+            Assert.Equal(2, locations.Count);
+            Assert.Equal("http://u/p/s.mxx", locations[0].Value);
+            Assert.Equal("http://u/p/m.mxx", locations[1].Value);
+
+            doc.LoadXml("<hotfixInfoCollection>" + Hotfix(PCDOKTOR, "20200101000000", "http://u/p/c.mxx") + "</hotfixInfoCollection>");
+            Assert.Null(factory.CreateServerUpdates(doc).GetServerUpdates());
+        }
+
+        private static string Hotfix(string productCode, string lastSave, string location)
+        {
+            return string.Format("<hotfixInfo><summaryInfo><productCode>{0}</productCode><installType>I</installType>" +
+                "<lastSaveDateString>{1}</lastSaveDateString><revision>{{R{1}}}</revision><productVersion>1.0</productVersion></summaryInfo>" +
+                "<hotfixFullFileName>{2}</hotfixFullFileName><hotfixSize>10</hotfixSize></hotfixInfo>", productCode, lastSave, location);
+        }
+
+        [Theory]
+        [InlineData("2014.03.13.0917.0005", "2014.03.13.0917.0005", 0)]
+        [InlineData("2014.03.13.0917.0010", "2014.03.13.0917.0009", 1)]
+        [InlineData("2014.3", "2014.03.0", 0)]
+        [InlineData(null, "1.0", -1)]
+        [InlineData("1.0", "", 1)]
+        public void VersionsCompareByNumericParts(string v1, string v2, int sign)
+        {
+            Assert.Equal(sign, System.Math.Sign(VersionComparer.compareVersion(v1, v2)));
+        }
+    }
+}
