@@ -20,7 +20,17 @@ namespace valvivex.serverupdatelib
             InstallLogs,
             ReportFileLogs,
             clientDir,
-            RootDir
+            RootDir,
+            /// <summary>Downloaded packages (the same folder as DocumentRoot).</summary>
+            Update,
+            /// <summary>Update lists of the licences, in its "available" subfolder (as ConfigRoot).</summary>
+            Download,
+            /// <summary>Same as Download.</summary>
+            updates,
+            /// <summary>Install folder of the server, holding its deploy.xml (as RootDir).</summary>
+            LOCALCGMSERVERINFO,
+            /// <summary>Client packages of the server modules (as clientDir).</summary>
+            CgmserverUsersideApplication
         };
 
         /// <summary>
@@ -59,12 +69,15 @@ namespace valvivex.serverupdatelib
                 switch (dirType)
                 {
                     case DirType.ConfigRoot:
+                    case DirType.Download:
+                    case DirType.updates:
                         // All other folders are under data under the install directory;
                         // ReportFileLogs lies inside InstallLogs.
                         result = Path.Combine(installpath, @"data\updates");
                         break;
 
                     case DirType.DocumentRoot:
+                    case DirType.Update:
                         result = Path.Combine(installpath, @"data\web\package");
                         break;
 
@@ -76,9 +89,11 @@ namespace valvivex.serverupdatelib
                         break;
 
                     case DirType.clientDir:
+                    case DirType.CgmserverUsersideApplication:
                         result = Path.Combine(installpath, @"data\web\package\client");
                         break;
                     case DirType.RootDir:
+                    case DirType.LOCALCGMSERVERINFO:
                         result = installpath;
                         break;
 
