@@ -2,7 +2,7 @@ using System;
 
 namespace UpdateServer
 {
-    /// <summary>UpdateServer.exe FOLDER [PREFIX]: serves FOLDER until Enter (default prefix http://127.0.0.1:12390/).</summary>
+    /// <summary>UpdateServer.exe FOLDER [PREFIX]: serves FOLDER until Enter (without a console: until killed) (default prefix http://127.0.0.1:12390/).</summary>
     public static class Program
     {
         public static int Main(string[] args)
@@ -16,7 +16,8 @@ namespace UpdateServer
             {
                 server.Start();
                 Console.WriteLine("update server on {0}, folder {1}; Enter stops it", args.Length > 1 ? args[1] : "http://127.0.0.1:12390/", args[0]);
-                Console.ReadLine();
+                if (Console.ReadLine() == null)
+                    System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite); // no console: run until killed
             }
             return 0;
         }
