@@ -12,6 +12,10 @@ namespace feedbackDocument
     public enum OriginEnum
     {
         cgmserver,
-        client
+        client,
+        /// <summary>
+        /// Written by the server core when it answers a client's update request.
+        /// </summary>
+        UPDATED
     }
 }
