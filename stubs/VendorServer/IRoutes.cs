@@ -16,7 +16,7 @@ namespace VendorServer
         /// <summary>
         /// Answers the request; rest is the path after the prefix. Returns false when no route fits
         /// (the program answers 404). What the routes keep, they keep in memory or under the data
-        /// folder the program gives.
+        /// folder the program gives (Program.DataFolder; Http.ReadBody/Reply/DataPath help).
         /// </summary>
         bool Handle(HttpListenerContext context, string rest);
     }
