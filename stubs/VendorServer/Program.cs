@@ -49,27 +49,59 @@ namespace VendorServer
                 }
                 settings[arg.Substring(0, i).TrimStart('-')] = arg.Substring(i + 1);
             }
-            Port = int.Parse(Setting(settings, "port", "12343"));
-            DataFolder = Path.GetFullPath(Setting(settings, "data", "vendor-data"));
-            ServerCore = Setting(settings, "core", "http://127.0.0.1:12385").TrimEnd('/');
+            var listener = Start(int.Parse(Setting(settings, "port", "12343")), Setting(settings, "data", "vendor-data"),
+                Setting(settings, "core", "http://127.0.0.1:12385"));
+            Console.WriteLine("Vendor server stand-in on https://127.0.0.1:{0}/, data in {1}, server core {2}", Port, DataFolder, ServerCore);
+            foreach (var r in routes)
+                Console.WriteLine("  {0} -> {1}", r.Prefix, r.GetType().Name);
+            Serve(listener);
+            return 0;
+        }
+
+        /// <summary>
+        /// Makes the certificate of the port when it is missing (setup-cert.sh beside the program),
+        /// finds the routes and starts listening; Serve(listener) then answers the requests. Tests
+        /// that need the server start it this way, on a thread of their own.
+        /// </summary>
+        public static HttpListener Start(int port, string data, string core)
+        {
+            Port = port;
+            DataFolder = Path.GetFullPath(data);
+            ServerCore = core.TrimEnd('/');
             Directory.CreateDirectory(DataFolder);
+            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "httplistener");
+            if (!File.Exists(Path.Combine(folder, port + ".cer")) || !File.Exists(Path.Combine(folder, port + ".pvk")))
+            {
+                var script = Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "setup-cert.sh");
+                using (var setup = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("sh", $"\"{script}\" {port}") { UseShellExecute = false }))
+                    setup.WaitForExit();
+            }
 
             routes = FindRoutes();
             var listener = new HttpListener();
             // The clients name the server 127.0.0.1 or localhost; both stay on the loopback address.
-            listener.Prefixes.Add(string.Format("https://127.0.0.1:{0}/", Port));
-            listener.Prefixes.Add(string.Format("https://localhost:{0}/", Port));
+            listener.Prefixes.Add(string.Format("https://127.0.0.1:{0}/", port));
+            listener.Prefixes.Add(string.Format("https://localhost:{0}/", port));
             listener.Start();
-            Console.WriteLine("Vendor server stand-in on https://127.0.0.1:{0}/, data in {1}, server core {2}", Port, DataFolder, ServerCore);
-            foreach (var r in routes)
-                Console.WriteLine("  {0} -> {1}", r.Prefix, r.GetType().Name);
+            return listener;
+        }
 
+        /// <summary>Answers the requests until the listener stops, each on a pool thread.</summary>
+        public static void Serve(HttpListener listener)
+        {
             while (listener.IsListening)
             {
-                var context = listener.GetContext();
+                HttpListenerContext context;
+                try
+                {
+                    context = listener.GetContext();
+                }
+                catch (Exception) when (!listener.IsListening)
+                {
+                    return;
+                }
                 ThreadPool.QueueUserWorkItem(_ => Serve(context));
             }
-            return 0;
         }
 
         private static string Setting(Dictionary<string, string> settings, string key, string fallback)
@@ -133,17 +165,16 @@ namespace VendorServer
                 }
             }
             forward.Headers.Add("X-Forwarded-For", request.RemoteEndPoint.Address.ToString());
-            if (request.HasEntityBody)
-            {
-                var body = Http.ReadBody(context);
-                forward.ContentLength = body.Length;
-                using (var stream = forward.GetRequestStream())
-                    stream.Write(body, 0, body.Length);
-            }
-
+            var body = Http.ReadBody(context);
             HttpWebResponse answer;
             try
             {
+                if (request.HasEntityBody)
+                {
+                    forward.ContentLength = body.Length;
+                    using (var stream = forward.GetRequestStream())
+                        stream.Write(body, 0, body.Length);
+                }
                 answer = (HttpWebResponse)forward.GetResponse();
             }
             catch (WebException e) when (e.Response is HttpWebResponse)

@@ -12,7 +12,7 @@ mkdir -p "$dir"
 work="$(mktemp -d)"
 trap 'rm -rf "$work"' EXIT
 openssl req -x509 -newkey rsa:2048 -nodes -sha256 -days 3650 \
-  -subj "/CN=127.0.0.1/O=Vendor server stand-in" \
+  -subj "/CN=127.0.0.1/O=Vendor server stand-in/OU=port $port" \
   -addext "subjectAltName=IP:127.0.0.1,DNS:127.0.0.1,DNS:localhost" \
   -addext "basicConstraints=critical,CA:TRUE" \
   -addext "keyUsage=critical,digitalSignature,keyEncipherment,keyCertSign" \
@@ -28,7 +28,7 @@ trust="${XDG_CONFIG_HOME:-$HOME/.config}/.mono/new-certs/Trust"
 mkdir -p "$trust"
 hash="$(openssl x509 -in "$work/cert.pem" -noout -hash)"
 for old in "$trust/$hash".*; do
-  [ -f "$old" ] && openssl x509 -in "$old" -noout -subject | grep -q "Vendor server stand-in" && rm -f "$old"
+  [ -f "$old" ] && openssl x509 -in "$old" -noout -subject | grep -Eq "Vendor server stand-in, OU ?= ?port $port$" && rm -f "$old"
 done
 n=0
 while [ -e "$trust/$hash.$n" ]; do n=$((n + 1)); done
