@@ -23,7 +23,6 @@ using valvivex.bradelix.eZadanka;
 using valvivex.bradelix.Ciselniky;
 using System.Collections.Concurrent;
 using valvivex.bradelix.Modules;
-using valvivex.bradelix.Modules.EZCA2.BaseServices;
 using valvivex.bradelix.Modules.EZCA2.ServicesStarters;
 using System.IO;
 using valvivex.bradelix.Gateway;

@@ -8,7 +8,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Xml.Linq;
 
-using SOAP = ComStarterCore;
+using SOAP = valvivex.bradelix.ComStarterCore;
 
 namespace valvivex.bradelix
 {

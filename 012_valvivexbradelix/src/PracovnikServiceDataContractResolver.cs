@@ -1,3 +1,4 @@
+using valvivex.bradelix.Interfaces;
 using Newtonsoft.Json.Serialization;
 using System;
 using System.Collections.Generic;

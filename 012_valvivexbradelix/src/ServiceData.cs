@@ -7,7 +7,6 @@ using valvivex.bradelix.Modules;
 using valvivex.bradelix.ServerClient;
 using valvivex.lib;
 using valvivex.lib.cgmserver;
-using valvivex.lib.data;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

@@ -1,3 +1,4 @@
+using valvivex.bradelix.DTO;
 using System.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
@@ -12,6 +13,9 @@ namespace valvivex.bradelix {
     /// </summary>
     [ComVisible(false)]
     public class EZADANKA_ServiceDataContractResolver : ServiceDataContractResolver {
+        public EZADANKA_ServiceDataContractResolver() : base(null) { }
+        public EZADANKA_ServiceDataContractResolver(Dictionary<string, string> propertyNameMap) : base(propertyNameMap) { }
+
 
         /// <summary>
         /// Úložiště pro neveřejná pole, která budou odstraněna z JSON.

@@ -5,7 +5,6 @@ using valvivex.bradelix.Interfaces;
 using System;
 using System.Runtime.InteropServices;
 using System.Xml;
-using static valvivex.bradelix.Modules.Structs;
 
 namespace valvivex.bradelix.Ciselniky
 {

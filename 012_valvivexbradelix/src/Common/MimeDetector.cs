@@ -92,7 +92,7 @@ namespace valvivex.bradelix.Common
     }
 
     [ComVisible(false)]
-    public class SouborInfo : IDisposable
+    public class DetectedFileInfo : IDisposable
     {
         public string FullName { get; private set; }
 
@@ -140,7 +140,7 @@ namespace valvivex.bradelix.Common
         /// <summary>
         /// All properties are computed here once; later changes to the file are not reflected.
         /// </summary>
-        public SouborInfo(string file)
+        public DetectedFileInfo(string file)
         {
             FullName = file;
 
@@ -152,7 +152,7 @@ namespace valvivex.bradelix.Common
             ContentBase64 = mimeDetector.ContentBase64;
         }
 
-        public SouborInfo(byte[] content)
+        public DetectedFileInfo(byte[] content)
         {
             mimeDetector = new FileDetector(content);
             LongSize = mimeDetector.LongSize;
@@ -196,13 +196,13 @@ namespace valvivex.bradelix.Common
             return File.Exists(filename);
         }
 
-        public static SouborInfo FromHashContent(string hashContent)
+        public static DetectedFileInfo FromHashContent(string hashContent)
         {
             // Null or empty input gives null rather than throwing; malformed Base64 still throws
             // FormatException.
             if (!Helper.IsNotNullOrEmpty(hashContent)) { return null; }
             var content = Convert.FromBase64String(hashContent);
-            return new SouborInfo(content);
+            return new DetectedFileInfo(content);
         }
     }
 }

@@ -63,7 +63,7 @@ namespace valvivex.bradelix.DU
 
                 // Hash, size and Base64 content all come from the file read at this point, so they
                 // match each other; the path itself is not sent, CestaKSouboru stays null.
-                SouborInfo info = new SouborInfo(value.Value);
+                DetectedFileInfo info = new DetectedFileInfo(value.Value);
                 Hash = info.Hash;
                 Velikost = info.LongSize;
 

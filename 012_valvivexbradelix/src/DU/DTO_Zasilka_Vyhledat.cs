@@ -1,3 +1,4 @@
+using valvivex.bradelix.DTO;
 using System;
 using Newtonsoft.Json;
 using valvivex.lib;

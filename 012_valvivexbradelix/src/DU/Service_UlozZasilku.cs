@@ -4,7 +4,6 @@ using valvivex.bradelix.ServerClient;
 using System;
 using System.Runtime.InteropServices;
 using System.Xml;
-using static valvivex.bradelix.Modules.Structs;
 
 namespace valvivex.bradelix.DU
 {

@@ -3,7 +3,6 @@ using valvivex.bradelix.Interfaces;
 using System;
 using System.Runtime.InteropServices;
 using System.Xml;
-using static valvivex.bradelix.Modules.Structs;
 
 namespace valvivex.bradelix.DU
 {

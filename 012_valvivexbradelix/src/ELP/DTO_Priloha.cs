@@ -15,7 +15,7 @@ namespace valvivex.bradelix.ELP
     public class DTO_Priloha
     {
         private string _fileName;
-        private SouborInfo _souborInfo;
+        private DetectedFileInfo _souborInfo;
 
         [XmlAttribute("nazev")]
         [JsonProperty(PropertyName = "nazev", NullValueHandling = NullValueHandling.Ignore)]
@@ -34,7 +34,7 @@ namespace valvivex.bradelix.ELP
                 _fileName = value;
                 // The file details are taken once, when the path is set; later changes to the file
                 // are not seen.
-                _souborInfo = new SouborInfo(value);
+                _souborInfo = new DetectedFileInfo(value);
             }
 }
 

@@ -9,8 +9,6 @@ using valvivex.bradelix.Helpers;
 using valvivex.bradelix.Interfaces;
 using valvivex.bradelix.Modules;
 using valvivex.bradelix.ServerClient;
-using static valvivex.bradelix.lib.GA3;
-using valvivex.bradelix.lib;
 
 namespace valvivex.bradelix.ELP
 {

@@ -8,7 +8,6 @@ using valvivex.bradelix.ServerClient;
 using System.Runtime.InteropServices;
 using valvivex.bradelix.Common;
 using valvivex.bradelix.Helpers;
-using valvivex.lib.xml;
 
 namespace valvivex.bradelix.ELP
 {

@@ -3,15 +3,11 @@ using System;
 using System.Runtime.InteropServices;
 using System.Xml;
 using System.Xml.Serialization;
-using valvivex.lib.util;
-using valvivex.lib.xml;
 using valvivex.bradelix.Common;
 using valvivex.bradelix.Interfaces;
 using valvivex.bradelix.ServerClient;
 using valvivex.bradelix.Modules;
 using valvivex.bradelix.Helpers;
-using static valvivex.bradelix.Modules.ApplicationHandler;
-using static valvivex.bradelix.lib.GA3;
 
 namespace valvivex.bradelix.ELP
 {

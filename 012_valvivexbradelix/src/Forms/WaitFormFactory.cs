@@ -1,6 +1,6 @@
+using valvivex.bradelix.forms;
 using valvivex.bradelix.Interfaces;
 using valvivex.bradelix.logger;
-using valvivex.bradelix.Mvvm.Models;
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;

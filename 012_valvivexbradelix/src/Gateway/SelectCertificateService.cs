@@ -1,5 +1,3 @@
-using valvivex.bradelix.ContractContext;
-using valvivex.bradelix.Exceptions;
 using valvivex.bradelix.Helpers;
 using valvivex.bradelix.logger;
 using valvivex.lib;

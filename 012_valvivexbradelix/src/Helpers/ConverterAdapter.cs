@@ -124,7 +124,7 @@ namespace valvivex.bradelix.Helpers
 		/// <param name="outStream">The output stream to which the string is written. This parameter cannot be null.</param>
 		/// <param name="inString">The input string to be converted and written to the output stream. Cannot be null or empty.</param>
 		/// <returns>true if the conversion and write operation succeeds; otherwise, false.</returns>
-		public static bool ToIStream(IStream outStream, string inString)
+		public static bool ToIStream(this IStream outStream, string inString)
 			=> converter?.ToIStream(outStream, inString) ?? false;
 
 		/// <summary>

@@ -8,7 +8,7 @@ namespace valvivex.bradelix.Helpers
 	/// Utility helper functions.
 	/// </summary>
 	[ComVisible(false)]
-	public static class Helper
+	public static partial class Helper
 	{
 		public static string SanitizePath(this string path)
 		{

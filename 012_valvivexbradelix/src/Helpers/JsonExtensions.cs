@@ -62,9 +62,10 @@ namespace valvivex.bradelix.Helpers
 			}
 		}
 
-		public static string ToJsonValue(this string value, bool emptyValueAsNull = true)
+		public static string ToJsonValue(this string value, bool emptyAsNull = true, bool forceQuotes = false, bool convertToString = false)
 		{
-			if (emptyValueAsNull)
+			// forceQuotes and convertToString keep the text as a string value, empty included.
+			if (emptyAsNull && !forceQuotes && !convertToString)
 			{
 				// Empty strings become null so they are written as JSON null.
 				return value.IsNotNullOrEmpty() ? $"{value}" : null;

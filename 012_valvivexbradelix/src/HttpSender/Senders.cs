@@ -1,4 +1,3 @@
-using valvivex.bradelix.bradelixCore;
 using valvivex.bradelix.forms;
 using valvivex.bradelix.interfaces;
 using valvivex.bradelix.logger;

@@ -6,10 +6,7 @@ using System.Xml.Schema;
 
 namespace valvivex.bradelix.KRO
 {
-    [System.Serializable()]
-    [System.Runtime.InteropServices.ComVisible(false)]
-    [XmlRoot(ElementName = "data")]
-    public class DTO_KRO_Opravneni_Overit : DTO_Common_HeaderItems
+    public partial class DTO_KRO_Opravneni_Overit : DTO_Common_HeaderItems
     {
         /// <summary>
         /// Kod is kept out of JSON and the Parameters write; it is used through PathName "kod"

@@ -17,7 +17,7 @@ namespace valvivex.bradelix.KRO
     [Serializable]
     [ComVisible(false)]
     [XmlRoot(ElementName = "data")]
-    public class DTO_KRO_Opravneni_Overit
+    public partial class DTO_KRO_Opravneni_Overit
     {
         /// <summary>
         /// Holds the raw value exactly as it was set.

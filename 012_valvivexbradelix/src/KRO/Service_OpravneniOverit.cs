@@ -13,7 +13,7 @@ namespace valvivex.bradelix.KRO
     /// </summary>
     [Serializable()]
     [System.Runtime.InteropServices.ComVisible(false)]
-    internal class Service_OpravneniOverit : Modules.ServiceData<DTO_KRO_Opravneni_Overit>
+    internal class Service_OpravneniOverit : ServiceData<DTO_KRO_Opravneni_Overit>
         , IServiceExecutor, IServiceContract, IDisposable
     {
         [JsonIgnore]

@@ -1,5 +1,4 @@
 using System;
-using valvivex.bradelix.Miscellaneous;
 using valvivex.bradelix.Helpers;
 using valvivex.bradelix.DTO;
 using Newtonsoft.Json;

@@ -1,5 +1,4 @@
 using valvivex.bradelix.Helpers;
-using valvivex.lib.Logging;
 using Newtonsoft.Json;
 using System.IO;
 using System.Runtime.InteropServices;

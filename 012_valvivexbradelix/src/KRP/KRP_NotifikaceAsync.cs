@@ -1,12 +1,9 @@
 using valvivex.bradelix.Modules;
-using valvivex.lib.Model.Notifications;
 using Newtonsoft.Json;
 using valvivex.bradelix.Helpers;
 using valvivex.bradelix.DTO;
 using System.Xml.Serialization;
 using System.Runtime.InteropServices;
-using static valvivex.bradelix.KRP.DTO_KRP_Notifikace_Pacient_Changed;
-using valvivex.lib.Logging;
 
 namespace valvivex.bradelix.KRP
 {

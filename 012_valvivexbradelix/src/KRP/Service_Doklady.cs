@@ -1,4 +1,3 @@
-using valvivex.bradelix.Contracts.KRP.KRP_HledatDoklady;
 using valvivex.bradelix.DTO;
 using valvivex.bradelix.Interfaces;
 using valvivex.bradelix.Modules;

@@ -1,4 +1,3 @@
-using valvivex.bradelix.Contracts.KRP.KRP_HistorieLekaru;
 using valvivex.bradelix.DTO;
 using valvivex.bradelix.Interfaces;
 using valvivex.bradelix.Modules;

@@ -22,7 +22,7 @@ namespace valvivex.bradelix.KRPZS
     /// DateTime is a value type, so NullValueHandling never drops it. Without "datumreklamace" in
     /// the XML, DateTime.MinValue is sent.
     /// </summary>
-    [XmlIgnore, JsonProperty(PropertyName = "datumReklamace", NullValueHandling = NullValueHandling.Ignore), JsonConverter(typeof(valvivex.bradelix.Common.DateTimeConverter))]
+    [XmlIgnore, JsonProperty(PropertyName = "datumReklamace", NullValueHandling = NullValueHandling.Ignore), JsonConverter(typeof(valvivex.bradelix.DTO.DateTimeConverter))]
     public DateTime DatumReklamace { get; set; }
 
     [XmlElement(ElementName = "ico"), JsonProperty(PropertyName = "ico", NullValueHandling = NullValueHandling.Ignore)]

@@ -1,3 +1,4 @@
+using valvivex.bradelix.DTO;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using valvivex.bradelix.Miscellaneous;
 using valvivex.bradelix.Helpers;
 using valvivex.bradelix.DTO;
 using Newtonsoft.Json;

@@ -1,5 +1,4 @@
 using System;
-using valvivex.bradelix.Miscellaneous;
 using valvivex.bradelix.Helpers;
 using valvivex.bradelix.DTO;
 using Newtonsoft.Json;
@@ -14,7 +13,7 @@ namespace valvivex.bradelix.KRZP
     {
         [XmlIgnore()]
         [JsonProperty(PropertyName = "datumNarozeni", NullValueHandling = NullValueHandling.Ignore)]
-        [JsonConverter(typeof(valvivex.bradelix.CommonData.DateConverter))]
+        [JsonConverter(typeof(valvivex.bradelix.DateConverter))]
         public DateTime? DatumNarozeni { get; set; }
 
         [XmlElement(ElementName = "datumnarozeni")]

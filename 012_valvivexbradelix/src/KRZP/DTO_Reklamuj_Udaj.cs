@@ -1,5 +1,4 @@
 using System;
-using valvivex.bradelix.Miscellaneous;
 using valvivex.bradelix.Helpers;
 using valvivex.bradelix.Modules;
 using valvivex.bradelix.DTO;
@@ -20,7 +19,7 @@ namespace valvivex.bradelix.KRZP
         /// </summary>
         [XmlIgnore()]
         [JsonProperty(PropertyName = "datumReklamace", NullValueHandling = NullValueHandling.Ignore)]
-        [JsonConverter(typeof(valvivex.bradelix.CommonData.DateTimeConverter))]
+        [JsonConverter(typeof(valvivex.bradelix.DTO.DateTimeConverter))]
         public DateTime DatumReklamace { get; set; }
 
         [XmlElement(ElementName = "datumreklamace")]

@@ -241,6 +241,22 @@ namespace valvivex.bradelix.Modules
         }
 
         /// <summary>
+        /// Service async start of a call that sends no request data (code lists).
+        /// </summary>
+        internal static Guid StartServiceAsync(ModulesEnum module, ServicesEnum service, IStream config)
+        {
+            return StartServiceAsync(module, service, ConverterAdapter.ToString(config), null);
+        }
+
+        /// <summary>
+        /// Service async start of a call that sends no request data (code lists).
+        /// </summary>
+        internal static Guid StartServiceAsync(ModulesEnum module, ServicesEnum service, string config)
+        {
+            return StartServiceAsync(module, service, config, (string)null);
+        }
+
+        /// <summary>
         /// Service async start.
         /// </summary>
         /// <param name="module"></param>

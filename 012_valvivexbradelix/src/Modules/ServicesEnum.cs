@@ -1135,7 +1135,31 @@ namespace valvivex.bradelix.Modules
 		/// the comma here.
 		/// </summary>
 		[ServiceSettings(Method = "POST", Path = "/revokovat")]
-		EZCA2_SPRAVA_REVOKOVAT
+		EZCA2_SPRAVA_REVOKOVAT,
+
+		// Members that the KRP code lists and the second version of the allergy records use; same calls as the entries they repeat.
+		[ServiceSettings(Method = "POST", Path = "/ciselnik/druh_dokladu", Ucel = "Vyhledání údaje z číselníku za účelem aktualizace kmenových údajů.", Modul = "KRZP")]
+		KRP_CISELNIK_DRUHDOKLADU,
+		[ServiceSettings(Method = "POST", Path = "/ciselnik/stat", Ucel = "Vyhledání údaje z číselníku za účelem aktualizace kmenových údajů.", Modul = "KRZP")]
+		KRP_CISELNIK_STAT,
+		[ServiceSettings(Method = "POST", Path = "/ciselnik/pohlavi", Ucel = "Vyhledání údaje z číselníku za účelem aktualizace kmenových údajů.", Modul = "KRZP")]
+		KRP_CISELNIK_POHLAVI,
+		[ServiceSettings(Method = "POST", Path = "/ciselnik/zdravotni_pojistovna", Ucel = "Vyhledání údaje z číselníku za účelem aktualizace kmenových údajů.", Modul = "KRZP")]
+		KRP_CISELNIK_ZP,
+		[ServiceSettings(Method = "POST", Path = "/ciselnik/country_service_context", Ucel = "Vyhledání údaje z číselníku za účelem aktualizace kmenových údajů.", Modul = "KRZP")]
+		KRP_CISELNIK_DRUHDOKLADU_EU,
+		[ServiceSettings(Method = "POST", Path = "/emergentniZaznam/alergie/vyhledat")]
+		SZZ_EMERGENCY_ALERGIE_V2_VYHLEDAT,
+		[ServiceSettings(Method = "POST", Path = "/emergentniZaznam/alergie")]
+		SZZ_EMERGENCY_ALERGIE_V2_ZALOZIT,
+		[ServiceSettings(Method = "PUT", Path = "/emergentniZaznam/alergie/{id}")]
+		SZZ_EMERGENCY_ALERGIE_V2_ZMENIT,
+		[ServiceSettings(Method = "PATCH", Path = "/emergentniZaznam/alergie/{id}/zneplatnit")]
+		SZZ_EMERGENCY_ALERGIE_V2_ZNEPLATNIT,
+		[ServiceSettings(Method = "PATCH", Path = "/emergentniZaznam/alergie/{id}/zpochybnit")]
+		SZZ_EMERGENCY_ALERGIE_V2_ZPOCHYBNIT,
+		[ServiceSettings(Method = "PATCH", Path = "/emergentniZaznam/alergie/{id}/obnovit")]
+		SZZ_EMERGENCY_ALERGIE_V2_OBNOVIT
 	}
 
 }

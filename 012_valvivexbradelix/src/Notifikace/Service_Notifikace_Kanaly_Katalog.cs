@@ -1,16 +1,9 @@
-using valvivex.bradelix.Exceptions;
-using valvivex.bradelix.ContractContext;
 using valvivex.bradelix.Forms;
 using valvivex.bradelix.Modules;
-using valvivex.bradelix.Validation;
-using valvivex.bradelix.Mvvm.Models;
 using valvivex.bradelix.Interfaces;
-using valvivex.bradelix.Module;
 using valvivex.bradelix.Helpers;
 using valvivex.bradelix.ServerClient;
 using valvivex.bradelix.logger;
-using valvivex.bradelix.ServerClient.Attributes;
-using valvivex.bradelix.Web;
 using valvivex.lib;
 using System;
 using System.Runtime.InteropServices;

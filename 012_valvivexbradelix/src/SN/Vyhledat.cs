@@ -1,3 +1,4 @@
+using valvivex.bradelix.DTO;
 using System;
 using System.Runtime.InteropServices;
 using System.Xml;

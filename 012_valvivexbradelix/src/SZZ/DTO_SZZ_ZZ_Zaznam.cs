@@ -20,7 +20,7 @@ namespace valvivex.bradelix.SZZ
         /// </summary>
         [XmlIgnore()]
         [JsonProperty(PropertyName = "datumProvedeni", NullValueHandling = NullValueHandling.Ignore)]
-        [JsonConverter(typeof(DateTimeConverter))]
+        [JsonConverter(typeof(DTO.DateTimeConverter))]
         public DateTime? DatumProvedeni { get; set; }
 
         [Browsable(false), EditorBrowsable(EditorBrowsableState.Never)]

@@ -4,9 +4,7 @@ using System.Runtime.InteropServices.ComTypes;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using valvivex.bradelix.Modules;
-using COMTypesEz;
 using System.Reactive.Disposables;
-using Models = valvivex.bradelix.Models;
 
 namespace valvivex.bradelix.SZZ
 {

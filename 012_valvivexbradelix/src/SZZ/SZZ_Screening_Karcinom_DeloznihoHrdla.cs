@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using valvivex.bradelix.Modules;
-using valvivex.bradelix.Utils;
 
 namespace valvivex.bradelix.SZZ
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using valvivex.bradelix.DTO;
-using valvivex.bradelix.Engine.Modules;
-using valvivex.bradelix.Exceptions;
 using valvivex.bradelix.Helpers;
 using valvivex.bradelix.Modules;
 

@@ -1,5 +1,4 @@
 using valvivex.bradelix.Common;
-using valvivex.bradelix.Bradelix;
 using valvivex.bradelix.Modules;
 using Newtonsoft.Json;
 using System;

@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography.X509Certificates;
 using valvivex.bradelix.Common;
 using valvivex.bradelix.Modules;
-using DiffEqs.General;
 using Newtonsoft.Json;
 
 namespace valvivex.bradelix.SZZ

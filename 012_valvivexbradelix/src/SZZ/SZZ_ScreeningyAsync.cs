@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 using valvivex.bradelix.Modules;
-using valvivex.bradelix.Utils;
 
 namespace valvivex.bradelix.SZZ
 {

@@ -5,8 +5,6 @@ using valvivex.bradelix.Common;
 using valvivex.bradelix.Interfaces;
 using valvivex.bradelix.Modules;
 using valvivex.bradelix.ServerClient;
-using valvivex.lib.SZZmetadata;
-using valvivex.lib.DTO;
 
 namespace valvivex.bradelix.SZZ
 {

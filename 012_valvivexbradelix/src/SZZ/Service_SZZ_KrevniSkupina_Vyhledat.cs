@@ -1,7 +1,6 @@
 using valvivex.bradelix.Common;
 using valvivex.bradelix.Modules;
 using valvivex.bradelix.ServerClient;
-using valvivex.bradelix.Sys;
 using Newtonsoft.Json;
 using System;
 using System.Xml;

@@ -1,7 +1,6 @@
 using valvivex.bradelix.Common;
 using valvivex.bradelix.Interfaces;
 using valvivex.bradelix.Modules;
-using valvivex.bradelix.Query;
 using valvivex.bradelix.ServerClient;
 using System;
 using System.Linq.Expressions;

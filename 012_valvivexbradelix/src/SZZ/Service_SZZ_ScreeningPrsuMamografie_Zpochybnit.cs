@@ -1,5 +1,4 @@
 using valvivex.bradelix.Common;
-using valvivex.bradelix.Configuration;
 using valvivex.bradelix.Interfaces;
 using valvivex.bradelix.ServerClient;
 

@@ -28,7 +28,7 @@ namespace valvivex.bradelix.ServerClient
                     // Creates a new contract and sender for every message, sent one at a time in
                     // queue order.
                     var contract = new ValvivexContract("bradelix/auditlog");
-                    var sender = new WebSender(ComStarterCore.ServerCoreService, contract, "application/json", HttpMethod.Post);
+                    var sender = new WebSender(ComStarterCore.ServerCoreService, contract, "application/json", HttpMethod.POST);
                     var url = contract.GetServerAddress();
                     var text = JsonConvert.SerializeObject(message);
                     sender.HttpSend("/bradelix/auditlog", "", text);

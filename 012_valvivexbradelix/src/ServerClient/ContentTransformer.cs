@@ -9,7 +9,7 @@ using valvivex.bradelix.Helpers;
 using valvivex.bradelix.Interfaces;
 using valvivex.bradelix.Modules.Common.Data;
 using valvivex.lib;
-using valvivex.bradelix.Common.DataReaders;
+using valvivex.bradelix.Common;
 
 namespace valvivex.bradelix.ServerClient
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using valvivex.bradelix.eFornax;
 using System.Runtime.InteropServices;
 using System.Security.Permissions;
 

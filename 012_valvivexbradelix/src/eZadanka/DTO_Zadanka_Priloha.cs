@@ -1,3 +1,4 @@
+using valvivex.bradelix.DTO;
 using valvivex.bradelix.Helpers;
 using valvivex.bradelix.logger;
 using Newtonsoft.Json;

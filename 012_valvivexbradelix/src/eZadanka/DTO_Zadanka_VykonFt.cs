@@ -1,5 +1,4 @@
 using System;
-using valvivex.bradelix.eFornax;
 using System.Runtime.InteropServices;
 using System.Security.Permissions;
 

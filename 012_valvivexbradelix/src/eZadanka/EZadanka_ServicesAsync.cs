@@ -5,8 +5,6 @@ using System.Runtime.InteropServices.ComTypes;
 using System.Security.Cryptography.X509Certificates;
 
 using valvivex.bradelix.Common;
-using valvivex.bradelix.DLL_Util;
-using valvivex.bradelix.DLL_Util.Classes;
 using valvivex.bradelix.Helpers;
 using valvivex.bradelix.Interfaces;
 using valvivex.bradelix.logger;

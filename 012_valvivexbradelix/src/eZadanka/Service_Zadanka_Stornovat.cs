@@ -1,10 +1,8 @@
 using valvivex.bradelix.Common;
-using valvivex.bradelix.DLL_Util;
 using valvivex.bradelix.Helpers;
 using valvivex.bradelix.Interfaces;
 using valvivex.bradelix.logger;
 using valvivex.bradelix.Modules;
-using valvivex.bradelix.Net;
 using valvivex.bradelix.ServerClient;
 using Newtonsoft.Json;
 using System;

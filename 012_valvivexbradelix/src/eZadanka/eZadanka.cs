@@ -1,9 +1,10 @@
+using valvivex.bradelix.ServerClient;
 using System;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 using valvivex.bradelix.Common;
-using valvivex.bradelix.Common.DataReaders;
+using valvivex.bradelix.Common;
 using valvivex.bradelix.DTO;
 using valvivex.bradelix.Helpers;
 using valvivex.bradelix.Interfaces;

@@ -1,3 +1,4 @@
+using valvivex.bradelix.Common;
 using System;
 using System.Data;
 using System.Reflection;

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 namespace valvivex.bradelix.logger;
 
 [ComVisible(false)]
-public static class LoggerEx
+public static partial class LoggerHelpers
 {
     /// <summary>
     /// Returns the parsed value, not whether parsing succeeded: "1", "-1" and "true" in any casing

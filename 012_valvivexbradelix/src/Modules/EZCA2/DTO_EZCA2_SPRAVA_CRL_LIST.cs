@@ -1,3 +1,4 @@
+using valvivex.bradelix.DTO;
 namespace valvivex.bradelix.Modules.EZCA2
 {
     using valvivex.bradelix.Common;

@@ -29,8 +29,8 @@ namespace valvivex.bradelix.Modules.Gateway
         internal void SelectCertificateFromLocalStorege(int dlgOwner, IStream pMessageXml, IStream pReturnXml)
         {
             string tmpResult;
-            SelectCertificateFromLocalStorege(dlgOwner, ConverterHelper.ToString(pMessageXml), out tmpResult);
-            ConverterHelper.ToIStream(pReturnXml, tmpResult);
+            SelectCertificateFromLocalStorege(dlgOwner, ConverterAdapter.ToString(pMessageXml), out tmpResult);
+            ConverterAdapter.ToIStream(pReturnXml, tmpResult);
         }
 
         /// <summary>

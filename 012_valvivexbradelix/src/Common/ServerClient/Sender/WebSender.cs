@@ -4,7 +4,6 @@ using System.Text;
 using valvivex.bradelix.Common.HttpSender.ResponseReaders;
 using valvivex.bradelix.Helpers;
 using valvivex.bradelix.logger;
-using valvivex.bradelix.SenderInterface;
 using valvivex.lib;
 using valvivex.lib.cgmserver;
 

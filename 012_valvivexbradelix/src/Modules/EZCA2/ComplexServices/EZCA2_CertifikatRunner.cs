@@ -1,9 +1,7 @@
 using valvivex.bradelix.Common;
-using valvivex.bradelix.Common.COM_Communication;
 using valvivex.bradelix.Forms;
 using valvivex.bradelix.Helpers;
 using valvivex.bradelix.Interfaces;
-using valvivex.bradelix.Interfaces.COM;
 using valvivex.bradelix.logger;
 using valvivex.bradelix.Modules.EZCA2.Data.SpravaCertifikatu;
 using System;

@@ -1,7 +1,5 @@
-using valvivex.bradelix.Common.COM_Communication;
 using valvivex.bradelix.Helpers;
 using valvivex.bradelix.Interfaces;
-using valvivex.bradelix.Interfaces.COM;
 using valvivex.bradelix.logger;
 using valvivex.bradelix.Modules.EZCA2.ComplexServices;
 using valvivex.bradelix.Modules.EZCA2.Data.SpravaCertifikatu;

@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 using System.Security.Cryptography;
 using System.Xml.XPath;
-using static valvivex.bradelix.Modules.EZCA2.Constants;
 
 namespace valvivex.bradelix.Modules.EZCA2.ServicesStarters
 {

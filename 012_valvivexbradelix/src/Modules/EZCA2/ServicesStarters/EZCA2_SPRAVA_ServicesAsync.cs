@@ -1,18 +1,12 @@
-using valvivex.bradelix.Common.COM_Communication;
 using valvivex.bradelix.Helpers;
 using valvivex.bradelix.Interfaces;
-using valvivex.bradelix.Interfaces.COM;
-using valvivex.bradelix.Modules.EZCA2.COM_Communication;
 using valvivex.bradelix.Modules.EZCA2.Data.SpravaCertifikatu;
-using valvivex.bradelix.Services.Communication;
 using System.Reactive.Linq;
 using System.Reactive.Disposables;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 using System.Xml.Serialization;
-using static valvivex.bradelix.Modules.EZCA2.Constants;
 using System;
-using static valvivex.bradelix.Modules.EZCA2.Common;
 namespace valvivex.bradelix.Modules.EZCA2.ServicesStarters
 {
     /// <summary>

@@ -30,7 +30,7 @@ namespace valvivex.bradelix.Modules.EZCA2.ServicesStarters
         [System.Runtime.InteropServices.ComVisible(true)]
         public bool VystavitCertifikatStr(string config, string pozadavek, out string response)
         {
-            Logger.Method(ssDebugLogOn: ComStarter.ssDebugLogOn);
+            Logger.Method(ComStarter.ssDebugLogOn);
             // Cleared first so the out parameter is defined on every path.
             response = null;
             try
@@ -43,7 +43,7 @@ namespace valvivex.bradelix.Modules.EZCA2.ServicesStarters
                 using ExceptionWriter ew = new ExceptionWriter(e);
                 response = ew.ToXml().OuterXml;
             }
-            Logger.Result(ssDebugLogOn: ComStarter.ssDebugLogOn);
+            Logger.Result(ComStarter.ssDebugLogOn);
             return response != null;
         }
 
@@ -54,7 +54,7 @@ namespace valvivex.bradelix.Modules.EZCA2.ServicesStarters
         [System.Runtime.InteropServices.ComVisible(true)]
         public bool VystavitCertifikatXml(IStream config, IStream pozadavek, IStream response)
         {
-            Logger.Method(ssDebugLogOn: ComStarter.ssDebugLogOn);
+            Logger.Method(ComStarter.ssDebugLogOn);
             bool res = false;
             try
             {
@@ -74,7 +74,7 @@ namespace valvivex.bradelix.Modules.EZCA2.ServicesStarters
                 // and false is returned.
                 response.ToIStream(ew.ToXml().OuterXml);
             }
-            Logger.Result(ssDebugLogOn: ComStarter.ssDebugLogOn);
+            Logger.Result(ComStarter.ssDebugLogOn);
             return res;
         }
 
@@ -85,7 +85,7 @@ namespace valvivex.bradelix.Modules.EZCA2.ServicesStarters
         [System.Runtime.InteropServices.ComVisible(true)]
         public bool ObnovitCertifikatStr(string config, string pozadavek, out string response)
         {
-            Logger.Method(ssDebugLogOn: ComStarter.ssDebugLogOn);
+            Logger.Method(ComStarter.ssDebugLogOn);
             response = null;
             bool res = false;
             try
@@ -100,7 +100,7 @@ namespace valvivex.bradelix.Modules.EZCA2.ServicesStarters
                 using ExceptionWriter ew = new ExceptionWriter(e);
                 response = ew.ToXml().OuterXml;
             }
-            Logger.Result(ssDebugLogOn: ComStarter.ssDebugLogOn);
+            Logger.Result(ComStarter.ssDebugLogOn);
             return res;
         }
 
@@ -111,7 +111,7 @@ namespace valvivex.bradelix.Modules.EZCA2.ServicesStarters
         [System.Runtime.InteropServices.ComVisible(true)]
         public bool ObnovitCertifikatXml(IStream config, IStream pozadavek, IStream response)
         {
-            Logger.Method(ssDebugLogOn: ComStarter.ssDebugLogOn);
+            Logger.Method(ComStarter.ssDebugLogOn);
             bool res = false;
             try
             {
@@ -127,7 +127,7 @@ namespace valvivex.bradelix.Modules.EZCA2.ServicesStarters
                 using ExceptionWriter ew = new ExceptionWriter(e);
                 response.ToIStream(ew.ToXml().OuterXml);
             }
-            Logger.Result(ssDebugLogOn: ComStarter.ssDebugLogOn);
+            Logger.Result(ComStarter.ssDebugLogOn);
             return res;
         }
     }
