@@ -120,7 +120,7 @@ namespace valvivex.bradelix.Common
 
       // Picks a random pool server on each try, which spreads the load and moves to another host
       // on retry.
-      selectedServer = ntpServer[new Random().Next(ntpServer.Length)];
+      selectedServer = Helpers.ConfigurationHelper.ReadString("NtpServer", null) ?? ntpServer[new Random().Next(ntpServer.Length)];
 
       try
       {
@@ -138,7 +138,7 @@ namespace valvivex.bradelix.Common
           Thread.Sleep(100);
           Logger.Info("Připojuji se k NTP serveru: " + selectedServer);
           // Port 123 is the standard NTP port.
-          udpClient.Connect(selectedServer, 123);
+          udpClient.Connect(selectedServer, Helpers.ConfigurationHelper.ReadInt("NtpPort", 123));
 
           //receive timeout is 2 seconds
           udpClient.Client.ReceiveTimeout = 2000;

@@ -13,7 +13,7 @@ namespace valvivex.bradelix.ELP
     /// </summary>
     [ComVisible(false)]
     internal class Service_ELP_CiselnikObsah
-        : ServiceData<DTO_ELP_Ciselniky>, IServiceContract
+        : ServiceData<DTO_ELP_Ciselniky>, IServiceExecutor, IServiceContract
     {
         protected override ServicesEnum AssignedService { get; set; }
             = ServicesEnum.ELP_CISELNIK_OBSAH;

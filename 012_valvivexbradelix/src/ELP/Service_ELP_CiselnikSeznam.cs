@@ -12,7 +12,7 @@ namespace valvivex.bradelix.ELP
     /// </summary>
     [ComVisible(false)]
     internal class Service_ELP_CiselnikSeznam 
-        : ServiceData<DTO_ELP_Ciselniky>, IServiceContract
+        : ServiceData<DTO_ELP_Ciselniky>, IServiceExecutor, IServiceContract
     {
 
         protected override ServicesEnum AssignedService { get; set; } 

@@ -12,7 +12,7 @@ namespace valvivex.bradelix.ELP
     /// </summary>
     [ComVisible(false)]
     internal class Service_ELP_Historie 
-        : ServiceData<DTO_ELP_Historie>, IServiceContract
+        : ServiceData<DTO_ELP_Historie>, IServiceExecutor, IServiceContract
     {
         protected override ServicesEnum AssignedService { get; set; } 
             = ServicesEnum.ELP_RO_HISTORIE;

@@ -14,7 +14,7 @@ namespace valvivex.bradelix.SZZ
     /// with the ELP JSON writer, even though the class sits in the SZZ namespace.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
-    internal class Service_SZZ_LecivePripravky_Zneplatnit : ServiceData<DTO_SZZ_LecivePripravky_Zneplatnit>
+    internal class Service_SZZ_LecivePripravky_Zneplatnit : ServiceData<DTO_SZZ_LecivePripravky_Zneplatnit>, IServiceExecutor
     {
         [JsonIgnore]
         protected override ServicesEnum AssignedService { get; set; } = ServicesEnum.SZZ_LECIVE_PRIPRAVKY_ZNEPLATNIT;
@@ -66,7 +66,7 @@ namespace valvivex.bradelix.SZZ
     /// invalidation wrapper above and differs only in the DTO type and the assigned service.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
-    internal class Service_SZZ_LecivePripravky_Zpochybnit : ServiceData<DTO_SZZ_LecivePripravky_Zpochybnit>
+    internal class Service_SZZ_LecivePripravky_Zpochybnit : ServiceData<DTO_SZZ_LecivePripravky_Zpochybnit>, IServiceExecutor
     {
         [JsonIgnore]
         protected override ServicesEnum AssignedService { get; set; } = ServicesEnum.SZZ_LECIVE_PRIPRAVKY_ZPOCHYBNIT;
@@ -111,7 +111,7 @@ namespace valvivex.bradelix.SZZ
     /// </summary>
     [Serializable]
     [System.Runtime.InteropServices.ComVisible(false)]
-    internal class Service_HealthCheck : ServiceData<DTO_Common_Health_Simple>
+    internal class Service_HealthCheck : ServiceData<DTO_Common_Health_Simple>, IServiceExecutor
     {
         protected override ServicesEnum AssignedService { get; set; } = ServicesEnum.SZZ_HEALTH_CHECK;
 
@@ -146,7 +146,7 @@ namespace valvivex.bradelix.SZZ
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
     [Obsolete("Použijte v2 API - samostatný moduly Prevence a Screeningy.")]
-    internal class Service_SZZ_ZZ_Obnovit : ServiceData<DTO_SZZ_ZZ_Obnovit>
+    internal class Service_SZZ_ZZ_Obnovit : ServiceData<DTO_SZZ_ZZ_Obnovit>, IServiceExecutor
     {
         public override IServiceDataContractResolver ContractResolver { get; }
 
@@ -192,7 +192,7 @@ namespace valvivex.bradelix.SZZ
     /// </summary>
     [Obsolete("Použijte v2 API – samostatné moduly Prevence a Screeningy.")]
     [System.Runtime.InteropServices.ComVisible(false)]
-    internal class Service_SZZ_ZZ_Vyhledat : ServiceData<DTO_SZZ_ZZ_Vyhledat>
+    internal class Service_SZZ_ZZ_Vyhledat : ServiceData<DTO_SZZ_ZZ_Vyhledat>, IServiceExecutor
     {
         public override IServiceDataContractResolver ContractResolver { get; }
 
@@ -232,7 +232,7 @@ namespace valvivex.bradelix.SZZ
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
     [Obsolete("Použijte v2 API - samostatné moduly Prevence a Screeningy.")]
-    internal class Service_SZZ_ZZ_Zalozit : ServiceData<DTO_SZZ_ZZ_Zalozit>
+    internal class Service_SZZ_ZZ_Zalozit : ServiceData<DTO_SZZ_ZZ_Zalozit>, IServiceExecutor
     {
         public override IServiceDataContractResolver ContractResolver { get; }
 
@@ -272,7 +272,7 @@ namespace valvivex.bradelix.SZZ
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
     [Obsolete("Použijte v2 API – samostatný moduly Prevence a Screeningy.")]
-    internal class Service_SZZ_ZZ_Zmenit : ServiceData<DTO_SZZ_ZZ_Zmenit>
+    internal class Service_SZZ_ZZ_Zmenit : ServiceData<DTO_SZZ_ZZ_Zmenit>, IServiceExecutor
     {
         public override bool FromXml(string xml)
         {
@@ -314,7 +314,7 @@ namespace valvivex.bradelix.SZZ
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
     [Obsolete("Použijte v2 API - samostatný moduly Prevence a Screeningy.")]
-    internal class Service_SZZ_ZZ_Zneplatnit : ServiceData<DTO_SZZ_ZZ_Zneplatnit>
+    internal class Service_SZZ_ZZ_Zneplatnit : ServiceData<DTO_SZZ_ZZ_Zneplatnit>, IServiceExecutor
     {
         public override IServiceDataContractResolver ContractResolver { get; }
 
@@ -353,7 +353,7 @@ namespace valvivex.bradelix.SZZ
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
     [Obsolete("Použijte v2 API - samostatný moduly Prevence a Screeningy.")]
-    internal class Service_SZZ_ZZ_Zpochybnit : ServiceData<DTO_SZZ_ZZ_Zpochybnit>
+    internal class Service_SZZ_ZZ_Zpochybnit : ServiceData<DTO_SZZ_ZZ_Zpochybnit>, IServiceExecutor
     {
         public override IServiceDataContractResolver ContractResolver { get; }
 

@@ -15,7 +15,7 @@ namespace valvivex.bradelix.SZZ
 	/// the request out as JSON for the service.
 	/// </summary>
 	[ComVisible(false)]
-	class Service_SZZ_Alergie_Vyhledat : ServiceData<DTO_SZZ_Alergie_Vyhledat>
+	class Service_SZZ_Alergie_Vyhledat : ServiceData<DTO_SZZ_Alergie_Vyhledat>, IServiceExecutor
 	{
 		public Service_SZZ_Alergie_Vyhledat() { }
 
@@ -73,7 +73,7 @@ namespace valvivex.bradelix.SZZ
 
 	#region Service_SZZ_Alergie_Zalozit
 	[ComVisible(false)]
-	class Service_SZZ_Alergie_Zalozit : ServiceData<DTO_SZZ_Alergie_Zalozit>
+	class Service_SZZ_Alergie_Zalozit : ServiceData<DTO_SZZ_Alergie_Zalozit>, IServiceExecutor
 	{
 		public Service_SZZ_Alergie_Zalozit() { }
 
@@ -114,7 +114,7 @@ namespace valvivex.bradelix.SZZ
 	/// record.
 	/// </summary>
 	[ComVisible(false)]
-	class Service_SZZ_Alergie_Obnovit : ServiceData<DTO_SZZ_Alergie_ZmenaStavu>
+	class Service_SZZ_Alergie_Obnovit : ServiceData<DTO_SZZ_Alergie_ZmenaStavu>, IServiceExecutor
 	{
 		public Service_SZZ_Alergie_Obnovit() { }
 

@@ -1,3 +1,4 @@
+using valvivex.bradelix.Interfaces;
 using valvivex.bradelix.Common;
 using valvivex.bradelix.Modules;
 using valvivex.bradelix.ServerClient;
@@ -13,7 +14,7 @@ namespace valvivex.bradelix.SZZ
 	/// parses its request from XML.
 	/// </summary>
 	[ComVisible(false)]
-	class Service_SZZ_CiselnikObsah : ServiceData<DTO_SZZ_Ciselniky>
+	class Service_SZZ_CiselnikObsah : ServiceData<DTO_SZZ_Ciselniky>, IServiceExecutor
 	{
 		protected override ServicesEnum AssignedService { get; set; } = ServicesEnum.SZZ_CISELNIK_OBSAH;
 		protected override Interfaces.IRequestSerializer<DTO_SZZ_Ciselniky> RequestSerializer { get; set; } = new ELP_JsonWriter<DTO_SZZ_Ciselniky>();

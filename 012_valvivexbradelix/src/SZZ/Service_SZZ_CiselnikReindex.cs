@@ -1,3 +1,4 @@
+using valvivex.bradelix.Interfaces;
 using valvivex.bradelix.Common;
 using valvivex.bradelix.Modules;
 using valvivex.bradelix.ServerClient;
@@ -10,7 +11,7 @@ namespace valvivex.bradelix.SZZ
 	/// Code list reindex request. It takes no XML input.
 	/// </summary>
 	[ComVisible(false)]
-	class Service_SZZ_CiselnikReindex : ServiceData<DTO_Ciselniky_Reindex>
+	class Service_SZZ_CiselnikReindex : ServiceData<DTO_Ciselniky_Reindex>, IServiceExecutor
     {
 		[JsonIgnore]
 		protected override ServicesEnum AssignedService { get; set; } = ServicesEnum.SZZ_CISELNIK_REINDEX;

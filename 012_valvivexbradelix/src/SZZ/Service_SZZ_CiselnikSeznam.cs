@@ -1,3 +1,4 @@
+using valvivex.bradelix.Interfaces;
 using valvivex.bradelix.Common;
 using valvivex.bradelix.Modules;
 using valvivex.bradelix.ServerClient;
@@ -10,7 +11,7 @@ namespace valvivex.bradelix.SZZ
 	/// Request for the list of available code lists. It takes no XML input and is not audited.
 	/// </summary>
 	[ComVisible(false)]
-	class Service_SZZ_CiselnikSeznam : ServiceData<DTO_SZZ_Ciselniky>
+	class Service_SZZ_CiselnikSeznam : ServiceData<DTO_SZZ_Ciselniky>, IServiceExecutor
 	{
 		protected override ServicesEnum AssignedService { get; set; } = ServicesEnum.SZZ_CISELNIKY_SEZNAM;
 		/// <summary>

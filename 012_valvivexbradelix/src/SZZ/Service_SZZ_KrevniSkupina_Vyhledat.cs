@@ -1,3 +1,4 @@
+using valvivex.bradelix.Interfaces;
 using valvivex.bradelix.Common;
 using valvivex.bradelix.Modules;
 using valvivex.bradelix.ServerClient;
@@ -11,7 +12,7 @@ namespace valvivex.bradelix.SZZ
     /// Blood group search request. Unlike the other blood group operations, it uses SZZ_JsonWriter
     /// rather than ELP_JsonWriter.
     /// </summary>
-    class Service_SZZ_KrevniSkupina_Vyhledat : ServiceData<DTO_SZZ_KrevniSkupina_Vyhledat>
+    class Service_SZZ_KrevniSkupina_Vyhledat : ServiceData<DTO_SZZ_KrevniSkupina_Vyhledat>, IServiceExecutor
 	{
 		[JsonIgnore]
 		protected override ServicesEnum AssignedService { get; set; } = ServicesEnum.SZZ_EMERGENCY_KREVNISKUPINA_VYHLEDAT;

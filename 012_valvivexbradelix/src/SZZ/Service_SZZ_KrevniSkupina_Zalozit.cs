@@ -1,3 +1,4 @@
+using valvivex.bradelix.Interfaces;
 using valvivex.bradelix.Common;
 using valvivex.bradelix.Modules;
 using valvivex.bradelix.ServerClient;
@@ -10,7 +11,7 @@ namespace valvivex.bradelix.SZZ
     /// <summary>
     /// Request that creates a blood group record, serialized with ELP_JsonWriter.
     /// </summary>
-    class Service_SZZ_KrevniSkupina_Zalozit : ServiceData<DTO_SZZ_KrevniSkupina_Zalozit>
+    class Service_SZZ_KrevniSkupina_Zalozit : ServiceData<DTO_SZZ_KrevniSkupina_Zalozit>, IServiceExecutor
 	{
 		[JsonIgnore]
 		protected override ServicesEnum AssignedService { get; set; } = ServicesEnum.SZZ_EMERGENCY_KREVNISKUPINA_ZALOZIT;

@@ -1,3 +1,4 @@
+using valvivex.bradelix.Interfaces;
 using valvivex.bradelix.Common;
 using valvivex.bradelix.Modules;
 using valvivex.bradelix.ServerClient;
@@ -10,7 +11,7 @@ namespace valvivex.bradelix.SZZ
     /// <summary>
     /// Request that changes a blood group record, serialized with ELP_JsonWriter.
     /// </summary>
-    class Service_SZZ_KrevniSkupina_Zmenit : ServiceData<DTO_SZZ_KrevniSkupina_Zmenit>
+    class Service_SZZ_KrevniSkupina_Zmenit : ServiceData<DTO_SZZ_KrevniSkupina_Zmenit>, IServiceExecutor
 	{
 		[JsonIgnore]
 		protected override ServicesEnum AssignedService { get; set; } = ServicesEnum.SZZ_EMERGENCY_KREVNISKUPINA_ZMENIT;

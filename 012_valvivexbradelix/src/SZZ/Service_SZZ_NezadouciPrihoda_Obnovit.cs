@@ -1,3 +1,4 @@
+using valvivex.bradelix.Interfaces;
 using valvivex.bradelix.Common;
 using valvivex.bradelix.Modules;
 using valvivex.bradelix.ServerClient;
@@ -11,7 +12,7 @@ namespace valvivex.bradelix.SZZ
     /// Request that restores an adverse reaction record. It follows the same pattern as the blood
     /// group requests and is serialized with ELP_JsonWriter.
     /// </summary>
-    class Service_SZZ_NezadouciPrihoda_Obnovit : ServiceData<DTO_SZZ_NezadouciPrihoda_Obnovit>
+    class Service_SZZ_NezadouciPrihoda_Obnovit : ServiceData<DTO_SZZ_NezadouciPrihoda_Obnovit>, IServiceExecutor
 	{
 		[JsonIgnore]
 		protected override ServicesEnum AssignedService { get; set; } = ServicesEnum.SZZ_EMERGENCY_NEZADOUCI_PRIHODA_OBNOVIT;

@@ -16,7 +16,7 @@ namespace valvivex.bradelix.SZZ
     /// </summary>
     [ComVisible(false)]
     internal class Service_SZZ_ScreeningKoloskopie_Vyhledat :
-        ServiceData<DTO_SZZ_ScreeningKoloskopie_Vyhledat>
+        ServiceData<DTO_SZZ_ScreeningKoloskopie_Vyhledat>, IServiceExecutor
     {
         /// <summary>
         /// Implementace abstraktní metody pro přepsání porsunu, musí být

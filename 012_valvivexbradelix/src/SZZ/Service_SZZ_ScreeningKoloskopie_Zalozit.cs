@@ -15,7 +15,7 @@ namespace valvivex.bradelix.SZZ
     /// </summary>
     [ComVisible(false)]
     internal class Service_SZZ_ScreeningKoloskopie_Zalozit :
-        ServiceData<DTO_SZZ_ScreeningKoloskopie_Zalozit>
+        ServiceData<DTO_SZZ_ScreeningKoloskopie_Zalozit>, IServiceExecutor
     {
         /// <summary>
         /// Parses the XML create request into ZadostData and reports failure through the return

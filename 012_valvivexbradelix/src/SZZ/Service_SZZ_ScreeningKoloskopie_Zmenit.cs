@@ -15,7 +15,7 @@ namespace valvivex.bradelix.SZZ
     /// </summary>
     [ComVisible(false)]
     internal class Service_SZZ_ScreeningKoloskopie_Zmenit :
-        ServiceData<DTO_SZZ_ScreeningKoloskopie_Zmenit>
+        ServiceData<DTO_SZZ_ScreeningKoloskopie_Zmenit>, IServiceExecutor
     {
         /// <summary>
         /// Parses the XML change request into ZadostData and reports failure through the return

@@ -15,7 +15,7 @@ namespace valvivex.bradelix.SZZ
     /// </summary>
     [ComVisible(false)]
     internal class Service_SZZ_ScreeningKoloskopie_Zpochybnit :
-        ServiceData<DTO_SZZ_ScreeningKoloskopie_ZmenaStavu>
+        ServiceData<DTO_SZZ_ScreeningKoloskopie_ZmenaStavu>, IServiceExecutor
     {
         /// <summary>
         /// Parses the XML request into ZadostData and reports failure through the return value and

@@ -109,7 +109,7 @@ namespace valvivex.bradelix.eZadanka
     /// </summary>
     [Serializable]
     [System.Runtime.InteropServices.ComVisible(false)]
-    internal class Service_Zadanka_Health_Check : ServiceData<DTO_Common_Health_Simple>
+    internal class Service_Zadanka_Health_Check : ServiceData<DTO_Common_Health_Simple>, IServiceExecutor
     {
         [JsonIgnore]
         protected override ServicesEnum AssignedService { get; set; } = ServicesEnum.ZADANKA_HEALTH_CHECK;
@@ -136,7 +136,7 @@ namespace valvivex.bradelix.eZadanka
     /// made from here.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
-    internal class Service_Zadanka_PDF : ServiceData<DTO_Zadanka_PDF>
+    internal class Service_Zadanka_PDF : ServiceData<DTO_Zadanka_PDF>, IServiceExecutor
     {
         [JsonIgnore]
         protected override ServicesEnum AssignedService { get; set; } = ServicesEnum.ZADANKA_PDF;

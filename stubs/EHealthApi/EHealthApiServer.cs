@@ -1,0 +1,308 @@
+// Stand-in of the national eHealth REST API that 012 bradelix calls (patients, workers, providers,
+// code lists, temporary storage, driver assessments, health record, authorisation, notifications,
+// TermX, e-referrals, EZCA2) and of its token endpoint. Direct calls (module path such as
+// "krp/api/v3/...") need a Bearer token that "/connect/token" issued for a client-assertion JWT
+// signed with a certificate; relayed calls ("bradelix/...", as the vendor server forwards them) need
+// Basic authorisation. Records are kept in memory per collection and searched by the fields sent.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
+using System.Threading;
+using System.Web;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace EHealthApi
+{
+    public class EHealthApiServer : IDisposable
+    {
+        private static readonly string[] SearchActions = { "hledat", "vyhledat", "vyhledej", "dej", "seznam", "nacist", "detail", "stav" };
+        private static readonly string[] CreateActions = { "zalozit", "uloz", "generovat", "priradit", "vystavit", "preregistrovat", "ztotoznihromadne" };
+        private static readonly string[] UpdateActions = { "zmen", "uprav" };
+        private static readonly string[] OtherActions = { "zrus", "zneplatni", "zpochybnit", "obnovit", "stornovat", "prijmout", "vyridit", "zaznacit", "vratit", "reklamuj", "overit", "nastavit", "potvrd", "slouceni", "revokovat", "stahnout", "ztotozneni" };
+        private static readonly HashSet<string> NoCriteria = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+            { "page", "size", "sort", "order", "stranka", "velikost", "velikoststranky", "pocet", "ucel", "zadostid", "id" };
+
+        private readonly HttpListener _listener = new HttpListener();
+        private readonly Dictionary<string, List<JObject>> _records = new Dictionary<string, List<JObject>>(StringComparer.OrdinalIgnoreCase);
+        private readonly HashSet<string> _tokens = new HashSet<string>();
+        private readonly JObject _codeLists;
+        private readonly object _lock = new object();
+        private Thread _thread;
+        private long _nextRid = 7001010001;
+
+        public int Port { get; }
+
+        public EHealthApiServer(int port, string codeListFile)
+        {
+            Port = port;
+            _codeLists = File.Exists(codeListFile) ? JObject.Parse(File.ReadAllText(codeListFile)) : new JObject();
+            _listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+        }
+
+        public void Start()
+        {
+            _listener.Start();
+            _thread = new Thread(() =>
+            {
+                while (_listener.IsListening)
+                {
+                    HttpListenerContext ctx;
+                    try { ctx = _listener.GetContext(); } catch (Exception) { return; }
+                    ThreadPool.QueueUserWorkItem(_ => Serve(ctx));
+                }
+            }) { IsBackground = true };
+            _thread.Start();
+        }
+
+        public void Dispose()
+        {
+            try { _listener.Stop(); _listener.Close(); } catch (Exception) { }
+        }
+
+        private void Serve(HttpListenerContext ctx)
+        {
+            int status;
+            JToken answer;
+            try
+            {
+                lock (_lock)
+                    status = Handle(ctx.Request, out answer);
+            }
+            catch (Exception ex)
+            {
+                status = 500;
+                answer = Error("INTERNI_CHYBA", ex.Message);
+            }
+            byte[] bytes = Encoding.UTF8.GetBytes(answer.ToString(Formatting.None));
+            ctx.Response.StatusCode = status;
+            ctx.Response.ContentType = "application/json; charset=utf-8";
+            ctx.Response.ContentLength64 = bytes.Length;
+            ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            ctx.Response.Close();
+        }
+
+        private static JObject Error(string kod, string zprava) => new JObject { ["kod"] = kod, ["message"] = zprava };
+
+        private int Handle(HttpListenerRequest request, out JToken answer)
+        {
+            string body;
+            using (var reader = new StreamReader(request.InputStream, Encoding.UTF8))
+                body = reader.ReadToEnd();
+            var segments = request.Url.AbsolutePath.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).Select(Uri.UnescapeDataString).ToList();
+
+            if (segments.Count >= 2 && segments[segments.Count - 2] == "connect" && segments.Last() == "token")
+                return Token(body, out answer);
+
+            bool relay = segments.Count > 0 && segments[0].Equals("bradelix", StringComparison.OrdinalIgnoreCase);
+            if (relay) segments.RemoveAt(0);
+            string auth = request.Headers["Authorization"] ?? "";
+            bool authorised = relay ? auth.StartsWith("Basic ") : auth.StartsWith("Bearer ") && _tokens.Contains(auth.Substring(7).Trim());
+            if (!authorised)
+            {
+                answer = Error("JSU_INVALID_TOKEN", "Neplatný nebo chybějící přístupový token.");
+                return 401;
+            }
+
+            var query = HttpUtility.ParseQueryString(request.Url.Query);
+            JObject data = Unwrap(body);
+            var lower = segments.Select(s => s.ToLowerInvariant()).ToList();
+
+            if (lower.LastOrDefault() == "health")
+            {
+                answer = new JObject { ["status"] = "UP", ["datum"] = DateTime.Now.ToString("s") };
+                return 200;
+            }
+            int codeList = lower.FindIndex(s => s.StartsWith("ciselnik") || s == "termx");
+            if (codeList >= 0)
+                return CodeList(lower, codeList, query, data, out answer);
+
+            // Collection: the path up to the first action, without version and id segments.
+            var collection = new List<string>();
+            string action = null, id = null;
+            foreach (string seg in segments)
+            {
+                string s = seg.ToLowerInvariant();
+                if (s == "api" || (s.Length <= 3 && s.StartsWith("v") && s.Skip(1).All(char.IsDigit))) continue;
+                if (Guid.TryParse(seg, out _) || (seg.All(char.IsDigit) && seg.Length > 0)) { id = seg; continue; }
+                if (action == null && (SearchActions.Concat(CreateActions).Concat(UpdateActions).Concat(OtherActions).Any(a => s.StartsWith(a))))
+                {
+                    action = s;
+                    continue;
+                }
+                if (action == null) collection.Add(s);
+            }
+            id = id ?? query["Id"] ?? query["id"] ?? (string)data["id"];
+            string key = string.Join("/", collection);
+            if (!_records.TryGetValue(key, out var list)) _records[key] = list = new List<JObject>();
+
+            string method = request.HttpMethod;
+            if (action != null && SearchActions.Any(a => action.StartsWith(a)) || method == "GET")
+                return Search(list, id, data, query, out answer);
+            if (method == "POST" && (action == null || CreateActions.Any(a => action.StartsWith(a))))
+            {
+                var record = (JObject)data.DeepClone();
+                record["id"] = Guid.NewGuid().ToString();
+                record["verze"] = 1;
+                record["stav"] = "AKTIVNI";
+                record["datumVytvoreni"] = DateTime.Now.ToString("s");
+                if (key.EndsWith("pacient") && record["rid"] == null) record["rid"] = (_nextRid++).ToString();
+                list.Add(record);
+                answer = record;
+                return 201;
+            }
+
+            JObject found = id == null ? null : list.FirstOrDefault(r => (string)r["id"] == id || (string)r["rid"] == id);
+            if (found == null)
+            {
+                // Claims on data, merges and other requests that name no record are accepted as
+                // requests of their own.
+                if (id == null && method == "POST")
+                {
+                    var zadost = new JObject { ["id"] = Guid.NewGuid().ToString(), ["stav"] = "PRIJATO", ["akce"] = action, ["data"] = data };
+                    list.Add(zadost);
+                    answer = zadost;
+                    return 200;
+                }
+                answer = Error("ZAZNAM_NENALEZEN", $"Záznam '{id}' v '{key}' neexistuje.");
+                return 404;
+            }
+            string verze = query["VerzeRadku"] ?? (string)data["verze"] ?? (string)data["verzeRadku"];
+            if (verze != null && verze != (string)found["verze"])
+            {
+                answer = Error("KONFLIKT_VERZE", $"Záznam má verzi {found["verze"]}, požadavek {verze}.");
+                return 409;
+            }
+            if (method == "PUT" || (action != null && UpdateActions.Any(a => action.StartsWith(a))))
+                found.Merge(data, new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace });
+            else
+                found["stav"] = (action ?? method).ToUpperInvariant();
+            found["verze"] = (int)found["verze"] + 1;
+            answer = found;
+            return 200;
+        }
+
+        private static JObject Unwrap(string body)
+        {
+            if (string.IsNullOrWhiteSpace(body)) return new JObject();
+            JToken token;
+            try { token = JToken.Parse(body); } catch (JsonException) { return new JObject(); }
+            if (token is JObject obj)
+                return (obj["zadostData"] ?? obj["ZadostData"] ?? obj["data"]) as JObject ?? obj;
+            return new JObject { ["items"] = token };
+        }
+
+        private int Search(List<JObject> list, string id, JObject data, System.Collections.Specialized.NameValueCollection query, out JToken answer)
+        {
+            if (id != null)
+            {
+                var one = list.FirstOrDefault(r => (string)r["id"] == id || (string)r["rid"] == id);
+                answer = one ?? (JToken)Error("ZAZNAM_NENALEZEN", $"Záznam '{id}' neexistuje.");
+                return one == null ? 404 : 200;
+            }
+            var criteria = Leaves(data).Concat(query.AllKeys.Where(k => k != null).Select(k => new KeyValuePair<string, string>(k.ToLowerInvariant(), query[k])))
+                .Where(c => !string.IsNullOrEmpty(c.Value) && !NoCriteria.Contains(c.Key) && c.Value != "true" && c.Value != "false")
+                .ToList();
+            if (criteria.Count == 0)
+            {
+                answer = Error("CHYBI_KRITERIA", "Vyhledání potřebuje alespoň jedno kritérium.");
+                return 400;
+            }
+            var hits = list.Where(r =>
+            {
+                var leaves = Leaves(r).ToLookup(l => l.Key, l => l.Value);
+                return criteria.All(c => leaves[c.Key].Any(v => Same(v, c.Value)));
+            }).ToList();
+            answer = new JObject { ["celkem"] = hits.Count, ["vysledky"] = new JArray(hits) };
+            return 200;
+        }
+
+        private static bool Same(string stored, string wanted)
+        {
+            if (string.Equals(stored, wanted, StringComparison.OrdinalIgnoreCase)) return true;
+            return DateTime.TryParse(stored, out var a) && DateTime.TryParse(wanted, out var b) && a.Date == b.Date && (a.TimeOfDay == TimeSpan.Zero || b.TimeOfDay == TimeSpan.Zero);
+        }
+
+        private static IEnumerable<KeyValuePair<string, string>> Leaves(JToken token)
+        {
+            foreach (var value in token.SelectTokens("..*").OfType<JValue>().Concat(token is JValue v ? new[] { v } : new JValue[0]))
+            {
+                var property = value.Parent as JProperty;
+                if (property != null && value.Value != null)
+                    yield return new KeyValuePair<string, string>(property.Name.ToLowerInvariant(), value.Type == JTokenType.Date ? ((DateTime)value).ToString("s") : value.ToString());
+            }
+        }
+
+        private int CodeList(List<string> lower, int index, System.Collections.Specialized.NameValueCollection query, JObject data, out JToken answer)
+        {
+            string name = index + 1 < lower.Count ? lower[index + 1] : query["kod"] ?? (string)data["kod"];
+            if (name == null || name == "seznam" || name == "ciselnik" && lower[index] == "termx")
+            {
+                name = lower[index] == "termx" ? query["kod"] ?? (string)data["kod"] : null;
+                if (name == null)
+                {
+                    answer = new JObject { ["ciselniky"] = new JArray(_codeLists.Properties().Select(p => new JObject { ["kod"] = p.Name, ["pocet"] = ((JArray)p.Value).Count })) };
+                    return 200;
+                }
+            }
+            var items = _codeLists.Properties().FirstOrDefault(p => p.Name.Equals(name, StringComparison.OrdinalIgnoreCase))?.Value as JArray;
+            if (items == null)
+            {
+                answer = Error("CISELNIK_NENALEZEN", $"Číselník '{name}' neexistuje.");
+                return 404;
+            }
+            answer = new JObject { ["kod"] = name, ["polozky"] = items };
+            return 200;
+        }
+
+        // Token endpoint: a client-assertion JWT (RS256) whose x5c header holds the signing
+        // certificate, within its validity, gives a Bearer token for the direct calls.
+        private int Token(string body, out JToken answer)
+        {
+            var form = HttpUtility.ParseQueryString(body);
+            string assertion = form["client_assertion"];
+            string[] parts = assertion?.Split('.');
+            if (form["grant_type"] != "client_credentials" || parts == null || parts.Length != 3)
+            {
+                answer = new JObject { ["error"] = "invalid_request" };
+                return 400;
+            }
+            try
+            {
+                var header = JObject.Parse(Encoding.UTF8.GetString(FromBase64Url(parts[0])));
+                var payload = JObject.Parse(Encoding.UTF8.GetString(FromBase64Url(parts[1])));
+                var certificate = new X509Certificate2(Convert.FromBase64String((string)header["x5c"][0]));
+                using (RSA rsa = certificate.GetRSAPublicKey())
+                {
+                    bool valid = rsa.VerifyData(Encoding.ASCII.GetBytes(parts[0] + "." + parts[1]), FromBase64Url(parts[2]), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+                    long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                    if (!valid || (long)payload["exp"] < now)
+                    {
+                        answer = new JObject { ["error"] = "invalid_client" };
+                        return 400;
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                answer = new JObject { ["error"] = "invalid_client" };
+                return 400;
+            }
+            string token = Guid.NewGuid().ToString("N");
+            _tokens.Add(token);
+            answer = new JObject { ["access_token"] = token, ["token_type"] = "Bearer", ["expires_in"] = 300 };
+            return 200;
+        }
+
+        private static byte[] FromBase64Url(string s)
+        {
+            s = s.Replace('-', '+').Replace('_', '/');
+            return Convert.FromBase64String(s + new string('=', (4 - s.Length % 4) % 4));
+        }
+    }
+}
