@@ -11,7 +11,7 @@ namespace BradelixExample
     public static class Program
     {
         // Relay mode (serverid 3): the calls go through the vendor server, no certificate needed.
-        public const string Relay = "<config><serverid>3</serverid><ico>12345678</ico><waitform><show>false</show></waitform></config>";
+        public const string Relay = "<config><serverid>3</serverid><ico>12345678</ico><sslcertifikat><hash></hash></sslcertifikat><waitform><show>false</show></waitform></config>";
 
         public static int Main(string[] args)
         {

@@ -79,6 +79,7 @@ namespace EHealthApi
                 status = 500;
                 answer = Error("INTERNI_CHYBA", ex.Message);
             }
+            Console.WriteLine($"{ctx.Request.HttpMethod} {ctx.Request.Url.PathAndQuery} -> {status}");
             byte[] bytes = Encoding.UTF8.GetBytes(answer.ToString(Formatting.None));
             ctx.Response.StatusCode = status;
             ctx.Response.ContentType = "application/json; charset=utf-8";

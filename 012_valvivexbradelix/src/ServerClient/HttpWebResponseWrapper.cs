@@ -99,7 +99,7 @@ namespace valvivex.bradelix.ServerClient
             Headers = webResponse2.Headers;
             SupportsHeaders = webResponse2.SupportsHeaders;
             IsFromCache = webResponse2.IsFromCache;
-            IsMutuallyAuthenticated = webResponse2.IsMutuallyAuthenticated;
+            IsMutuallyAuthenticated = MutuallyAuthenticated(webResponse2);
             StatusCode = webResponse2.StatusCode;
             Server = webResponse2.Server;
             ProtocolVersion = webResponse2.ProtocolVersion;
@@ -113,6 +113,13 @@ namespace valvivex.bradelix.ServerClient
             WebResponse = webResponse;
         }
 
+        // Mono does not implement IsMutuallyAuthenticated and throws; the answer then counts as not mutually authenticated.
+        private static bool MutuallyAuthenticated(HttpWebResponse response)
+        {
+            try { return response.IsMutuallyAuthenticated; }
+            catch (NotImplementedException) { return false; }
+        }
+
         public HttpWebResponseWrapper(WebException webException)
         {
             // Requires the exception to carry an HTTP response; a timeout or DNS failure has none,
@@ -124,7 +131,7 @@ namespace valvivex.bradelix.ServerClient
             Headers = webResponse2.Headers;
             SupportsHeaders = webResponse2.SupportsHeaders;
             IsFromCache = webResponse2.IsFromCache;
-            IsMutuallyAuthenticated = webResponse2.IsMutuallyAuthenticated;
+            IsMutuallyAuthenticated = MutuallyAuthenticated(webResponse2);
             StatusCode = webResponse2.StatusCode;
             Server = webResponse2.Server;
             ProtocolVersion = webResponse2.ProtocolVersion;
