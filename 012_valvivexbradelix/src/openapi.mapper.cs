@@ -13,8 +13,10 @@ namespace valvivex.bradelix {
     /// </summary>
     [ComVisible(false)]
     public class EZADANKA_ServiceDataContractResolver : ServiceDataContractResolver {
-        public EZADANKA_ServiceDataContractResolver() : base(null) { }
-        public EZADANKA_ServiceDataContractResolver(Dictionary<string, string> propertyNameMap) : base(propertyNameMap) { }
+        // The JSON writer sends the "ZadostData" member of the serialized request.
+        public EZADANKA_ServiceDataContractResolver() : this(null) { }
+        public EZADANKA_ServiceDataContractResolver(Dictionary<string, string> propertyNameMap)
+            : base(propertyNameMap ?? new Dictionary<string, string> { { "zadostData", "ZadostData" }, { "ZadostData", "ZadostData" } }) { }
 
 
         /// <summary>

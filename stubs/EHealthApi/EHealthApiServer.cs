@@ -81,11 +81,18 @@ namespace EHealthApi
             }
             Console.WriteLine($"{ctx.Request.HttpMethod} {ctx.Request.Url.PathAndQuery} -> {status}");
             byte[] bytes = Encoding.UTF8.GetBytes(answer.ToString(Formatting.None));
-            ctx.Response.StatusCode = status;
-            ctx.Response.ContentType = "application/json; charset=utf-8";
-            ctx.Response.ContentLength64 = bytes.Length;
-            ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            ctx.Response.Close();
+            try
+            {
+                ctx.Response.StatusCode = status;
+                ctx.Response.ContentType = "application/json; charset=utf-8";
+                ctx.Response.ContentLength64 = bytes.Length;
+                ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                ctx.Response.Close();
+            }
+            catch (Exception ex) when (ex is ObjectDisposedException || ex is HttpListenerException || ex is IOException)
+            {
+                // The caller went away before the answer was written.
+            }
         }
 
         private static JObject Error(string kod, string zprava) => new JObject { ["kod"] = kod, ["message"] = zprava };

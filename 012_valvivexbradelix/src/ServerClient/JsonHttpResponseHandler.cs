@@ -443,6 +443,8 @@ namespace valvivex.bradelix.ServerClient
                     if (pozadavek.Data?.Length > 0)
                         using (System.IO.Stream stream = request.GetRequestStream())
                             stream.Write(pozadavek.Data, 0, pozadavek.Data.Length);
+                    else
+                        request.ContentLength = 0; // Mono sends no length for an empty body, and servers answer 411
                 }
                 token.ThrowIfCancellationRequested();
                 Logger.HttpRequest(request, pozadavek.Data);
