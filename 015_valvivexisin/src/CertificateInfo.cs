@@ -1,4 +1,3 @@
-using valvivex.isin.X509Certificates;
 using System;
 using System.Runtime.InteropServices;
 

@@ -92,7 +92,7 @@ namespace valvivex.isin
             // element is "result".
             return JsonTool.JsonToXmlDoc(toJson(null), "result");
         }
-        public isin.Tools.XmlAdaptor.Xml ToXml()
+        public Tools.XmlAdaptor.Xml ToXml()
         {
            return JsonTool.JsonToXml(toJson(null).ToString(), "result");
         }

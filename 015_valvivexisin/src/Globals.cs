@@ -6,14 +6,10 @@ using System.Windows.Forms;
 using System.Security.Policy;
 using System.Runtime.InteropServices;
 using Newtonsoft.Json.Linq;
-using static sysalin.RestApiRaven;
 using System.Linq.Expressions;
 using System.Xml.XPath;
 using System.Threading;
 using Microsoft.Win32;
-using sysalin;
-using static sysalin.EkonomKurz;
-using static sysalin.Efocus;
 
 namespace valvivex.isin
 {

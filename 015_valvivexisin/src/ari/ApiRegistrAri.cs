@@ -73,8 +73,8 @@ namespace valvivex.isin.ari
             try
             {
                 string xo;
-                result = CiselnikDiagnozStr(xmlUser: Tools.StreamConventor.ToString(xmlUser), out xo);
-                Tools.StreamConventor.StringToIStream(xmlOutput, xo);
+                result = CiselnikDiagnozStr(xmlUser: valvivex.Tools.StreamConventor.ToString(xmlUser), out xo);
+                valvivex.Tools.StreamConventor.StringToIStream(xmlOutput, xo);
             }
             catch (Exception e)
             {
@@ -139,8 +139,8 @@ namespace valvivex.isin.ari
             try
             {
                 string xo;
-                result = ZalozVysetreniStr(xmlUser: Tools.StreamConventor.ToString(xmlUser), xmlData: Tools.StreamConventor.ToString(xmlData), out xo);
-                Tools.StreamConventor.StringToIStream(xmlOutput, xo);
+                result = ZalozVysetreniStr(xmlUser: valvivex.Tools.StreamConventor.ToString(xmlUser), xmlData: valvivex.Tools.StreamConventor.ToString(xmlData), out xo);
+                valvivex.Tools.StreamConventor.StringToIStream(xmlOutput, xo);
             }
             catch (Exception e)
             {
@@ -219,8 +219,8 @@ namespace valvivex.isin.ari
             try
             {
                 string xo;
-                result = ZmenVysetreniStr(xmlUser: Tools.StreamConventor.ToString(xmlUser), xmlData: Tools.StreamConventor.ToString(xmlData), out xo);
-                Tools.StreamConventor.StringToIStream(xmlOutput, xo);
+                result = ZmenVysetreniStr(xmlUser: valvivex.Tools.StreamConventor.ToString(xmlUser), xmlData: valvivex.Tools.StreamConventor.ToString(xmlData), out xo);
+                valvivex.Tools.StreamConventor.StringToIStream(xmlOutput, xo);
             }
             catch (Exception e)
             {
@@ -291,8 +291,8 @@ namespace valvivex.isin.ari
             try
             {
                 string xo;
-                result = ZrusVysetreniStr(xmlUser: Tools.StreamConventor.ToString(xmlUser), xmlData: Tools.StreamConventor.ToString(xmlData), out xo);
-                Tools.StreamConventor.StringToIStream(xmlOutput, xo);
+                result = ZrusVysetreniStr(xmlUser: valvivex.Tools.StreamConventor.ToString(xmlUser), xmlData: valvivex.Tools.StreamConventor.ToString(xmlData), out xo);
+                valvivex.Tools.StreamConventor.StringToIStream(xmlOutput, xo);
             }
             catch (Exception e)
             {
@@ -363,8 +363,8 @@ namespace valvivex.isin.ari
             try
             {
                 string xo;
-                result = ZobrazVysetreniStr(xmlUser: Tools.StreamConventor.ToString(xmlUser), xmlData: Tools.StreamConventor.ToString(xmlData), out xo);
-                Tools.StreamConventor.StringToIStream(xmlOutput, xo);
+                result = ZobrazVysetreniStr(xmlUser: valvivex.Tools.StreamConventor.ToString(xmlUser), xmlData: valvivex.Tools.StreamConventor.ToString(xmlData), out xo);
+                valvivex.Tools.StreamConventor.StringToIStream(xmlOutput, xo);
             }
             catch (Exception e)
             {

@@ -4,14 +4,11 @@ using System.Reactive.Linq;
 using System.Runtime.InteropServices;
 using valvivex.isin.logger;
 using valvivex.isin.Properties;
-using valvivex.isin.Tools.Utils;
 using valvivex.isin.Tools.XmlAdaptor;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using static valvivex.isin.Tools.Utils.StringUtils;
 using System.Threading.Tasks;
 using System.Net;
-using valvivex.isin.isin.ISIN;
 
 namespace valvivex.isin.ari
 {

@@ -8,6 +8,8 @@ namespace valvivex.isin.ari
     using System.Runtime.InteropServices.ComTypes;
     using System.Xml;
     using System.Xml.Linq;
+    using System.Reactive.Linq;
+    using System.Reactive.Subjects;
     using System.Xml.XPath;
     using valvivex.isin.logger;
     using valvivex.isin.Tools;

@@ -1,4 +1,3 @@
-using valvivex.isin.Tools.JsonHelper;
 using valvivex.isin.Tools.XmlHelper;
 using valvivex.isin.logger;
 using valvivex.Tools;

@@ -1,4 +1,3 @@
-using valvivex.isin.Tools.JsonHelper;
 using valvivex.isin.logger;
 using valvivex.Tools;
 using Newtonsoft.Json.Linq;

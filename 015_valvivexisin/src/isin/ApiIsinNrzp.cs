@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
-using valvivex.isin.Tools.JsonHelper;
 using valvivex.isin.logger;
 using valvivex.Tools;
 

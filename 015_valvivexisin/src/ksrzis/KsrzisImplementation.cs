@@ -1,8 +1,6 @@
 namespace valvivex.isin.ksrzis
 {
     using valvivex.isin.logger;
-    using valvivex.isin.ohis;
-    using valvivex.isin.ohis.Senders;
     using valvivex.Tools;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;

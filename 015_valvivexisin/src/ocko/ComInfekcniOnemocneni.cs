@@ -116,7 +116,7 @@ namespace valvivex.isin.ocko
         public int VytvoritHlaseniXml(IStream xmlUser, IStream xmlData, IStream xmlOutput)
         {
             // Same operation as VytvoritHlaseniStr, but input and output are COM streams.
-            return PostHlaseni(new Xml(xmlUser), new Xml(xmlData),
+            return PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
                 (service, res) => { res(service.VytvoritHlaseni()); },
                 (service, outputStream) => { service.ToIStream(xmlOutput); },
                 out _);
@@ -134,7 +134,7 @@ namespace valvivex.isin.ocko
         {
             // Text variant; xmlOutput receives the service XML on success or the error XML when
             // errors are shown.
-            return PostHlaseni(new Xml(xmlUser), new Xml(xmlData),
+            return PostHlaseni<string>(new Xml(xmlUser), new Xml(xmlData),
                 (service, res) => { res(service.VytvoritHlaseni()); },
                 (service, outputStream) => { outputStream = service.ToString(); },
                 out xmlOutput);
@@ -151,7 +151,7 @@ namespace valvivex.isin.ocko
         public int ZmenitHlaseniXml(IStream xmlUser, IStream xmlData, IStream xmlOutput)
         {
             // Stream variant of ZmenitHlaseniStr.
-            return PostHlaseni(new Xml(xmlUser), new Xml(xmlData),
+            return PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
                 (service, res) => { res(service.ZmenitHlaseni()); },
                 (service, outputStream) => { service.ToIStream(xmlOutput); },
                 out _);
@@ -169,7 +169,7 @@ namespace valvivex.isin.ocko
         {
             // Text variant of the change operation; status and output follow the same rules as
             // VytvoritHlaseniStr.
-            return PostHlaseni(new Xml(xmlUser), new Xml(xmlData),
+            return PostHlaseni<string>(new Xml(xmlUser), new Xml(xmlData),
                 (service, res) => { res(service.ZmenitHlaseni()); },
                 (service, outputStream) => { outputStream = service.ToString(); },
                 out xmlOutput);
@@ -186,7 +186,7 @@ namespace valvivex.isin.ocko
         public int SmazatHlaseniXml(IStream xmlUser, IStream xmlData, IStream xmlOutput)
         {
             // Stream variant of SmazatHlaseniStr.
-            return PostHlaseni(new Xml(xmlUser), new Xml(xmlData),
+            return PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
                 (service, res) => { res(service.SmazatHlaseni()); },
                 (service, outputStream) => { service.ToIStream(xmlOutput); },
                 out _);
@@ -204,7 +204,7 @@ namespace valvivex.isin.ocko
         {
             // Text variant of the delete operation; status and output follow the same rules as
             // VytvoritHlaseniStr.
-            return PostHlaseni(new Xml(xmlUser), new Xml(xmlData),
+            return PostHlaseni<string>(new Xml(xmlUser), new Xml(xmlData),
                 (service, res) => { res(service.SmazatHlaseni()); },
                 (service, outputStream) => { outputStream = service.ToString(); },
                 out xmlOutput);

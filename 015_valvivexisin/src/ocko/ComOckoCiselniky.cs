@@ -643,12 +643,13 @@ namespace valvivex.isin.ocko
                 // Every request goes to the same code-list base path with a JSON response. The
                 // service's text output becomes the XML held in XmlOutput.
                 res = SendToServices.SendToService(
-                                        baseUrl: $"api/v2/ciselniky"
-                                        , url: services
+                                        serviceRoot: $"api/v2/ciselniky"
+                                        , serviceName: services
                                         , responseType: ResponseType.JSON
                                         , xmlUser: xmlUser.ToString()
+                                        , xmlData: null
                                         , xmlOutput: out string output
-                                        , method: method
+                                        , requestMethod: method
                                         );
                 // Overwrites the previous result; the public methods read it immediately after
                 // this call returns.

@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 using System.Xml;
 using valvivex.isin.logger;
-using valvivex.isin.ockovani.data;
 using valvivex.isin.ockovani.modules.vakcinace;
 using valvivex.isin.Tools;
 using valvivex.isin.Tools.XmlAdaptor;

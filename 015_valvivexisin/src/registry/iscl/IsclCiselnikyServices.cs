@@ -3,13 +3,12 @@ using System.Runtime.InteropServices;
 using valvivex.isin.Tools;
 using valvivex.isin.Tools.XmlAdaptor;
 using System.Xml;
-using logger = valvivex.isin.logger.Logger;
-using valvivex.isin.Tools.XmlExtensions;
 using Newtonsoft.Json.Linq;
 using System.Runtime.InteropServices.ComTypes;
 
 namespace valvivex.isin.registry.iscl
 {
+	using logger = valvivex.isin.logger.Logger;
 	/// <summary>
 	/// Fetches registry code lists and keeps the last response in XmlOutput.
 	/// </summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using logger = valvivex.isin.logger.Logger;
 using valvivex.isin.Tools;
 using System.Xml.Serialization;
 using System.IO;
@@ -13,6 +12,7 @@ using jdLinq = Newtonsoft.Json.JsonConvert;
 
 namespace valvivex.isin.registry.iscl
 {
+	using logger = valvivex.isin.logger.Logger;
 	/// <summary>
 	/// Converts one XML treatment into JSON.
 	/// </summary>

@@ -2,10 +2,10 @@ using System;
 using System.Runtime.InteropServices;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
-using logger = valvivex.isin.logger.Logger;
 
 namespace valvivex.isin.registry.iscl
 {
+	using logger = valvivex.isin.logger.Logger;
 	/// <summary>
 	/// XML root for a treatment overview; patient fields are read only from the XML pacient element
 	/// and flattened into top-level JSON properties instead of a nested object.

@@ -3,10 +3,10 @@ using System.Runtime.InteropServices;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
 using System.ComponentModel.DataAnnotations;
-using logger = valvivex.isin.logger.Logger;
 
 namespace valvivex.isin.registry.iscl
 {
+	using logger = valvivex.isin.logger.Logger;
 	/// <summary>
 	/// XML root data for one treatment case; incoming tag names are lower-cased by the provider
 	/// before deserialization, so element names here must stay lower case.

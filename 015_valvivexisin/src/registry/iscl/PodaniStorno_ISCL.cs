@@ -2,10 +2,10 @@ using System;
 using System.Runtime.InteropServices;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
-using logger = valvivex.isin.logger.Logger;
 
 namespace valvivex.isin.registry.iscl
 {
+	using logger = valvivex.isin.logger.Logger;
 	/// <summary>
 	/// XML root data for cancelling one drug administration, which is identified by CisloPodani and
 	/// the provider.

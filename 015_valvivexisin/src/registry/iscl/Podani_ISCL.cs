@@ -4,10 +4,10 @@ using Newtonsoft.Json;
 using System.Globalization;
 using System.Xml.Serialization;
 using valvivex.isin.Tools;
-using logger = valvivex.isin.logger.Logger;
 
 namespace valvivex.isin.registry.iscl
 {
+	using logger = valvivex.isin.logger.Logger;
 	/// <summary>
 	/// XML root data for one drug administration within a treatment; numeric amounts travel as
 	/// strings in XML and as numbers in JSON.

@@ -3,10 +3,10 @@ using System.Runtime.InteropServices;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
 using System.ComponentModel.DataAnnotations;
-using logger = valvivex.isin.logger.Logger;
 
 namespace valvivex.isin.registry.iscl
 {
+	using logger = valvivex.isin.logger.Logger;
 	/// <summary>
 	/// Provider identification shared by all records; unlike the other types it is not marked
 	/// Serializable.

@@ -58,7 +58,7 @@ namespace valvivex.Tools
             bool result = true;
             // A file name with no directory part skips the check and is written relative to the
             // current directory.
-            string dir = Path.GetDirectoryName(fileName);
+            string dir = System.IO.Path.GetDirectoryName(fileName);
             if (!string.IsNullOrWhiteSpace(dir) && !Directory.Exists(dir))
             {
                 DialogResult dialogResult = DialogResult.None;

@@ -21,6 +21,11 @@ namespace valvivex.Tools
     public static class StreamConventor
     {
         /// <summary>
+        /// The stream as a System.IO.Stream (a DOM document is read through its XML text).
+        /// </summary>
+        public static Stream CreateFromIStream(this IStream stream) => StreamAdaptor.CreateFromIStream(stream);
+
+        /// <summary>
         /// Metoda převádí řetězec do streamu
         /// </summary>
         /// <param name="outStream">Cílový stream</param>

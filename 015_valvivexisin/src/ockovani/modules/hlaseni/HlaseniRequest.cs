@@ -6,10 +6,10 @@ using valvivex.isin.Tools.XmlAdaptor;
 using valvivex.isin.Tools.XmlHelper;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using logger = valvivex.isin.logger.Logger;
 
 namespace valvivex.isin.ockovani.modules.hlaseni
 {
+	using logger = valvivex.isin.logger.Logger;
   /// <summary>
   /// Base request holding the report payload and the HTTP result of sending it.
   /// </summary>

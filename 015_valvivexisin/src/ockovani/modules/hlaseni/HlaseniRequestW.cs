@@ -10,10 +10,10 @@ using valvivex.isin.Tools.XmlAdaptor;
 using valvivex.isin.Tools.XmlHelper;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using logger = valvivex.isin.logger.Logger;
 
 namespace valvivex.isin.ockovani.modules.hlaseni
 {
+	using logger = valvivex.isin.logger.Logger;
   [Guid("3B886782-DBD4-4CCE-963C-7427B0E63D2B")]
   [Serializable]
   [ComVisible(false)]

@@ -2,13 +2,14 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 using valvivex.isin.ocko;
 using valvivex.isin.Tools;
+using valvivex.Tools;
 using valvivex.isin.Tools.XmlAdaptor;
 using valvivex.isin.Tools.XmlHelper;
 using Newtonsoft.Json.Linq;
-using logger = valvivex.isin.logger.Logger;
 
 namespace valvivex.isin.ockovani.modules.hlaseni
 {
+	using logger = valvivex.isin.logger.Logger;
   [Guid("D44CAD7F-1789-4A61-A169-8759B35AA27A")]
   [ComVisible(false)]
   class HlaseniResultW : HlaseniResult, ocko.IOckoDataWrapper

@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 
 using Newtonsoft.Json;
 
-using valvivex.Comm;
 using valvivex.isin.ocko;
 using valvivex.isin.logger;
 using valvivex.isin.Tools;

@@ -8,10 +8,10 @@ using valvivex.isin.Tools.XmlAdaptor;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-using logger = valvivex.isin.logger.Logger;
 
 namespace valvivex.isin.ockovani.modules.hlaseni
 {
+	using logger = valvivex.isin.logger.Logger;
   /// <summary>
   /// Current address of the patient; optional parts are left out of JSON when null.
   /// </summary>

@@ -7,10 +7,10 @@ using valvivex.isin.Tools;
 using valvivex.isin.Tools.XmlAdaptor;
 using valvivex.isin.Tools.XmlHelper;
 
-using logger = valvivex.isin.logger.Logger;
 
 namespace valvivex.isin.ockovani.modules.hlaseni
 {
+	using logger = valvivex.isin.logger.Logger;
   /// <summary>
   /// Wraps a report listing reply: reads status and the list of reports from XML and writes them
   /// back as a result document with readable error text.

@@ -1,7 +1,5 @@
 using valvivex.isin.logger;
 using valvivex.isin.Tools.XmlAdaptor;
-using valvivex.isin.Tools.XmlAdaptor.TypedXml;
-using valvivex.isin.Tools.XmlAdaptor.TypedXml.Root.RootExtend;
 using valvivex.isin.ocko;
 using System;
 using System.Runtime.InteropServices;
@@ -10,7 +8,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using valvivex.isin.ocko.models;
 using System.Runtime.Remoting.Metadata.W3cXsd2001;
 using valvivex.isin.Tools;
 

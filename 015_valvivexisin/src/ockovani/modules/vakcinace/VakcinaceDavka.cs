@@ -2,9 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 using valvivex.isin.logger;
-using valvivex.isin.ockovani.data;
 using valvivex.isin.ockovani.modules.vakcinace;
-using valvivex.isin.ockovani.mvp;
 using valvivex.isin.Tools;
 using valvivex.isin.Tools.XmlAdaptor;
 

@@ -1,8 +1,4 @@
 using valvivex.isin.logger;
-using valvivex.isin.ockovani.data;
-using valvivex.isin.ockovani.mvp;
-using valvivex.isin.ockovani.pojistovny;
-using valvivex.isin.ockovani.sukl;
 using valvivex.isin.Tools;
 using valvivex.isin.Tools.XmlAdaptor;
 

@@ -90,7 +90,7 @@ namespace valvivex.isin.ockovani.modules.vakcinace
 							// XML, because the whole document is then replaced by that body under
 							// the given root.
 							xml.CreateSingleValue("vysledek", "Vzdálený server vrátil chybu: (400) Chybný požadavek.", false);
-							if (XmlHelper.XmlHelper.IsXml(Result.HttpResult))
+							if (Tools.XmlHelper.XmlHelper.IsXml(Result.HttpResult))
 								xml = new Xml(root, Result.HttpResult);
 							else
 							{

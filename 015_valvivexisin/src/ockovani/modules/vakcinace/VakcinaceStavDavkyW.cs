@@ -8,7 +8,6 @@ using System.Xml.Serialization;
 
 using Newtonsoft.Json;
 
-using valvivex.Comm;
 using valvivex.isin.ocko;
 using valvivex.isin.logger;
 using valvivex.isin.Tools;

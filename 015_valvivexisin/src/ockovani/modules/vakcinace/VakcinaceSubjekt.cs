@@ -4,7 +4,6 @@ using System;
 using System.Runtime.InteropServices.ComTypes;
 using System.Diagnostics;
 
-using valvivex.Comm;
 using valvivex.Tools;
 
 // Vlastní rozhrani pro tuto knihovnu
