@@ -63,10 +63,11 @@ namespace valvivex.isin
             TryGetErrorCodeByHttp();
             if (exc is WebException webExc && webExc.Response != null)
             {
-                // Rewinds the response stream before reading the body. The stream must be
-                // seekable, or setting Position throws.
-                webExc.Response.GetResponseStream().Position = 0;
-                ExceptionContent = new System.IO.StreamReader(webExc.Response.GetResponseStream()).ReadToEnd();
+                // Rewinds the response stream before reading the body where it can seek (under
+                // Mono it cannot, and this is the one read of it).
+                var stream = webExc.Response.GetResponseStream();
+                if (stream.CanSeek) stream.Position = 0;
+                ExceptionContent = new System.IO.StreamReader(stream).ReadToEnd();
             }
         }
         //nepocitam ze budu v .net pouzivat konstruktor kde Finalni se zavola kdyz je null

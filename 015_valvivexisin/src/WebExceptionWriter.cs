@@ -277,8 +277,17 @@ namespace valvivex.isin
           // contentType must be set before WebResponseText, because the WebResponseText setter
           // calls StartsWith on it.
           contentType = response.ContentType;
-          response.GetResponseStream().Position = 0;
-          WebResponseText = new StreamReader( response.GetResponseStream() ).ReadToEnd();
+          var stream = response.GetResponseStream();
+          if( stream.CanSeek )
+          {
+            stream.Position = 0;
+            WebResponseText = new StreamReader( stream ).ReadToEnd();
+          }
+          else
+          {
+            // A stream that cannot seek (Mono) was already read by WebExceptionInfo.
+            WebResponseText = result.ExceptionContent;
+          }
           dynamic body = JsonConvert.DeserializeObject( WebResponseText );
           webResponseBody = body;
           // The body's errorMessage is used first, then error, then the raw text, as the message.

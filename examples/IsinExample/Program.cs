@@ -1,0 +1,116 @@
+// Example of the host's part for the isin library (015): the practice software creates ComStarter,
+// hands it the initialise document and the logged-in user, and calls the registries' jobs with
+// the user XML (server, worker, provider) and the data XML. The registries here are the stand-in
+// stubs/IsinApi, started on the address the app setting isinUrl names.
+using System;
+using System.Configuration;
+using System.IO;
+using valvivex.isin;
+
+namespace IsinExample
+{
+    public static class Program
+    {
+        const string InitializeDoc =
+            "<initializeDoc><AisDbid>6f1c1a52-3a55-4c3a-9f55-2b2d3f4e5a61</AisDbid><NetType>LAN</NetType>" +
+            "<ServerName>127.0.0.1</ServerName><ServerPort>12343</ServerPort>" +
+            "<aisDb><aisType>AMB</aisType><aisUrl>http://127.0.0.1/ais</aisUrl></aisDb></initializeDoc>";
+
+        /// <summary>The user XML the host sends with every call: registry server 1 (isinUrl), worker and provider.</summary>
+        public const string User =
+            "<user><serverid>1</serverid><pcz>000</pcz><pracovnikNrzpCislo>123456789</pracovnikNrzpCislo>" +
+            "<pracovnikJmeno>Jana</pracovnikJmeno><pracovnikPrijmeni>Dvořáková</pracovnikPrijmeni><timeout>20</timeout></user>";
+
+        public static int Main()
+        {
+            var url = new Uri(ConfigurationManager.AppSettings["isinUrl"]);
+            Out = Console.Out;
+            Console.SetOut(TextWriter.Null);
+            using (IsinApi.Program.Start(IsinApi.Registry.FromFile(AppDomain.CurrentDomain.BaseDirectory + "registry.json"), url.Port))
+            {
+                var starter = new ComStarter();
+                starter.Init(InitializeDoc);
+                starter.Login("12");
+                try
+                {
+                    Run(starter);
+                }
+                finally
+                {
+                    starter.Dispose();
+                }
+            }
+            return 0;
+        }
+
+        /// <summary>The library traces to the console; the example prints its results here.</summary>
+        static TextWriter Out = Console.Out;
+
+        static void Show(string job, int code, string output) =>
+            Out.WriteLine($"== {job}: {code}\n{output}\n");
+
+        /// <summary>A user XML without the worker: the library refuses it before any call.</summary>
+        public const string UserWithoutWorker = "<user><serverid>1</serverid><pcz>000</pcz></user>";
+
+        public static void Run(ComStarter s)
+        {
+            string o;
+            // ISIN v1: status, code lists, NRZP workers.
+            Show("ISIN status", s.StatusStr(User, out o), o);
+            Show("ISIN code list: vaccines", s.NactiOckovaciLatkyStr(User, out o), o);
+            Show("ISIN code list: insurers", s.NactiZdravotniPojistovnaStr(User, out o), o);
+            Show("NRZP workers", s.NactiPracovnikyStr(User, out o), o);
+
+            // ISIN v1 patients: two from the register, one foreigner created, and a call without the worker.
+            Show("ISIN patient Jan Novák", s.VyhledatDleJmenoPrijmeniRcStr(User, "<data><jmeno>Jan</jmeno><prijmeni>Novák</prijmeni><rodneCislo>8001011234</rodneCislo></data>", out o), o);
+            Show("ISIN patient Eva Malá", s.VyhledatDleJmenoPrijmeniRcStr(User, "<data><jmeno>Eva</jmeno><prijmeni>Malá</prijmeni><rodneCislo>8555051234</rodneCislo></data>", out o), o);
+            Show("ISIN new foreign patient", s.VytvorPacientaCizinceStr(User, "<data><jmeno>John</jmeno><prijmeni>Smith</prijmeni><zemeObcanstviKod>DE</zemeObcanstviKod><zdravotniPojistovnaKod>111</zdravotniPojistovnaKod></data>", out o), o);
+            Show("ISIN patient by id", s.VyhledatPacientaDleIdStr(User, "<data><id>P2</id></data>", out o), o);
+            Show("ISIN patient without the worker (refused)", s.VyhledatDleJmenoPrijmeniRcStr(UserWithoutWorker, "<data><jmeno>Jan</jmeno><prijmeni>Novák</prijmeni><rodneCislo>8001011234</rodneCislo></data>", out o), o);
+
+            // ISIN v1 vaccinations: one for each patient, a dose, the patient's list and the certificate PDF.
+            Show("ISIN vaccination for P1", s.VytvorNeboZmenVakcinaciStr(User, "<data><pacientId>P1</pacientId><typOckovaniKod>COVID</typOckovaniKod><indikace>P</indikace></data>", out o), o);
+            Show("ISIN vaccination for P2", s.VytvorNeboZmenVakcinaciStr(User, "<data><pacientId>P2</pacientId><typOckovaniKod>TET</typOckovaniKod><indikace>P</indikace></data>", out o), o);
+            var vakcinaceId = Value(o, "//id");
+            Show("ISIN dose", s.VytvorNeboZmenDavkuStr(User, $"<data><vakcinaceId>{vakcinaceId}</vakcinaceId><ockovaciLatkaKod>TE01</ockovaciLatkaKod><datumVakcinace>2026-12-01</datumVakcinace><sarze>AB123</sarze><aplikacniCestaKod>IM</aplikacniCestaKod></data>", out o), o);
+            Show("ISIN vaccinations of P2", s.NacistVakcinacePacientaStr(User, "<data><pacientId>P2</pacientId></data>", out o), o);
+            Show("ISIN vaccination certificate PDF", s.NacistVakcinaceCertifikatPdfStr(User, $"<data><vakcinaceId>{vakcinaceId}</vakcinaceId></data>", out o), o);
+
+            // COVID tests and medicine requests.
+            Show("COVID test request 1", s.Isin.CovidTesty.ZapsatZadankuStr(User, "<data><testovanyJmeno>Jan</testovanyJmeno><testovanyPrijmeni>Novák</testovanyPrijmeni><testovanyCisloPojistence>8001011234</testovanyCisloPojistence><typyTestu>PCR</typyTestu><ordinaceIcp>11111111</ordinaceIcp></data>", out o), o);
+            Show("COVID test request 2", s.Isin.CovidTesty.ZapsatZadankuStr(User, "<data><testovanyJmeno>Eva</testovanyJmeno><testovanyPrijmeni>Malá</testovanyPrijmeni><testovanyCisloPojistence>8555051234</testovanyCisloPojistence><typyTestu>AG</typyTestu><ordinaceIcp>11111111</ordinaceIcp></data>", out o), o);
+            Show("COVID test request check", s.Isin.CovidTesty.OveritZadankuStr(User, $"<data><cisloZadanky>{Value(o, "//cisloZadanky")}</cisloZadanky></data>", out o), o);
+            Show("Medicine request 1", s.Isin.LekoveZadanky.VytvorZadankuStr(User, "<data><pacientId>P1</pacientId><lekKod>0250916</lekKod><pocetBaleni>1</pocetBaleni></data>", out o), o);
+            Show("Medicine request 2", s.Isin.LekoveZadanky.VytvorZadankuStr(User, "<data><pacientId>P1</pacientId><lekKod>0049860</lekKod><pocetBaleni>2</pocetBaleni></data>", out o), o);
+            Show("Medicine requests of P1", s.Isin.LekoveZadanky.NactiZadankyPacientaStr(User, "<data><pacientId>P1</pacientId></data>", out o), o);
+
+            // eOčkování v2: patient, doses, code list, infectious-disease and SARI reports.
+            Show("Ocko v2 patient", s.Ocko.Pacienti.VyhledatDleJmenoPrijmeniRcStr(User, "<data><jmeno>Eva</jmeno><prijmeni>Malá</prijmeni><rodneCislo>855505/1234</rodneCislo><pcz>000</pcz></data>", out o), o);
+            Show("Ocko v2 dose 1", s.Ocko.Vakcinace.VytvoritNeboZmenitDavkuStr(User, "<data><cisloPacienta>P1</cisloPacienta><ockovaciLatkaKod>CO01</ockovaciLatkaKod><datumVakcinace>2026-12-02</datumVakcinace><sarze>X1</sarze></data>", out o), o);
+            Show("Ocko v2 dose 2", s.Ocko.Vakcinace.VytvoritNeboZmenitDavkuStr(User, "<data><cisloPacienta>P1</cisloPacienta><ockovaciLatkaKod>CO01</ockovaciLatkaKod><datumVakcinace>2026-12-09</datumVakcinace><sarze>X2</sarze></data>", out o), o);
+            Show("Ocko v2 dose without vaccine (refused)", s.Ocko.Vakcinace.VytvoritNeboZmenitDavkuStr(User, "<data><cisloPacienta>P1</cisloPacienta></data>", out o), o);
+            Show("Ocko v2 doses of P1", s.Ocko.Vakcinace.NacistDavkyPacientaStr(User, "<data><id>P1</id><pcz>000</pcz></data>", out o), o);
+            Show("Ocko v2 code list: towns", s.Ocko.Ciselniky.MestoPscStr(User, "<data><maxPocetZaznamu>2</maxPocetZaznamu></data>", out o), o);
+            Show("Infectious disease report 1", s.Ocko.HlaseniInfO.VytvoritHlaseniStr(User, "<data><rid>P1</rid><datumnarozeni>1980-01-01</datumnarozeni><diagnozakod>A08.1</diagnozakod><icp>11111111</icp><pcz>000</pcz></data>", out o), o);
+            Show("Infectious disease report 2", s.Ocko.HlaseniInfO.VytvoritHlaseniStr(User, "<data><rid>P2</rid><datumnarozeni>1985-05-05</datumnarozeni><diagnozakod>B01.9</diagnozakod><icp>11111111</icp><pcz>000</pcz></data>", out o), o);
+            Show("SARI report 1", s.Ocko.HlaseniSARI.VytvoritVstupniHlaseniStr(User, "<data><pacientrid>P1</pacientrid><datumnarozeni>1980-01-01</datumnarozeni><datumhlaseni>2026-12-10</datumhlaseni><koddiagnozy>J11.1</koddiagnozy><poskytovatel><pcz>000</pcz><icp>11111111</icp></poskytovatel></data>", out o), o);
+            Show("SARI report 2", s.Ocko.HlaseniSARI.VytvoritVstupniHlaseniStr(User, "<data><pacientrid>P2</pacientrid><datumnarozeni>1985-05-05</datumnarozeni><datumhlaseni>2026-12-11</datumhlaseni><koddiagnozy>J06.9</koddiagnozy><poskytovatel><pcz>000</pcz><icp>11111111</icp></poskytovatel></data>", out o), o);
+            Show("SARI current list", s.Ocko.HlaseniSARI.AktualniVypisStr(User, "<data><poskytovatelpcz>000</poskytovatelpcz><datumhlaseniod>2026-12-01</datumhlaseniod></data>", out o), o);
+
+            // ARI examinations, ISCL treatments.
+            Show("ARI code list: diagnoses", s.ARI.CiselnikDiagnozStr(User, out o), o);
+            Show("ARI examination 1", s.ARI.ZalozVysetreniStr(User, "<data><zarizeniBase><pcz>000</pcz><icp>11111111</icp></zarizeniBase><pacientRID>1001</pacientRID><datumNarozeni>1980-01-01</datumNarozeni><datumVysetreni>2026-12-10</datumVysetreni><hlavniDg>J06.9</hlavniDg></data>", out o), o);
+            Show("ARI examination 2", s.ARI.ZalozVysetreniStr(User, "<data><zarizeniBase><pcz>000</pcz><icp>11111111</icp></zarizeniBase><pacientRID>1002</pacientRID><datumNarozeni>1985-05-05</datumNarozeni><datumVysetreni>2026-12-11</datumVysetreni><hlavniDg>J11.1</hlavniDg></data>", out o), o);
+            Show("ISCL treatment 1", s.ISCL.LecbaNovaStr(User, "<data><pacient><pacientrid>1001</pacientrid><jmeno>Jan</jmeno><prijmeni>Novák</prijmeni></pacient><diagnoza>C50</diagnoza><datumzahajeni>2026-11-01</datumzahajeni></data>", out o), o);
+            Show("ISCL treatment 2", s.ISCL.LecbaNovaStr(User, "<data><pacient><pacientrid>1002</pacientrid><jmeno>Eva</jmeno><prijmeni>Malá</prijmeni></pacient><diagnoza>C61</diagnoza><datumzahajeni>2026-11-15</datumzahajeni></data>", out o), o);
+            Show("ISCL treatments of 1001", s.ISCL.LecbaInfoStr(User, "<data><pacient><pacientrid>1001</pacientrid></pacient></data>", out o), o);
+        }
+
+        static string Value(string xml, string xpath)
+        {
+            var doc = new System.Xml.XmlDocument();
+            try { doc.LoadXml(xml ?? ""); } catch (System.Xml.XmlException) { return ""; }
+            return doc.SelectSingleNode(xpath)?.InnerText ?? "";
+        }
+    }
+}
