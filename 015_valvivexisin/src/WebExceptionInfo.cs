@@ -56,6 +56,9 @@ namespace valvivex.isin
         public WebHeaderCollection Headers { get; private set; }
 
 
+        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<WebResponse, string> Bodies =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<WebResponse, string>();
+
         public WebExceptionInfo(Exception exc)
         {
             inner = exc;
@@ -63,11 +66,14 @@ namespace valvivex.isin
             TryGetErrorCodeByHttp();
             if (exc is WebException webExc && webExc.Response != null)
             {
-                // Rewinds the response stream before reading the body where it can seek (under
-                // Mono it cannot, and this is the one read of it).
-                var stream = webExc.Response.GetResponseStream();
-                if (stream.CanSeek) stream.Position = 0;
-                ExceptionContent = new System.IO.StreamReader(stream).ReadToEnd();
+                // Rewinds the response stream before reading the body where it can seek. Under
+                // Mono it cannot, so the body read first is kept per response for later readers.
+                ExceptionContent = Bodies.GetValue(webExc.Response, response =>
+                {
+                    var stream = response.GetResponseStream();
+                    if (stream.CanSeek) stream.Position = 0;
+                    return new System.IO.StreamReader(stream).ReadToEnd();
+                });
             }
         }
         //nepocitam ze budu v .net pouzivat konstruktor kde Finalni se zavola kdyz je null

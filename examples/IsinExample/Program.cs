@@ -103,6 +103,11 @@ namespace IsinExample
             Show("ARI examination 2", s.ARI.ZalozVysetreniStr(User, "<data><zarizeniBase><pcz>000</pcz><icp>11111111</icp></zarizeniBase><pacientRID>1002</pacientRID><datumNarozeni>1985-05-05</datumNarozeni><datumVysetreni>2026-12-11</datumVysetreni><hlavniDg>J11.1</hlavniDg></data>", out o), o);
             Show("ISCL treatment 1", s.ISCL.LecbaNovaStr(User, "<data><pacient><pacientrid>1001</pacientrid><jmeno>Jan</jmeno><prijmeni>Novák</prijmeni></pacient><diagnoza>C50</diagnoza><datumzahajeni>2026-11-01</datumzahajeni></data>", out o), o);
             Show("ISCL treatment 2", s.ISCL.LecbaNovaStr(User, "<data><pacient><pacientrid>1002</pacientrid><jmeno>Eva</jmeno><prijmeni>Malá</prijmeni></pacient><diagnoza>C61</diagnoza><datumzahajeni>2026-11-15</datumzahajeni></data>", out o), o);
+            // Reservatic bookings (obsolete in the library, still called): the Api-Token comes from the user XML.
+            var bookingUser = User.Replace("</user>", "<apikey>token-of-the-practice</apikey></user>");
+            Show("Reservatic services", s.Reservatic.VratServicesStr(bookingUser, out o), o);
+            Show("Reservatic reservations", s.Reservatic.VratRezervaceStr(bookingUser, "<data><service>1</service><dateFrom>2026-12-14</dateFrom><dateTo>2026-12-15</dateTo></data>", out o), o);
+            Show("Reservatic without the Api-Token (refused)", s.Reservatic.VratServicesStr(User, out o), o);
             Show("ISCL treatments of 1001", s.ISCL.LecbaInfoStr(User, "<data><pacient><pacientrid>1001</pacientrid></pacient></data>", out o), o);
         }
 

@@ -57,6 +57,7 @@ namespace IsinApi
             ("api/v1/nrzp", "nrzp"),
             ("module-alive", "status"),
             ("CudZadanka", "ksrzis"),
+            ("api/nis/v3", "reservatic"),
             ("api/v2", "status"),
         };
 
@@ -120,6 +121,7 @@ namespace IsinApi
                     return Answer.Json(new JObject { ["stav"] = "OK", ["registr"] = root.registry, ["cas"] = DateTime.Now.ToString("s") });
                 if (method == "Ciselniky" && args.Count > 0) return CodeList(args[0], query);
                 if (root.registry == "iscl") return Treatment(method, args.FirstOrDefault() ?? "", data);
+                if (root.registry == "reservatic") return Booking(method, query);
                 if (root.registry == "sari" && method == "vypis") return SariList(args.FirstOrDefault(), query);
                 switch (root.registry)
                 {
@@ -312,6 +314,18 @@ namespace IsinApi
                     ["idHlaseni"] = r["idHlaseni"], ["idEpizody"] = r["idEpizody"], ["datumHlaseni"] = r["datumHlaseni"],
                 }))
             });
+        }
+
+        /// <summary>Reservatic: the booking lists (services, calendars, reservations …), filtered by the query.</summary>
+        Answer Booking(string list, NameValueCollection query)
+        {
+            var items = (_codeLists["reservatic"]?[list] as JArray)?.OfType<JObject>();
+            if (items == null) return Answer.Error(404, $"'{list}' neexistuje.");
+            DateTime.TryParse(query["date_from"], out var from);
+            var to = DateTime.TryParse(query["date_to"], out var t) ? t : DateTime.MaxValue;
+            items = items.Where(i => query.AllKeys.Where(k => k != null && i[k] != null && !string.IsNullOrEmpty(query[k])).All(k => Same((string)i[k], query[k])))
+                .Where(i => !DateTime.TryParse((string)i["date"], out var date) || (date >= from && date <= to));
+            return Answer.Json(new JObject { ["data"] = new JArray(items) });
         }
 
         static string httpMethod(string method) => method.EndsWith("/", StringComparison.Ordinal) ? "PUT" : "";

@@ -1,0 +1,127 @@
+using System.IO;
+using System.Linq;
+using System.Xml;
+using valvivex.isin;
+using Xunit;
+
+namespace Isin.Tests
+{
+    /// <summary>One job of each registry through ComStarter, as the host calls it.</summary>
+    [Collection("isin")]
+    public class RegistryJobsTests
+    {
+        readonly IsinFixture f;
+        ComStarter S => f.Starter;
+        const string User = IsinFixture.User;
+
+        public RegistryJobsTests(IsinFixture fixture) => f = fixture;
+
+        static XmlDocument Doc(string xml)
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml(xml);
+            return doc;
+        }
+
+        [Fact]
+        public void IsinPatientsAreFoundAndForeignersCreated()
+        {
+            Assert.Equal(0, S.VyhledatDleJmenoPrijmeniRcStr(User, "<data><jmeno>Jan</jmeno><prijmeni>Novák</prijmeni><rodneCislo>8001011234</rodneCislo></data>", out var found));
+            Assert.Equal("P1", Doc(found).SelectSingleNode("//pacient/id")?.InnerText);
+
+            Assert.Equal(0, S.VytvorPacientaCizinceStr(User, "<data><jmeno>Anna</jmeno><prijmeni>Schmidt</prijmeni><zemeObcanstviKod>DE</zemeObcanstviKod></data>", out var created));
+            var id = Doc(created).SelectSingleNode("//pacient/id").InnerText;
+            Assert.Contains(f.Registry.Records("pacienti"), r => (string)r["id"] == id && (string)r["prijmeni"] == "Schmidt");
+        }
+
+        [Fact]
+        public void IsinVaccinationGetsADoseAndACertificatePdf()
+        {
+            Assert.Equal(0, S.VytvorNeboZmenVakcinaciStr(User, "<data><pacientId>P2</pacientId><typOckovaniKod>TET</typOckovaniKod><indikace>P</indikace></data>", out var vaccination));
+            var id = Doc(vaccination).SelectSingleNode("//id").InnerText;
+            Assert.Equal(0, S.VytvorNeboZmenDavkuStr(User, $"<data><vakcinaceId>{id}</vakcinaceId><ockovaciLatkaKod>TE01</ockovaciLatkaKod><datumVakcinace>2026-12-01</datumVakcinace><sarze>AB123</sarze></data>", out _));
+
+            Assert.Equal(0, S.NacistVakcinaceCertifikatPdfStr(User, $"<data><vakcinaceId>{id}</vakcinaceId></data>", out var pdf));
+            var text = File.ReadAllText(Doc(pdf).SelectSingleNode("//file").InnerText);
+            Assert.StartsWith("%PDF", text);
+            Assert.Contains("AB123", text);
+        }
+
+        [Fact]
+        public void IsinCodeListsWorkersAndStatusAnswer()
+        {
+            Assert.Equal(0, S.NactiOckovaciLatkyStr(User, out var vaccines));
+            Assert.Equal(2, Doc(vaccines).SelectNodes("/result/item").Count);
+            Assert.Equal(0, S.NactiPracovnikyStr(User, out var workers));
+            Assert.NotNull(Doc(workers).SelectSingleNode("//item[nrzpCislo='123456789']"));
+            Assert.Equal(0, S.StatusStr(User, out var status));
+            Assert.Equal("OK", Doc(status).SelectSingleNode("//stav")?.InnerText);
+        }
+
+        [Fact]
+        public void CovidTestRequestIsWrittenAndChecked()
+        {
+            Assert.Equal(0, S.Isin.CovidTesty.ZapsatZadankuStr(User, "<data><testovanyJmeno>Eva</testovanyJmeno><testovanyPrijmeni>Malá</testovanyPrijmeni><testovanyCisloPojistence>8555051234</testovanyCisloPojistence><typyTestu>AG</typyTestu></data>", out var written));
+            var number = Doc(written).SelectSingleNode("//cisloZadanky").InnerText;
+            Assert.Equal(0, S.Isin.CovidTesty.OveritZadankuStr(User, $"<data><cisloZadanky>{number}</cisloZadanky></data>", out var check));
+            Assert.Equal("8555051234", Doc(check).SelectSingleNode("//testovanyCisloPojistence")?.InnerText);
+        }
+
+        [Fact]
+        public void MedicineRequestsAreCreatedAndListedForThePatient()
+        {
+            Assert.Equal(0, S.Isin.LekoveZadanky.VytvorZadankuStr(User, "<data><pacientId>P2</pacientId><lekKod>0250916</lekKod></data>", out _));
+            Assert.Equal(0, S.Isin.LekoveZadanky.VytvorZadankuStr(User, "<data><pacientId>P2</pacientId><lekKod>0049860</lekKod></data>", out _));
+            Assert.Equal(0, S.Isin.LekoveZadanky.NactiZadankyPacientaStr(User, "<data><pacientId>P2</pacientId></data>", out var list));
+            Assert.Equal(2, Doc(list).SelectNodes("/result/item[pacientId='P2']").Count);
+        }
+
+        [Fact]
+        public void OckoPatientAndDosesRoundTrip()
+        {
+            Assert.Equal(0, S.Ocko.Pacienti.VyhledatDleJmenoPrijmeniRcStr(User, "<data><jmeno>Eva</jmeno><prijmeni>Malá</prijmeni><rodneCislo>855505/1234</rodneCislo><pcz>000</pcz></data>", out var patient));
+            Assert.Equal("P2", Doc(patient).SelectSingleNode("/result/pacient/id")?.InnerText);
+
+            Assert.Equal(0, S.Ocko.Vakcinace.VytvoritNeboZmenitDavkuStr(User, "<data><cisloPacienta>P2</cisloPacienta><ockovaciLatkaKod>CO01</ockovaciLatkaKod><datumVakcinace>2026-12-02</datumVakcinace><sarze>X7</sarze></data>", out var dose));
+            Assert.StartsWith("D", Doc(dose).SelectSingleNode("/result/cisloDavky")?.InnerText);
+            Assert.Equal(0, S.Ocko.Vakcinace.NacistDavkyPacientaStr(User, "<data><id>P2</id><pcz>000</pcz></data>", out var doses));
+            Assert.NotNull(Doc(doses).SelectSingleNode("/result/vakcinace[sarze='X7']"));
+        }
+
+        [Fact]
+        public void OckoReportsAreFiledAndSariListed()
+        {
+            Assert.Equal(0, S.Ocko.HlaseniInfO.VytvoritHlaseniStr(User, "<data><rid>P1</rid><datumnarozeni>1980-01-01</datumnarozeni><diagnozakod>A08.1</diagnozakod><icp>11111111</icp><pcz>000</pcz></data>", out var report));
+            Assert.StartsWith("H", Doc(report).SelectSingleNode("//cisloHlaseni")?.InnerText);
+
+            Assert.Equal(0, S.Ocko.HlaseniSARI.VytvoritVstupniHlaseniStr(User, "<data><pacientrid>P1</pacientrid><datumnarozeni>1980-01-01</datumnarozeni><datumhlaseni>2026-12-10</datumhlaseni><koddiagnozy>J11.1</koddiagnozy><poskytovatel><pcz>000</pcz></poskytovatel></data>", out var sari));
+            var id = Doc(sari).SelectSingleNode("//idHlaseni").InnerText;
+            Assert.Equal(0, S.Ocko.HlaseniSARI.AktualniVypisStr(User, "<data><poskytovatelpcz>000</poskytovatelpcz><datumhlaseniod>2026-12-01</datumhlaseniod></data>", out var list));
+            Assert.NotNull(Doc(list).SelectSingleNode($"/result/hlaseni[cisloHlaseni='{id}']"));
+        }
+
+        [Fact]
+        public void AriExaminationIsStored()
+        {
+            Assert.Equal(0, S.ARI.ZalozVysetreniStr(User, "<data><zarizeniBase><pcz>000</pcz><icp>11111111</icp></zarizeniBase><pacientRID>2001</pacientRID><datumNarozeni>1980-01-01</datumNarozeni><datumVysetreni>2026-12-10</datumVysetreni><hlavniDg>J06.9</hlavniDg></data>", out _));
+            Assert.Contains(f.Registry.Records("ari"), r => (string)r["hlavniDg"] == "J06.9" && (string)r["pacientRID"] == "2001");
+        }
+
+        [Fact]
+        public void IsclTreatmentIsStoredAndFound()
+        {
+            Assert.Equal(0, S.ISCL.LecbaNovaStr(User, "<data><pacient><pacientrid>3001</pacientrid><jmeno>Jan</jmeno><prijmeni>Novák</prijmeni></pacient><diagnoza>C50</diagnoza><datumzahajeni>2026-11-01</datumzahajeni></data>", out var created));
+            Assert.StartsWith("L", Doc(created).SelectSingleNode("//cisloLecby")?.InnerText);
+            Assert.Equal(0, S.ISCL.LecbaInfoStr(User, "<data><pacient><pacientrid>3001</pacientrid></pacient></data>", out var info));
+            Assert.NotNull(Doc(info).SelectSingleNode("//item[diagnoza='C50']"));
+        }
+
+        [Fact]
+        public void ReservaticReservationsAreFilteredByDate()
+        {
+            var user = User.Replace("</user>", "<apikey>token</apikey></user>");
+            Assert.Equal(0, S.Reservatic.VratRezervaceStr(user, "<data><service>1</service><dateFrom>2026-12-15</dateFrom><dateTo>2026-12-15</dateTo></data>", out var list));
+            Assert.Equal(new[] { "52" }, Doc(list).SelectNodes("//data/id").Cast<XmlNode>().Select(n => n.InnerText).ToArray());
+        }
+    }
+}

@@ -1,0 +1,74 @@
+using System.Xml;
+using valvivex.isin;
+using Xunit;
+
+namespace Isin.Tests
+{
+    /// <summary>The checks and error paths the registries' jobs rest on.</summary>
+    [Collection("isin")]
+    public class RulesTests
+    {
+        readonly IsinFixture f;
+        ComStarter S => f.Starter;
+        const string User = IsinFixture.User;
+
+        public RulesTests(IsinFixture fixture) => f = fixture;
+
+        static XmlDocument Doc(string xml)
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml(xml);
+            return doc;
+        }
+
+        [Fact]
+        public void IsinCallWithoutTheWorkerIsRefusedBeforeSending()
+        {
+            var code = S.VyhledatDleJmenoPrijmeniRcStr("<user><serverid>1</serverid><pcz>000</pcz></user>",
+                "<data><jmeno>Jan</jmeno><prijmeni>Novák</prijmeni><rodneCislo>8001011234</rodneCislo></data>", out var output);
+            Assert.Equal(-3, code);
+            Assert.Equal("ArgumentException", Doc(output).SelectSingleNode("/result/exception")?.InnerText);
+        }
+
+        [Fact]
+        public void RegistryRefusalComesBackAsItsHttpCode()
+        {
+            Assert.Equal(400, S.Ocko.Vakcinace.VytvoritNeboZmenitDavkuStr(User, "<data><cisloPacienta>P1</cisloPacienta></data>", out var output));
+            Assert.Equal("400", Doc(output).SelectSingleNode("//errorCode")?.InnerText);
+        }
+
+        [Fact]
+        public void UnknownPatientIsAnsweredAsNotFoundNotAsAnError()
+        {
+            // The registry's 404 is turned into a PacientNebylNalezen result with code 0.
+            var code = S.VyhledatPacientaDleIdStr(User, "<data><id>P999</id></data>", out var output);
+            Assert.Equal(0, code);
+            Assert.Equal("PacientNebylNalezen", Doc(output).SelectSingleNode("//vysledek")?.InnerText);
+        }
+
+        [Fact]
+        public void PageSizeOfTownsIsKeptBetweenOneAndAThousand()
+        {
+            Assert.Equal(0, S.Ocko.Ciselniky.MestoPscStr(User, "<data><maxPocetZaznamu>2</maxPocetZaznamu></data>", out var two));
+            Assert.Equal(2, Doc(two).SelectNodes("/result/item").Count);
+            Assert.Equal(0, S.Ocko.Ciselniky.MestoPscStr(User, "<data><maxPocetZaznamu>0</maxPocetZaznamu></data>", out var all));
+            Assert.Equal(3, Doc(all).SelectNodes("/result/item").Count);
+        }
+
+        [Fact]
+        public void NonNumericLoginKeepsThePreviousUser()
+        {
+            S.Login("12");
+            S.Login("abc");
+            Assert.Equal(12, ComMainStarter.Core.AisUserId);
+            S.Login("12|auth-7");
+            Assert.Equal("auth-7", ComMainStarter.Core.AisAuthUserId);
+        }
+
+        [Fact]
+        public void ReservaticWithoutApiTokenIsRefused()
+        {
+            Assert.NotEqual(0, S.Reservatic.VratServicesStr(User, out _));
+        }
+    }
+}
