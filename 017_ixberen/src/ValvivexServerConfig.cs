@@ -24,6 +24,13 @@ namespace ixberen
 
         public string ResolveValvivexServerRootDir()
         {
+            // The app setting names the root where no installer record can be read (msi.dll is
+            // Windows only).
+            var rootDirSetting = System.Configuration.ConfigurationManager.AppSettings["ValvivexServerRootDir"];
+            if (!string.IsNullOrEmpty(rootDirSetting))
+            {
+                return rootDirSetting;
+            }
 
             const int ERROR_UNKNOWN_PRODUCT = 1605;
             // Windows Installer fills at most the buffer's capacity in characters and writes the

@@ -1,7 +1,6 @@
 using System.Security.Cryptography;
 using System.IO;
 using System.Xml;
-using valvivex.tools;
 
 using System.Threading;
 

@@ -47,7 +47,7 @@ namespace altetro
 
         internal void StopServices()
         {
-            this.trace.TraceInformation(String.Format(@"+StopServices"));
+            this.trace.TraceEvent(TraceEventType.Information, 0, String.Format(@"+StopServices"));
             try
             {
                 Queue<Task<Exception>> tasks = new Queue<Task<Exception>>();
@@ -68,7 +68,7 @@ namespace altetro
                             }
                             catch (System.ArgumentException exArg)
                             {
-                                trace.TraceInformation(String.Format("serviceControler not found: {0}", serviceName));
+                                trace.TraceEvent(TraceEventType.Information, 0, String.Format("serviceControler not found: {0}", serviceName));
                             }
 
                             if (serviceController != null)
@@ -96,25 +96,25 @@ namespace altetro
                                     {
                                         if (status != ServiceControllerStatus.Stopped)
                                         {
-                                            trace.TraceInformation(String.Format("stopping service: {0}", serviceName));
+                                            trace.TraceEvent(TraceEventType.Information, 0, String.Format("stopping service: {0}", serviceName));
 
                                             serviceController.Stop();
 
                                             var timeout = TimeSpan.FromMilliseconds(TIMEOUTMILLISECONDS);
 
-                                            trace.TraceInformation(String.Format("waiting for stop: {0}", serviceName));
+                                            trace.TraceEvent(TraceEventType.Information, 0, String.Format("waiting for stop: {0}", serviceName));
 
                                             // Throws System.ServiceProcess.TimeoutException after
                                             // 30 s, which is caught and returned as this task's
                                             // result.
                                             serviceController.WaitForStatus(ServiceControllerStatus.Stopped, timeout);
 
-                                            trace.TraceInformation(String.Format("service stopped: {0}", serviceController.ServiceName));
+                                            trace.TraceEvent(TraceEventType.Information, 0, String.Format("service stopped: {0}", serviceController.ServiceName));
 
                                         }
                                         else
                                         {
-                                            trace.TraceInformation(String.Format("serviceControler already stopped: {0}", serviceName));
+                                            trace.TraceEvent(TraceEventType.Information, 0, String.Format("serviceControler already stopped: {0}", serviceName));
                                         }
                                     }
 
@@ -125,8 +125,8 @@ namespace altetro
                         }
                         catch (System.Exception ex)
                         {
-                            trace.TraceInformation(String.Format("exception during stop service: {0}", serviceName));
-                            trace.TraceInformation(ex.ToString());
+                            trace.TraceEvent(TraceEventType.Information, 0, String.Format("exception during stop service: {0}", serviceName));
+                            trace.TraceEvent(TraceEventType.Information, 0, ex.ToString());
 
                             result = ex;
                         }
@@ -134,7 +134,7 @@ namespace altetro
                     }, serviceName, cancellationToken, TaskCreationOptions.LongRunning, TaskScheduler.Default);
                     tasks.Enqueue(task);
                 }
-                trace.TraceInformation("waiting for all tasks");
+                trace.TraceEvent(TraceEventType.Information, 0, "waiting for all tasks");
 
                 var tasksArray = tasks.ToArray();
                 // Returns false when not all tasks finish within 30 s; a cancelled token throws
@@ -148,16 +148,16 @@ namespace altetro
             }
             catch (System.Exception ex)
             {
-                trace.TraceInformation(String.Format("exception during StopServices"));
-                trace.TraceInformation(ex.ToString());
+                trace.TraceEvent(TraceEventType.Information, 0, String.Format("exception during StopServices"));
+                trace.TraceEvent(TraceEventType.Information, 0, ex.ToString());
                 throw;
             }
-            this.trace.TraceInformation(String.Format(@"-StopServices"));
+            this.trace.TraceEvent(TraceEventType.Information, 0, String.Format(@"-StopServices"));
         }
 
         internal void StartServices()
         {
-            this.trace.TraceInformation(String.Format(@"+StartServices"));
+            this.trace.TraceEvent(TraceEventType.Information, 0, String.Format(@"+StartServices"));
             try
             {
                 Queue<Task<Exception>> tasks = new Queue<Task<Exception>>();
@@ -176,7 +176,7 @@ namespace altetro
                             }
                             catch (System.ArgumentException exArg)
                             {
-                                trace.TraceInformation(String.Format("serviceControler not found: {0}", serviceName));
+                                trace.TraceEvent(TraceEventType.Information, 0, String.Format("serviceControler not found: {0}", serviceName));
                             }
 
                             if (serviceController != null)
@@ -201,7 +201,7 @@ namespace altetro
                                     {
                                         if (status != ServiceControllerStatus.Running)
                                         {
-                                            trace.TraceInformation(String.Format("starting service: {0}", serviceName));
+                                            trace.TraceEvent(TraceEventType.Information, 0, String.Format("starting service: {0}", serviceName));
 
                                             // Start is not awaited, so tasks here finish once the
                                             // start request is sent, not when the service is
@@ -210,7 +210,7 @@ namespace altetro
                                         }
                                         else
                                         {
-                                            trace.TraceInformation(String.Format("serviceControler already running: {0}", serviceName));
+                                            trace.TraceEvent(TraceEventType.Information, 0, String.Format("serviceControler already running: {0}", serviceName));
                                         }
                                     }
                                 }
@@ -220,8 +220,8 @@ namespace altetro
                         }
                         catch (System.Exception ex)
                         {
-                            trace.TraceInformation(String.Format("exception during start service: {0}", serviceName));
-                            trace.TraceInformation(ex.ToString());
+                            trace.TraceEvent(TraceEventType.Information, 0, String.Format("exception during start service: {0}", serviceName));
+                            trace.TraceEvent(TraceEventType.Information, 0, ex.ToString());
 
                             result = ex;
                         }
@@ -229,7 +229,7 @@ namespace altetro
                     }, serviceName, cancellationToken, TaskCreationOptions.LongRunning, TaskScheduler.Default);
                     tasks.Enqueue(task);
                 }
-                trace.TraceInformation("waiting for all tasks");
+                trace.TraceEvent(TraceEventType.Information, 0, "waiting for all tasks");
 
                 var tasksArray = tasks.ToArray();
                 if (!Task.WaitAll(tasksArray, TIMEOUTMILLISECONDS, cancellationToken))
@@ -241,11 +241,11 @@ namespace altetro
             }
             catch (System.Exception ex)
             {
-                trace.TraceInformation(String.Format("exception during StartServices"));
-                trace.TraceInformation(ex.ToString());
+                trace.TraceEvent(TraceEventType.Information, 0, String.Format("exception during StartServices"));
+                trace.TraceEvent(TraceEventType.Information, 0, ex.ToString());
                 throw;
             }
-            this.trace.TraceInformation(String.Format(@"-StartServices"));
+            this.trace.TraceEvent(TraceEventType.Information, 0, String.Format(@"-StartServices"));
         }
     }
 

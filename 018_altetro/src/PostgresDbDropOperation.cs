@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using System.Xml;
-using valvivex.tools;
 
 using System.Text.RegularExpressions;
 
@@ -49,7 +48,7 @@ namespace altetro
 
             this.dbName = dbName;
 
-            this.connectionString = String.Format("Server=127.0.0.1;Port={2};Database=postgres;User ID={0};Password={1};Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize=2", "valvivex", "<db-password>", oa.ResolvePostgressPort());
+            this.connectionString = String.Format("Server=127.0.0.1;Port={2};Database=postgres;User ID={0};Password={1};Encoding=UTF8;CommandTimeout=180;Pooling=True;MaxPoolSize=2", "valvivex", new ixberen.ValvivexServerConfig2().GetPostgresSuperUserPassword(), oa.ResolvePostgressPort());
 
         }
 
@@ -67,7 +66,7 @@ namespace altetro
                     var cmdText = String.Format(@"DROP DATABASE ""{0}""", this.dbName.Replace("\"", "\"\""));
                     cmd.CommandText = cmdText;
 
-                    this.trace.TraceInformation("PostgresDbDropOperation.Commit|{0}", cmdText);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "PostgresDbDropOperation.Commit|{0}", cmdText);
 
                     cmd.ExecuteNonQuery();
                 }
@@ -85,7 +84,7 @@ namespace altetro
                         @"SELECT pg_terminate_backend({0}) FROM pg_stat_activity WHERE {0} <> pg_backend_pid() AND datname=@dbName",
                         conn.PostgreSqlVersion >= new Version("9.2") ? "pid" : "procpid"
                     );
-                    this.trace.TraceInformation("terminate connections ...|{0}|{1}", cmdText, conn.PostgreSqlVersion);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "terminate connections ...|{0}|{1}", cmdText, conn.PostgreSqlVersion);
 
                     cmd.CommandText = cmdText;
                     // The database name is passed as a parameter instead of being formatted into

@@ -60,9 +60,9 @@ namespace altetro
             // line above, so both reads must agree for the connection and pg_restore to reach the
             // same server.
             this.connectionString = string.Format(
-                    "Server=127.0.0.1;Port={2};Database=postgres;User ID={0};Password={1};Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize=2",
+                    "Server=127.0.0.1;Port={2};Database=postgres;User ID={0};Password={1};Encoding=UTF8;CommandTimeout=180;Pooling=True;MaxPoolSize=2",
                     "valvivex",
-                    "<db-password>",
+                    new ixberen.ValvivexServerConfig2().GetPostgresSuperUserPassword(),
                     oa.ResolvePostgressPort());
             this.directoryHelper = new DirectoryHelper(cgmserverRootDir);
             this.pgPort = port;
@@ -91,6 +91,7 @@ namespace altetro
             var process = new Process();
             ProcessStartInfo startInfo = process.StartInfo;
             startInfo.FileName = this.directoryHelper.GetPostgresBinPath("pg_restore.exe");
+            startInfo.EnvironmentVariables["PGPASSWORD"] = new ixberen.ValvivexServerConfig2().GetPostgresSuperUserPassword();
             // The name is passed to pg_restore unquoted and as given, while Init creates it
             // lower-cased and quoted; the two only meet when the target name is already lower
             // case. The later --dbname overrides the earlier -d postgres.
@@ -109,16 +110,16 @@ namespace altetro
             // keeps non-ASCII messages readable in the trace.
             startInfo.StandardErrorEncoding = Encoding.Default;
             startInfo.StandardOutputEncoding = Encoding.Default;
-            this.trace.TraceInformation(startInfo.FileName);
-            this.trace.TraceInformation(startInfo.WorkingDirectory);
-            this.trace.TraceInformation(startInfo.Arguments);
+            this.trace.TraceEvent(TraceEventType.Information, 0, startInfo.FileName);
+            this.trace.TraceEvent(TraceEventType.Information, 0, startInfo.WorkingDirectory);
+            this.trace.TraceEvent(TraceEventType.Information, 0, startInfo.Arguments);
             process.ErrorDataReceived += (
                 sender,
-                e) => { this.trace.TraceInformation("|ERR|" + e.Data); };
+                e) => { this.trace.TraceEvent(TraceEventType.Information, 0, "|ERR|" + e.Data); };
 
             process.OutputDataReceived += (
                 sender,
-                e) => { this.trace.TraceInformation("|OUT|" + e.Data); };
+                e) => { this.trace.TraceEvent(TraceEventType.Information, 0, "|OUT|" + e.Data); };
 
             Trace.WriteLine(
                 string.Format(
@@ -142,7 +143,7 @@ namespace altetro
                 throw new InvalidOperationException(string.Format("Selhal pg_restore. ExitCode:{0}", process.ExitCode));
             }
 
-            this.trace.TraceInformation("+UpdateG2ServerLocationInManifest");
+            this.trace.TraceEvent(TraceEventType.Information, 0, "+UpdateG2ServerLocationInManifest");
             // A manifest taken from the archive is updated through the database connection;
             // without one the older path works from the server URL and the local server
             // configuration.
@@ -163,7 +164,7 @@ namespace altetro
                     new ixberen.ValvivexServerConfig2());
             }
 
-            this.trace.TraceInformation("-UpdateG2ServerLocationInManifest");
+            this.trace.TraceEvent(TraceEventType.Information, 0, "-UpdateG2ServerLocationInManifest");
         }
 
         public void Init(CancellationToken cancellationToken)
@@ -177,7 +178,7 @@ namespace altetro
                     // nothing to undo and Rollback is not needed for this step.
                     var commandText = string.Format("CREATE DATABASE {0}", QuoteIdentifier(this.targetDatabaseName));
                     npgsqlCommand.CommandText = commandText;
-                    this.trace.TraceInformation("PostgresDbRestoreAndCreateOperation.Constructor|{0}", commandText);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "PostgresDbRestoreAndCreateOperation.Constructor|{0}", commandText);
                     npgsqlCommand.ExecuteNonQuery();
                 }
             }
@@ -195,7 +196,7 @@ namespace altetro
                     // terminated first.
                     var commandText = string.Format("DROP DATABASE {0}", QuoteIdentifier(this.targetDatabaseName));
                     npgsqlCommand.CommandText = commandText;
-                    this.trace.TraceInformation("PostgresDbRestoreAndCreateOperation.RollBack|{0}", commandText);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "PostgresDbRestoreAndCreateOperation.RollBack|{0}", commandText);
                     npgsqlCommand.ExecuteNonQuery();
                 }
             }

@@ -43,9 +43,9 @@ namespace altetro
             // Connects to the maintenance database "postgres", because a database cannot be
             // renamed or dropped while the connection itself is using it.
             this.connectionString = string.Format(
-                    "Server=127.0.0.1;Port={2};Database=postgres;User ID={0};Password={1};Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize=2",
+                    "Server=127.0.0.1;Port={2};Database=postgres;User ID={0};Password={1};Encoding=UTF8;CommandTimeout=180;Pooling=True;MaxPoolSize=2",
                     "valvivex",
-                    "<db-password>",
+                    new ixberen.ValvivexServerConfig2().GetPostgresSuperUserPassword(),
                     oa.ResolvePostgressPort());
             this.backupDir = Path.Combine(oa.TemporaryBackupRootDir, dbName);
             if (this.backupDir == null)
@@ -91,7 +91,7 @@ namespace altetro
                     // replacement permanent and removes the way back.
                     var commandText = string.Format("DROP DATABASE {0}", QuoteIdentifier(this.rollbackDatabase));
                     npgsqlCommand.CommandText = commandText;
-                    this.trace.TraceInformation("PostgresDbRestoreAndReplaceOperation.Commit|{0}", commandText);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "PostgresDbRestoreAndReplaceOperation.Commit|{0}", commandText);
                     npgsqlCommand.ExecuteNonQuery();
                 }
             }
@@ -108,7 +108,7 @@ namespace altetro
                 using (var npgsqlCommand = npgsqlConnection.CreateCommand())
                 {
                     var commandText = string.Format("ALTER DATABASE {0} RENAME TO {1}", QuoteIdentifier(this.targetDatabaseName), QuoteIdentifier(this.rollbackDatabase));
-                    this.trace.TraceInformation("PostgresDbRestoreAndReplaceOperation.Execute|{0}", commandText);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "PostgresDbRestoreAndReplaceOperation.Execute|{0}", commandText);
                     npgsqlCommand.CommandText = commandText;
                     npgsqlCommand.ExecuteNonQuery();
                 }
@@ -121,15 +121,16 @@ namespace altetro
                 {
                     var commandText = string.Format("CREATE DATABASE {0}", QuoteIdentifier(this.targetDatabaseName));
                     npgsqlCommand.CommandText = commandText;
-                    this.trace.TraceInformation("PostgresDbRestoreAndReplaceOperation.Execute|{0}", commandText);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "PostgresDbRestoreAndReplaceOperation.Execute|{0}", commandText);
                     npgsqlCommand.ExecuteNonQuery();
                 }
             }
 
-            this.trace.TraceInformation( "Performing {0}",this.GetType().Name);
+            this.trace.TraceEvent(TraceEventType.Information, 0,  "Performing {0}",this.GetType().Name);
             var process = new Process();
             ProcessStartInfo startInfo = process.StartInfo;
             startInfo.FileName = this.directoryHelper.GetPostgresBinPath("pg_restore.exe");
+            startInfo.EnvironmentVariables["PGPASSWORD"] = new ixberen.ValvivexServerConfig2().GetPostgresSuperUserPassword();
             startInfo.Arguments = string.Format(
                                           "--exit-on-error --format=directory --host=127.0.0.1 --port={0} --verbose --username=valvivex --no-password -d postgres --dbname={2} \"{1}\"",
                                           this.pgPort,
@@ -143,16 +144,16 @@ namespace altetro
             startInfo.RedirectStandardError = true;
             startInfo.StandardErrorEncoding = Encoding.Default;
             startInfo.StandardOutputEncoding = Encoding.Default;
-            this.trace.TraceInformation(startInfo.FileName);
-            this.trace.TraceInformation(startInfo.WorkingDirectory);
-            this.trace.TraceInformation(startInfo.Arguments);
+            this.trace.TraceEvent(TraceEventType.Information, 0, startInfo.FileName);
+            this.trace.TraceEvent(TraceEventType.Information, 0, startInfo.WorkingDirectory);
+            this.trace.TraceEvent(TraceEventType.Information, 0, startInfo.Arguments);
             process.ErrorDataReceived += (
                 sender,
-                e) => { this.trace.TraceInformation("|ERR|" + e.Data); };
+                e) => { this.trace.TraceEvent(TraceEventType.Information, 0, "|ERR|" + e.Data); };
 
             process.OutputDataReceived += (
                 sender,
-                e) => { this.trace.TraceInformation("|OUT|" + e.Data); };
+                e) => { this.trace.TraceEvent(TraceEventType.Information, 0, "|OUT|" + e.Data); };
             // The result of Start is ignored here, unlike in the create operation; a failure to
             // start surfaces through ExitCode or an exception instead.
             process.Start();
@@ -166,7 +167,7 @@ namespace altetro
                 throw new InvalidOperationException(string.Format("Selhal pg_restore. ExitCode:{0}", process.ExitCode));
             }
 
-            this.trace.TraceInformation("+UpdateG2ServerLocationInManifest");
+            this.trace.TraceEvent(TraceEventType.Information, 0, "+UpdateG2ServerLocationInManifest");
             if (this.manifestDoc != null)
             {
                 RestoreHelper.UpdateG2ServerLocationInManifest(
@@ -184,7 +185,7 @@ namespace altetro
                     new ixberen.ValvivexServerConfig2());
             }
 
-            this.trace.TraceInformation("-UpdateG2ServerLocationInManifest");
+            this.trace.TraceEvent(TraceEventType.Information, 0, "-UpdateG2ServerLocationInManifest");
         }
 
         public void Init(CancellationToken cancellationToken)
@@ -200,7 +201,7 @@ namespace altetro
                     // those on the target, not on this name.
                     var commandText = string.Format("DROP DATABASE IF EXISTS {0}", QuoteIdentifier(this.rollbackDatabase));
                     npgsqlCommand.CommandText = commandText;
-                    this.trace.TraceInformation("PostgresDbRestoreAndReplaceOperation.Constructor|{0}", commandText);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "PostgresDbRestoreAndReplaceOperation.Constructor|{0}", commandText);
                     npgsqlCommand.ExecuteNonQuery();
                 }
             }
@@ -217,7 +218,7 @@ namespace altetro
                     // exists yet.
                     var commandText = string.Format("DROP DATABASE IF EXISTS {0}", QuoteIdentifier(this.targetDatabaseName));
                     npgsqlCommand.CommandText = commandText;
-                    this.trace.TraceInformation("PostgresDbRestoreAndReplaceOperation.Rollback|{0}", commandText);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "PostgresDbRestoreAndReplaceOperation.Rollback|{0}", commandText);
                     npgsqlCommand.ExecuteNonQuery();
                 }
 
@@ -226,7 +227,7 @@ namespace altetro
                     // This rename fails if Execute never got as far as renaming, because the
                     // rollback database then does not exist; the caller only logs that exception.
                     var commandText = string.Format("ALTER DATABASE {0} RENAME TO {1}", QuoteIdentifier(this.rollbackDatabase), QuoteIdentifier(this.targetDatabaseName));
-                    this.trace.TraceInformation("PostgresDbRestoreAndReplaceOperation.Rollback|{0}", commandText);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "PostgresDbRestoreAndReplaceOperation.Rollback|{0}", commandText);
                     npgsqlCommand.CommandText = commandText;
                     npgsqlCommand.ExecuteNonQuery();
                 }
@@ -262,7 +263,7 @@ namespace altetro
                 string commandText = string.Format(
                     "SELECT pg_terminate_backend({0}) FROM pg_stat_activity WHERE {0} <> pg_backend_pid() AND datname=@dbName",
                       pidColumn);
-                this.trace.TraceInformation(
+                this.trace.TraceEvent(TraceEventType.Information, 0, 
                     "terminate connections ...|{0}|{1}",
                     commandText,
                     con.PostgreSqlVersion);

@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using System.Xml;
-using valvivex.tools;
 
 using System.Text.RegularExpressions;
 
@@ -50,10 +49,10 @@ namespace altetro
 
             // Each connection points at a different database because PostgreSQL cannot rename or
             // drop the database a session is connected to.
-            this.connectionString = String.Format("Server=127.0.0.1;Port={2};Database=postgres;User ID={0};Password={1};Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize=2", "valvivex", "<db-password>", oa.ResolvePostgressPort());
+            this.connectionString = String.Format("Server=127.0.0.1;Port={2};Database=postgres;User ID={0};Password={1};Encoding=UTF8;CommandTimeout=180;Pooling=True;MaxPoolSize=2", "valvivex", new ixberen.ValvivexServerConfig2().GetPostgresSuperUserPassword(), oa.ResolvePostgressPort());
 
-            this.connectionStringNewDb = String.Format("Server=127.0.0.1;Port={2};Database={3};User ID={0};Password={1};Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize=2", "valvivex", "<db-password>", oa.ResolvePostgressPort(), dbNameNew);
-            this.connectionStringOldDb = String.Format("Server=127.0.0.1;Port={2};Database={3};User ID={0};Password={1};Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize=2", "valvivex", "<db-password>", oa.ResolvePostgressPort(), dbNameOld);
+            this.connectionStringNewDb = String.Format("Server=127.0.0.1;Port={2};Database={3};User ID={0};Password={1};Encoding=UTF8;CommandTimeout=180;Pooling=True;MaxPoolSize=2", "valvivex", new ixberen.ValvivexServerConfig2().GetPostgresSuperUserPassword(), oa.ResolvePostgressPort(), dbNameNew);
+            this.connectionStringOldDb = String.Format("Server=127.0.0.1;Port={2};Database={3};User ID={0};Password={1};Encoding=UTF8;CommandTimeout=180;Pooling=True;MaxPoolSize=2", "valvivex", new ixberen.ValvivexServerConfig2().GetPostgresSuperUserPassword(), oa.ResolvePostgressPort(), dbNameOld);
 
             String backupDir = Path.Combine(oa.TemporaryBackupRootDir, dbName);
             // Path.Combine never returns null, so this check cannot fire; a null root already
@@ -97,7 +96,7 @@ namespace altetro
                     conn.PostgreSqlVersion >= new Version("9.2") ? "pid" : "procpid",
                     dbName
                 );
-                    this.trace.TraceInformation("terminate connections ...|{0}|{1}", cmdText, conn.PostgreSqlVersion);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "terminate connections ...|{0}|{1}", cmdText, conn.PostgreSqlVersion);
 
                     cmd.CommandText = cmdText;
                     cmd.ExecuteNonQuery();
@@ -108,7 +107,7 @@ namespace altetro
 
                     cmd.CommandText = cmdText;
 
-                    this.trace.TraceInformation("PostgresDbRestoreMainDbOperation.Rollback|{0}", cmdText);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "PostgresDbRestoreMainDbOperation.Rollback|{0}", cmdText);
 
                     cmd.ExecuteNonQuery();
                 }
@@ -126,7 +125,7 @@ namespace altetro
                     conn.PostgreSqlVersion >= new Version("9.2") ? "pid" : "procpid",
                     dbNameNew
                 );
-                    this.trace.TraceInformation("terminate connections ...|{0}|{1}", cmdText, conn.PostgreSqlVersion);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "terminate connections ...|{0}|{1}", cmdText, conn.PostgreSqlVersion);
 
                     cmd.CommandText = cmdText;
                     cmd.ExecuteNonQuery();
@@ -135,7 +134,7 @@ namespace altetro
                 {
                     var cmdText = String.Format(@"ALTER DATABASE {0} RENAME TO {1}", dbNameNew, dbName);
 
-                    this.trace.TraceInformation("PostgresDbRestoreMainDbOperation.Rollback|{0}", cmdText);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "PostgresDbRestoreMainDbOperation.Rollback|{0}", cmdText);
 
                     cmd.CommandText = cmdText;
                     cmd.ExecuteNonQuery();
@@ -155,7 +154,7 @@ namespace altetro
                     conn.PostgreSqlVersion >= new Version("9.2") ? "pid" : "procpid",
                     dbNameOld
                 );
-                    this.trace.TraceInformation("terminate connections ...|{0}|{1}", cmdText, conn.PostgreSqlVersion);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "terminate connections ...|{0}|{1}", cmdText, conn.PostgreSqlVersion);
 
                     cmd.CommandText = cmdText;
                     cmd.ExecuteNonQuery();
@@ -168,7 +167,7 @@ namespace altetro
                     var cmdText = String.Format(@"DROP DATABASE IF EXISTS {0}", dbNameOld);
                     cmd.CommandText = cmdText;
 
-                    this.trace.TraceInformation("PostgresDbRestoreMainDbOperation.Rollback|{0}", cmdText);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "PostgresDbRestoreMainDbOperation.Rollback|{0}", cmdText);
 
                     cmd.ExecuteNonQuery();
                 }
@@ -183,10 +182,10 @@ namespace altetro
             ProcessStartInfo si = cmd.StartInfo;
 
             si.FileName = directoryHelper.GetPostgresBinPath("pg_restore.exe");
+            si.EnvironmentVariables["PGPASSWORD"] = new ixberen.ValvivexServerConfig2().GetPostgresSuperUserPassword();
 
             // -d and --dbname name the same option, so the later --dbname=postgres_new decides the
-            // target; --no-password needs a password available from elsewhere, such as a pgpass
-            // file.
+            // target; --no-password takes the password from PGPASSWORD, set above.
             si.Arguments = String.Format("--exit-on-error --format=directory --host=127.0.0.1 --port={0} --verbose --username=valvivex --no-password -d postgres --dbname={2} \"{1}\"",
                 this.pgPort,
                 this.backupDir,
@@ -204,13 +203,13 @@ namespace altetro
             si.StandardOutputEncoding = System.Text.Encoding.Default;
 
 
-            this.trace.TraceInformation(si.FileName);
-            this.trace.TraceInformation(si.WorkingDirectory);
-            this.trace.TraceInformation(si.Arguments);
+            this.trace.TraceEvent(TraceEventType.Information, 0, si.FileName);
+            this.trace.TraceEvent(TraceEventType.Information, 0, si.WorkingDirectory);
+            this.trace.TraceEvent(TraceEventType.Information, 0, si.Arguments);
 
 
-            cmd.ErrorDataReceived += (sender, e) => this.trace.TraceInformation("|ERR|" + e.Data);
-            cmd.OutputDataReceived += (sender, e) => this.trace.TraceInformation("|OUT|" + e.Data);
+            cmd.ErrorDataReceived += (sender, e) => this.trace.TraceEvent(TraceEventType.Information, 0, "|ERR|" + e.Data);
+            cmd.OutputDataReceived += (sender, e) => this.trace.TraceEvent(TraceEventType.Information, 0, "|OUT|" + e.Data);
             System.Diagnostics.Trace.WriteLine(String.Format("Performing {0}", this.GetType().Name));
 
             cmd.Start();
@@ -243,7 +242,7 @@ namespace altetro
                         conn.PostgreSqlVersion >= new Version("9.2") ? "pid" : "procpid",
                         dbNameOld
                     );
-                    this.trace.TraceInformation("terminate connections ...|{0}|{1}", cmdText, conn.PostgreSqlVersion);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "terminate connections ...|{0}|{1}", cmdText, conn.PostgreSqlVersion);
 
                     cmd.CommandText = cmdText;
                     cmd.ExecuteNonQuery();
@@ -254,7 +253,7 @@ namespace altetro
                     var cmdText = String.Format(@"DROP DATABASE IF EXISTS {0}", dbNameOld);
 
                     cmd.CommandText = cmdText;
-                    this.trace.TraceInformation("PostgresDbRestoreMainDbOperation.Constructor|{0}", cmdText);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "PostgresDbRestoreMainDbOperation.Constructor|{0}", cmdText);
 
                     cmd.ExecuteNonQuery();
                 }
@@ -266,7 +265,7 @@ namespace altetro
                     conn.PostgreSqlVersion >= new Version("9.2") ? "pid" : "procpid",
                     dbNameNew
                 );
-                    this.trace.TraceInformation("terminate connections ...|{0}|{1}", cmdText, conn.PostgreSqlVersion);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "terminate connections ...|{0}|{1}", cmdText, conn.PostgreSqlVersion);
 
                     cmd.CommandText = cmdText;
                     cmd.ExecuteNonQuery();
@@ -277,7 +276,7 @@ namespace altetro
                     var cmdText = String.Format(@"DROP DATABASE IF EXISTS {0}", dbNameNew);
 
                     cmd.CommandText = cmdText;
-                    this.trace.TraceInformation("PostgresDbRestoreMainDbOperation.Constructor|{0}", cmdText);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "PostgresDbRestoreMainDbOperation.Constructor|{0}", cmdText);
 
                     cmd.ExecuteNonQuery();
                 }
@@ -287,7 +286,7 @@ namespace altetro
                     var cmdText = String.Format(@"CREATE DATABASE {0}", dbNameNew);
 
                     cmd.CommandText = cmdText;
-                    this.trace.TraceInformation("PostgresDbRestoreAndReplaceOperation.Constructor|{0}", cmdText);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "PostgresDbRestoreAndReplaceOperation.Constructor|{0}", cmdText);
 
                     cmd.ExecuteNonQuery();
                 }
@@ -307,7 +306,7 @@ namespace altetro
                     conn.PostgreSqlVersion >= new Version("9.2") ? "pid" : "procpid",
                     dbName
                 );
-                    this.trace.TraceInformation("terminate connections ...|{0}|{1}", cmdText, conn.PostgreSqlVersion);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "terminate connections ...|{0}|{1}", cmdText, conn.PostgreSqlVersion);
 
                     cmd.CommandText = cmdText;
                     cmd.ExecuteNonQuery();
@@ -333,7 +332,7 @@ namespace altetro
                 );
                     cmd.CommandText = cmdText;
 
-                    this.trace.TraceInformation("PostgresDbRestoreMainDbOperation.Rollback|{0}", cmdText);
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "PostgresDbRestoreMainDbOperation.Rollback|{0}", cmdText);
 
                     cmd.ExecuteNonQuery();
                 }

@@ -30,9 +30,9 @@ namespace altetro
             this.oa = restoreConfig;
             this.trace = trace;
             this.connectionString = string.Format(
-                    "Server=127.0.0.1;Port={2};Database=postgres;User ID={0};Password={1};Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize=2",
+                    "Server=127.0.0.1;Port={2};Database=postgres;User ID={0};Password={1};Encoding=UTF8;CommandTimeout=180;Pooling=True;MaxPoolSize=2",
                     "valvivex",
-                    "<db-password>",
+                    new ixberen.ValvivexServerConfig2().GetPostgresSuperUserPassword(),
                     ((IPostgresDbBackupConfig)oa).ResolvePostgressPort());
             // The port is resolved before the archive path is checked, so a missing port fails
             // earlier and with a different message.

@@ -9,8 +9,6 @@ namespace altetro
     using System.Xml;
 
     using valvivex.lib;
-    using valvivex.servermanager.AIS_REPLICATION.Data;
-    using valvivex.servermanager.AIS_REPLICATION.Data.AIS_ESYSDataSetTableAdapters;
 
     /// <summary>
     /// Fills a temporary folder with everything to be archived: core files, clickbox data, the
@@ -68,7 +66,7 @@ namespace altetro
             this.sops.Enqueue(manifestCreator);
             foreach (var databaseInfo in this.databaseInfosForBackup.DbNames.Select(dbName => databaseInfosForBackup.GetManifestForDbName(dbName)))
             {
-                this.trace.TraceInformation(databaseInfo.Doc.OuterXml);
+                this.trace.TraceEvent(TraceEventType.Information, 0, databaseInfo.Doc.OuterXml);
                 var dbName = databaseInfo.DbName;
                     var postgresDbBackup = new PostgresDbBackupOperation(trace, this.Config, dbName);
                     this.sops.Enqueue(postgresDbBackup);

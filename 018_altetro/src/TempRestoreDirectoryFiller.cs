@@ -5,8 +5,6 @@ namespace altetro
     using System.IO;
     using System.Threading;
     using System.Xml;
-    using valvivex.servermanager.AIS_REPLICATION.Data;
-    using valvivex.servermanager.AIS_REPLICATION.Data.AIS_ESYSDataSetTableAdapters;
     using SevenZip;
 
     /// <summary>
@@ -66,7 +64,7 @@ namespace altetro
         {
             this.decompressor.Extracting += (
                 s,
-                e) => this.trace.TraceInformation(string.Format("Hotovo: {0}%", e.PercentDone));
+                e) => this.trace.TraceEvent(TraceEventType.Information, 0, string.Format("Hotovo: {0}%", e.PercentDone));
 
             this.decompressor.ExtractArchive(this.oa.TemporaryBackupRootDir);
             // The flag keeps Rollback from disposing the extractor a second time after a

@@ -3,8 +3,6 @@ using SevenZip;
 using valvivex.lib;
 using valvivex.lib.backup;
 using valvivex.servermanager;
-using valvivex.servermanager.g2server;
-using valvivex.servermanager.Properties;
 using ixberen;
 using System;
 using System.Collections.Generic;
@@ -86,7 +84,7 @@ namespace altetro
     /// </summary>
     public class PostgresDbBackupOperation : ISubOperation
     {
-        private const string PgPassword = "<PG_PASSWORD>";
+        private static readonly string PgPassword = new ValvivexServerConfig2().GetPostgresSuperUserPassword();
 
         private string backupDir;
         private string dbName;
@@ -136,7 +134,6 @@ namespace altetro
                 "--port={0} " +
                 "--verbose " +
                 "--username=valvivex " +
-                "--password=" + PgPassword + " " +
                 "--no-password " +
                 "--compress=0 " +
                 "--encoding=utf8 " +
@@ -146,6 +143,7 @@ namespace altetro
             startInfo.CreateNoWindow = true;
             startInfo.LoadUserProfile = false;
             startInfo.UseShellExecute = false;
+            startInfo.EnvironmentVariables["PGPASSWORD"] = PgPassword;
             startInfo.FileName = directoryHelper.GetPostgresBinPath("pg_dump.exe");
             startInfo.WorkingDirectory = directoryHelper.GetTempDir();
             startInfo.RedirectStandardOutput = true;
@@ -153,14 +151,14 @@ namespace altetro
             startInfo.StandardErrorEncoding = Encoding.Default;
             startInfo.StandardOutputEncoding = Encoding.Default;
 
-            trace.TraceInformation(startInfo.FileName);
-            trace.TraceInformation(startInfo.WorkingDirectory);
-            // The password is masked before the arguments go to the trace, because the trace can
-            // be read back as progress text.
-            trace.TraceInformation(startInfo.Arguments.Replace(PgPassword, "***"));
+            trace.TraceEvent(TraceEventType.Information, 0, startInfo.FileName);
+            trace.TraceEvent(TraceEventType.Information, 0, startInfo.WorkingDirectory);
+            // The password goes to pg_dump in PGPASSWORD, not in the arguments; the mask stays as
+            // a guard, because the trace can be read back as progress text.
+            trace.TraceEvent(TraceEventType.Information, 0, startInfo.Arguments.Replace(PgPassword, "***"));
 
-            process.ErrorDataReceived += (sender, e) => trace.TraceInformation("|ERR|" + e.Data);
-            process.OutputDataReceived += (sender, e) => trace.TraceInformation("|OUT|" + e.Data);
+            process.ErrorDataReceived += (sender, e) => trace.TraceEvent(TraceEventType.Information, 0, "|ERR|" + e.Data);
+            process.OutputDataReceived += (sender, e) => trace.TraceEvent(TraceEventType.Information, 0, "|OUT|" + e.Data);
 
             process.Start();
 
@@ -250,7 +248,7 @@ namespace altetro
             compressor.FilesFound += compressor_FilesFound;
             compressor.Compressing += (s, e) =>
             {
-                trace.TraceInformation(string.Format("Hotovo: {0}%", e.PercentDone));
+                trace.TraceEvent(TraceEventType.Information, 0, string.Format("Hotovo: {0}%", e.PercentDone));
 
                 if (cancellationToken.IsCancellationRequested)
                 {
@@ -306,7 +304,7 @@ namespace altetro
             }
             catch (Exception e)
             {
-                trace.TraceInformation(e.ToString());
+                trace.TraceEvent(TraceEventType.Information, 0, e.ToString());
             }
         }
 
@@ -341,6 +339,7 @@ namespace altetro
         {
             trace = new TraceSource(TRACE_SOURCE_NAME);
             trace.Switch.Level = SourceLevels.All;
+            // The steps write with TraceEvent(Information): Mono's TraceInformation writes nothing.
 
             // This named listener is the one that GetBackupStatus looks for by name and reads as
             // the progress text.
@@ -385,7 +384,7 @@ namespace altetro
 
             Exception unhandEx = null;
 
-            trace.TraceInformation("Execute #1");
+            trace.TraceEvent(TraceEventType.Information, 0, "Execute #1");
             // For a restore, the services are stopped before any step is initialised.
             if (config.Function == OperationConfig.BasicFunctionType.Restore)
             {
@@ -396,13 +395,13 @@ namespace altetro
             {
                 foreach (var step in plan)
                 {
-                    trace.TraceInformation("Execute #1.1");
+                    trace.TraceEvent(TraceEventType.Information, 0, "Execute #1.1");
                     step.Init(cancellationToken);
                 }
             }
             catch (Exception e)
             {
-                trace.TraceInformation(e.ToString());
+                trace.TraceEvent(TraceEventType.Information, 0, e.ToString());
                 throw;
             }
             finally
@@ -413,21 +412,21 @@ namespace altetro
                 }
             }
 
-            trace.TraceInformation("Execute #1.5");
+            trace.TraceEvent(TraceEventType.Information, 0, "Execute #1.5");
             try
             {
-                trace.TraceInformation("Execute #2");
+                trace.TraceEvent(TraceEventType.Information, 0, "Execute #2");
                 foreach (var step in plan)
                 {
-                    trace.TraceInformation("Execute #3");
+                    trace.TraceEvent(TraceEventType.Information, 0, "Execute #3");
                     step.Execute(cancellationToken);
                 }
-                trace.TraceInformation("Execute #4");
+                trace.TraceEvent(TraceEventType.Information, 0, "Execute #4");
             }
             catch (Exception e)
             {
                 unhandEx = e;
-                trace.TraceInformation(e.ToString());
+                trace.TraceEvent(TraceEventType.Information, 0, e.ToString());
             }
             finally
             {
@@ -441,10 +440,10 @@ namespace altetro
             // remaining commits; the last failure is kept and leads to a rollback of all steps.
             if (unhandEx == null)
             {
-                trace.TraceInformation("Execute #5");
+                trace.TraceEvent(TraceEventType.Information, 0, "Execute #5");
                 foreach (var opera in plan)
                 {
-                    trace.TraceInformation("Execute #6");
+                    trace.TraceEvent(TraceEventType.Information, 0, "Execute #6");
                     try
                     {
                         opera.Commit();
@@ -455,7 +454,7 @@ namespace altetro
                         unhandEx = e;
                     }
                 }
-                trace.TraceInformation("Execute #7");
+                trace.TraceEvent(TraceEventType.Information, 0, "Execute #7");
             }
 
             // Rollback is called on every step, including steps that never ran. Errors from
@@ -463,10 +462,10 @@ namespace altetro
             // task ends as Faulted.
             if (unhandEx != null)
             {
-                trace.TraceInformation("Execute #8");
+                trace.TraceEvent(TraceEventType.Information, 0, "Execute #8");
                 foreach (var opera in plan)
                 {
-                    trace.TraceInformation("Execute #9");
+                    trace.TraceEvent(TraceEventType.Information, 0, "Execute #9");
                     try
                     {
                         opera.Rollback();
@@ -476,12 +475,12 @@ namespace altetro
                         Trace.WriteLine(e.ToString());
                     }
                 }
-                trace.TraceInformation("Execute #10");
+                trace.TraceEvent(TraceEventType.Information, 0, "Execute #10");
 
                 throw unhandEx;
             }
 
-            trace.TraceInformation("Execute #11");
+            trace.TraceEvent(TraceEventType.Information, 0, "Execute #11");
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace valvivex.servercore
         {
             var credentials = serverConfig as IValvivexServerConfig2 ?? new ValvivexServerConfig2();
             var connectionString = string.Format(
-                "Server=127.0.0.1;Port={2};Database=postgres;User ID={0};Password={1};Encoding=Unicode;CommandTimeout=180;Pooling=False",
+                "Server=127.0.0.1;Port={2};Database=postgres;User ID={0};Password={1};Encoding=UTF8;CommandTimeout=180;Pooling=False",
                 credentials.GetPostgresSuperUserName(),
                 credentials.GetPostgresSuperUserPassword(),
                 serverConfig.ResolvePostgressPort());
