@@ -69,7 +69,7 @@ namespace altetro
         }
 
         /// <summary>
-        /// DbidOnly and RestoreDbidOnly read DbId.Value, which throws if no DbId was chosen;
+        /// The one-database types (G3AIS, OneDbData, OneDbBase, DbidOnly, RestoreDbidOnly) read DbId.Value, which throws if no DbId was chosen;
         /// unknown backup types fall back to the "All" rule.
         /// </summary>
         bool matchDbNameDbIdPredicate(String dbName)
@@ -80,6 +80,9 @@ namespace altetro
                 case BackupType.GeneralOnly:
                     result = GLOBAL_DATABASE_NAME.Equals(dbName);
                     break;
+                case BackupType.G3AIS:
+                case BackupType.OneDbData:
+                case BackupType.OneDbBase:
                 case BackupType.DbidOnly:
                 case BackupType.RestoreDbidOnly:
                     result = DatabaseAisInfoHelper.GenerateDbName(userChoice.DbId.Value).Equals(dbName);

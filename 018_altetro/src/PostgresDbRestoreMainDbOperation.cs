@@ -112,6 +112,8 @@ namespace altetro
                     cmd.ExecuteNonQuery();
                 }
             }
+            // The sessions ended above include this process's idle pooled ones; drop them from the pool.
+            NpgsqlConnection.ClearAllPools();
 
             // rename new to the db
             using (var conn = new NpgsqlConnection(this.connectionStringOldDb))
@@ -172,6 +174,8 @@ namespace altetro
                     cmd.ExecuteNonQuery();
                 }
             }
+            // The sessions ended above include this process's idle pooled ones; drop them from the pool.
+            NpgsqlConnection.ClearAllPools();
 
         }
 
@@ -312,6 +316,8 @@ namespace altetro
                     cmd.ExecuteNonQuery();
                 }
             }
+            // The sessions ended above include this process's idle pooled ones; drop them from the pool.
+            NpgsqlConnection.ClearAllPools();
 
 
         }
