@@ -125,7 +125,9 @@ namespace altetro
             using (var conn = new NpgsqlConnection(connectionString))
             {
                 conn.Open();
-                SetComment(trace, conn, targetDatabaseName, manifestDoc.OuterXml);
+                var description = (XmlDocument)manifestDoc.CloneNode(true);
+                description.DocumentElement.RemoveAttribute("dbid");
+                SetComment(trace, conn, targetDatabaseName, description.OuterXml);
             }
         }
 

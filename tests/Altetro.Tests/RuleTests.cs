@@ -19,9 +19,10 @@ namespace Altetro.Tests
             {
                 for (int i = 0; i < nameAndUrl.Length; i += 2)
                 {
-                    var doc = new XmlDocument();
-                    doc.LoadXml("<aisDb><aisType>MEDICUS</aisType><aisUrl>" + nameAndUrl[i + 1] + "</aisUrl></aisDb>");
-                    infos.Add(nameAndUrl[i], new DatabaseAisInfo(nameAndUrl[i], doc));
+                    var manifest = new XmlDocument();
+                    manifest.LoadXml("<manifest><aisDbs><aisDb dbid='" + nameAndUrl[i].Substring(3) + "'><aisType>MEDICUS</aisType><aisUrl>"
+                        + nameAndUrl[i + 1] + "</aisUrl></aisDb></aisDbs></manifest>");
+                    infos.Add(nameAndUrl[i], DatabaseAisInfo.CreateFromManifest(manifest, nameAndUrl[i]));
                 }
             }
 

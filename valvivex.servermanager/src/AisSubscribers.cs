@@ -66,7 +66,7 @@ namespace valvivex.servercore
                                 Trace.WriteLine(string.Format("AisSubscribers|{0}|{1}", dbName, e.Message));
                                 continue;
                             }
-                            result.Add(new DatabaseAisInfo(dbName, doc));
+                            result.Add(FromDescription(dbName, doc));
                         }
                     }
                 }
@@ -95,6 +95,22 @@ namespace valvivex.servercore
             return GetAisList(serverConfig).FirstOrDefault(ais =>
                 string.Equals(ais.AisType, aisType, StringComparison.OrdinalIgnoreCase)
                 && string.Equals(LdapToolbox.NormalizeAisUrlValue(DatabaseAisInfoText(ais), ais.AisType), wanted));
+        }
+
+        /// <summary>
+        /// Read as the one entry of a manifest, the form DatabaseAisInfo is made from; the dbid
+        /// attribute is taken off again, so Doc is the description as stored.
+        /// </summary>
+        private static DatabaseAisInfo FromDescription(string dbName, XmlDocument description)
+        {
+            var manifest = new XmlDocument { XmlResolver = null };
+            manifest.LoadXml("<manifest><aisDbs/></manifest>");
+            var aisDb = (XmlElement)manifest.ImportNode(description.DocumentElement, true);
+            aisDb.SetAttribute("dbid", dbName.Substring(PREFIX.Length));
+            manifest.DocumentElement.FirstChild.AppendChild(aisDb);
+            var info = DatabaseAisInfo.CreateFromManifest(manifest, dbName);
+            info.Doc.DocumentElement.RemoveAttribute("dbid");
+            return info;
         }
 
         private static string DatabaseAisInfoText(DatabaseAisInfo ais)
