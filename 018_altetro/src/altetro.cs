@@ -735,7 +735,8 @@ namespace altetro
             Backup,
             Restore,
             Manifest,
-            Clone
+            Clone,
+            TestRestore
         }
         public readonly bool DeleteSourceArchive;
 
