@@ -169,22 +169,33 @@ namespace SevenZip
             args.AddRange(items);
 
             bool started = false;
-            Run(workingDirectory, args,
-                percent =>
-                {
-                    var e = new ProgressEventArgs(percent);
-                    Compressing?.Invoke(this, e);
-                    return e.Cancel;
-                },
-                (file, percent) =>
-                {
-                    if (started)
-                        FileCompressionFinished?.Invoke(this, EventArgs.Empty);
-                    started = true;
-                    var e = new FileNameEventArgs(file, percent);
-                    FileCompressionStarted?.Invoke(this, e);
-                    return e.Cancel;
-                });
+            try
+            {
+                Run(workingDirectory, args,
+                    percent =>
+                    {
+                        var e = new ProgressEventArgs(percent);
+                        Compressing?.Invoke(this, e);
+                        return e.Cancel;
+                    },
+                    (file, percent) =>
+                    {
+                        if (started)
+                            FileCompressionFinished?.Invoke(this, EventArgs.Empty);
+                        started = true;
+                        var e = new FileNameEventArgs(file, percent);
+                        FileCompressionStarted?.Invoke(this, e);
+                        return e.Cancel;
+                    });
+            }
+            catch (OperationCanceledException)
+            {
+                // 7z writes an update to "<archive>.tmp" first; a cancelled run leaves it behind.
+                if (File.Exists(archive + ".tmp"))
+                    File.Delete(archive + ".tmp");
+                throw;
+            }
+
             if (started)
                 FileCompressionFinished?.Invoke(this, EventArgs.Empty);
         }
