@@ -60,13 +60,12 @@ namespace valvivex.servercore
                             try
                             {
                                 doc.LoadXml(reader.GetString(1));
+                                result.Add(FromDescription(dbName, doc));
                             }
-                            catch (XmlException e)
+                            catch (Exception e) when (e is XmlException || e is UriFormatException)
                             {
                                 Trace.WriteLine(string.Format("AisSubscribers|{0}|{1}", dbName, e.Message));
-                                continue;
                             }
-                            result.Add(FromDescription(dbName, doc));
                         }
                     }
                 }
@@ -94,7 +93,7 @@ namespace valvivex.servercore
             var wanted = LdapToolbox.NormalizeAisUrlValue(aisUrl, aisType);
             return GetAisList(serverConfig).FirstOrDefault(ais =>
                 string.Equals(ais.AisType, aisType, StringComparison.OrdinalIgnoreCase)
-                && string.Equals(LdapToolbox.NormalizeAisUrlValue(DatabaseAisInfoText(ais), ais.AisType), wanted));
+                && string.Equals(LdapToolbox.NormalizeAisUrlValue(AisUrlText(ais), ais.AisType), wanted));
         }
 
         /// <summary>
@@ -113,7 +112,7 @@ namespace valvivex.servercore
             return info;
         }
 
-        private static string DatabaseAisInfoText(DatabaseAisInfo ais)
+        private static string AisUrlText(DatabaseAisInfo ais)
         {
             var node = ais.Doc.SelectSingleNode("/aisDb/aisUrl");
             return node == null ? null : node.InnerText;
