@@ -35,22 +35,20 @@ namespace VendorServer
         /// <summary>Port of the listener (argument port=, setting "port").</summary>
         public static int Port { get; private set; }
 
-        /// <summary>Starts the listener: VendorServer.exe [port=12343] [data=FOLDER] [core=http://127.0.0.1:12385]</summary>
+        /// <summary>Starts the listener: VendorServer.exe [port=12343] [data=FOLDER] [core=http://127.0.0.1:12385] [adel=http://127.0.0.1:12347]</summary>
         public static int Main(string[] args)
         {
-            var settings = ConfigurationManager.AppSettings.AllKeys.ToDictionary(k => k, k => ConfigurationManager.AppSettings[k], StringComparer.OrdinalIgnoreCase);
             foreach (var arg in args)
             {
                 var i = arg.IndexOf('=');
                 if (i <= 0)
                 {
-                    Console.Error.WriteLine("usage: VendorServer.exe [port=12343] [data=FOLDER] [core=http://127.0.0.1:12385]");
+                    Console.Error.WriteLine("usage: VendorServer.exe [port=12343] [data=FOLDER] [core=http://127.0.0.1:12385] [adel=http://127.0.0.1:12347]");
                     return 2;
                 }
                 settings[arg.Substring(0, i).TrimStart('-')] = arg.Substring(i + 1);
             }
-            var listener = Start(int.Parse(Setting(settings, "port", "12343")), Setting(settings, "data", "vendor-data"),
-                Setting(settings, "core", "http://127.0.0.1:12385"));
+            var listener = Start(int.Parse(Setting("port", "12343")), Setting("data", "vendor-data"), Setting("core", "http://127.0.0.1:12385"));
             Console.WriteLine("Vendor server stand-in on https://127.0.0.1:{0}/, data in {1}, server core {2}", Port, DataFolder, ServerCore);
             foreach (var r in routes)
                 Console.WriteLine("  {0} -> {1}", r.Prefix, r.GetType().Name);
@@ -104,7 +102,12 @@ namespace VendorServer
             }
         }
 
-        private static string Setting(Dictionary<string, string> settings, string key, string fallback)
+        /// <summary>The settings: App.config's appSettings, overridden by the arguments key=value.</summary>
+        private static readonly Dictionary<string, string> settings = ConfigurationManager.AppSettings.AllKeys
+            .ToDictionary(k => k, k => ConfigurationManager.AppSettings[k], StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>A setting (argument key=value, else appSettings), or fallback when it is not set.</summary>
+        public static string Setting(string key, string fallback)
         {
             return settings.TryGetValue(key, out var value) && !string.IsNullOrEmpty(value) ? value : fallback;
         }
@@ -125,7 +128,7 @@ namespace VendorServer
             try
             {
                 if (ForwardedPrefixes.Any(p => path.StartsWith(p, StringComparison.OrdinalIgnoreCase) || path.Equals(p.TrimEnd('/'), StringComparison.OrdinalIgnoreCase)))
-                    Forward(context);
+                    Forward(context, ServerCore + context.Request.RawUrl);
                 else
                 {
                     var route = routes.FirstOrDefault(r => path.StartsWith(r.Prefix, StringComparison.OrdinalIgnoreCase));
@@ -142,11 +145,11 @@ namespace VendorServer
             try { context.Response.Close(); } catch (Exception) { }
         }
 
-        /// <summary>Hands the request on to the server core (method, headers, body) and its answer back.</summary>
-        private static void Forward(HttpListenerContext context)
+        /// <summary>Hands the request on to url (method, headers, body) and its answer back, as nginx does.</summary>
+        public static void Forward(HttpListenerContext context, string url)
         {
             var request = context.Request;
-            var forward = (HttpWebRequest)WebRequest.Create(ServerCore + request.RawUrl);
+            var forward = (HttpWebRequest)WebRequest.Create(url);
             forward.Method = request.HttpMethod;
             forward.AllowAutoRedirect = false;
             forward.KeepAlive = false;
@@ -183,7 +186,7 @@ namespace VendorServer
             }
             catch (WebException e)
             {
-                Http.Reply(context, 502, "server core " + ServerCore + ": " + e.Message);
+                Http.Reply(context, 502, url + ": " + e.Message);
                 return;
             }
             using (answer)

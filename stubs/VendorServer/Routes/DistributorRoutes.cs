@@ -49,8 +49,9 @@ namespace VendorServer.Routes
         }
 
         /// <summary>
-        /// Input {code, version (from this one on), history, diff}; answers the kept versions of the
-        /// code (of every code when none is given), the latest only unless history is true.
+        /// Input {product, code, version (from this one on), history, diff}; answers the kept versions
+        /// of the code (of every code when none is given: one product holds them all), the latest
+        /// only unless history is true.
         /// </summary>
         private static JArray VersionList(string input)
         {
