@@ -52,14 +52,14 @@ namespace VendorServer
             Console.WriteLine("Vendor server stand-in on https://127.0.0.1:{0}/, data in {1}, server core {2}", Port, DataFolder, ServerCore);
             foreach (var r in routes)
                 Console.WriteLine("  {0} -> {1}", r.Prefix, r.GetType().Name);
-            Serve(listener);
+            Thread.Sleep(Timeout.Infinite);
             return 0;
         }
 
         /// <summary>
         /// Makes the certificate of the port when it is missing (setup-cert.sh beside the program),
-        /// finds the routes and starts listening; Serve(listener) then answers the requests. Tests
-        /// that need the server start it this way, on a thread of their own.
+        /// finds the routes and starts answering on a background thread until the listener stops.
+        /// Tests that need the server start it this way.
         /// </summary>
         public static HttpListener Start(int port, string data, string core)
         {
@@ -81,25 +81,23 @@ namespace VendorServer
             listener.Prefixes.Add(string.Format("https://127.0.0.1:{0}/", port));
             listener.Prefixes.Add(string.Format("https://localhost:{0}/", port));
             listener.Start();
-            return listener;
-        }
-
-        /// <summary>Answers the requests until the listener stops, each on a pool thread.</summary>
-        public static void Serve(HttpListener listener)
-        {
-            while (listener.IsListening)
+            new Thread(() =>
             {
-                HttpListenerContext context;
-                try
+                while (listener.IsListening)
                 {
-                    context = listener.GetContext();
+                    HttpListenerContext context;
+                    try
+                    {
+                        context = listener.GetContext();
+                    }
+                    catch (Exception) when (!listener.IsListening)
+                    {
+                        return;
+                    }
+                    ThreadPool.QueueUserWorkItem(_ => Serve(context));
                 }
-                catch (Exception) when (!listener.IsListening)
-                {
-                    return;
-                }
-                ThreadPool.QueueUserWorkItem(_ => Serve(context));
-            }
+            }) { IsBackground = true }.Start();
+            return listener;
         }
 
         /// <summary>The settings: App.config's appSettings, overridden by the arguments key=value.</summary>

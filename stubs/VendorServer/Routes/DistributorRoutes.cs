@@ -1,7 +1,8 @@
 // Stand-in for the vendor's server: the file distributor that VALVIVEX.Tools downloads from
 // (https://127.0.0.1:12343/<Modul>/version?code=&version=, version-cached-file, version-cached-info),
 // with "distributor" as the module. Its repository is the folder <data>/distributor/<code>/<version>:
-// a PUT to version?code=&version= keeps the body there, the other routes answer from what it holds.
+// a PUT to version?code=&version= keeps the body there, a DELETE drops it, the other routes answer
+// from what it holds.
 using System;
 using System.IO;
 using System.Linq;
@@ -25,6 +26,10 @@ namespace VendorServer.Routes
                 case "version" when context.Request.HttpMethod == "PUT":
                     File.WriteAllBytes(Http.DataPath("distributor", Safe(code), Safe(version)), Http.ReadBody(context));
                     Http.Reply(context, 201, Item(code, version).ToString(), "application/json; charset=utf-8");
+                    return true;
+                case "version" when context.Request.HttpMethod == "DELETE":
+                    File.Delete(Http.DataPath("distributor", Safe(code), Safe(version)));
+                    Http.Reply(context, 204, new byte[0]);
                     return true;
                 case "version":
                 case "version-cached-file":
