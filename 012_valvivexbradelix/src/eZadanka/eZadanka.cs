@@ -1,9 +1,10 @@
+using valvivex.bradelix.ServerClient;
 using System;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 using valvivex.bradelix.Common;
-using valvivex.bradelix.Common.DataReaders;
+using valvivex.bradelix.Common;
 using valvivex.bradelix.DTO;
 using valvivex.bradelix.Helpers;
 using valvivex.bradelix.Interfaces;
@@ -108,7 +109,7 @@ namespace valvivex.bradelix.eZadanka
     /// </summary>
     [Serializable]
     [System.Runtime.InteropServices.ComVisible(false)]
-    internal class Service_Zadanka_Health_Check : ServiceData<DTO_Common_Health_Simple>
+    internal class Service_Zadanka_Health_Check : ServiceData<DTO_Common_Health_Simple>, IServiceExecutor
     {
         [JsonIgnore]
         protected override ServicesEnum AssignedService { get; set; } = ServicesEnum.ZADANKA_HEALTH_CHECK;
@@ -135,7 +136,7 @@ namespace valvivex.bradelix.eZadanka
     /// made from here.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
-    internal class Service_Zadanka_PDF : ServiceData<DTO_Zadanka_PDF>
+    internal class Service_Zadanka_PDF : ServiceData<DTO_Zadanka_PDF>, IServiceExecutor
     {
         [JsonIgnore]
         protected override ServicesEnum AssignedService { get; set; } = ServicesEnum.ZADANKA_PDF;
