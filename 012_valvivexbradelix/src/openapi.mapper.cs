@@ -1,3 +1,4 @@
+using valvivex.bradelix.DTO;
 using System.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
@@ -12,6 +13,11 @@ namespace valvivex.bradelix {
     /// </summary>
     [ComVisible(false)]
     public class EZADANKA_ServiceDataContractResolver : ServiceDataContractResolver {
+        // The JSON writer sends the "ZadostData" member of the serialized request.
+        public EZADANKA_ServiceDataContractResolver() : this(null) { }
+        public EZADANKA_ServiceDataContractResolver(Dictionary<string, string> propertyNameMap)
+            : base(propertyNameMap ?? new Dictionary<string, string> { { "zadostData", "ZadostData" }, { "ZadostData", "ZadostData" } }) { }
+
 
         /// <summary>
         /// Úložiště pro neveřejná pole, která budou odstraněna z JSON.
