@@ -134,6 +134,8 @@ namespace valvivex.clickbox
             return ToXmlDoc().OuterXml;
         }
 
+        public override string ToString() => ToXmlAsString();
+
 
         public static string ToString(Exception e)
         {

@@ -106,8 +106,9 @@ namespace valvivex.clickbox
             var errorCode = 0;
 
             // An unavailable network returns -1, with the error already written into xmlOutput.
-            if (InternetUtils.IsNetworkAvailable(out xmlOutput) == false)
+            if (InternetUtils.IsNetworkAvailable(out Xml offline) == false)
             {
+                xmlOutput = offline;
                 return -1;
             }
 

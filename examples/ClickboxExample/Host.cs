@@ -126,9 +126,10 @@ namespace ClickboxExample
         /// <summary>The registration wizard, then the account it made is kept for the next jobs.</summary>
         private string Register()
         {
-            string input = "<data>" + E("ico", Setting("ico", "25596641")) + E("organisationname", Setting("name", "Ordinace Příklad s.r.o."))
+            string input = "<data>" + E("ico", Setting("ico", "25596641")) + E("availableico", Setting("ico", "25596641")) + E("organisationname", Setting("name", "Ordinace Příklad s.r.o."))
+                + E("zarizeni", Setting("name", "Ordinace Příklad s.r.o.")) + E("pracoviste", "Ambulance") + E("communicationemail", Setting("email", "ordinace@example.invalid"))
                 + E("email", Setting("email", "ordinace@example.invalid")) + E("city", "Brno") + E("street", "Lidická") + E("popisne", "12")
-                + E("postalcode", "602 00") + E("phoneoffice", "542 123 456") + E("tarif", "1")
+                + E("postalcode", "602 00") + E("phoneoffice", "542 123 456") + E("phonemobile", "602 123 456") + E("tarif", "1")
                 + "<doktor><firstname>Jana</firstname><lastname>Nováková</lastname><idclk>123456789</idclk><odb>001</odb><icp>12345678</icp><participant>1</participant></doktor></data>";
             if (Setting("auto", "0") == "1")
                 WizardUser.Start(Setting("shots", null));

@@ -10,7 +10,7 @@ namespace ClickboxExample
     /// <summary>
     /// With auto=1 the example also plays the user at the registration wizard, for a run without a
     /// person at the screen (not the host's part): it picks the Plus tariff, ticks the agreement
-    /// (which picks the signing certificate), confirms the form, signs the contract shown, and
+    /// (which picks the signing certificate), types the company's seat, confirms the form, signs the contract shown, and
     /// closes the last step; message boxes are confirmed. With shots=DIR each new screen is saved
     /// there as a PNG.
     /// </summary>
@@ -66,10 +66,21 @@ namespace ClickboxExample
                         box.BeginInvoke((MethodInvoker)(() => box.Checked = true));
                         return;
                     }
+                    if (form.Controls.Find("teSidlo", true).FirstOrDefault() is TextBox seat && seat.Visible && seat.Text.Trim().Length == 0)
+                    {
+                        Console.WriteLine("  [user] types the company's seat");
+                        seat.Text = "Lidická 12, 602 00 Brno";
+                    }
                     Click(form, "btnOK");
                     return;
                 default:
                     // Message boxes and the certificate list: the default (accept) button.
+                    foreach (var list in Visible(form).OfType<ListView>().Where(l => l.Items.Count > 0 && l.SelectedItems.Count == 0))
+                        list.Items[0].Selected = true;
+                    foreach (var grid in Visible(form).OfType<DataGridView>().Where(g => g.Rows.Count > 0 && g.SelectedRows.Count == 0))
+                        grid.Rows[0].Selected = true;
+                    foreach (var listBox in Visible(form).OfType<ListBox>().Where(l => l.Items.Count > 0 && l.SelectedIndex < 0))
+                        listBox.SelectedIndex = 0;
                     var text = string.Join(" ", Visible(form).OfType<Label>().Select(l => l.Text));
                     Console.WriteLine("  [user] answers \"" + form.Text + "\": " + text.Replace(Environment.NewLine, " "));
                     var button = form.AcceptButton as Button ?? Visible(form).OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.OK || b.DialogResult == DialogResult.Yes);
@@ -107,10 +118,12 @@ namespace ClickboxExample
         {
             if (string.IsNullOrEmpty(shots)) return;
             Directory.CreateDirectory(shots);
-            using (var bitmap = new Bitmap(Math.Max(form.Width, 1), Math.Max(form.Height, 1)))
+            var area = Screen.PrimaryScreen.Bounds;
+            if (area.Width <= 0 || area.Height <= 0) return;
+            using (var bitmap = new Bitmap(area.Width, area.Height))
             {
                 using (var graphics = Graphics.FromImage(bitmap))
-                    graphics.CopyFromScreen(form.Location, Point.Empty, form.Size);
+                    graphics.CopyFromScreen(area.Location, Point.Empty, area.Size);
                 string file = Path.Combine(shots, number.ToString("D2") + "-" + form.GetType().Name + ".png");
                 bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Png);
                 Console.WriteLine("  [user] screenshot " + file);

@@ -13,8 +13,7 @@ namespace Clickbox.Tests
 {
     /// <summary>
     /// The clickbox routes of the vendor-server stand-in on https://127.0.0.1:(free port), with a
-    /// certificate made for that port and trusted by this user (as stubs/VendorServer/setup-cert.sh
-    /// does), and the library's ComStarter initialised against it as a host does.
+    /// certificate for that port trusted by this user (see MakeCertificate), and the library's ComStarter initialised against it as a host does.
     /// </summary>
     public sealed class ClickboxServer : IDisposable
     {
@@ -97,41 +96,45 @@ namespace Clickbox.Tests
         }
 
         /// <summary>
-        /// One certificate for the tests (made and trusted once, under its own subject so that it
-        /// stands beside other certificates for 127.0.0.1 in the trust store), copied to the port.
+        /// One certificate for the tests, made once under its own subject, copied to the port
+        /// (where Mono's HttpListener looks for it) and put among this user's trusted roots (Mono's
+        /// new-certs/Trust, file named by the subject hash) beside the others there.
         /// </summary>
         private static void MakeCertificate(int port)
         {
             string config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
             if (string.IsNullOrEmpty(config)) config = Path.Combine(Environment.GetEnvironmentVariable("HOME"), ".config");
             string dir = Path.Combine(config, ".mono", "httplistener");
-            string cer = Path.Combine(dir, "clickbox-tests.cer"), pvk = Path.Combine(dir, "clickbox-tests.pvk");
+            string trust = Path.Combine(config, ".mono", "new-certs", "Trust");
+            string pem = Path.Combine(dir, "clickbox-tests.pem"), cer = Path.Combine(dir, "clickbox-tests.cer"), pvk = Path.Combine(dir, "clickbox-tests.pvk");
             Directory.CreateDirectory(dir);
-            if (!File.Exists(cer) || !File.Exists(pvk))
+            Directory.CreateDirectory(trust);
+            if (!File.Exists(pem) || !File.Exists(cer) || !File.Exists(pvk))
             {
-                string work = Path.Combine(Path.GetTempPath(), "clickbox-cert-" + port);
-                Directory.CreateDirectory(work);
+                string key = Path.Combine(dir, "clickbox-tests.key");
                 Run("openssl", "req -x509 -newkey rsa:2048 -nodes -sha256 -days 3650 -subj \"/CN=127.0.0.1/O=Clickbox tests\" -addext \"subjectAltName=IP:127.0.0.1\" "
                     + "-addext \"basicConstraints=critical,CA:TRUE\" -addext \"keyUsage=critical,digitalSignature,keyEncipherment,keyCertSign\" "
-                    + "-addext \"extendedKeyUsage=serverAuth\" -keyout " + work + "/key.pem -out " + work + "/cert.pem");
-                Run("openssl", "rsa -in " + work + "/key.pem -outform PVK -pvk-none -out " + pvk);
-                Run("cert-sync", "--quiet --user " + work + "/cert.pem");
-                Run("openssl", "x509 -in " + work + "/cert.pem -outform DER -out " + cer);
-                Directory.Delete(work, true);
+                    + "-addext \"extendedKeyUsage=serverAuth\" -keyout \"" + key + "\" -out \"" + pem + "\"");
+                Run("openssl", "rsa -in \"" + key + "\" -outform PVK -pvk-none -out \"" + pvk + "\"");
+                Run("openssl", "x509 -in \"" + pem + "\" -outform DER -out \"" + cer + "\"");
+                File.Delete(key);
             }
             File.Copy(cer, Path.Combine(dir, port + ".cer"), true);
             File.Copy(pvk, Path.Combine(dir, port + ".pvk"), true);
+            string hash = Run("openssl", "x509 -in \"" + pem + "\" -noout -subject_hash").Trim();
+            File.Copy(pem, Path.Combine(trust, hash + ".0"), true);
         }
 
-        private static void Run(string file, string arguments)
+        private static string Run(string file, string arguments)
         {
             var start = new ProcessStartInfo(file, arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             using (var process = Process.Start(start))
             {
-                process.StandardOutput.ReadToEnd();
+                string output = process.StandardOutput.ReadToEnd();
                 process.StandardError.ReadToEnd();
                 process.WaitForExit();
                 if (process.ExitCode != 0) throw new InvalidOperationException(file + " " + arguments + " failed");
+                return output;
             }
         }
 

@@ -1,0 +1,26 @@
+#!/bin/sh
+# Makes a test signing certificate for the example's registration wizard: a test CA (added to this
+# user's trusted roots in Mono's store, beside the others there) whose name
+# the library's filter of qualified certificates accepts ("NCA SubCA"), and a personal certificate
+# with its key issued by it (test-signing.pfx, password "test"), put into this user's personal
+# store with its key (certmgr) and its CA among the trusted roots (both of Mono's stores).
+set -e
+out="${1:-.}"
+work="$(mktemp -d)"
+trap 'rm -rf "$work"' EXIT
+openssl req -x509 -newkey rsa:2048 -nodes -sha256 -days 3650 -subj "/CN=Clickbox example NCA SubCA/O=Test" \
+  -addext "basicConstraints=critical,CA:TRUE" -addext "keyUsage=critical,keyCertSign,cRLSign" \
+  -keyout "$work/ca.key" -out "$work/ca.pem" 2>/dev/null
+openssl req -utf8 -newkey rsa:2048 -nodes -sha256 -subj "/CN=MUDr. Jana Testová/O=Ordinace Příklad/serialNumber=P123456" \
+  -keyout "$work/user.key" -out "$work/user.csr" 2>/dev/null
+printf "keyUsage=critical,digitalSignature,nonRepudiation\n" > "$work/ext"
+openssl x509 -req -in "$work/user.csr" -CA "$work/ca.pem" -CAkey "$work/ca.key" -CAcreateserial -days 365 -sha256 \
+  -extfile "$work/ext" -out "$work/user.pem" 2>/dev/null
+openssl pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -in "$work/user.pem" -inkey "$work/user.key" -certfile "$work/ca.pem" -passout pass:test \
+  -out "$out/test-signing.pfx"
+trust="${XDG_CONFIG_HOME:-$HOME/.config}/.mono/new-certs/Trust"
+mkdir -p "$trust"
+cp "$work/ca.pem" "$trust/$(openssl x509 -in "$work/ca.pem" -noout -subject_hash).0"
+certmgr -add -c Trust "$work/ca.pem" >/dev/null
+certmgr -add -c -p test My "$out/test-signing.pfx" >/dev/null
+echo "$out/test-signing.pfx in the personal store"
