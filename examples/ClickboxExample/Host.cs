@@ -78,6 +78,9 @@ namespace ClickboxExample
         {
             string output;
             int code;
+            bool screens = job == "change-account" || job == "tariff-change" || job == "ico-change-form";
+            if (screens && Setting("auto", "0") == "1")
+                WizardUser.Start(Setting("shots", null));
             switch (job)
             {
                 case "health": code = starter.TestServiceStr(User(), out output); break;
@@ -120,6 +123,8 @@ namespace ClickboxExample
                 case "config-import": code = starter.ConfigImportStr(User(), Account(), out output); break;
                 default: throw new ArgumentException("unknown job " + job);
             }
+            if (screens)
+                WizardUser.Stop();
             return "return " + code + ": " + output;
         }
 

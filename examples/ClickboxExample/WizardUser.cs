@@ -53,19 +53,14 @@ namespace ClickboxExample
             {
                 case "ChangeTarifForm":
                     Check(form, "rbPlus");
-                    Click(form, "btnOK");
+                    if (!TickAgreement(form))
+                        Click(form, "btnOK");
                     return;
                 case "RegisterFormFromAis":
                 case "RegisterFormStandalone":
                     if (Click(form, "btnSign") || Click(form, "btnClose")) return;
-                    var agreement = form.Controls.Find("checkAgreement", true).FirstOrDefault();
-                    var box = agreement?.Controls.OfType<CheckBox>().FirstOrDefault();
-                    if (box != null && !box.Checked)
-                    {
-                        Console.WriteLine("  [user] ticks the agreement");
-                        box.BeginInvoke((MethodInvoker)(() => box.Checked = true));
+                    if (TickAgreement(form))
                         return;
-                    }
                     if (form.Controls.Find("teSidlo", true).FirstOrDefault() is TextBox seat && seat.Visible && seat.Text.Trim().Length == 0)
                     {
                         Console.WriteLine("  [user] types the company's seat");
@@ -87,6 +82,16 @@ namespace ClickboxExample
                     if (button != null) button.BeginInvoke((MethodInvoker)button.PerformClick);
                     return;
             }
+        }
+
+        private static bool TickAgreement(Form form)
+        {
+            var agreement = form.Controls.Find("checkAgreement", true).FirstOrDefault();
+            var box = agreement != null && agreement.Visible ? agreement.Controls.OfType<CheckBox>().FirstOrDefault() : null;
+            if (box == null || box.Checked) return false;
+            Console.WriteLine("  [user] ticks the agreement");
+            box.BeginInvoke((MethodInvoker)(() => box.Checked = true));
+            return true;
         }
 
         private static IEnumerable<Control> Visible(Control parent)

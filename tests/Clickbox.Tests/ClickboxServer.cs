@@ -68,7 +68,7 @@ namespace Clickbox.Tests
                 catch { return; }
                 ThreadPool.QueueUserWorkItem(_ =>
                 {
-                    string path = context.Request.Url.PathAndQuery;
+                    string path = context.Request.Url.AbsolutePath;
                     try
                     {
                         if (!path.StartsWith(routes.Prefix) || !routes.Handle(context, path.Substring(routes.Prefix.Length)))

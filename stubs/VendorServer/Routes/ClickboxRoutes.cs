@@ -48,7 +48,7 @@ namespace VendorServer
             }
             int q = rest.IndexOf('?');
             string name = q < 0 ? rest : rest.Substring(0, q);
-            var query = ParseQuery(q < 0 ? "" : rest.Substring(q + 1));
+            var query = ParseQuery(context.Request.Url.Query.TrimStart('?'));
             string method = context.Request.HttpMethod;
             JObject body = method == "GET" || context.Request.ContentType?.StartsWith("multipart/") == true ? new JObject() : ReadJson(context);
             lock (Lock)
