@@ -271,7 +271,7 @@ namespace valvivex.servercore
                     }
                     else
                     {
-                        string dllbasename = Path.GetFileNameWithoutExtension(Process.GetCurrentProcess().MainModule.FileName);
+                        string dllbasename = Path.GetFileNameWithoutExtension(typeof(AuthService).Assembly.Location);
                         tl = Tracer.Init(logdir, dllbasename);
                     }
                 }
@@ -320,7 +320,7 @@ namespace valvivex.servercore
                 Logger.WriteToLog(ssIntf, "OnStart", "Performing ad resolver");
 
                 var adResolverTask = Task.Factory.StartNew(CurrentDomainNameResolver.BackgroudJob,
-                     new CurrentDomainNameResolver.BackgroudJobStarter(ct, aisUpgradeSubscribers),
+                     aisUpgradeSubscribers,
                      ct, TaskCreationOptions.LongRunning, TaskScheduler.Default)
                     .ContinueWith((t) => {
                         Logger.WriteToLog(ssIntf, "OnStart", "CurrentDomainNameResolver finished", t.Status);
@@ -388,7 +388,7 @@ namespace valvivex.servercore
         /// </summary>
         private static string getValvivexServerRootDir()
         {
-            FileInfo fi = new FileInfo(Process.GetCurrentProcess().MainModule.FileName);
+            FileInfo fi = new FileInfo(typeof(AuthService).Assembly.Location);
             DirectoryInfo dir = fi.Directory;
             DirectoryInfo dirParent = dir.Parent;
             DirectoryInfo rootDirInfo = dirParent.Parent;
@@ -410,7 +410,7 @@ namespace valvivex.servercore
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.ServiceName = "valvivex.servercore.service";
+            this.ServiceName = "valvivex.servercore";
         }
 
         private ServiceHost _serviceHost = null;

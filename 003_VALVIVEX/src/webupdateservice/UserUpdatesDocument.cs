@@ -100,6 +100,18 @@ namespace webupdateservice
             return serverCurrentVersions;
         }
 
+        /// <summary>
+        /// With an update service url the document is downloaded from it; with null only the
+        /// document kept in the local updates folder is read (null when there is none).
+        /// </summary>
+        public XmlDocument GetUserUpdateDocument(string updateServiceUrl)
+        {
+            Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|+GetUserUpdateDocument|{1}|{2}|{3}", ssIntf.DisplayName, DateTime.Now.ToString("o"), serial, dbid));
+            XmlDocument result = updateServiceUrl == null ? GetUpdateDocumentFromLocalDir() : GetUpdateDocumentFromWeb(updateServiceUrl);
+            Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|-GetUserUpdateDocument|{1}|{2}", ssIntf.DisplayName, DateTime.Now.ToString("o"), result != null));
+            return result;
+        }
+
         private string serial;
         private string password;
 

@@ -31,7 +31,7 @@ namespace PostgresSchemaUpgrade.DbScema
 
         private static string GenerateMessage(NpgsqlException inner)
         {
-            string message = string.Format("Selhala aktualizace databázového schématu s databázovou chybou\r\n{0}\r\nPříkaz, který způsobil selhání:\r\n{1}", inner.Message, inner.ErrorSql);
+            string message = string.Format("Selhala aktualizace databázového schématu s databázovou chybou\r\n{0}\r\nPříkaz, který způsobil selhání:\r\n{1}", inner.Message, (inner as PostgresException)?.Statement?.SQL);
             return message;
         }
 

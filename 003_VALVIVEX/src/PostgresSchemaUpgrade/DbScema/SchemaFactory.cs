@@ -166,7 +166,7 @@ namespace PostgresSchemaUpgrade.DbScema
             }
             catch (NpgsqlException e)
             {
-                if (e.Code == CONNECT_ERR_DB_DOES_NOT_EXIST)
+                if ((e as PostgresException)?.Code == CONNECT_ERR_DB_DOES_NOT_EXIST)
                 {
                     CreateDatabase(factory, valvivexServerConfig, separateDatabaseName);
                     result = factory.CreateGloalModuleConnection(valvivexServerConfig, separateDatabaseName);

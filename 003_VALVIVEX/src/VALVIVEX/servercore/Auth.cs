@@ -1,7 +1,5 @@
-using VALVIVEX.Tools.AppCache;
 using valvivex.lib;
 using valvivex.lib.backup;
-using valvivex.lib.contract.servercore;
 using valvivex.servercorelib.Postgres;
 using System;
 using System.Collections.Generic;
@@ -16,7 +14,6 @@ using System.ServiceModel.Channels;
 using System.ServiceModel.Web;
 using System.Xml;
 using valvivex.servermanager;
-using cgmservercommonlib;
 using ixberen;
 using altetro;
 using serverupdates;
@@ -122,7 +119,7 @@ namespace valvivex.servercore
 				progress = string.Empty;
 				ValvivexArchiver valvivexArchiver;
 				if (valvivexArchivers.TryGetValue(JobId, out valvivexArchiver) && valvivexArchiver != null)
-					ret = valvivexArchiver.GetBackupStatus(ref progress, limit, offset);
+					ret = valvivexArchiver.GetBackupStatus(out progress, limit, offset);
 			}
 			catch (Exception e)
 			{

@@ -10,7 +10,6 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Text;
 using System.Web;
-using valvivex.update.lib;
 using valvivex.lib;
 using System.Diagnostics;
 using System.Reflection;

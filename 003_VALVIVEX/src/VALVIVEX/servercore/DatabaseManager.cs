@@ -6,7 +6,6 @@ using System.Diagnostics;
 using Npgsql;
 using ixberen;
 using valvivex.lib;
-using valvivex.update.lib;
 using valvivex.servermanager;
 using valvivex.servercorelib;
 using System.Xml;

@@ -2,7 +2,7 @@ using System;
 using System.Security.Cryptography.X509Certificates;
 using System.Xml;
 using valvivex.servercorelib;
-using AdConfig;
+using static valvivex.servercore.AdConfig;
 
 namespace valvivex.servercore
 {

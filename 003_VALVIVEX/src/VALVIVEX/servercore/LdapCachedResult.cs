@@ -106,7 +106,7 @@ namespace valvivex.servercore
             String filterKey = (null==filter)? null : filter.ToUpperInvariant();
             switch (Direction)
             {
-                case Direction.Forward:
+                case Direction.Next:
                     if (idx < 0)
                         firstIndex = ~idx;
                     else // if (idx >= 0)
@@ -119,7 +119,7 @@ namespace valvivex.servercore
                             yield return each_authInfo;    
                     }                    
                     break;
-                case Direction.Backward:
+                case Direction.Previous:
                     if (null == firstAuthInfo)
                         firstIndex = authInfos.Count - 1;  // FIRST
                     else if (idx == -1)

@@ -35,7 +35,7 @@ namespace valvivex.servercore
             try
             {
                 cancelToken.ThrowIfCancellationRequested();
-                var certContainsArgumentNull = pingRequestToServer(cancelToken, "http://services.example/IAuth/GetCert", "valvivex.servercorelib.GetCertCall.xml");
+                var certContainsArgumentNull = pingRequestToServer(cancelToken, "http://cz.valvivex.com/IAuth/GetCert", "valvivex.servercorelib.GetCertCall.xml");
                 cancelToken.ThrowIfCancellationRequested();
                 // The second ping is sent only if the first returned; a wait that ends because of
                 // cancellation skips it.
@@ -43,7 +43,7 @@ namespace valvivex.servercore
                 {
                     if (!cancelToken.WaitHandle.WaitOne(BEFORE_AISGETINFOBYURL_TIMEOUT))
                     {
-                        var aisGetInfoByUrlContainsArgumentNull = pingRequestToServer(cancelToken, "http://services.example/IAuth/AisGetInfoByUrl", "valvivex.servercorelib.AisGetInfoByUrlCall.xml");
+                        var aisGetInfoByUrlContainsArgumentNull = pingRequestToServer(cancelToken, "http://cz.valvivex.com/IAuth/AisGetInfoByUrl", "valvivex.servercorelib.AisGetInfoByUrlCall.xml");
                         cancelToken.ThrowIfCancellationRequested();
                         if (aisGetInfoByUrlContainsArgumentNull)
                         {

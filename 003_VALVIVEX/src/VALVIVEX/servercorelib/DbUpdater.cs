@@ -74,7 +74,7 @@ namespace valvivex.servercorelib
 					Logger.WriteToLog(ssIntf, "DbUpdater", "ClearPool");
 					// Drops pooled connections for this connection string so the login is freshly
 					// authenticated against the role just created.
-					conUpdt.ClearPool();
+					NpgsqlConnection.ClearPool(conUpdt);
 					Logger.WriteToLog(ssIntf, "DbUpdater", "BeforeOpen", cstr);
 					conUpdt.Open();
 					Logger.WriteToLog(ssIntf, "DbUpdater", "BeforeCreateManifest");
@@ -131,7 +131,7 @@ namespace valvivex.servercorelib
 			int result = 0;
 			try
 			{
-				sqlCon.ClearPool();
+				NpgsqlConnection.ClearPool(sqlCon);
 				using (var cmd = sqlCon.CreateCommand())
 				{
 					cmd.Transaction = this.trans;
@@ -369,7 +369,7 @@ namespace valvivex.servercorelib
 				"uuid-ossp",
 				"xml2"
 			};
-			conValvivex.ClearPool();
+			NpgsqlConnection.ClearPool(conValvivex);
 			foreach (var ext in extList)
 			{
 				using (var cmd = conValvivex.CreateCommand())

@@ -4,7 +4,7 @@ using System.Reflection;
 
 namespace valvivex.servercorelib
 {
-    class Logger
+    public class Logger
     {
         static string assemblyName = Assembly.GetExecutingAssembly().GetName().Name;
         static string assemblyVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
@@ -12,7 +12,7 @@ namespace valvivex.servercorelib
         /// Writes one pipe-separated line only when the switch is enabled:
         /// [assembly][version][switch]|ident|time|arg1|arg2|...
         /// </summary>
-        internal static void WriteToLog(BooleanSwitch ssIntf, string ident, params object[] args)
+        public static void WriteToLog(BooleanSwitch ssIntf, string ident, params object[] args)
         {
            string concatedArgs = "";
             foreach (var arg in args)
@@ -23,16 +23,16 @@ namespace valvivex.servercorelib
         }
         
         /// <summary>
-        /// Writes regardless of the switch's state and ignores args; the ident gets a * prefix.
+        /// Writes regardless of the switch's state; the ident gets a * prefix and the args follow the time.
         /// </summary>
-        internal static void WriteToLog(BooleanSwitch ssIntf, string ident, Exception exc, params object[] args)
+        public static void WriteToLog(BooleanSwitch ssIntf, string ident, Exception exc, params object[] args)
         {
             string concatedArgs = "";
             foreach (var arg in args)
             {
                 concatedArgs += $"{arg}|";
             }
-            Trace.WriteLine($"[{assemblyName}][{assemblyVersion}][{ssIntf.DisplayName}]|*{ident}|EXCEPTION|{exc}|{DateTime.Now.ToString("s")}");
+            Trace.WriteLine($"[{assemblyName}][{assemblyVersion}][{ssIntf.DisplayName}]|*{ident}|EXCEPTION|{exc}|{DateTime.Now.ToString("s")}|{concatedArgs}");
         }
     }
 }

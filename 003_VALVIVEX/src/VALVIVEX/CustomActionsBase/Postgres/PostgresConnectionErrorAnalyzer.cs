@@ -32,7 +32,7 @@ namespace VALVIVEX.CustomActionsBase.Postgres
         public static void DumpNpgsqlException(Npgsql.NpgsqlException npgsqlEx)
         {
             //http://www.postgresql.org/docs/8.1/static/errcodes-appendix.html
-            Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|npgsqlEx|{1}|{2}", ssIntf.DisplayName, npgsqlEx.Code, npgsqlEx.Message));
+            Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|npgsqlEx|{1}|{2}", ssIntf.DisplayName, (npgsqlEx as Npgsql.PostgresException)?.Code, npgsqlEx.Message));
             if (npgsqlEx.InnerException != null)
             {
                 Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|npgsqlEx.Inner|{1}|{2}", ssIntf.DisplayName, npgsqlEx.InnerException.GetType().Name, npgsqlEx.InnerException.Message));
@@ -90,7 +90,7 @@ namespace VALVIVEX.CustomActionsBase.Postgres
             if (ex is Npgsql.NpgsqlException)
             {
                 Npgsql.NpgsqlException npgsqlEx = (Npgsql.NpgsqlException)ex;
-                switch (npgsqlEx.Code)
+                switch ((npgsqlEx as Npgsql.PostgresException)?.Code)
                 {
                     // No code, an empty code or 57P03 (server not yet accepting connections, as
                     // during a restart) are worth retrying; any other server error code is final.

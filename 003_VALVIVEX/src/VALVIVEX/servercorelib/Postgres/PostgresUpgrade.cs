@@ -1,5 +1,4 @@
 using valvivex.lib;
-using PostgresBackup.PgBackups;
 using PostgresSchemaUpgrade.DbScema;
 using PostgresSchemaUpgrade.Services;
 using System;
