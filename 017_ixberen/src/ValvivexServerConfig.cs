@@ -24,6 +24,13 @@ namespace ixberen
 
         public string ResolveValvivexServerRootDir()
         {
+            // The appSetting ValvivexServerRootDir names the root where no Windows Installer
+            // (msi.dll) answers, as under Mono.
+            string rootDir = System.Configuration.ConfigurationManager.AppSettings["ValvivexServerRootDir"];
+            if (!string.IsNullOrEmpty(rootDir))
+            {
+                return rootDir;
+            }
 
             const int ERROR_UNKNOWN_PRODUCT = 1605;
             // Windows Installer fills at most the buffer's capacity in characters and writes the
