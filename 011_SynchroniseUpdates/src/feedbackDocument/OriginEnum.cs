@@ -12,6 +12,10 @@ namespace feedbackDocument
     public enum OriginEnum
     {
         cgmserver,
-        client
+        client,
+        /// <summary>
+        /// Created by the server core for a client's update request (upgrade.php).
+        /// </summary>
+        UPDATED
     }
 }

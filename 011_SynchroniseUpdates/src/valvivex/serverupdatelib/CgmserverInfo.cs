@@ -20,7 +20,14 @@ namespace valvivex.serverupdatelib
             InstallLogs,
             ReportFileLogs,
             clientDir,
-            RootDir
+            RootDir,
+            // Callers in the server core (003): the download folder and its "available" lists,
+            // the downloaded packages, the folder of deploy.xml, the client packages.
+            Download,
+            updates,
+            Update,
+            LOCALCGMSERVERINFO,
+            CgmserverUsersideApplication
         };
 
         /// <summary>
@@ -59,12 +66,15 @@ namespace valvivex.serverupdatelib
                 switch (dirType)
                 {
                     case DirType.ConfigRoot:
+                    case DirType.Download:
+                    case DirType.updates:
                         // All other folders are under data under the install directory;
                         // ReportFileLogs lies inside InstallLogs.
                         result = Path.Combine(installpath, @"data\updates");
                         break;
 
                     case DirType.DocumentRoot:
+                    case DirType.Update:
                         result = Path.Combine(installpath, @"data\web\package");
                         break;
 
@@ -76,9 +86,11 @@ namespace valvivex.serverupdatelib
                         break;
 
                     case DirType.clientDir:
+                    case DirType.CgmserverUsersideApplication:
                         result = Path.Combine(installpath, @"data\web\package\client");
                         break;
                     case DirType.RootDir:
+                    case DirType.LOCALCGMSERVERINFO:
                         result = installpath;
                         break;
 
