@@ -88,6 +88,12 @@ namespace ixberen
         /// </summary>
         public string ResolvePostgressPort()
         {
+            // The appSetting PostgresPort names another port, as for a test's own cluster.
+            string port = System.Configuration.ConfigurationManager.AppSettings["PostgresPort"];
+            if (!string.IsNullOrEmpty(port))
+            {
+                return port;
+            }
             return "12379";
         }
     }

@@ -1,10 +1,8 @@
 using System;
-using System.Collections.Specialized;
 using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.ServiceModel;
 using System.ServiceProcess;
@@ -16,8 +14,8 @@ namespace ServerCore.Tests
 {
     /// <summary>
     /// The server core as the service starts it: AuthService.OnStart in this process, its root in a
-    /// temp folder, over the PostgreSQL on 127.0.0.1:12379 (the one already running there, or a
-    /// throwaway cluster made by scripts/postgres.sh and stopped afterwards).
+    /// temp folder, over a throwaway PostgreSQL cluster (scripts/postgres.sh) on the port that
+    /// App.config sets.
     /// </summary>
     public sealed class ServerCoreHost : IDisposable
     {
@@ -26,6 +24,7 @@ namespace ServerCore.Tests
         public const string UpgradeUrl = "http://127.0.0.1:12385/upgrade";
 
         public readonly string Root;
+        public readonly int Port;
         private readonly string repoDir;
         private readonly string pgData;
         private readonly AuthService service;
@@ -35,18 +34,17 @@ namespace ServerCore.Tests
             repoDir = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(repoDir, "Backend.sln")))
                 repoDir = Path.GetDirectoryName(repoDir.TrimEnd('/'));
-            Root = Path.Combine(Path.GetTempPath(), "servercore-" + Guid.NewGuid().ToString("N"));
+            Root = ConfigurationManager.AppSettings["ValvivexServerRootDir"];
+            pgData = Path.Combine(Path.GetDirectoryName(Root), "pgdata");
+            Port = int.Parse(ConfigurationManager.AppSettings["PostgresPort"]);
+            if (Directory.Exists(Path.GetDirectoryName(Root)))
+            {
+                Postgres("stop");
+                Directory.Delete(Path.GetDirectoryName(Root), true);
+            }
             foreach (var dir in new[] { "bin", "logs", "temp", Path.Combine("data", "core") })
                 Directory.CreateDirectory(Path.Combine(Root, dir));
-            SetAppSetting("ValvivexServerRootDir", Root);
-            SetAppSetting("PostgresBinDir", "/usr/lib/postgresql/15/bin");
-            SetAppSetting("RestarterDisabled", "1");
-
-            if (!PortOpen(12379))
-            {
-                pgData = Path.Combine(Path.GetTempPath(), "servercore-pg-" + Guid.NewGuid().ToString("N"));
-                Run("bash", string.Format("\"{0}\" start \"{1}\"", Path.Combine(repoDir, "scripts", "postgres.sh"), pgData));
-            }
+            Assert.Equal(0, Postgres("start"));
 
             service = new AuthService();
             typeof(ServiceBase).GetMethod("OnStart", BindingFlags.NonPublic | BindingFlags.Instance)
@@ -90,44 +88,25 @@ namespace ServerCore.Tests
 
         public void Dispose()
         {
-            typeof(ServiceBase).GetMethod("OnStop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, null);
-            if (pgData != null)
-            {
-                Run("bash", string.Format("\"{0}\" stop \"{1}\"", Path.Combine(repoDir, "scripts", "postgres.sh"), pgData));
-                Directory.Delete(pgData, true);
-            }
-            try { Directory.Delete(Root, true); } catch (IOException) { }
-        }
-
-        private static void SetAppSetting(string key, string value)
-        {
-            NameValueCollection settings = ConfigurationManager.AppSettings;
-            typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(settings, false);
-            settings[key] = value;
-        }
-
-        private static bool PortOpen(int port)
-        {
             try
             {
-                using (var client = new TcpClient())
-                {
-                    client.Connect(IPAddress.Loopback, port);
-                    return true;
-                }
+                typeof(ServiceBase).GetMethod("OnStop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, null);
             }
-            catch (SocketException)
+            finally
             {
-                return false;
+                Postgres("stop");
             }
         }
 
-        private static void Run(string file, string args)
+        /// <summary>The project's own script starts or stops the cluster on the set port.</summary>
+        private int Postgres(string command)
         {
-            using (var p = Process.Start(new ProcessStartInfo(file, args) { UseShellExecute = false }))
+            var start = new ProcessStartInfo("bash", string.Format("\"{0}\" {1} \"{2}\"", Path.Combine(repoDir, "scripts", "postgres.sh"), command, pgData)) { UseShellExecute = false };
+            start.EnvironmentVariables["PG_PORT"] = Port.ToString();
+            using (var p = Process.Start(start))
             {
                 p.WaitForExit();
-                Assert.Equal(0, p.ExitCode);
+                return p.ExitCode;
             }
         }
     }

@@ -27,7 +27,7 @@ namespace PostgresSchemaUpgrade.Postgres
 			var pass = valvivexServerConfig.GetPostgresSuperUserPassword();
 			// Pooling is off here, unlike the other factory methods, so disposing this superuser
 			// connection closes the physical connection.
-			var connectionString = $"Server=127.0.0.1;Port={port};Database={databaseName};User ID={userId};Password={pass};Encoding=Unicode;CommandTimeout=180;Pooling=False;MaxPoolSize=2";
+			var connectionString = $"Server=127.0.0.1;Port={port};Database={databaseName};User ID={userId};Password={pass};Encoding=UTF8;Enlist=false;CommandTimeout=180;Pooling=False;MaxPoolSize=2";
 
 			var con = new NpgsqlConnection(connectionString);
 			Trace.WriteLineIf(ssIntf.Enabled, "[" + ssIntf.DisplayName + "]|" + "before Open" + "|" + DateTime.Now.ToString("o"));
@@ -46,7 +46,7 @@ namespace PostgresSchemaUpgrade.Postgres
 			// name.
 			var userId = schemaName;
 			var pass = schemaName;
-			var connectionString = $"Server=127.0.0.1;Port={port};Database={databaseName};User ID={userId};Password={pass};Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize=2";
+			var connectionString = $"Server=127.0.0.1;Port={port};Database={databaseName};User ID={userId};Password={pass};Encoding=UTF8;Enlist=false;CommandTimeout=180;Pooling=True;MaxPoolSize=2";
 
 			var con = new NpgsqlConnection(connectionString);
 			Trace.WriteLineIf(ssIntf.Enabled, "[" + ssIntf.DisplayName + "]|" + "before Open" + "|" + DateTime.Now.ToString("o"));
@@ -62,7 +62,7 @@ namespace PostgresSchemaUpgrade.Postgres
 			var port = valvivexServerConfig.ResolvePostgressPort();
 			var userId = valvivexServerConfig.GetPostgresSuperUserName();
 			var pass = valvivexServerConfig.GetPostgresSuperUserPassword();
-			var connectionString = $"Server=127.0.0.1;Port={port};Database=postgres;User ID={userId};Password={pass};Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize=2";
+			var connectionString = $"Server=127.0.0.1;Port={port};Database=postgres;User ID={userId};Password={pass};Encoding=UTF8;Enlist=false;CommandTimeout=180;Pooling=True;MaxPoolSize=2";
 
 			var con = new NpgsqlConnection(connectionString);
 			Trace.WriteLineIf(ssIntf.Enabled, "[" + ssIntf.DisplayName + "]|" + "before Open" + "|" + DateTime.Now.ToString("o"));
@@ -78,7 +78,7 @@ namespace PostgresSchemaUpgrade.Postgres
 			var port = valvivexServerConfig.ResolvePostgressPort();
 			var userid = valvivexServerConfig.GetPostgresSuperUserName();
 			var pass = valvivexServerConfig.GetPostgresSuperUserPassword();
-			var connectionString = $"Server=127.0.0.1;Port={port};Database={moduleDatabaseName};User ID={userid};Password={pass};Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize=2";
+			var connectionString = $"Server=127.0.0.1;Port={port};Database={moduleDatabaseName};User ID={userid};Password={pass};Encoding=UTF8;Enlist=false;CommandTimeout=180;Pooling=True;MaxPoolSize=2";
 			var con = new NpgsqlConnection(connectionString);
 			Trace.WriteLineIf(ssIntf.Enabled, "[" + ssIntf.DisplayName + "]|" + "before Open" + "|" + DateTime.Now.ToString("o"));
 			con.Open();
@@ -93,7 +93,7 @@ namespace PostgresSchemaUpgrade.Postgres
 			var port = valvivexServerConfig.ResolvePostgressPort();
 			var userid = schemaName;
 			var pass = schemaName;
-			var connectionString = $"Server=127.0.0.1;Port={port};Database={moduleDatabaseName};User ID={userid};Password={pass};Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize=2";
+			var connectionString = $"Server=127.0.0.1;Port={port};Database={moduleDatabaseName};User ID={userid};Password={pass};Encoding=UTF8;Enlist=false;CommandTimeout=180;Pooling=True;MaxPoolSize=2";
 
 			var con = new NpgsqlConnection(connectionString);
 			Trace.WriteLineIf(ssIntf.Enabled, "[" + ssIntf.DisplayName + "]|" + "before Open" + "|" + DateTime.Now.ToString("o"));

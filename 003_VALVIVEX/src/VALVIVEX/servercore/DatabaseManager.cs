@@ -44,7 +44,7 @@ namespace valvivex.servercore {
       Certificate = null;
       string port = valvivexServerConfig.ResolvePostgressPort();
       string adminConnectionString = string.Format(
-        "Server=127.0.0.1;Port={2};Database=postgres;User ID={0};Password={1};Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize=2",
+        "Server=127.0.0.1;Port={2};Database=postgres;User ID={0};Password={1};Encoding=UTF8;Enlist=false;CommandTimeout=180;Pooling=True;MaxPoolSize=2",
         valvivexServerConfig.GetPostgresSuperUserName(),
         valvivexServerConfig.GetPostgresSuperUserPassword(),
         port
@@ -188,7 +188,7 @@ namespace valvivex.servercore {
       string dbName = AisSubscribers.GenerateDbName(newDbId);
       Guid DbId = dbName2DbId(dbName);
       string adminConnectionString = string.Format(
-          "Server=127.0.0.1;Port={2};Database=postgres;User ID={0};Password={1};Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize=2",
+          "Server=127.0.0.1;Port={2};Database=postgres;User ID={0};Password={1};Encoding=UTF8;Enlist=false;CommandTimeout=180;Pooling=True;MaxPoolSize=2",
           valvivexServerConfig.GetPostgresSuperUserName(),
           valvivexServerConfig.GetPostgresSuperUserPassword(),
           valvivexServerConfig.ResolvePostgressPort()

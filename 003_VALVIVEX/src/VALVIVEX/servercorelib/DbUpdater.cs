@@ -16,7 +16,7 @@ namespace valvivex.servercorelib
 		/// Placeholders: {0} user, {1} password, {2} port, {3} database; the host is always the
 		/// local loopback address.
 		/// </summary>
-		private const string CONNECTION_STRING_TEMPLATE = "Server=127.0.0.1;Port={2};Database={3};User ID={0};Password={1};Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize=20";
+		private const string CONNECTION_STRING_TEMPLATE = "Server=127.0.0.1;Port={2};Database={3};User ID={0};Password={1};Encoding=UTF8;Enlist=false;CommandTimeout=180;Pooling=True;MaxPoolSize=20";
 
 		private static BooleanSwitch ssIntf = new BooleanSwitch(typeof(DbUpdater).Name.ToLowerInvariant(), String.Format("Protokoluje rozhraní {0}", typeof(DbUpdater)), "1");
 		private NpgsqlConnection con { get; set; }
