@@ -14,6 +14,15 @@ namespace System.Data.SQLite
 
         private readonly DbConnection inner = (DbConnection)Activator.CreateInstance(providerType);
 
+        public SQLiteConnection()
+        {
+        }
+
+        public SQLiteConnection(string connectionString)
+        {
+            inner.ConnectionString = connectionString;
+        }
+
         /// <summary>
         /// Closes the pooled connections of every database in the process.
         /// </summary>
@@ -54,6 +63,14 @@ namespace System.Data.SQLite
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
         {
             return inner.BeginTransaction(isolationLevel);
+        }
+
+        /// <summary>
+        /// The provider's own command, as the change files of the server core use it.
+        /// </summary>
+        public new SQLiteCommand CreateCommand()
+        {
+            return new SQLiteCommand(inner.CreateCommand());
         }
 
         protected override DbCommand CreateDbCommand()
