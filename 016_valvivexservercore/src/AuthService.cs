@@ -15,6 +15,8 @@ using System.ServiceProcess;
 using System.ComponentModel;
 using System.Linq;
 using valvivex.servercorelib;
+using valvivex.lib;
+using SynchroniseUpdates;
 
 namespace valvivex.servercore
 {
@@ -348,6 +350,16 @@ namespace valvivex.servercore
 
                 startupTasks.Enqueue(new KeyValuePair<string, Task>("monitorTask", monitorTask));
 
+                // The update mirror (011) for the subscribed installations: synchronised at start
+                // and then every hour, with the installations started by then.
+                var updatesTask = Task.Factory.StartNew(SynchronizeUpdates, ct
+                    , ct, TaskCreationOptions.LongRunning, TaskScheduler.Default)
+                    .ContinueWith((t) =>{
+                        Logger.WriteToLog(ssIntf, "OnStart", "Updates manager finished", t.Status);
+                    });
+
+                startupTasks.Enqueue(new KeyValuePair<string, Task>("updatesTask", updatesTask));
+
             }
             catch(Exception exc)
             {
@@ -379,6 +391,28 @@ namespace valvivex.servercore
             finally
             {
                 Logger.WriteToLog(ssIntf, "-OnStop");
+            }
+        }
+
+        private void SynchronizeUpdates(object state)
+        {
+            var serverConfig = new ValvivexContainer().Resolve<IValvivexServerConfig2>();
+            using (var updatesManager = new UpdatesManager(serverConfig))
+            {
+                do
+                {
+                    try
+                    {
+                        updatesManager.Stop();
+                        updatesManager.Start(((IAisUpgradeSubscribers)aisUpgradeSubscribers).GetAisList(serverConfig));
+                        updatesManager.SynchronizeUpdates(state);
+                    }
+                    catch (Exception exc)
+                    {
+                        Logger.WriteToLog(ssIntf, "SynchronizeUpdates", exc);
+                    }
+                }
+                while (!ct.WaitHandle.WaitOne(TimeSpan.FromHours(1)));
             }
         }
 
