@@ -60,8 +60,12 @@ namespace valvivex.tools
                 // time, not at compile time.
                 dfltLogTraceListener.GetType().GetProperty("BaseFileName").SetValue(dfltLogTraceListener, logbasename, null);
                 dfltLogTraceListener.GetType().GetProperty("CustomLocation").SetValue(dfltLogTraceListener, logdirectory, null);
+                // CustomLocation is read only when Location is Custom.
+                var location = dfltLogTraceListener.GetType().GetProperty("Location");
+                location.SetValue(dfltLogTraceListener, Enum.Parse(location.PropertyType, "Custom"), null);
                 dfltLogTraceListener.GetType().GetProperty("AutoFlush").SetValue(dfltLogTraceListener, true, null);
-                dfltLogTraceListener.GetType().GetProperty("LogFileCreationSchedule").SetValue(dfltLogTraceListener, LogFileCreationScheduleOption.Daily, null);
+                var schedule = dfltLogTraceListener.GetType().GetProperty("LogFileCreationSchedule");
+                schedule.SetValue(dfltLogTraceListener, Enum.ToObject(schedule.PropertyType, (int)LogFileCreationScheduleOption.Daily), null);
                 // Keeps about 1 GB (1000000000 bytes) of disk free, and each log file stops at
                 // 900000000 bytes.
                 dfltLogTraceListener.GetType().GetProperty("ReserveDiskSpace").SetValue(dfltLogTraceListener, 1000000000, null);
