@@ -24,12 +24,12 @@ namespace ixberen
 
         public string ResolveValvivexServerRootDir()
         {
-            // The appSetting ValvivexServerRootDir names the root where no Windows Installer
-            // (msi.dll) answers, as under Mono.
-            string rootDir = System.Configuration.ConfigurationManager.AppSettings["ValvivexServerRootDir"];
-            if (!string.IsNullOrEmpty(rootDir))
+            // The app setting names the root where no installer record can be read (msi.dll is
+            // Windows only).
+            var rootDirSetting = System.Configuration.ConfigurationManager.AppSettings["ValvivexServerRootDir"];
+            if (!string.IsNullOrEmpty(rootDirSetting))
             {
-                return rootDir;
+                return rootDirSetting;
             }
 
             const int ERROR_UNKNOWN_PRODUCT = 1605;

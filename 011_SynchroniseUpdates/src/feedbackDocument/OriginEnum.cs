@@ -14,7 +14,7 @@ namespace feedbackDocument
         cgmserver,
         client,
         /// <summary>
-        /// Created by the server core for a client's update request (upgrade.php).
+        /// Written by the server core when it answers a client's update request.
         /// </summary>
         UPDATED
     }

@@ -21,12 +21,15 @@ namespace valvivex.serverupdatelib
             ReportFileLogs,
             clientDir,
             RootDir,
-            // Callers in the server core (003): the download folder and its "available" lists,
-            // the downloaded packages, the folder of deploy.xml, the client packages.
-            Download,
-            updates,
+            /// <summary>Downloaded packages (the same folder as DocumentRoot).</summary>
             Update,
+            /// <summary>Update lists of the licences, in its "available" subfolder (as ConfigRoot).</summary>
+            Download,
+            /// <summary>Same as Download.</summary>
+            updates,
+            /// <summary>Install folder of the server, holding its deploy.xml (as RootDir).</summary>
             LOCALCGMSERVERINFO,
+            /// <summary>Client packages of the server modules (as clientDir).</summary>
             CgmserverUsersideApplication
         };
 
