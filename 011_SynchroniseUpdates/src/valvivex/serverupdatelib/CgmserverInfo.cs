@@ -43,27 +43,33 @@ namespace valvivex.serverupdatelib
             string result = null;
             try
             {
-                // The buffer holds 4096 characters; buflen2 passes that capacity to the MSI call.
-                StringBuilder sb = new StringBuilder(4096);
-                string setupProcomponentGuidstr2 = "{19D6CD19-7273-4CD4-9ABD-F98FC9334287}";
-                int buflen2 = sb.Capacity;
-
-                int setupInstalledResult = Dialog.Win32.Msi.MsiGetComponentPath(cgmserverProductCode, setupProcomponentGuidstr2, sb, ref buflen2);
-                switch (setupInstalledResult)
+                // The appSetting ValvivexServerRootDir names the install folder where msi.dll does
+                // not answer, as 017's ValvivexServerConfig reads it.
+                string installpath = System.Configuration.ConfigurationManager.AppSettings["ValvivexServerRootDir"];
+                if (string.IsNullOrEmpty(installpath))
                 {
+                    // The buffer holds 4096 characters; buflen2 passes that capacity to the MSI call.
+                    StringBuilder sb = new StringBuilder(4096);
+                    string setupProcomponentGuidstr2 = "{19D6CD19-7273-4CD4-9ABD-F98FC9334287}";
+                    int buflen2 = sb.Capacity;
 
-                    case INSTALLSTATE_LOCAL:
-                    case INSTALLSTATE_SOURCE:
-                    case INSTALLSTATE_DEFAULT:
-                        break;
-                    default:
-                        throw new InvalidOperationException(string.Format("selhalo nacteni cesty komponenty setup.exe - productcode{0} ",cgmserverProductCode));
+                    int setupInstalledResult = Dialog.Win32.Msi.MsiGetComponentPath(cgmserverProductCode, setupProcomponentGuidstr2, sb, ref buflen2);
+                    switch (setupInstalledResult)
+                    {
 
+                        case INSTALLSTATE_LOCAL:
+                        case INSTALLSTATE_SOURCE:
+                        case INSTALLSTATE_DEFAULT:
+                            break;
+                        default:
+                            throw new InvalidOperationException(string.Format("selhalo nacteni cesty komponenty setup.exe - productcode{0} ",cgmserverProductCode));
+
+                    }
+
+                    string setupMsiPath2 = sb.ToString();
+
+                    installpath = Path.GetDirectoryName(setupMsiPath2);
                 }
-
-                string setupMsiPath2 = sb.ToString();
-
-                string installpath = Path.GetDirectoryName(setupMsiPath2);
                
                  
                 switch (dirType)
