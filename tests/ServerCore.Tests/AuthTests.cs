@@ -109,14 +109,19 @@ namespace ServerCore.Tests
 
         internal static void DropDatabase(Guid dbid)
         {
+            Sql("postgres", "DROP DATABASE IF EXISTS ais" + dbid.ToString("N") + " WITH (FORCE)");
+        }
+
+        internal static void Sql(string database, string sql)
+        {
             var cfg = new ixberen.ValvivexServerConfig2();
-            using (var con = new NpgsqlConnection(string.Format("Server=127.0.0.1;Port={0};Database=postgres;User ID={1};Password={2};Pooling=false",
-                cfg.ResolvePostgressPort(), cfg.GetPostgresSuperUserName(), cfg.GetPostgresSuperUserPassword())))
+            using (var con = new NpgsqlConnection(string.Format("Server=127.0.0.1;Port={0};Database={1};User ID={2};Password={3};Pooling=false;Enlist=false",
+                cfg.ResolvePostgressPort(), database, cfg.GetPostgresSuperUserName(), cfg.GetPostgresSuperUserPassword())))
             {
                 con.Open();
                 using (var cmd = con.CreateCommand())
                 {
-                    cmd.CommandText = "DROP DATABASE IF EXISTS ais" + dbid.ToString("N") + " WITH (FORCE)";
+                    cmd.CommandText = sql;
                     cmd.ExecuteNonQuery();
                 }
             }

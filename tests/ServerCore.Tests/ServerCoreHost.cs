@@ -42,10 +42,13 @@ namespace ServerCore.Tests
                 Postgres("stop");
                 Directory.Delete(Path.GetDirectoryName(Root), true);
             }
-            foreach (var dir in new[] { "bin", "logs", "temp", Path.Combine("data", "core") })
+            foreach (var dir in new[] { "bin", "logs", "temp", Path.Combine("data", "core"), Path.Combine("data", "clickbox", "config") })
                 Directory.CreateDirectory(Path.Combine(Root, dir));
             Assert.Equal(0, Postgres("start"));
 
+            // The service logs into "logs" two folders above its assembly, which an installation has.
+            var exeDir = Path.GetDirectoryName(typeof(AuthService).Assembly.Location);
+            Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(exeDir)), "logs"));
             service = new AuthService();
             typeof(ServiceBase).GetMethod("OnStart", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(service, new object[] { new string[0] });
