@@ -11,10 +11,14 @@ namespace IsinExample
 {
     public static class Program
     {
-        const string InitializeDoc =
+        /// <summary>The initialise document: the database, and the vendor's server (app setting vendorServer) that relays ServerID 3.</summary>
+        static string InitializeDoc(string vendorServer) =>
             "<initializeDoc><AisDbid>6f1c1a52-3a55-4c3a-9f55-2b2d3f4e5a61</AisDbid><NetType>LAN</NetType>" +
-            "<ServerName>127.0.0.1</ServerName><ServerPort>12343</ServerPort>" +
+            $"<ServerName>{vendorServer.Split(':')[0]}</ServerName><ServerPort>{vendorServer.Split(':')[1]}</ServerPort>" +
             "<aisDb><aisType>AMB</aisType><aisUrl>http://127.0.0.1/ais</aisUrl></aisDb></initializeDoc>";
+
+        /// <summary>The user XML for the registries reached only through the vendor's server (NRPZS, KSRZIS).</summary>
+        public const string UserThroughVendor = "<user><serverid>3</serverid><pcz>000</pcz><timeout>20</timeout></user>";
 
         /// <summary>The user XML the host sends with every call: registry server 1 (isinUrl), worker and provider.</summary>
         public const string User =
@@ -29,7 +33,7 @@ namespace IsinExample
             using (IsinApi.Program.Start(IsinApi.Registry.FromFile(AppDomain.CurrentDomain.BaseDirectory + "registry.json"), url.Port))
             {
                 var starter = new ComStarter();
-                starter.Init(InitializeDoc);
+                starter.Init(InitializeDoc(ConfigurationManager.AppSettings["vendorServer"] ?? "127.0.0.1:12343"));
                 starter.Login("12");
                 try
                 {
@@ -103,12 +107,36 @@ namespace IsinExample
             Show("ARI examination 2", s.ARI.ZalozVysetreniStr(User, "<data><zarizeniBase><pcz>000</pcz><icp>11111111</icp></zarizeniBase><pacientRID>1002</pacientRID><datumNarozeni>1985-05-05</datumNarozeni><datumVysetreni>2026-12-11</datumVysetreni><hlavniDg>J11.1</hlavniDg></data>", out o), o);
             Show("ISCL treatment 1", s.ISCL.LecbaNovaStr(User, "<data><pacient><pacientrid>1001</pacientrid><jmeno>Jan</jmeno><prijmeni>Novák</prijmeni></pacient><diagnoza>C50</diagnoza><datumzahajeni>2026-11-01</datumzahajeni></data>", out o), o);
             Show("ISCL treatment 2", s.ISCL.LecbaNovaStr(User, "<data><pacient><pacientrid>1002</pacientrid><jmeno>Eva</jmeno><prijmeni>Malá</prijmeni></pacient><diagnoza>C61</diagnoza><datumzahajeni>2026-11-15</datumzahajeni></data>", out o), o);
+            // NRPZS free beds and KSRZIS requests: only through the vendor's server (stubs/VendorServer with its
+            // /isin/ relay), which must be running for these calls.
+            Show("NRPZS health (via vendor server)", s.NRPZS.HealthStr(UserThroughVendor, out o), o);
+            Show("NRPZS care forms (via vendor server)", s.NRPZS.ObsazenostLuzek.NactiFormyPeceStr(UserThroughVendor, out o), o);
+            Guarded("NRPZS free beds of a ward (via vendor server)", () => { var c = s.NRPZS.ObsazenostLuzek.VolnaLuzkaStr(UserThroughVendor, "<data><ico>12345678</ico><pcz>000</pcz><pcdp>1</pcdp><datumHlaseni>2026-12-13T08:00:00</datumHlaseni><kodOborPece>101</kodOborPece><kodFormaPece>A</kodFormaPece><pocetVolnychLuzek>4</pocetVolnychLuzek><celkovyPocetLuzek>20</celkovyPocetLuzek></data>", out var x); return (c, x); });
+            Guarded("NRPZS free beds of a second ward (via vendor server)", () => { var c = s.NRPZS.ObsazenostLuzek.VolnaLuzkaStr(UserThroughVendor, "<data><ico>12345678</ico><pcz>000</pcz><pcdp>2</pcdp><datumHlaseni>2026-12-13T08:00:00</datumHlaseni><kodOborPece>501</kodOborPece><kodFormaPece>A</kodFormaPece><pocetVolnychLuzek>1</pocetVolnychLuzek><celkovyPocetLuzek>12</celkovyPocetLuzek></data>", out var x); return (c, x); });
+            Guarded("NRPZS report with an unknown element (refused)", () => { var c = s.NRPZS.ObsazenostLuzek.VolnaLuzkaStr(UserThroughVendor, "<data><pcz>000</pcz><formaPece>A</formaPece></data>", out var x); return (c, x); });
+            Show("KSRZIS request (via vendor server)", s.Ksrzis.CudZadankaStr(UserThroughVendor, "<data><pacientRid>1001</pacientRid><duvod>Vyšetření</duvod></data>", out o), o);
+            Show("KSRZIS second request (via vendor server)", s.Ksrzis.CudZadankaStr(UserThroughVendor, "<data><pacientRid>1002</pacientRid><duvod>Kontrola</duvod></data>", out o), o);
+
             // Reservatic bookings (obsolete in the library, still called): the Api-Token comes from the user XML.
             var bookingUser = User.Replace("</user>", "<apikey>token-of-the-practice</apikey></user>");
             Show("Reservatic services", s.Reservatic.VratServicesStr(bookingUser, out o), o);
             Show("Reservatic reservations", s.Reservatic.VratRezervaceStr(bookingUser, "<data><service>1</service><dateFrom>2026-12-14</dateFrom><dateTo>2026-12-15</dateTo></data>", out o), o);
             Show("Reservatic without the Api-Token (refused)", s.Reservatic.VratServicesStr(User, out o), o);
             Show("ISCL treatments of 1001", s.ISCL.LecbaInfoStr(User, "<data><pacient><pacientrid>1001</pacientrid></pacient></data>", out o), o);
+        }
+
+        /// <summary>A call the library lets throw to the host (the COM caller sees the failure).</summary>
+        static void Guarded(string job, Func<(int code, string output)> call)
+        {
+            try
+            {
+                var (code, output) = call();
+                Show(job, code, output);
+            }
+            catch (Exception e)
+            {
+                Out.WriteLine($"== {job}: threw {e.GetType().Name}: {e.Message}\n");
+            }
         }
 
         static string Value(string xml, string xpath)

@@ -57,6 +57,7 @@ namespace IsinApi
             ("api/v1/nrzp", "nrzp"),
             ("module-alive", "status"),
             ("CudZadanka", "ksrzis"),
+            ("reservatic/api/nis/v3", "reservatic"),
             ("api/nis/v3", "reservatic"),
             ("api/v2", "status"),
         };
@@ -77,13 +78,11 @@ namespace IsinApi
         {
             _codeLists = codeLists ?? new JObject();
             // What the registries hold before any caller writes: the population register's
-            // patients, the NRZP health workers and the NRPZS beds, from the data file.
+            // patients, and the NRZP health workers, from the data file.
             foreach (var patient in (_codeLists["Pacienti"] as JArray ?? new JArray()).OfType<JObject>())
                 Store("pacienti", "pacient", (JObject)patient.DeepClone());
             foreach (var worker in (_codeLists["Pracovnici"] as JArray ?? new JArray()).OfType<JObject>())
                 Store("nrzp", "pracovnik", (JObject)worker.DeepClone());
-            foreach (var bed in (_codeLists["VolnaLuzka"] as JArray ?? new JArray()).OfType<JObject>())
-                Store("luzka", "luzko", (JObject)bed.DeepClone());
         }
 
         public static Registry FromFile(string path) =>
@@ -122,6 +121,7 @@ namespace IsinApi
                 if (method == "Ciselniky" && args.Count > 0) return CodeList(args[0], query);
                 if (root.registry == "iscl") return Treatment(method, args.FirstOrDefault() ?? "", data);
                 if (root.registry == "reservatic") return Booking(method, query);
+                if (root.registry == "luzka") return method.StartsWith("Nacti", StringComparison.Ordinal) ? CodeList(method, query) : FreeBeds(data);
                 if (root.registry == "sari" && method == "vypis") return SariList(args.FirstOrDefault(), query);
                 switch (root.registry)
                 {
@@ -326,6 +326,22 @@ namespace IsinApi
             items = items.Where(i => query.AllKeys.Where(k => k != null && i[k] != null && !string.IsNullOrEmpty(query[k])).All(k => Same((string)i[k], query[k])))
                 .Where(i => !DateTime.TryParse((string)i["date"], out var date) || (date >= from && date <= to));
             return Answer.Json(new JObject { ["data"] = new JArray(items) });
+        }
+
+        /// <summary>
+        /// NRPZS: a ward's report of its free beds (provider, ward, care form and field). The newest report of
+        /// a ward replaces the older one; more free beds than beds is refused.
+        /// </summary>
+        Answer FreeBeds(JObject report)
+        {
+            if (report == null) return Answer.Error(400, "Požadavek neobsahuje data.");
+            string value(string name) => (string)report.Properties().FirstOrDefault(p => p.Name.Equals(name, StringComparison.OrdinalIgnoreCase))?.Value;
+            if (int.TryParse(value("pocetVolnychLuzek"), out var free) && int.TryParse(value("celkovyPocetLuzek"), out var total) && free > total)
+                return Answer.Error(400, "Požadavek obsahuje chyby.", "Počet volných lůžek převyšuje celkový počet lůžek.");
+            var ward = new[] { "pcz", "pcdp", "kodOborPece", "kodFormaPece" };
+            var existing = Records("luzka", "hlaseni").FirstOrDefault(r => ward.All(k => (string)r.Properties().FirstOrDefault(p => p.Name.Equals(k, StringComparison.OrdinalIgnoreCase))?.Value == value(k)));
+            if (existing != null) _records.Remove(existing);
+            return Answer.Json(Result("luzka", Store("luzka", "hlaseni", (JObject)report.DeepClone())));
         }
 
         static string httpMethod(string method) => method.EndsWith("/", StringComparison.Ordinal) ? "PUT" : "";
