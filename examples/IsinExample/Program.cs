@@ -105,6 +105,11 @@ namespace IsinExample
             Show("ARI code list: diagnoses", s.ARI.CiselnikDiagnozStr(User, out o), o);
             Show("ARI examination 1", s.ARI.ZalozVysetreniStr(User, "<data><zarizeniBase><pcz>000</pcz><icp>11111111</icp></zarizeniBase><pacientRID>1001</pacientRID><datumNarozeni>1980-01-01</datumNarozeni><datumVysetreni>2026-12-10</datumVysetreni><hlavniDg>J06.9</hlavniDg></data>", out o), o);
             Show("ARI examination 2", s.ARI.ZalozVysetreniStr(User, "<data><zarizeniBase><pcz>000</pcz><icp>11111111</icp></zarizeniBase><pacientRID>1002</pacientRID><datumNarozeni>1985-05-05</datumNarozeni><datumVysetreni>2026-12-11</datumVysetreni><hlavniDg>J11.1</hlavniDg></data>", out o), o);
+            // ARI asynchronously: the host gets a uuid at once and picks the answer up when the monitor says so.
+            var uuid = s.ARI.ZalozVysetreniAsync(new HostStream(User), new HostStream("<data><zarizeniBase><pcz>000</pcz><icp>11111111</icp></zarizeniBase><pacientRID>1003</pacientRID><datumNarozeni>1990-03-03</datumNarozeni><datumVysetreni>2026-12-12</datumVysetreni><hlavniDg>J06.9</hlavniDg></data>"));
+            string picked = null;
+            for (int i = 0; i < 100 && !s.Pickup.PickupMessageStr(uuid, out picked); i++) System.Threading.Thread.Sleep(100);
+            Show($"ARI examination, asynchronous ({uuid})", picked == null ? -1 : 0, picked);
             Show("ISCL treatment 1", s.ISCL.LecbaNovaStr(User, "<data><pacient><pacientrid>1001</pacientrid><jmeno>Jan</jmeno><prijmeni>Novák</prijmeni></pacient><diagnoza>C50</diagnoza><datumzahajeni>2026-11-01</datumzahajeni></data>", out o), o);
             Show("ISCL treatment 2", s.ISCL.LecbaNovaStr(User, "<data><pacient><pacientrid>1002</pacientrid><jmeno>Eva</jmeno><prijmeni>Malá</prijmeni></pacient><diagnoza>C61</diagnoza><datumzahajeni>2026-11-15</datumzahajeni></data>", out o), o);
             // NRPZS free beds and KSRZIS requests: only through the vendor's server (stubs/VendorServer with its

@@ -248,6 +248,10 @@ namespace IsinApi
                 return Answer.Json(Public(target));
             }
 
+            // ARI keeps one examination per patient and day.
+            if (registry == "ari" && method == "Vysetreni" && args.Count == 0
+                && Records("ari").Any(r => (string)r["pacientRID"] == (string)data["pacientRID"] && (string)r["datumVysetreni"] == (string)data["datumVysetreni"]))
+                return Answer.Error(409, "Vyšetření pacienta v tento den již je zapsáno.");
             var errors = Check(registry, kind, data).ToArray();
             if (errors.Length > 0) return Answer.Error(400, "Požadavek obsahuje chyby.", errors);
 

@@ -100,10 +100,20 @@ namespace Isin.Tests
             Assert.NotNull(Doc(list).SelectSingleNode($"/result/hlaseni[cisloHlaseni='{id}']"));
         }
 
-        [Fact]
-        public void AriExaminationIsStored()
+        /// <summary>Sends an examination asynchronously and picks the answer up by its uuid, as the host polls.</summary>
+        internal static string AriAsync(ComStarter s, string data)
         {
-            Assert.Equal(0, S.ARI.ZalozVysetreniStr(User, "<data><zarizeniBase><pcz>000</pcz><icp>11111111</icp></zarizeniBase><pacientRID>2001</pacientRID><datumNarozeni>1980-01-01</datumNarozeni><datumVysetreni>2026-12-10</datumVysetreni><hlavniDg>J06.9</hlavniDg></data>", out _));
+            var uuid = s.ARI.ZalozVysetreniAsync(new IsinExample.HostStream(User), new IsinExample.HostStream(data));
+            string picked = null;
+            for (int i = 0; i < 100 && !s.Pickup.PickupMessageStr(uuid, out picked); i++) System.Threading.Thread.Sleep(100);
+            return picked;
+        }
+
+        [Fact]
+        public void AriExaminationIsStoredAndPickedUp()
+        {
+            var picked = AriAsync(S, "<data><zarizeniBase><pcz>000</pcz><icp>11111111</icp></zarizeniBase><pacientRID>2001</pacientRID><datumNarozeni>1980-01-01</datumNarozeni><datumVysetreni>2026-12-10</datumVysetreni><hlavniDg>J06.9</hlavniDg></data>");
+            Assert.Equal("zalozVysetreni", Doc(picked).DocumentElement.Name);
             Assert.Contains(f.Registry.Records("ari"), r => (string)r["hlavniDg"] == "J06.9" && (string)r["pacientRID"] == "2001");
         }
 

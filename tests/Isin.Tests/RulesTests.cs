@@ -66,6 +66,17 @@ namespace Isin.Tests
         }
 
         [Fact]
+        public void SecondAriExaminationOfTheDayIsRefusedAsConflict()
+        {
+            const string exam = "<data><zarizeniBase><pcz>000</pcz></zarizeniBase><pacientRID>2002</pacientRID><datumNarozeni>1980-01-01</datumNarozeni><datumVysetreni>2026-12-11</datumVysetreni><hlavniDg>J11.1</hlavniDg></data>";
+            Assert.Equal("zalozVysetreni", Doc(RegistryJobsTests.AriAsync(S, exam)).DocumentElement.Name);
+            var second = RegistryJobsTests.AriAsync(S, exam);
+            // The pickup message carries the registry's 409; the registry keeps the first one only.
+            Assert.Equal("409", Doc(second).SelectSingleNode("//errorCode")?.InnerText);
+            Assert.Single(f.Registry.Records("ari"), r => (string)r["pacientRID"] == "2002");
+        }
+
+        [Fact]
         public void ReservaticWithoutApiTokenIsRefused()
         {
             Assert.NotEqual(0, S.Reservatic.VratServicesStr(User, out _));
