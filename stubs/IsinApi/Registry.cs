@@ -294,9 +294,10 @@ namespace IsinApi
                     existing["stav"] = "Stornovano";
                     return Answer.Json(Result("iscl", existing));
                 default:
-                    var patient = data["pacient"] as JObject;
-                    var wanted = patient == null ? new List<string>() : Values(patient).Where(v => !string.IsNullOrEmpty(v)).ToList();
-                    return Answer.Json(new JArray(Records("iscl", "lecba").Where(r => r["pacient"] != null && wanted.All(w => Values(r["pacient"]).Any(v => Same(v, w)))).Select(Public)));
+                    // The patient is named by RID, insurance number or name, at the top or under "pacient".
+                    var wanted = new[] { "pacientRid", "cisloPojistence", "jmeno", "prijmeni" }
+                        .Select(k => (key: k, value: (string)(data[k] ?? data["pacient"]?[k]))).Where(w => !string.IsNullOrEmpty(w.value)).ToList();
+                    return Answer.Json(new JArray(Records("iscl", "lecba").Where(r => wanted.All(w => Same((string)r.SelectToken("pacient." + w.key), w.value))).Select(Public)));
             }
         }
 

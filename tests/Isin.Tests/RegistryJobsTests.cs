@@ -122,8 +122,10 @@ namespace Isin.Tests
         {
             Assert.Equal(0, S.ISCL.LecbaNovaStr(User, "<data><pacient><pacientrid>3001</pacientrid><jmeno>Jan</jmeno><prijmeni>Novák</prijmeni></pacient><diagnoza>C50</diagnoza><datumzahajeni>2026-11-01</datumzahajeni></data>", out var created));
             Assert.StartsWith("L", Doc(created).SelectSingleNode("//cisloLecby")?.InnerText);
+            Assert.Equal(0, S.ISCL.LecbaNovaStr(User, "<data><pacient><pacientrid>3002</pacientrid><jmeno>Eva</jmeno><prijmeni>Malá</prijmeni></pacient><diagnoza>C61</diagnoza><datumzahajeni>2026-11-15</datumzahajeni></data>", out _));
             Assert.Equal(0, S.ISCL.LecbaInfoStr(User, "<data><pacient><pacientrid>3001</pacientrid></pacient></data>", out var info));
             Assert.NotNull(Doc(info).SelectSingleNode("//item[diagnoza='C50']"));
+            Assert.Null(Doc(info).SelectSingleNode("//item[pacient/pacientRid!='3001']"));
         }
 
         [Fact]
