@@ -10,9 +10,14 @@ namespace IsinExample
 {
     public class HostStream : IStream
     {
-        readonly MemoryStream _data;
+        readonly MemoryStream _data = new MemoryStream();
 
-        public HostStream(string text = null) => _data = new MemoryStream(Encoding.UTF8.GetBytes(text ?? ""));
+        public HostStream(string text = null)
+        {
+            var bytes = Encoding.UTF8.GetBytes(text ?? "");
+            _data.Write(bytes, 0, bytes.Length);
+            _data.Position = 0;
+        }
 
         public override string ToString() => Encoding.UTF8.GetString(_data.ToArray());
 

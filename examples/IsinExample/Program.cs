@@ -32,6 +32,8 @@ namespace IsinExample
             Console.SetOut(TextWriter.Null);
             using (IsinApi.Program.Start(IsinApi.Registry.FromFile(AppDomain.CurrentDomain.BaseDirectory + "registry.json"), url.Port))
             {
+                // No desktop here: the library's errors come back to the caller instead of a message box.
+                valvivex.isin.logger.Logger.ShowErrorRequested = false;
                 var starter = new ComStarter();
                 starter.Init(InitializeDoc(ConfigurationManager.AppSettings["vendorServer"] ?? "127.0.0.1:12343"));
                 starter.Login("12");
@@ -121,6 +123,15 @@ namespace IsinExample
             Guarded("NRPZS report with an unknown element (refused)", () => { var c = s.NRPZS.ObsazenostLuzek.VolnaLuzkaStr(UserThroughVendor, "<data><pcz>000</pcz><formaPece>A</formaPece></data>", out var x); return (c, x); });
             Show("KSRZIS request (via vendor server)", s.Ksrzis.CudZadankaStr(UserThroughVendor, "<data><pacientRid>1001</pacientRid><duvod>Vyšetření</duvod></data>", out o), o);
             Show("KSRZIS second request (via vendor server)", s.Ksrzis.CudZadankaStr(UserThroughVendor, "<data><pacientRid>1002</pacientRid><duvod>Kontrola</duvod></data>", out o), o);
+
+            // SÚKL certificate choice from the local store "IsinCertificates" (the certificate UI of VALVIVEX.Tools.UI);
+            // with a thumbprint the named certificate is taken without a dialog.
+            Guarded("SÚKL certificate choice", () =>
+            {
+                var chosen = new HostStream();
+                s.SelectSuklCertificateFromLocalStore(0, null, chosen, "Certifikát pro SÚKL", ConfigurationManager.AppSettings["suklThumbprint"]);
+                return (0, chosen.ToString());
+            });
 
             // Reservatic bookings (obsolete in the library, still called): the Api-Token comes from the user XML.
             var bookingUser = User.Replace("</user>", "<apikey>token-of-the-practice</apikey></user>");

@@ -26,6 +26,8 @@ namespace Isin.Tests
             var url = new Uri(ConfigurationManager.AppSettings["isinUrl"]);
             Registry = IsinApi.Registry.FromFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "registry.json"));
             _server = IsinApi.Program.Start(Registry, url.Port);
+            // No desktop in the tests: errors come back to the caller instead of a message box.
+            valvivex.isin.logger.Logger.ShowErrorRequested = false;
             Starter = new ComStarter();
             Starter.Init("<initializeDoc><AisDbid>6f1c1a52-3a55-4c3a-9f55-2b2d3f4e5a61</AisDbid><NetType>LAN</NetType>" +
                          "<ServerName>127.0.0.1</ServerName><ServerPort>12343</ServerPort>" +
