@@ -30,6 +30,31 @@ namespace Updates.Tests
         }
 
         [Fact]
+        public void InstallUpdatesStartsTheProductSetupWithThePackagesInOrder()
+        {
+            string share = TempDir(), product = TempDir();
+            string full = Mxx(share, "pcd2.mxx", PCDOKTOR, "I", "20200101120000");
+            InstallProducts(PCDOKTOR, product);
+            // setup.exe is the Windows installer: here a script that records how it was started.
+            string args = Path.Combine(product, "args.txt");
+            File.WriteAllText(Path.Combine(product, "setup.exe"), "#!/bin/sh\necho \"$@\" > \"" + args + "\"\n");
+            File.WriteAllText(Path.Combine(product, "setup.0001.dll"), "");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(product, "setup.exe") + "\"").WaitForExit();
+            var found = new UpgradeTool.Hfx2InstallStruct();
+            var tool = new UpgradeTool();
+            tool.GetUpdatesFromApplicationServer(PCDOKTOR, Path.Combine(share, "deploy.xml"), share, null, "install.log", "", "", "1", "0", null, false, false, found);
+
+            tool.InstallUpdates(found.Result);
+
+            Assert.NotEqual("", found.Result.GetAttribute("pidstring"));
+            for (int i = 0; i < 50 && !File.Exists(args); i++) System.Threading.Thread.Sleep(100);
+            string started = File.ReadAllText(args);
+            Assert.Contains("-d " + System.Diagnostics.Process.GetCurrentProcess().Id, started);
+            Assert.Contains("-l install.log", started);
+            Assert.Contains("-g 1 -y " + full, started);
+        }
+
+        [Fact]
         public void ShareFolderWithNothingNewerGivesNoUpdates()
         {
             string share = TempDir();
