@@ -3,13 +3,16 @@
 //   packages/<dir>/<f>.mxx  the update packages (zip files whose comment is their summaryInfo XML)
 // GET …/upgrade.php with Basic credentials serial:key answers the update list of that licence
 // (hotfixInfoCollection: every package of a licensed product); a wrong or missing licence gets
-// 401. GET /packages/<dir>/<f>.mxx serves the package. Requests sent to it as a proxy (absolute
-// addresses, e.g. for the update address the code names) are answered the same way.
+// 401. GET /packages/<dir>/<f>.mxx serves the package. It listens on 127.0.0.1 only; requests
+// sent to it as a proxy (absolute addresses, such as the update address the code names, when the
+// program's proxy setting points here) are answered the same way, and the packages it lists then
+// carry the address that was asked for.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Xml;
@@ -20,12 +23,13 @@ namespace UpdateServer
     public class Server : IDisposable
     {
         private readonly string folder;
-        private readonly HttpListener listener = new HttpListener();
+        private readonly TcpListener listener;
 
+        /// <summary>prefix: http://127.0.0.1:PORT/ (the loopback port it listens on).</summary>
         public Server(string folder, string prefix)
         {
             this.folder = Path.GetFullPath(folder);
-            listener.Prefixes.Add(prefix);
+            listener = new TcpListener(IPAddress.Loopback, new Uri(prefix).Port);
         }
 
         public void Start()
@@ -36,61 +40,83 @@ namespace UpdateServer
 
         public void Dispose()
         {
-            listener.Close();
+            listener.Stop();
         }
 
         private void Serve()
         {
-            while (listener.IsListening)
+            while (true)
             {
-                HttpListenerContext context;
-                try { context = listener.GetContext(); }
+                TcpClient client;
+                try { client = listener.AcceptTcpClient(); }
                 catch (Exception) { return; }
-                ThreadPool.QueueUserWorkItem(_ => Answer(context));
+                ThreadPool.QueueUserWorkItem(_ => Answer(client));
             }
         }
 
-        private void Answer(HttpListenerContext context)
+        /// <summary>One request a connection (HTTP/1.0 style): request line and headers, then the answer.</summary>
+        private void Answer(TcpClient client)
         {
-            HttpListenerResponse response = context.Response;
-            try
+            using (client)
+            using (NetworkStream stream = client.GetStream())
             {
-                string path = Uri.UnescapeDataString(context.Request.Url.AbsolutePath);
-                Console.WriteLine("{0} {1}", context.Request.HttpMethod, context.Request.Url);
-                if (path.EndsWith("/upgrade.php", StringComparison.OrdinalIgnoreCase))
+                int status = 200;
+                string contentType = "application/octet-stream";
+                byte[] body = new byte[0];
+                try
                 {
-                    string[] licence = FindLicence(context.Request.Headers["Authorization"]);
-                    if (licence == null)
+                    string[] requestLine = ReadLine(stream).Split(' ');
+                    var headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                    for (string line = ReadLine(stream); line.Length > 0; line = ReadLine(stream))
                     {
-                        response.StatusCode = 401;
-                        response.AddHeader("WWW-Authenticate", "Basic realm=\"updates\"");
-                        return;
+                        int colon = line.IndexOf(':');
+                        if (colon > 0) headers[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Trim();
                     }
-                    byte[] body = Encoding.UTF8.GetBytes(UpdateList(licence[2].Split(','), context.Request.Url).OuterXml);
-                    response.ContentType = "text/xml; charset=utf-8";
-                    response.OutputStream.Write(body, 0, body.Length);
-                    return;
+                    string host;
+                    headers.TryGetValue("Host", out host);
+                    // A proxied request names the whole address; a direct one only its path.
+                    Uri url = new Uri(requestLine[1].StartsWith("/") ? "http://" + host + requestLine[1] : requestLine[1]);
+                    string path = Uri.UnescapeDataString(url.AbsolutePath);
+                    Console.WriteLine("{0} {1}", requestLine[0], url);
+                    string authorization;
+                    headers.TryGetValue("Authorization", out authorization);
+                    string file = Path.GetFullPath(Path.Combine(folder, path.TrimStart('/')));
+                    if (path.EndsWith("/upgrade.php", StringComparison.OrdinalIgnoreCase))
+                    {
+                        string[] licence = FindLicence(authorization);
+                        if (licence == null)
+                            status = 401;
+                        else
+                        {
+                            body = Encoding.UTF8.GetBytes(UpdateList(licence[2].Split(','), url).OuterXml);
+                            contentType = "text/xml; charset=utf-8";
+                        }
+                    }
+                    else if (path.StartsWith("/packages/") && file.StartsWith(Path.Combine(folder, "packages")) && File.Exists(file))
+                        body = File.ReadAllBytes(file);
+                    else
+                        status = 404;
                 }
-                string file = Path.GetFullPath(Path.Combine(folder, path.TrimStart('/')));
-                if (path.StartsWith("/packages/") && file.StartsWith(Path.Combine(folder, "packages")) && File.Exists(file))
+                catch (Exception e)
                 {
-                    byte[] body = File.ReadAllBytes(file);
-                    response.ContentType = "application/octet-stream";
-                    response.ContentLength64 = body.Length;
-                    response.OutputStream.Write(body, 0, body.Length);
-                    return;
+                    Console.WriteLine(e);
+                    status = 500;
                 }
-                response.StatusCode = 404;
+                string head = string.Format("HTTP/1.0 {0} {1}\r\nContent-Type: {2}\r\nContent-Length: {3}\r\nConnection: close\r\n{4}\r\n",
+                    status, status == 200 ? "OK" : status == 401 ? "Unauthorized" : status == 404 ? "Not Found" : "Error", contentType, body.Length,
+                    status == 401 ? "WWW-Authenticate: Basic realm=\"updates\"\r\n" : "");
+                byte[] headBytes = Encoding.ASCII.GetBytes(head);
+                stream.Write(headBytes, 0, headBytes.Length);
+                stream.Write(body, 0, body.Length);
             }
-            catch (Exception e)
-            {
-                Console.WriteLine(e);
-                response.StatusCode = 500;
-            }
-            finally
-            {
-                response.Close();
-            }
+        }
+
+        private static string ReadLine(Stream stream)
+        {
+            var line = new StringBuilder();
+            for (int b = stream.ReadByte(); b >= 0 && b != '\n'; b = stream.ReadByte())
+                if (b != '\r') line.Append((char)b);
+            return line.ToString();
         }
 
         /// <summary>The licence line (serial, key, product codes) the Basic credentials name, or null.</summary>
