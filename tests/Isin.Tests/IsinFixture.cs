@@ -20,17 +20,27 @@ namespace Isin.Tests
         public IsinApi.Registry Registry { get; }
         public ComStarter Starter { get; }
         readonly HttpListener _server;
+        readonly HttpListener _vendorServer;
 
         public IsinFixture()
         {
             var url = new Uri(ConfigurationManager.AppSettings["isinUrl"]);
             Registry = IsinApi.Registry.FromFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "registry.json"));
             _server = IsinApi.Program.Start(Registry, url.Port);
+            var vendorPort = ConfigurationManager.AppSettings["vendorServerPort"];
+            // The vendor server's certificate for the port, made and trusted as its setup-cert.sh does
+            // (the test host may run the assembly from elsewhere than the script).
+            var certificates = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "httplistener");
+            if (!File.Exists(Path.Combine(certificates, vendorPort + ".cer")))
+                using (var setup = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("sh",
+                           $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "setup-cert.sh")}\" {vendorPort}") { UseShellExecute = false }))
+                    setup.WaitForExit();
+            _vendorServer = VendorServer.Program.Start(int.Parse(vendorPort), Path.Combine(Path.GetTempPath(), "isin-vendor-data"), "http://127.0.0.1:12385");
             // No desktop in the tests: errors come back to the caller instead of a message box.
             valvivex.isin.logger.Logger.ShowErrorRequested = false;
             Starter = new ComStarter();
             Starter.Init("<initializeDoc><AisDbid>6f1c1a52-3a55-4c3a-9f55-2b2d3f4e5a61</AisDbid><NetType>LAN</NetType>" +
-                         "<ServerName>127.0.0.1</ServerName><ServerPort>12343</ServerPort>" +
+                         $"<ServerName>127.0.0.1</ServerName><ServerPort>{vendorPort}</ServerPort>" +
                          "<aisDb><aisType>AMB</aisType><aisUrl>http://127.0.0.1/ais</aisUrl></aisDb></initializeDoc>");
             Starter.Login("12");
         }
@@ -39,6 +49,7 @@ namespace Isin.Tests
         {
             Starter.Dispose();
             _server.Close();
+            _vendorServer.Close();
         }
     }
 

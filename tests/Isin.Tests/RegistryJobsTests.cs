@@ -128,6 +128,26 @@ namespace Isin.Tests
             Assert.Null(Doc(info).SelectSingleNode("//item[pacient/pacientRid!='3001']"));
         }
 
+        const string UserThroughVendor = "<user><serverid>3</serverid><pcz>000</pcz><timeout>20</timeout></user>";
+
+        [Fact]
+        public void NrpzsFreeBedsOfAWardAreReportedThroughTheVendorServer()
+        {
+            const string report = "<data><ico>12345678</ico><pcz>000</pcz><pcdp>7</pcdp><datumHlaseni>2026-12-13T08:00:00</datumHlaseni><kodOborPece>101</kodOborPece><kodFormaPece>A</kodFormaPece><pocetVolnychLuzek>{0}</pocetVolnychLuzek><celkovyPocetLuzek>20</celkovyPocetLuzek></data>";
+            Assert.Equal(0, S.NRPZS.ObsazenostLuzek.VolnaLuzkaStr(UserThroughVendor, string.Format(report, 4), out _));
+            Assert.Equal(0, S.NRPZS.ObsazenostLuzek.VolnaLuzkaStr(UserThroughVendor, string.Format(report, 3), out _));
+            // The newer report of the ward replaces the older one.
+            Assert.Equal("3", (string)Assert.Single(f.Registry.Records("luzka"), r => (string)r["pcdp"] == "7")["pocetVolnychLuzek"]);
+        }
+
+        [Fact]
+        public void KsrzisRequestIsStoredThroughTheVendorServer()
+        {
+            Assert.Equal(0, S.Ksrzis.CudZadankaStr(UserThroughVendor, "<data><pacientRid>4001</pacientRid><duvod>Kontrola</duvod></data>", out var output));
+            Assert.StartsWith("Z", Doc(output).SelectSingleNode("//cisloZadanky")?.InnerText);
+            Assert.Contains(f.Registry.Records("ksrzis"), r => (string)r["pacientRid"] == "4001");
+        }
+
         [Fact]
         public void ReservaticReservationsAreFilteredByDate()
         {
