@@ -86,6 +86,7 @@ namespace IsinExample
             Show("COVID test request 1", s.Isin.CovidTesty.ZapsatZadankuStr(User, "<data><testovanyJmeno>Jan</testovanyJmeno><testovanyPrijmeni>Novák</testovanyPrijmeni><testovanyCisloPojistence>8001011234</testovanyCisloPojistence><typyTestu>PCR</typyTestu><ordinaceIcp>11111111</ordinaceIcp></data>", out o), o);
             Show("COVID test request 2", s.Isin.CovidTesty.ZapsatZadankuStr(User, "<data><testovanyJmeno>Eva</testovanyJmeno><testovanyPrijmeni>Malá</testovanyPrijmeni><testovanyCisloPojistence>8555051234</testovanyCisloPojistence><typyTestu>AG</typyTestu><ordinaceIcp>11111111</ordinaceIcp></data>", out o), o);
             Show("COVID test request check", s.Isin.CovidTesty.OveritZadankuStr(User, $"<data><cisloZadanky>{Value(o, "//cisloZadanky")}</cisloZadanky></data>", out o), o);
+            Show("COVID test request with an unknown date (refused)", s.Isin.CovidTesty.ZapsatZadankuStr(User, "<data><testovanyJmeno>Jan</testovanyJmeno><datum>zítra</datum></data>", out o), o);
             Show("Medicine request 1", s.Isin.LekoveZadanky.VytvorZadankuStr(User, "<data><pacientId>P1</pacientId><lekKod>0250916</lekKod><pocetBaleni>1</pocetBaleni></data>", out o), o);
             Show("Medicine request 2", s.Isin.LekoveZadanky.VytvorZadankuStr(User, "<data><pacientId>P1</pacientId><lekKod>0049860</lekKod><pocetBaleni>2</pocetBaleni></data>", out o), o);
             Show("Medicine requests of P1", s.Isin.LekoveZadanky.NactiZadankyPacientaStr(User, "<data><pacientId>P1</pacientId></data>", out o), o);
@@ -101,6 +102,7 @@ namespace IsinExample
             Show("Infectious disease report 2", s.Ocko.HlaseniInfO.VytvoritHlaseniStr(User, "<data><rid>P2</rid><datumnarozeni>1985-05-05</datumnarozeni><diagnozakod>B01.9</diagnozakod><icp>11111111</icp><pcz>000</pcz></data>", out o), o);
             Show("SARI report 1", s.Ocko.HlaseniSARI.VytvoritVstupniHlaseniStr(User, "<data><pacientrid>P1</pacientrid><datumnarozeni>1980-01-01</datumnarozeni><datumhlaseni>2026-12-10</datumhlaseni><koddiagnozy>J11.1</koddiagnozy><poskytovatel><pcz>000</pcz><icp>11111111</icp></poskytovatel></data>", out o), o);
             Show("SARI report 2", s.Ocko.HlaseniSARI.VytvoritVstupniHlaseniStr(User, "<data><pacientrid>P2</pacientrid><datumnarozeni>1985-05-05</datumnarozeni><datumhlaseni>2026-12-11</datumhlaseni><koddiagnozy>J06.9</koddiagnozy><poskytovatel><pcz>000</pcz><icp>11111111</icp></poskytovatel></data>", out o), o);
+            Show("SARI report that does not read (refused)", s.Ocko.HlaseniSARI.VytvoritVstupniHlaseniStr(User, "<hlaseni><pacientrid>P1</pacientrid></hlaseni>", out o), o);
             Show("SARI current list", s.Ocko.HlaseniSARI.AktualniVypisStr(User, "<data><poskytovatelpcz>000</poskytovatelpcz><datumhlaseniod>2026-12-01</datumhlaseniod></data>", out o), o);
 
             // ARI examinations, ISCL treatments.
@@ -138,6 +140,7 @@ namespace IsinExample
             Show("Reservatic services", s.Reservatic.VratServicesStr(bookingUser, out o), o);
             Show("Reservatic reservations", s.Reservatic.VratRezervaceStr(bookingUser, "<data><service>1</service><dateFrom>2026-12-14</dateFrom><dateTo>2026-12-15</dateTo></data>", out o), o);
             Show("Reservatic without the Api-Token (refused)", s.Reservatic.VratServicesStr(User, out o), o);
+            Show("ARI examination without the data root (refused)", s.ARI.ZalozVysetreniStr(User, "<vysetreni><pacientRID>1004</pacientRID></vysetreni>", out o), o);
             Show("ISCL treatments of 1001", s.ISCL.LecbaInfoStr(User, "<data><pacient><pacientrid>1001</pacientrid></pacient></data>", out o), o);
         }
 

@@ -38,6 +38,15 @@ namespace Isin.Tests
         }
 
         [Fact]
+        public void SariReportThatDoesNotReadIsNotSent()
+        {
+            var before = f.Registry.Records("sari").Count;
+            Assert.NotEqual(0, S.Ocko.HlaseniSARI.VytvoritVstupniHlaseniStr(User, "<hlaseni><pacientrid>P1</pacientrid></hlaseni>", out var output));
+            Assert.Contains("was not expected", Doc(output).SelectSingleNode("/result/vysledek")?.InnerText);
+            Assert.Equal(before, f.Registry.Records("sari").Count);
+        }
+
+        [Fact]
         public void UnknownPatientIsAnsweredAsNotFoundNotAsAnError()
         {
             // The registry's 404 is turned into a PacientNebylNalezen result with code 0.
