@@ -47,6 +47,15 @@ namespace Isin.Tests
         }
 
         [Fact]
+        public void StreamFormWritesTheAnswerIntoTheHostStream()
+        {
+            var output = new IsinExample.HostStream();
+            Assert.Equal(0, S.VyhledatDleJmenoPrijmeniRcXml(new IsinExample.HostStream(User),
+                new IsinExample.HostStream("<data><jmeno>Eva</jmeno><prijmeni>Malá</prijmeni><rodneCislo>8555051234</rodneCislo></data>"), output));
+            Assert.Equal("P2", Doc(output.ToString()).SelectSingleNode("//pacient/id")?.InnerText);
+        }
+
+        [Fact]
         public void UnknownPatientIsAnsweredAsNotFoundNotAsAnError()
         {
             // The registry's 404 is turned into a PacientNebylNalezen result with code 0.
