@@ -13,6 +13,7 @@ USER_NAME=MEDISR
 # The plug-in's login, as Persistor.FB_USERNAME/FB_PASSWORD name it.
 USER_PASSWORD='<FB_PASSWORD>'
 
+if ss -ltn | grep -q "127.0.0.1:$PORT "; then echo "Port $PORT is taken" >&2; exit 1; fi
 mkdir -p "$DIR/root/lock" "$DIR/root/tmp"
 for f in firebird.msg intl lib plugins plugins.conf; do ln -sfn "$LIB/$f" "$DIR/root/$f"; done
 cp /var/lib/firebird/3.0/system/security3.fdb "$DIR/root/security3.fdb"

@@ -934,7 +934,7 @@ SELECT * FROM
 SELECT COUNT(*)
 FROM RDB$RELATION_FIELDS
 WHERE RDB$RELATION_NAME = 'VERSION' AND RDB$FIELD_NAME IN ('VERSIONNUM', 'CONFIG')";
-        int relFieldCountOfVERSION = (int)cmd.ExecuteScalar();
+        int relFieldCountOfVERSION = Convert.ToInt32(cmd.ExecuteScalar());
         return relFieldCountOfVERSION == 2;
       }
     }
