@@ -1,4 +1,4 @@
-#!/bin/sh
+#!/bin/bash
 # Starts a throwaway Firebird 3 server (Debian's firebird3.0-server) rooted in DIR on 127.0.0.1:PORT and
 # creates DIR/medicus.fdb with the warehouse plug-in's schema (005_ERepositoryMedicusPersistor/db/medicus.sql),
 # owned by the plug-in's login. Prints the server's pid on its last line; stop it with `kill PID`.
@@ -13,7 +13,8 @@ USER_NAME=MEDISR
 # The plug-in's login, as Persistor.FB_USERNAME/FB_PASSWORD name it.
 USER_PASSWORD='<FB_PASSWORD>'
 
-if ss -ltn | grep -q "127.0.0.1:$PORT "; then echo "Port $PORT is taken" >&2; exit 1; fi
+listening() { (exec 3<>"/dev/tcp/127.0.0.1/$PORT") 2>/dev/null; }
+if listening; then echo "Port $PORT is taken" >&2; exit 1; fi
 mkdir -p "$DIR/root/lock" "$DIR/root/tmp"
 for f in firebird.msg intl lib plugins plugins.conf; do ln -sfn "$LIB/$f" "$DIR/root/$f"; done
 cp /var/lib/firebird/3.0/system/security3.fdb "$DIR/root/security3.fdb"
@@ -37,7 +38,7 @@ SQL
 /usr/sbin/firebird > "$DIR/root/server.log" 2>&1 &
 PID=$!
 i=0
-until ss -ltn | grep -q "127.0.0.1:$PORT "; do
+until listening; do
   i=$((i+1)); [ $i -gt 100 ] && { echo "Firebird did not start" >&2; exit 1; }; sleep 0.1
 done
 

@@ -144,6 +144,31 @@ namespace Repository.Tests
         }
 
         [Fact]
+        public void Restore_OfInvalidDocuments_PrintsEachError_RestoresNothing()
+        {
+            var id = Add("invalid");
+            var zip = Path.Combine(dir, "bad.zip");
+            Run("-full", zip);
+            using (var archive = ZipFile.Open(zip, ZipArchiveMode.Update))
+            {
+                var entry = archive.GetEntry("backup.xml");
+                string manifest;
+                using (var reader = new StreamReader(entry.Open()))
+                    manifest = reader.ReadToEnd();
+                entry.Delete();
+                using (var writer = new StreamWriter(archive.CreateEntry("backup.xml").Open()))
+                    writer.Write(manifest.Replace("<VisitID>DEK-10</VisitID>", "<VisitID>bad</VisitID>"));
+            }
+            warehouse.DeleteFile(tenant, id, null, null);
+
+            Assert.NotEqual(0, Main(out var output, "-AT", "MEDICUS", "-AU", fb.AisUrl, "-WA", "-rest", zip));
+
+            Assert.Contains("cannot be restored", output);
+            Assert.Contains("Visit ID 'bad' has incorrect format.", output);
+            Assert.Null(warehouse.LoadFileContent(tenant, id, null, null));
+        }
+
+        [Fact]
         public void ArgumentErrors_PrintTheMessageAndUsage_AndFail()
         {
             Assert.NotEqual(0, Main(out var output));

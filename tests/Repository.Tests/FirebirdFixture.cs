@@ -29,7 +29,7 @@ namespace Repository.Tests
             listener.Stop();
             Dir = Path.Combine(Path.GetTempPath(), "repository-tests-" + Guid.NewGuid().ToString("N"));
 
-            var startInfo = new ProcessStartInfo("sh", string.Format("\"{0}\" \"{1}\" {2}", Path.Combine(root, "scripts", "firebird-medicus.sh"), Dir, port))
+            var startInfo = new ProcessStartInfo("bash", string.Format("\"{0}\" \"{1}\" {2}", Path.Combine(root, "scripts", "firebird-medicus.sh"), Dir, port))
                 { UseShellExecute = false, RedirectStandardOutput = true };
             using (var process = Process.Start(startInfo))
             {
