@@ -10,10 +10,11 @@ namespace Tools.Tests
     // J1: ADEL ads through AdelComStarter.
     public class AdelTests : IClassFixture<AdelTests.CustomAdelServer>
     {
-        /// <summary>The custom ADEL server (id 0) that the test settings point at, with one campaign.</summary>
+        /// <summary>The custom ADEL server (id 0) on a free port, with one campaign; the requests name it in their config.</summary>
         public sealed class CustomAdelServer : IDisposable
         {
             public readonly string Data = Path.Combine(Path.GetTempPath(), "adel-" + Guid.NewGuid().ToString("N"));
+            public readonly int Port;
             private readonly System.Net.HttpListener listener;
 
             public CustomAdelServer()
@@ -21,7 +22,11 @@ namespace Tools.Tests
                 Directory.CreateDirectory(Data);
                 File.WriteAllText(Path.Combine(Data, "campaigns.json"),
                     "[{\"campaignId\":\"K-7\",\"campaignLabel\":\"chripka\",\"placementCode\":\"RECEPT\",\"bannerLink\":\"chripka.png\"}]");
-                listener = AdelServer.Program.Start(12347, Data);
+                var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+                probe.Start();
+                Port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+                listener = AdelServer.Program.Start(Port, Data);
             }
 
             public void Dispose()
@@ -38,7 +43,7 @@ namespace Tools.Tests
             this.server = server;
         }
 
-        private const string Config = "<config><serverid>0</serverid><aistype>PCDOKTOR</aistype><token>t</token></config>";
+        private string Config => $"<config><serverid>0</serverid><servername>http://127.0.0.1:{server.Port}/</servername><aistype>PCDOKTOR</aistype><token>t</token></config>";
 
         [Fact]
         public void CustomServerAnswersHealthCampaignParametersAndKeepsClicks()
@@ -60,6 +65,31 @@ namespace Tools.Tests
                 for (int i = 0; i < 100 && !File.Exists(clicks); i++)
                     System.Threading.Thread.Sleep(100);
                 Assert.Contains("K-7", File.ReadAllText(clicks));
+
+                // Campaign info of the day counts the click the server kept.
+                uuid = starter.InformaceOKampanich.InvokeAsycStr($"<request>{Config}<data><userId>u1</userId></data></request>");
+                string info = null;
+                for (int i = 0; i < 100 && !starter.PickupMessageStr(uuid, out info); i++)
+                    System.Threading.Thread.Sleep(100);
+                Assert.Contains("<clicked>1</clicked>", info);
+
+                // An intro screen drawn for today is reported as displayed.
+                string store = MakeAdStore(("intro_screens.xml", $"<intro_screens><intro_screen bannerLink=\"dnes.png\" campaignId=\"K-1\">" +
+                    $"<valid from=\"{DateTime.Today.AddDays(-1):yyyy-MM-dd}\" to=\"{DateTime.Today.AddDays(1):yyyy-MM-dd}\"/><ais value=\"ALL\"/><specialtycode value=\"001\"/></intro_screen></intro_screens>"));
+                try
+                {
+                    string today = DateTime.Now.ToString("yyyy-MM-ddT08:00:00");
+                    Assert.Equal("dnes.png|K-1", starter.GetIntroScreenStr($"<request>{Config}<data><ais>X</ais><specialtycode>001</specialtycode>" +
+                        $"<userid>u1</userid><advertdbfolder>{store}</advertdbfolder><displayedforday>{today}</displayedforday></data></request>"));
+                    string displayed = Path.Combine(server.Data, "displayed.jsonl");
+                    for (int i = 0; i < 100 && !File.Exists(displayed); i++)
+                        System.Threading.Thread.Sleep(100);
+                    Assert.Contains("K-1", File.ReadAllText(displayed));
+                }
+                finally
+                {
+                    Directory.Delete(store, true);
+                }
             }
             finally
             {

@@ -302,12 +302,6 @@ namespace VALVIVEX.Tools.ADEL
             if (resp != null) {
                 Stream resStream = resp.GetResponseStream();
 
-                // Událost informující klienta o tom, že volání na server proběhlo úspěšně
-                if (OnAfterResponse != null) {
-                    var taskFactory = new TaskFactory();
-                    taskFactory.StartNew(() => { OnAfterResponse(this, new EventAfterResponse(resStream)); });
-                }
-
                 if (resStream != null)
                     using (MemoryStream rd = new MemoryStream()) {
                         resStream.CopyTo(rd);
@@ -318,6 +312,15 @@ namespace VALVIVEX.Tools.ADEL
                         // Zpráva s výsledkem
                         result = rd.ToArray();
                     }
+
+                // Událost informující klienta o tom, že volání na server proběhlo úspěšně
+                // The handlers get a copy of the body read above, so they cannot take it from the
+                // caller by reading the network stream at the same time.
+                if (OnAfterResponse != null) {
+                    var taskFactory = new TaskFactory();
+                    var copy = new MemoryStream(result ?? new byte[0], false);
+                    taskFactory.StartNew(() => { OnAfterResponse(this, new EventAfterResponse(copy)); });
+                }
 
                 // Událost informující klienta o tom, že cyklus proběhl (mohlo dojít k chybě ve statusu)
                 if (OnRequestCompleted != null) {
