@@ -4,9 +4,31 @@ using Xunit;
 
 namespace Tools.Tests
 {
-    // J7: error reports: the exception writer the container creates (JSON and XML forms).
+    // J7: error reports: the exception writer the container creates (JSON and XML forms), and the
+    // report that the container's logger sends to the recipient the settings name (DialogMisUrl).
+    [Collection("vendor")]
     public class ErrorReportTests
     {
+        private readonly VendorFixture vendor;
+
+        public ErrorReportTests(VendorFixture vendor)
+        {
+            this.vendor = vendor;
+        }
+
+        [Fact]
+        public void LoggedExceptionIsReportedToTheRecipient()
+        {
+            string reports = System.IO.Path.Combine(vendor.Data, "dialogmis", "reports.jsonl");
+            int before = System.IO.File.Exists(reports) ? System.IO.File.ReadAllLines(reports).Length : 0;
+            ValvivexContainer.LogException(new InvalidOperationException("Chyba při zpracování"), "test", null, null);
+            var lines = System.IO.File.ReadAllLines(reports);
+            Assert.Equal(before + 1, lines.Length);
+            var report = Newtonsoft.Json.Linq.JObject.Parse(lines[lines.Length - 1]);
+            Assert.NotNull(report["KeyForSending"]);
+            Assert.Equal(21, (int)report["MimeType"]);
+        }
+
         [Fact]
         public void ExceptionWriterGivesJsonAndXmlReports()
         {

@@ -267,7 +267,8 @@ namespace VALVIVEX.Tools.ADEL
                         using (MemoryStream rd = new MemoryStream()) {
                             // Rewinding assumes a seekable response stream; a non-seekable stream
                             // throws here, inside the catch block.
-                            stream.Position = 0;
+                            if (stream.CanSeek)
+                                stream.Position = 0;
                             stream.CopyTo(rd);
                             responseBody = new UTF8Encoding(false).GetString(rd.ToArray());
                             System.Diagnostics.Trace.WriteLine($"[valvivex.tools.adel.{ssIntf.DisplayName}]|*InvokeWebPost|{"WebException"}|{wex.Status}|{wex.Message}|{responseBody}");

@@ -122,7 +122,7 @@ namespace VALVIVEX.Tools.Distributor
                 using (Converter converter = new Converter())
                 {
                     converter.ToIStream(versionList,
-                        DistributorItemToXml(retVal).ToString());
+                        DistributorItemToXml(retVal).OuterXml);
                 }                
             }
             catch (Exception exc)
@@ -146,7 +146,7 @@ namespace VALVIVEX.Tools.Distributor
             {
                 Dictionary<Guid, IDistributorItem> retVal = controller.ListOfVersion(productCode);
 
-                versionList = DistributorItemToXml(retVal).ToString();
+                versionList = DistributorItemToXml(retVal).OuterXml;
             }
             catch (Exception exc)
             {

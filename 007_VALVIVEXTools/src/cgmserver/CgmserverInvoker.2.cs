@@ -285,6 +285,11 @@ namespace VALVIVEX.Tools.cgmserver
                     os.Write(data, 0, data.Length);
                 }
             }
+            else if (webRequest.Method != "GET" && webRequest.Method != "HEAD")
+            {
+                // An empty POST, PUT or DELETE still states its length, as servers require it.
+                webRequest.ContentLength = 0;
+            }
 
             var ext5 = core as valvivex.lib.cgmserver.ICgmserverInvokerExtendedCore5;
             if (ext5 != null)
@@ -374,7 +379,8 @@ namespace VALVIVEX.Tools.cgmserver
                     var stream = exception.Response.GetResponseStream();
                     if (stream != null)
                     {
-                        stream.Position = 0;
+                        if (stream.CanSeek)
+                            stream.Position = 0;
                         using (var ms = new MemoryStream())
                         {
                             stream.CopyTo(ms);

@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+using System.Threading;
+using valvivex.lib;
+using valvivex.lib.cgmserver;
+using VALVIVEX.Tools.Distributor;
+using Xunit;
+
+namespace Tools.Tests
+{
+    // J2 downloads through DistributorComStarter and J3 the server invoker, against the vendor-server stand-in.
+    [Collection("vendor")]
+    public class DistributorTests
+    {
+        private readonly VendorFixture vendor;
+
+        public DistributorTests(VendorFixture vendor)
+        {
+            this.vendor = vendor;
+        }
+
+        [Fact]
+        public void DistributorListsAndDownloadsVersions()
+        {
+            vendor.Publish("CISFVY", "20260101000000", "stara");
+            vendor.Publish("CISFVY", "20261201000000", "nova");
+            string target = Path.Combine(Path.GetTempPath(), "dist-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(target);
+            using (var starter = new DistributorComStarter())
+            {
+                try
+                {
+                    starter.InitStr(VendorFixture.DistributorConfig);
+                    starter.VersionListStr("SHARED", out string versions);
+                    Assert.Contains("<code>CISFVY</code>", versions);
+                    Assert.Contains("<version>20261201000000</version>", versions);
+
+                    bool got = starter.DownloadFile("CISFVY", "20260101000000", Path.Combine(target, "a.dat"));
+                    Assert.True(got);
+                    Assert.Equal("stara", File.ReadAllText(Path.Combine(target, "a.dat")));
+
+                    var done = new ManualResetEventSlim();
+                    string completed = null;
+                    starter.OnDownloadComplete += (s, e) => { completed = e.FileName; done.Set(); };
+                    starter.OnDownloadFailed += (s, e) => done.Set();
+                    starter.DownloadFileAsync("CISFVY", "20261201000000", Path.Combine(target, "b.dat"));
+                    Assert.True(done.Wait(10000));
+                    Assert.Equal("nova", File.ReadAllText(completed));
+
+                    Assert.False(starter.DownloadFile("CISFVY", "19990101000000", Path.Combine(target, "c.dat")));
+                    Assert.NotNull(starter.LastException);
+                }
+                finally
+                {
+                    Directory.Delete(target, true);
+                }
+            }
+        }
+
+        [Fact]
+        public void ServerInvokerInvokesAndDownloads()
+        {
+            vendor.Publish("ADEL_CONFIG", "20261101000000", "<config/>");
+            var core = new DistributorContractCore { ServerPort = VendorFixture.Port.ToString(), Modul = "distributor" };
+            var factory = new ValvivexContainer().Resolve<ICgmserverInvokerFactory>();
+            var invoker = factory.CreateCgmserverInvoker(0, core);
+            Assert.Contains("20261101000000", invoker.Invoke(0, "/distributor/", "version-cached-info?code=ADEL_CONFIG", (string)null));
+
+            string file = Path.GetTempFileName();
+            try
+            {
+                ((ICgmserverDavInvoker)invoker).DownloadFile(0, "/distributor/", "version?code=ADEL_CONFIG&version=20261101000000", file);
+                Assert.Equal("<config/>", File.ReadAllText(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+            Assert.ThrowsAny<Exception>(() => invoker.Invoke(0, "/distributor/", "version-cached-info?code=NIC", (string)null));
+        }
+    }
+}

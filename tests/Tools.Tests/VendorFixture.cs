@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Threading;
+using Xunit;
+
+namespace Tools.Tests
+{
+    /// <summary>The vendor-server stand-in (HTTPS) on 127.0.0.1:12463 for the tests of the "vendor" collection.</summary>
+    public sealed class VendorFixture : IDisposable
+    {
+        public const int Port = 12463;
+        public readonly string Data = Path.Combine(Path.GetTempPath(), "vendor-" + Guid.NewGuid().ToString("N"));
+        private readonly HttpListener listener;
+
+        public VendorFixture()
+        {
+            listener = VendorServer.Program.Start(Port, Data, "http://127.0.0.1:1");
+            new Thread(() => VendorServer.Program.Serve(listener)) { IsBackground = true }.Start();
+        }
+
+        /// <summary>The distributor configuration a host hands in for the vendor server (id 3).</summary>
+        public static string DistributorConfig =>
+            $"<config><serverid>3</serverid><servername>127.0.0.1</servername><serverport>{Port}</serverport><aistype>PCDOKTOR</aistype></config>";
+
+        /// <summary>Publishes a version of a resource in the distributor's repository.</summary>
+        public void Publish(string code, string version, string text)
+        {
+            var folder = Path.Combine(Data, "distributor", code);
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, version), text);
+        }
+
+        public void Dispose()
+        {
+            listener.Stop();
+            try { Directory.Delete(Data, true); } catch (IOException) { }
+        }
+    }
+
+    [CollectionDefinition("vendor")]
+    public class VendorCollection : ICollectionFixture<VendorFixture>
+    {
+    }
+}
