@@ -10,9 +10,39 @@ using Xunit;
 
 namespace Tools.Tests
 {
-    // J4: certificates: tools, the local repository the factory creates, the personal store, and the UI's choice.
+    // J4: certificates: tools, the repositories the factory creates (local, and the server's through the
+    // vendor-server stand-in), the personal store, and the UI's choice.
+    [Collection("vendor")]
     public class CertificatesTests
     {
+        /// <summary>The connection data the host hands to the server repository.</summary>
+        private sealed class HostCore : ICertificateRepositoryFactoryCore
+        {
+            public string AisAuthUserId => "lekar";
+            public Guid AisDbId => Guid.Empty;
+            public int AisUserId => 1;
+            public string ClientId => "pc-1";
+            public string ClientVer => "1.0";
+            public string CompName => "ORDINACE";
+            public string G2ExtendedInfo => "";
+            public string ServerName => "127.0.0.1";
+            public string ServerPort => VendorFixture.Port.ToString();
+        }
+
+        [Fact]
+        public void ServerRepositoryImportsAndLists()
+        {
+            var (pfx, der) = MakeCertificate("Server SUKL " + Guid.NewGuid().ToString("N").Substring(0, 8), "heslo");
+            var repository = new ValvivexContainer().Resolve<ICertificateRepositoryFactory>().Create(0, new HostCore());
+            var report = repository.ImportCertificate(pfx, "heslo");
+            Assert.Equal("My", report.StoreName);
+            string thumbprint = new X509Certificate2(der).Thumbprint;
+            var listed = repository.LoadServerCertificates(new VALVIVEX.Tools.UI.Certificates.CertificateFormSettings());
+            var mine = listed.Single(c => c.Thumbprint == thumbprint);
+            Assert.True(mine.HasPrivateKey);
+            Assert.Equal(thumbprint, ((ICertificateDescriptor2)mine).Certificate.Thumbprint);
+        }
+
         /// <summary>A self-signed certificate with its key as PKCS#12 (openssl), and the certificate alone as DER.</summary>
         internal static (byte[] pfx, byte[] der) MakeCertificate(string subject, string password)
         {

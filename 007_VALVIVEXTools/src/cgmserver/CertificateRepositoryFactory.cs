@@ -296,7 +296,8 @@ namespace VALVIVEX.Tools.cgmserver {
             this.hwnd = hwnd;
             this.core = core;
             // Every request from this repository uses GET and has no cancellation source.
-            this.cgmserverInvoker = new CgmserverInvoker(hwnd, core, HttpMethod.GET, null);
+            // The repository sends its input as a JSON body, which a GET cannot carry.
+            this.cgmserverInvoker = new CgmserverInvoker(hwnd, core, HttpMethod.POST, null);
         }
 
         public ICertificateImportReport ImportCertificate(byte[] rawCertificate, String password) {
