@@ -4,7 +4,8 @@
 //   customers/<TYPE>_<id>.xml the customer data it holds for a customer not yet signed (optional)
 //   templates/<type>.xslt     the agreement template of a type (e.g. GDPR.xslt), version in templates/<type>.version
 // and keeps every question it is asked in requests.log. HTTPS needs the certificate of the port
-// in Mono's httplistener folder (stubs/VendorServer/setup-cert.sh <port> makes and trusts one).
+// in Mono's httplistener folder: Start makes and trusts one with setup-cert.sh (of stubs/VendorServer)
+// when it is missing.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -83,6 +84,14 @@ namespace GdprAgreement
         /// <summary>Opens the service at the address (https://127.0.0.1:PORT/csp/cds/PAG.Agreement.cls).</summary>
         public static ServiceHost Start(string url, string dataFolder)
         {
+            int port = new Uri(url).Port;
+            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "httplistener");
+            if (!File.Exists(Path.Combine(folder, port + ".cer")) || !File.Exists(Path.Combine(folder, port + ".pvk")))
+            {
+                string script = Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "setup-cert.sh");
+                using (var setup = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("sh", $"\"{script}\" {port}") { UseShellExecute = false }))
+                    setup.WaitForExit();
+            }
             var binding = new BasicHttpBinding(BasicHttpSecurityMode.Transport) { MaxReceivedMessageSize = 500 * 1000000 };
             var host = new ServiceHost(new AgreementService(dataFolder));
             host.AddServiceEndpoint(typeof(PAGAgreementSoap), binding, new Uri(url));
