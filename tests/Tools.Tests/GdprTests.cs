@@ -23,6 +23,7 @@ namespace Tools.Tests
                 "<xsl:stylesheet version=\"1.0\" xmlns:xsl=\"http://www.w3.org/1999/XSL/Transform\"><xsl:template match=\"/\">" +
                 "<html><body>Smlouva pro <xsl:value-of select=\"customer/clientname\"/></body></html></xsl:template></xsl:stylesheet>");
             File.WriteAllText(Path.Combine(data, "templates", "GDPR.version"), "2.1");
+            VendorFixture.RenewCertificate(12464);
             host = GdprAgreement.Program.Start("https://127.0.0.1:12464/csp/cds/PAG.Agreement.cls", data);
         }
 

@@ -15,8 +15,20 @@ namespace Tools.Tests
 
         public VendorFixture()
         {
+            RenewCertificate(Port);
             listener = VendorServer.Program.Start(Port, Data, "http://127.0.0.1:1");
             new Thread(() => VendorServer.Program.Serve(listener)) { IsBackground = true }.Start();
+        }
+
+        /// <summary>
+        /// Drops the port's certificate so that the stand-in makes and trusts a new one: the user's
+        /// trusted certificates are shared with other programs that may have replaced them.
+        /// </summary>
+        public static void RenewCertificate(int port)
+        {
+            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "httplistener");
+            File.Delete(Path.Combine(folder, port + ".cer"));
+            File.Delete(Path.Combine(folder, port + ".pvk"));
         }
 
         /// <summary>The distributor configuration a host hands in for the vendor server (id 3).</summary>

@@ -63,24 +63,31 @@ namespace VALVIVEX.Tools.Helpers
 
                 DirectoryInfo directoryInfo = new DirectoryInfo(path);
 
-                // The first rule for the user's own account decides the result; group rules are
-                // not evaluated here.
-                foreach (AuthorizationRule rule in directoryInfo.GetAccessControl(AccessControlSections.Access).GetAccessRules(true, true, typeof(NTAccount)))
+                try
                 {
-                    if (rule.IdentityReference.Value.Equals(current, StringComparison.CurrentCultureIgnoreCase))
+                    // The first rule for the user's own account decides the result; group rules are
+                    // not evaluated here.
+                    foreach (AuthorizationRule rule in directoryInfo.GetAccessControl(AccessControlSections.Access).GetAccessRules(true, true, typeof(NTAccount)))
                     {
-                        var filesystemAccessRule = (FileSystemAccessRule)rule;
-                        if ((filesystemAccessRule.FileSystemRights & FileSystemRights.WriteData) > 0 && filesystemAccessRule.AccessControlType != AccessControlType.Deny)
+                        if (rule.IdentityReference.Value.Equals(current, StringComparison.CurrentCultureIgnoreCase))
                         {
-                            Console.WriteLine($"{current} has write access to {path}");
-                            return true;
-                        }
-                        else
-                        {
-                            Console.WriteLine($"{current} does not have write access to {path}");
-                            return false;
+                            var filesystemAccessRule = (FileSystemAccessRule)rule;
+                            if ((filesystemAccessRule.FileSystemRights & FileSystemRights.WriteData) > 0 && filesystemAccessRule.AccessControlType != AccessControlType.Deny)
+                            {
+                                Console.WriteLine($"{current} has write access to {path}");
+                                return true;
+                            }
+                            else
+                            {
+                                Console.WriteLine($"{current} does not have write access to {path}");
+                                return false;
+                            }
                         }
                     }
+                }
+                catch (PlatformNotSupportedException)
+                {
+                    // A platform without Windows access rules: the write attempt below decides.
                 }
 
                 //Je mozne ze neni pristup na zapisu explicitni, ale muze k nemu opravnovat jina skupina. Pokusime se zapsat 
