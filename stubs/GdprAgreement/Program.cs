@@ -92,7 +92,8 @@ namespace GdprAgreement
                 using (var setup = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("sh", $"\"{script}\" {port}") { UseShellExecute = false }))
                     setup.WaitForExit();
             }
-            var binding = new BasicHttpBinding(BasicHttpSecurityMode.Transport) { MaxReceivedMessageSize = 500 * 1000000 };
+            // Exact host name: the listener stays on the address of the URL (127.0.0.1).
+            var binding = new BasicHttpBinding(BasicHttpSecurityMode.Transport) { MaxReceivedMessageSize = 500 * 1000000, HostNameComparisonMode = HostNameComparisonMode.Exact };
             var host = new ServiceHost(new AgreementService(dataFolder));
             host.AddServiceEndpoint(typeof(PAGAgreementSoap), binding, new Uri(url));
             host.Open();
