@@ -18,6 +18,31 @@ namespace Tools.Tests
         }
 
         [Fact]
+        public void AdsAreEnabledByTheDistributedConfiguration()
+        {
+            // The ADEL configuration is a ZIP with one XML file, per customer (SAP id) or for all ("*").
+            var zip = new MemoryStream();
+            using (var archive = new System.IO.Compression.ZipArchive(zip, System.IO.Compression.ZipArchiveMode.Create, true))
+            using (var writer = new StreamWriter(archive.CreateEntry("VALVIVEX_CIS_ADEL_CONFIG_20261110000000.xml").Open()))
+                writer.Write("<adel><appSettings><customers>*</customers><general><mode>online</mode></general></appSettings>" +
+                             "<appSettings><customers>4711</customers><general><mode>offline</mode></general></appSettings></adel>");
+            vendor.Publish("ADEL_CONFIG", "20261110000000", zip.ToArray());
+            string config = $"<config><serverid>3</serverid><servername>127.0.0.1</servername><serverport>{VendorFixture.Port}</serverport><aisType>PCDOKTOR</aisType></config>";
+            var starter = new AdelComStarter();
+            try
+            {
+                Assert.True(starter.GetEnabledStr($"<request>{config}<data><sapId>1234</sapId></data></request>", false));
+                Assert.False(starter.GetEnabledStr($"<request>{config}<data><sapId>4711</sapId></data></request>", true));
+                // Other systems than the two named are always enabled.
+                Assert.True(starter.GetEnabledStr($"<request>{config.Replace("PCDOKTOR", "MEDICUS")}<data><sapId>4711</sapId></data></request>", false));
+            }
+            finally
+            {
+                starter.Dispose();
+            }
+        }
+
+        [Fact]
         public void AdvertVersionAndDownload()
         {
             vendor.Publish("ADVERT", "20261201120000", "obsah databaze reklam");

@@ -36,11 +36,13 @@ namespace Tools.Tests
             $"<config><serverid>3</serverid><servername>127.0.0.1</servername><serverport>{Port}</serverport><aistype>PCDOKTOR</aistype></config>";
 
         /// <summary>Publishes a version of a resource in the distributor's repository.</summary>
-        public void Publish(string code, string version, string text)
+        public void Publish(string code, string version, string text) => Publish(code, version, System.Text.Encoding.UTF8.GetBytes(text));
+
+        public void Publish(string code, string version, byte[] content)
         {
             var folder = Path.Combine(Data, "distributor", code);
             Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, version), text);
+            File.WriteAllBytes(Path.Combine(folder, version), content);
         }
 
         public void Dispose()

@@ -186,7 +186,7 @@ namespace VALVIVEX.Tools.Distributor
                             returnPath = Path.Combine(Path.GetDirectoryName(pathToSave), Path.GetFileNameWithoutExtension(pathToSave));
                             // The archive is deleted only after a successful extraction; otherwise
                             // the archive itself is reported.
-                            if (converter.ZipUtility.ExtractToPath(pathToSave, Path.ChangeExtension(Path.GetDirectoryName(pathToSave), ""), true))
+                            if (converter.ZipUtility.ExtractToPath(pathToSave, returnPath, true))
                                 File.Delete(pathToSave);
                             else
                                 returnPath = pathToSave;
