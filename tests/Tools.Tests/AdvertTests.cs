@@ -61,6 +61,12 @@ namespace Tools.Tests
                     System.Threading.Thread.Sleep(100);
                 Assert.NotNull(result);
                 Assert.Equal("obsah databaze reklam", File.ReadAllText(Path.Combine(folder, "advert.db3")));
+
+                // The same download with the wait dialog of VALVIVEX.Tools.UI, closed when it ends.
+                File.Delete(Path.Combine(folder, "advert.db3"));
+                Assert.True(starter.DownloadAdvertWinStr($"<request>{config}<data><path>{folder}</path><version>20261201120000</version></data></request>", out string shown));
+                Assert.Contains("<success>true</success>", shown);
+                Assert.True(File.Exists(Path.Combine(folder, "advert.db3")));
             }
             finally
             {

@@ -70,6 +70,14 @@ namespace Tools.Tests
         }
 
         [Fact]
+        public void CryptographySupportHashesSha224()
+        {
+            using (var sha224 = new VALVIVEX.Tools.Cryptography.SHA224Managed())
+                Assert.Equal("23097d223405d8228642a477bda255b32aadbce4bda0b3f7e36c9da7",
+                    BitConverter.ToString(sha224.ComputeHash(Encoding.ASCII.GetBytes("abc"))).Replace("-", "").ToLowerInvariant());
+        }
+
+        [Fact]
         public void UpdateConnectorNamesProductCodes()
         {
             var connector = Container.Resolve<IValvivexUpdateConnector>();
