@@ -16,7 +16,7 @@ namespace Tools.Tests
     public class CertificatesTests
     {
         /// <summary>The connection data the host hands to the server repository.</summary>
-        private sealed class HostCore : ICertificateRepositoryFactoryCore
+        internal sealed class HostCore : ICertificateRepositoryFactoryCore
         {
             public string AisAuthUserId => "lekar";
             public Guid AisDbId => Guid.Empty;

@@ -61,9 +61,9 @@ namespace Tools.Tests
         public void ServerInvokerInvokesAndDownloads()
         {
             vendor.Publish("ADEL_CONFIG", "20261101000000", "<config/>");
-            var core = new DistributorContractCore { ServerPort = VendorFixture.Port.ToString(), Modul = "distributor" };
+            // The connection data as a host hands it in (no request method of its own).
             var factory = new ValvivexContainer().Resolve<ICgmserverInvokerFactory>();
-            var invoker = factory.CreateCgmserverInvoker(0, core);
+            var invoker = factory.CreateCgmserverInvoker(0, new CertificatesTests.HostCore());
             Assert.Contains("20261101000000", invoker.Invoke(0, "/distributor/", "version-cached-info?code=ADEL_CONFIG", (string)null));
 
             string file = Path.GetTempFileName();
@@ -71,6 +71,8 @@ namespace Tools.Tests
             {
                 ((ICgmserverDavInvoker)invoker).DownloadFile(0, "/distributor/", "version?code=ADEL_CONFIG&version=20261101000000", file);
                 Assert.Equal("<config/>", File.ReadAllText(file));
+                ((ICgmserverDavInvoker)invoker).DeleteFile(0, "/distributor/", "version?code=ADEL_CONFIG&version=20261101000000");
+                Assert.False(File.Exists(Path.Combine(vendor.Data, "distributor", "ADEL_CONFIG", "20261101000000")));
             }
             finally
             {

@@ -17,7 +17,6 @@ namespace Tools.Tests
         {
             RenewCertificate(Port);
             listener = VendorServer.Program.Start(Port, Data, "http://127.0.0.1:1");
-            new Thread(() => VendorServer.Program.Serve(listener)) { IsBackground = true }.Start();
         }
 
         /// <summary>
