@@ -70,6 +70,35 @@ namespace Tools.Tests
         }
 
         [Fact]
+        public void ManifestDocumentIsReadFromABackupArchive()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "manifest-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                File.WriteAllText(Path.Combine(dir, "manifest.xml"),
+                    "<manifest backupType=\"FullBackup\"><aisDbs><aisDb dbid=\"2f0c51f8d4cb4c2f9b1b0c9f5a2a6d11\"><aisType>MEDICUS</aisType>" +
+                    "<aisUrl>http://127.0.0.1/ais</aisUrl></aisDb></aisDbs></manifest>");
+                using (var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("7z", "a -bd archive.7z manifest.xml")
+                    { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardOutput = true }))
+                {
+                    p.StandardOutput.ReadToEnd();
+                    p.WaitForExit();
+                }
+                var manifest = (altetro.ManifestDocument)Container.Resolve<altetro.IManifestDocumentFactory>().Create(Path.Combine(dir, "archive.7z"));
+                Assert.Equal(new[] { "ais2f0c51f8d4cb4c2f9b1b0c9f5a2a6d11" }, manifest.DbNames);
+                var ais = manifest.GetManifestForDbName("ais2f0c51f8d4cb4c2f9b1b0c9f5a2a6d11");
+                Assert.Equal("MEDICUS", ais.AisType);
+                Assert.Equal(new Uri("http://127.0.0.1/ais"), ais.AisUrl);
+                Assert.Null(manifest.GetManifestForDbName("ais" + Guid.NewGuid().ToString("N")));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public void CryptographySupportHashesSha224()
         {
             using (var sha224 = new VALVIVEX.Tools.Cryptography.SHA224Managed())
