@@ -79,6 +79,8 @@ namespace Tools.Tests
             var tools = new CertificateTools();
             Certificate certificate = tools.CertificateFromByteArray(der);
             Assert.Equal(der, tools.CertificateToByteArray(certificate));
+            // A host hands the certificate in as a COM stream.
+            Assert.Equal(certificate.Thumbprint, tools.LoadCertificateFromComStream(new VALVIVEX.Tools.Helpers.ComReadOnlyStream(der)).Thumbprint);
             var info = tools.CreateCertificateInfo(certificate.Issuer, certificate.SerialNumber);
             try
             {
