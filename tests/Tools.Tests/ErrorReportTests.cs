@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using valvivex.lib;
 using Xunit;
 
@@ -14,6 +15,17 @@ namespace Tools.Tests
         public ErrorReportTests(VendorFixture vendor)
         {
             this.vendor = vendor;
+        }
+
+        [Fact]
+        public void BlackBoxKeepsTheLastTraceLines()
+        {
+            var factory = new ValvivexContainer().Resolve<IBlackBoxTraceListenerFactory>();
+            factory.RegisterTraceListener();
+            factory.RegisterTraceListener();
+            System.Diagnostics.Trace.WriteLine("cerna skrinka " + Guid.NewGuid());
+            Assert.Contains(factory.GetLastMessages(), l => l.Contains("cerna skrinka"));
+            Assert.Single(System.Diagnostics.Trace.Listeners.Cast<System.Diagnostics.TraceListener>(), l => l.Name == "blacklist");
         }
 
         [Fact]
