@@ -128,6 +128,21 @@ namespace Tools.Tests
             "</intro_screens>";
 
         [Fact]
+        public void UnknownServerIdFindsNoServer()
+        {
+            var starter = new AdelComStarter();
+            try
+            {
+                Assert.False(starter.TestServiceStr("<request><config><serverid>42</serverid></config></request>", out _));
+                Assert.NotNull(starter.GetLastException());
+            }
+            finally
+            {
+                starter.Dispose();
+            }
+        }
+
+        [Fact]
         public void IntroScreenIsDrawnFromTheLocalAdStore()
         {
             string store = MakeAdStore(("intro_screens.xml", IntroScreens), ("jaro.png", "banner"), ("buttons/ok.png", "button"));

@@ -58,6 +58,18 @@ namespace Tools.Tests
         }
 
         [Fact]
+        public void DistributorRefusesWorkBeforeItsServerIsKnown()
+        {
+            using (var starter = new DistributorComStarter())
+            {
+                // An unknown server id gives no contract, so downloads fail and say why.
+                starter.InitStr("<config><serverid>42</serverid></config>");
+                Assert.False(starter.DownloadFile("CISFVY", "20260101000000", Path.GetTempFileName()));
+                Assert.NotNull(starter.LastException);
+            }
+        }
+
+        [Fact]
         public void ServerInvokerInvokesAndDownloads()
         {
             vendor.Publish("ADEL_CONFIG", "20261101000000", "<config/>");
