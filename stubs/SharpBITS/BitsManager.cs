@@ -1,11 +1,11 @@
 // Stand-in for SharpBITS.Base: the members the update mirroring (011) calls, over a transfer
 // queue kept in this process instead of the Windows BITS service. Jobs download for real
-// (HttpClient, or a copy for file addresses) into a temporary file beside the target, and
-// Complete() moves it to the target name, as BITS does.
+// (WebRequest with the program's proxy setting, or a copy for file addresses) into a temporary
+// file beside the target, and Complete() moves it to the target name, as BITS does.
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net.Http;
+using System.Net;
 using System.Threading.Tasks;
 
 namespace SharpBits.Base
@@ -47,7 +47,6 @@ namespace SharpBits.Base
     {
         // The queue outlives each manager, as the BITS service does.
         internal static readonly List<BitsJob> Queue = new List<BitsJob>();
-        private static readonly HttpClient client = new HttpClient();
 
         public event EventHandler<NotificationEventArgs> OnJobTransferred;
 
@@ -87,7 +86,8 @@ namespace SharpBits.Base
             if (handler != null) handler(this, new NotificationEventArgs(job));
         }
 
-        internal static async Task Download(BitsFile file)
+        /// <summary>Downloads with the program's web settings (its proxy included), as BITS uses the system's.</summary>
+        internal static void Download(BitsFile file)
         {
             var remote = new Uri(file.RemoteName);
             if (remote.IsFile)
@@ -95,12 +95,10 @@ namespace SharpBits.Base
                 File.Copy(remote.LocalPath, file.TemporaryName, true);
                 return;
             }
-            using (var response = await client.GetAsync(remote, HttpCompletionOption.ResponseHeadersRead).ConfigureAwait(false))
-            {
-                response.EnsureSuccessStatusCode();
-                using (var target = File.Create(file.TemporaryName))
-                    await response.Content.CopyToAsync(target).ConfigureAwait(false);
-            }
+            using (WebResponse response = WebRequest.Create(remote).GetResponse())
+            using (Stream body = response.GetResponseStream())
+            using (FileStream target = File.Create(file.TemporaryName))
+                body.CopyTo(target);
         }
     }
 
@@ -139,12 +137,12 @@ namespace SharpBits.Base
             if (State != JobState.Suspended && State != JobState.Error && State != JobState.TransientError)
                 return;
             State = JobState.Transferring;
-            transfer = Task.Run(async () =>
+            transfer = Task.Run(() =>
             {
                 try
                 {
                     foreach (var file in files)
-                        await BitsManager.Download(file).ConfigureAwait(false);
+                        BitsManager.Download(file);
                     State = JobState.Transferred;
                 }
                 catch (Exception e)

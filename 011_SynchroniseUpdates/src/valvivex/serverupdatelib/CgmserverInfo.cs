@@ -68,29 +68,30 @@ namespace valvivex.serverupdatelib
                  
                 switch (dirType)
                 {
+                    // Folder names joined one by one, so the path also holds where "\" is no separator (Mono).
                     case DirType.ConfigRoot:
                     case DirType.Download:
                     case DirType.updates:
                         // All other folders are under data under the install directory;
                         // ReportFileLogs lies inside InstallLogs.
-                        result = Path.Combine(installpath, @"data\updates");
+                        result = Path.Combine(installpath, "data", "updates");
                         break;
 
                     case DirType.DocumentRoot:
                     case DirType.Update:
-                        result = Path.Combine(installpath, @"data\web\package");
+                        result = Path.Combine(installpath, "data", "web", "package");
                         break;
 
                     case DirType.InstallLogs:
-                        result = Path.Combine(installpath, @"data\web\logs");
+                        result = Path.Combine(installpath, "data", "web", "logs");
                         break;
                     case DirType.ReportFileLogs:
-                        result = Path.Combine(installpath, @"data\web\logs\reports");
+                        result = Path.Combine(installpath, "data", "web", "logs", "reports");
                         break;
 
                     case DirType.clientDir:
                     case DirType.CgmserverUsersideApplication:
-                        result = Path.Combine(installpath, @"data\web\package\client");
+                        result = Path.Combine(installpath, "data", "web", "package", "client");
                         break;
                     case DirType.RootDir:
                     case DirType.LOCALCGMSERVERINFO:
