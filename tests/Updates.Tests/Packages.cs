@@ -28,7 +28,7 @@ namespace Updates.Tests
             string summary = string.Format(
                 "<summaryInfo><productCode>{0}</productCode><installType>{1}</installType><lastSaveDateString>{2}</lastSaveDateString>" +
                 "<revision>{{{3}}}</revision><productVersion>3.2.0.1</productVersion><hotfixDescription>{4}</hotfixDescription>{5}" +
-                "<misMsiInstall>1</misMsiInstall><upgradeCode>{{00000000-0000-0000-0000-0000000000AA}}</upgradeCode><changesXml/></summaryInfo>",
+                "<misMsiInstall>1</misMsiInstall><minProductDate>20000101000000</minProductDate><upgradeCode>{{00000000-0000-0000-0000-0000000000AA}}</upgradeCode><changesXml/></summaryInfo>",
                 productCode, installType, lastSave, Guid.NewGuid().ToString().ToUpper(), file,
                 hotfixName == null ? "" : "<hotfixName>" + hotfixName + "</hotfixName>");
             using (var zip = new ZipOutputStream(File.Create(path)))

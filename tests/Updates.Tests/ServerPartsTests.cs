@@ -49,6 +49,35 @@ namespace Updates.Tests
         }
 
         [Fact]
+        public void ServerModuleClientHotfixIsFoundAmongTheServersLocalPackages()
+        {
+            string server = TempDir(), client = TempDir(), folder = TempDir();
+            InstallProducts(CGMSERVER, server, PCDOKTOR, client);
+            string listed = Path.Combine(folder, "packages", "valvivex");
+            string modfix = Mxx(listed, "modfix.mxx", PCDOKTOR, "H", "20200101120000", "modfix");
+            Mxx(listed, "otherfix.mxx", PCDOKTOR, "H", "20200101120000", "otherfix");
+            // The server keeps the client packages of its modules under package/client/<module>.
+            string module = Path.Combine(server, "data", "web", "package", "client", "mod1");
+            Directory.CreateDirectory(module);
+            File.Copy(modfix, Path.Combine(module, "modfix.valvivex.mxx"));
+            string url;
+            XmlDocument local;
+            using (Server(folder, out url, "S9 K9 " + PCDOKTOR))
+                local = UpdateList(url, "S9", "K9");
+            // The server core's local list (upgradelocal.php) points the packages it holds at itself.
+            new SynchroniseUpdates.locationUpdatesXmlUpdater(Path.Combine(server, "data", "web", "package")).ModiFyLocation(local);
+
+            var update = new ValvivexContainer().Resolve<IServerModuleClientUpdate2>();
+            XmlElement needed = update.IsUpdateHotfixNeeded(PCDOKTOR, new[] { "modfix", "otherfix" }, true, (XmlElement)local.DocumentElement.CloneNode(true), "ClientServerModule");
+
+            XmlNodeList hotfixes = needed.SelectNodes("hotfixInfo");
+            Assert.Equal(1, hotfixes.Count);
+            Assert.Equal("modfix", ((XmlElement)hotfixes[0]).GetAttribute("name"));
+            Assert.EndsWith(":12343/package/client/mod1/modfix.valvivex.mxx", ((XmlElement)hotfixes[0]).GetAttribute("location"));
+            Assert.Null(update.IsUpdateHotfixNeeded(PCDOKTOR, new[] { "otherfix" }, true, local.DocumentElement, "ClientServerModule"));
+        }
+
+        [Fact]
         public void ServerUpdatesFromTheContainerKeepOnlyServerProductsOldestFirst()
         {
             var doc = new XmlDocument();
