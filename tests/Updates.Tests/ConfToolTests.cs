@@ -44,6 +44,17 @@ namespace Updates.Tests
         }
 
         [Fact]
+        public void UacFixWithoutTheProgramIsAnApplicationError()
+        {
+            int? exitCode;
+            string log = Run("uacfix", out exitCode);
+
+            Assert.Contains("CHYBA: Aplikace PC DOKTOR neni nainstalovana", log);
+            Assert.DoesNotContain("Špatné parametry", log);
+            Assert.Null(exitCode);
+        }
+
+        [Fact]
         public void MisdirWithoutTheProgramInTheRegistryEndsWell()
         {
             int? exitCode;
