@@ -26,7 +26,7 @@ namespace Updates.Tests
                             text = reader.ReadToEnd();
                 }
                 // A failed run keeps its log window open (Application.Run); a good one ends.
-                exitCode = process.WaitForExit(3000) ? process.ExitCode : (int?)null;
+                exitCode = process.WaitForExit(1500) ? process.ExitCode : (int?)null;
                 if (exitCode == null) process.Kill();
                 return text;
             }
