@@ -38,6 +38,24 @@ namespace Isin.Tests
         }
 
         [Fact]
+        public void SariReportThatDoesNotReadIsNotSent()
+        {
+            var before = f.Registry.Records("sari").Count;
+            Assert.NotEqual(0, S.Ocko.HlaseniSARI.VytvoritVstupniHlaseniStr(User, "<hlaseni><pacientrid>P1</pacientrid></hlaseni>", out var output));
+            Assert.Contains("was not expected", Doc(output).SelectSingleNode("/result/vysledek")?.InnerText);
+            Assert.Equal(before, f.Registry.Records("sari").Count);
+        }
+
+        [Fact]
+        public void StreamFormWritesTheAnswerIntoTheHostStream()
+        {
+            var output = new IsinExample.HostStream();
+            Assert.Equal(0, S.VyhledatDleJmenoPrijmeniRcXml(new IsinExample.HostStream(User),
+                new IsinExample.HostStream("<data><jmeno>Eva</jmeno><prijmeni>Malá</prijmeni><rodneCislo>8555051234</rodneCislo></data>"), output));
+            Assert.Equal("P2", Doc(output.ToString()).SelectSingleNode("//pacient/id")?.InnerText);
+        }
+
+        [Fact]
         public void UnknownPatientIsAnsweredAsNotFoundNotAsAnError()
         {
             // The registry's 404 is turned into a PacientNebylNalezen result with code 0.
@@ -63,6 +81,17 @@ namespace Isin.Tests
             Assert.Equal(12, ComMainStarter.Core.AisUserId);
             S.Login("12|auth-7");
             Assert.Equal("auth-7", ComMainStarter.Core.AisAuthUserId);
+        }
+
+        [Fact]
+        public void SecondAriExaminationOfTheDayIsRefusedAsConflict()
+        {
+            const string exam = "<data><zarizeniBase><pcz>000</pcz></zarizeniBase><pacientRID>2002</pacientRID><datumNarozeni>1980-01-01</datumNarozeni><datumVysetreni>2026-12-11</datumVysetreni><hlavniDg>J11.1</hlavniDg></data>";
+            Assert.Equal("zalozVysetreni", Doc(RegistryJobsTests.AriAsync(S, exam)).DocumentElement.Name);
+            var second = RegistryJobsTests.AriAsync(S, exam);
+            // The pickup message carries the registry's 409; the registry keeps the first one only.
+            Assert.Equal("409", Doc(second).SelectSingleNode("//errorCode")?.InnerText);
+            Assert.Single(f.Registry.Records("ari"), r => (string)r["pacientRID"] == "2002");
         }
 
         [Fact]
