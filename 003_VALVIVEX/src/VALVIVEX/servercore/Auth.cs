@@ -602,7 +602,7 @@ namespace valvivex.servercore
 			if (string.IsNullOrEmpty(authHeader))
 			{
 				WebOperationContext.Current.OutgoingResponse.StatusCode = HttpStatusCode.Unauthorized;
-				returnValue = null;
+				returnValue = NullElement();
 			}
 			else
 			{
@@ -663,7 +663,7 @@ namespace valvivex.servercore
 			{
 				Logger.WriteToLog(ssIntf, "Auth.GetServerUpdates", e);
 				WebOperationContext.Current.OutgoingResponse.StatusCode = HttpStatusCode.InternalServerError;
-				return null;
+				return NullElement();
 			}
 			Logger.WriteToLog(ssIntf, "-Auth.GetServerUpdates", "serial", (ret != null ? ret.OuterXml : null) ?? c_null);
 			return ret;
@@ -703,7 +703,7 @@ namespace valvivex.servercore
 			if (string.IsNullOrEmpty(authHeader))
 			{
 				WebOperationContext.Current.OutgoingResponse.StatusCode = HttpStatusCode.Unauthorized;
-				returnValue = null;
+				returnValue = NullElement();
 			}
 			else
 			{
@@ -749,6 +749,7 @@ namespace valvivex.servercore
 			{
 				Logger.WriteToLog(ssIntf, "Auth.InstallServerUpdate", e, el != null ? el.InnerText : c_null);
 				WebOperationContext.Current.OutgoingResponse.StatusCode = HttpStatusCode.InternalServerError;
+				ret = NullElement();
 			}
 			Logger.WriteToLog(ssIntf, "-Auth.InstallServerUpdate", ret, (el != null ? el.OuterXml : null) ?? c_null);
 			return ret;
@@ -892,6 +893,17 @@ namespace valvivex.servercore
 			}
 			Logger.WriteToLog(ssIntf, "+Auth.GetAdConfig", ret);
 			return ret;
+		}
+
+		/// <summary>
+		/// The answer of an XML operation that has nothing to return: the serializer cannot write a
+		/// null XmlElement, so the status set beside it would never reach the client.
+		/// </summary>
+		private static XmlElement NullElement()
+		{
+			var nullXml = new XmlDocument { XmlResolver = null };
+			nullXml.LoadXml("<null/>");
+			return nullXml.DocumentElement;
 		}
 
 		public void Logout()
