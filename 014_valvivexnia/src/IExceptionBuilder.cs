@@ -17,15 +17,4 @@ namespace valvivex.nia
         JObject ToJson();
         extended.Xml ToXml();
     }
-    [ComVisible(false)]
-    internal interface IExceptionBuilder
-    {
-        int ErrorCode { get; }
-        JObject ToJson();
-        extended.Xml ToXml();
-        /// <summary>
-        /// Writes the error to a COM IStream.
-        /// </summary>
-        void ToIStream(IStream stream);
-    }
 }

@@ -8,10 +8,32 @@ using System.Text;
 using System.Xml;
 using valvivex.nia;
 
-namespace valvivex.logger {
+namespace valvivex.nia.logger {
     [System.Runtime.InteropServices.ComVisible(false)]
     public static class Logger {
         private static object _lock = new object();
+
+        /// <summary>
+        /// Přepínač zapnutí protokolování.
+        /// </summary>
+        public static BooleanSwitch ssLoggerEnabled = new BooleanSwitch(typeof(Logger).Name.ToLowerInvariant(), $"Protokoluje se rozhraní {typeof(Logger)}", "1");
+
+        /// <summary>
+        /// Once logging is found to be off it stays off for the life of the process.
+        /// </summary>
+        static bool _logoff { get; set; } = false;
+
+        /// <summary>
+        /// Zda logovat nic
+        /// </summary>
+        public static bool LoggerOff {
+            get {
+                if (!_logoff)
+                    _logoff = !ssLoggerEnabled.Enabled || ConfigHelper.LoadString("LoggerOff", "0") == "1";
+                return _logoff;
+            }
+        }
+
         private static LoggerTraceListener listener = new LoggerTraceListener();
         private static LoggerSettings logger = null;
         private static LoggerTraceListener Listener {
@@ -558,6 +580,14 @@ namespace valvivex.logger {
             // Reading the stream does not change StatusCode, so the code passed back matches the
             // logged one. A null response returns -1 with null data.
             return new SenderResponse((int)response.StatusCode, responsData);
+        }
+
+        /// <summary>
+        /// Reads and logs the response through HttpResponse and hands back its status and body.
+        /// </summary>
+        public static ResponseData HttpResponseData(HttpWebResponse response, DateTime? startTime = default(DateTime?)) {
+            SenderResponse read = HttpResponse(response, startTime);
+            return new ResponseData { ResponseCode = read.StatusCode, ResponseBody = read.Message };
         }
 
         public static MemoryStream HttpResponseBinary(WebResponse response, bool loggerResponseContent) {

@@ -1,0 +1,14 @@
+using System.Runtime.InteropServices;
+
+namespace valvivex.nia.logger
+{
+    [ComVisible(false)]
+    public class ResponseData
+    {
+        /// <summary>
+        /// Nullable, so a missing status stays distinct from any code.
+        /// </summary>
+        public int? ResponseCode { get; set; }
+        public string ResponseBody { get; set; }
+    }
+}
