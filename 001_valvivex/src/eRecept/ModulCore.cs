@@ -18,14 +18,10 @@ using valvivex.lib;
 using valvivex.lib.service;
 using Newtonsoft.Json;
 using System.Reactive.Linq;
-using valvivex.lib.OIDs;
 using valvivex.lib.cgmserver;
 using valvivex.lib.Certificates;
-using valvivex.lib.cgmserver.model;
-using valvivex.lib.service.globalinfo;
 
 using VALVIVEX.Tools;
-using valvivex.lib.AssemblyTraceSwitch;
 using VALVIVEX.Tools.Alcatraz;
 
 #endregion

@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Reactive.Subjects;
 using System.Security.Cryptography;
 using System.Windows.Forms;
-using valvivex.lib.valvivex.tools;
 
 namespace valvivex.zdravel
 {

@@ -14,6 +14,7 @@ using valvivex.lib;
 using valvivex.eRecept;
 
 using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
 using Newtonsoft.Json;
 
 using System.Xml;
