@@ -1,0 +1,96 @@
+using System.Collections.Generic;
+using System.Security.Cryptography.X509Certificates;
+using System.Xml;
+using valvivex.nia;
+using Xunit;
+
+namespace NiaZdravel.Tests
+{
+    /// <summary>
+    /// nia through ComStarter.Sukl with the user XML, as NiaExample does: the login opens the wait
+    /// form, which starts the browser loader stand-in; it signs in at the sign-in stand-in.
+    /// </summary>
+    [Collection("servers")]
+    public class NiaTests
+    {
+        private readonly ComSuklNia nia;
+        private readonly string hash;
+
+        public NiaTests(Servers servers)
+        {
+            var certificate = NiaExample.Program.ClientCertificate();
+            CertStore.ExternalStore = new List<X509Certificate2> { certificate };
+            hash = certificate.GetCertHashString();
+            var starter = new ComStarter();
+            starter.Init(string.Format(NiaExample.Program.InitializeDoc, Servers.Port));
+            nia = starter.Sukl;
+        }
+
+        private static XmlNode Result(string output)
+        {
+            var xml = new XmlDocument();
+            xml.LoadXml(output);
+            return xml.DocumentElement;
+        }
+
+        /// <summary>Logs in and answers the user XML with the login's UUID and token.</summary>
+        private string LoggedIn()
+        {
+            Assert.True(nia.LoginStr(NiaExample.Program.User(hash), out var output), output);
+            var result = Result(output);
+            Assert.NotEmpty(result.SelectSingleNode("Token").InnerText);
+            Assert.NotEmpty(result.SelectSingleNode("PlatiDo").InnerText);
+            return NiaExample.Program.User(hash, "<UUID>" + result.SelectSingleNode("UUID").InnerText + "</UUID><NiaToken>" + result.SelectSingleNode("Token").InnerText + "</NiaToken>");
+        }
+
+        [Fact]
+        public void Login_SignsInThroughTheBrowserAndGivesTheToken()
+        {
+            LoggedIn();
+        }
+
+        [Fact]
+        public void Status_AnswersTheGatewayState()
+        {
+            Assert.True(nia.StatusStr(NiaExample.Program.User(hash), out var output));
+            Assert.Equal("OK", Result(output).SelectSingleNode("status").InnerText);
+        }
+
+        [Fact]
+        public void Refresh_ProlongsTheToken()
+        {
+            var user = LoggedIn();
+            Assert.True(nia.ReloadStr(user, out var output));
+            Assert.Null(Result(output).SelectSingleNode("error"));
+        }
+
+        [Fact]
+        public void Logout_EndsTheLogin_ThenRefreshIsRefused()
+        {
+            var user = LoggedIn();
+            Assert.True(nia.LogoutStr(user, out var output));
+            Assert.Equal("logout", Result(output).SelectSingleNode("status").InnerText);
+
+            nia.ReloadStr(user, out output);
+            Assert.Equal("401", Result(output).SelectSingleNode("statusCode").InnerText);
+            Assert.Contains("token expiroval", Result(output).SelectSingleNode("error").InnerText);
+        }
+
+        [Fact]
+        public void Logout_WithoutAToken_GivesTheGatewaysError()
+        {
+            nia.LogoutStr(NiaExample.Program.User(hash), out var output);
+            var result = Result(output);
+            Assert.Equal("400", result.SelectSingleNode("statusCode").InnerText);
+            Assert.Equal("Token není platný.", result.SelectSingleNode("error").InnerText);
+            Assert.Equal("TOKEN", result.SelectSingleNode("kodChyby").InnerText);
+        }
+
+        [Fact]
+        public void VendorServer_WithoutTheCertificate_IsNotCalled()
+        {
+            nia.StatusStr(NiaExample.Program.User("00"), out var output);
+            Assert.Equal("-1", Result(output).SelectSingleNode("statusCode").InnerText);
+        }
+    }
+}
