@@ -87,6 +87,18 @@ namespace NiaZdravel.Tests
         }
 
         [Fact]
+        public void Login_WithTheDefaultBrowserMissing_ReportsTheError()
+        {
+            bool success = true;
+            string output = null;
+            var dialogs = ErrorDialogs.Closed(() => success = nia.LoginStr(NiaExample.Program.User(hash, "<VALVIVEXBrowser>0</VALVIVEXBrowser>"), out output));
+            // No desktop opener (xdg-open) here: the shell start fails, the host shows the error.
+            Assert.False(success);
+            Assert.NotNull(Result(output).SelectSingleNode("exception"));
+            Assert.Equal(new[] { "Chyba" }, dialogs);
+        }
+
+        [Fact]
         public void VendorServer_WithoutTheCertificate_IsNotCalled()
         {
             nia.StatusStr(NiaExample.Program.User("00"), out var output);
