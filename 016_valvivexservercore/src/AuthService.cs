@@ -15,6 +15,8 @@ using System.ServiceProcess;
 using System.ComponentModel;
 using System.Linq;
 using valvivex.servercorelib;
+using valvivex.lib;
+using SynchroniseUpdates;
 
 namespace valvivex.servercore
 {
@@ -271,7 +273,7 @@ namespace valvivex.servercore
                     }
                     else
                     {
-                        string dllbasename = Path.GetFileNameWithoutExtension(Process.GetCurrentProcess().MainModule.FileName);
+                        string dllbasename = Path.GetFileNameWithoutExtension(typeof(AuthService).Assembly.Location);
                         tl = Tracer.Init(logdir, dllbasename);
                     }
                 }
@@ -320,7 +322,7 @@ namespace valvivex.servercore
                 Logger.WriteToLog(ssIntf, "OnStart", "Performing ad resolver");
 
                 var adResolverTask = Task.Factory.StartNew(CurrentDomainNameResolver.BackgroudJob,
-                     new CurrentDomainNameResolver.BackgroudJobStarter(ct, aisUpgradeSubscribers),
+                     aisUpgradeSubscribers,
                      ct, TaskCreationOptions.LongRunning, TaskScheduler.Default)
                     .ContinueWith((t) => {
                         Logger.WriteToLog(ssIntf, "OnStart", "CurrentDomainNameResolver finished", t.Status);
@@ -347,6 +349,16 @@ namespace valvivex.servercore
                     });
 
                 startupTasks.Enqueue(new KeyValuePair<string, Task>("monitorTask", monitorTask));
+
+                // The update mirror (011) for the subscribed installations: synchronised at start
+                // and then every hour, with the installations started by then.
+                var updatesTask = Task.Factory.StartNew(SynchronizeUpdates, ct
+                    , ct, TaskCreationOptions.LongRunning, TaskScheduler.Default)
+                    .ContinueWith((t) =>{
+                        Logger.WriteToLog(ssIntf, "OnStart", "Updates manager finished", t.Status);
+                    });
+
+                startupTasks.Enqueue(new KeyValuePair<string, Task>("updatesTask", updatesTask));
 
             }
             catch(Exception exc)
@@ -382,13 +394,35 @@ namespace valvivex.servercore
             }
         }
 
+        private void SynchronizeUpdates(object state)
+        {
+            var serverConfig = new ValvivexContainer().Resolve<IValvivexServerConfig2>();
+            using (var updatesManager = new UpdatesManager(serverConfig))
+            {
+                do
+                {
+                    try
+                    {
+                        updatesManager.Stop();
+                        updatesManager.Start(((IAisUpgradeSubscribers)aisUpgradeSubscribers).GetAisList(serverConfig));
+                        updatesManager.SynchronizeUpdates(state);
+                    }
+                    catch (Exception exc)
+                    {
+                        Logger.WriteToLog(ssIntf, "SynchronizeUpdates", exc);
+                    }
+                }
+                while (!ct.WaitHandle.WaitOne(TimeSpan.FromHours(1)));
+            }
+        }
+
         /// <summary>
         /// The root is two levels above the folder holding the executable, and the result always
         /// ends with one backslash.
         /// </summary>
         private static string getValvivexServerRootDir()
         {
-            FileInfo fi = new FileInfo(Process.GetCurrentProcess().MainModule.FileName);
+            FileInfo fi = new FileInfo(typeof(AuthService).Assembly.Location);
             DirectoryInfo dir = fi.Directory;
             DirectoryInfo dirParent = dir.Parent;
             DirectoryInfo rootDirInfo = dirParent.Parent;
@@ -410,7 +444,7 @@ namespace valvivex.servercore
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.ServiceName = "valvivex.servercore.service";
+            this.ServiceName = "valvivex.servercore";
         }
 
         private ServiceHost _serviceHost = null;
