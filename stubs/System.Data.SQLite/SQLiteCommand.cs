@@ -77,6 +77,11 @@ namespace System.Data.SQLite
             return inner.GetString(ordinal);
         }
 
+        public object GetValue(int ordinal)
+        {
+            return inner.GetValue(ordinal);
+        }
+
         public void Dispose()
         {
             inner.Dispose();
