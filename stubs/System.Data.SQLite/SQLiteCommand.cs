@@ -24,6 +24,16 @@ namespace System.Data.SQLite
 
         public SQLiteParameterCollection Parameters { get; private set; }
 
+        public int ExecuteNonQuery()
+        {
+            return inner.ExecuteNonQuery();
+        }
+
+        public DbParameter CreateParameter()
+        {
+            return inner.CreateParameter();
+        }
+
         public object ExecuteScalar()
         {
             return inner.ExecuteScalar();
@@ -47,6 +57,11 @@ namespace System.Data.SQLite
         internal SQLiteParameterCollection(DbCommand command)
         {
             this.command = command;
+        }
+
+        public int Add(DbParameter parameter)
+        {
+            return command.Parameters.Add(parameter);
         }
 
         public void AddWithValue(string parameterName, object value)
