@@ -93,6 +93,8 @@ namespace IsinExample
 
             // eOčkování v2: patient, doses, code list, infectious-disease and SARI reports.
             Show("Ocko v2 patient", s.Ocko.Pacienti.VyhledatDleJmenoPrijmeniRcStr(User, "<data><jmeno>Eva</jmeno><prijmeni>Malá</prijmeni><rodneCislo>855505/1234</rodneCislo><pcz>000</pcz></data>", out o), o);
+            Show("Ocko v2 new foreign patient", s.Ocko.Pacienti.VytvorPacientaCizinceStr(User, "<data><jmeno>Maria</jmeno><prijmeni>Kowalska</prijmeni><zemeObcanstviKod>PL</zemeObcanstviKod><datumNarozeni>1990-02-02</datumNarozeni></data>", out o), o);
+            Show("Ocko v2 id mapping (plain text)", s.Ocko.Pacienti.MapovaniIdStr(User, "<data><id>P1</id><pcz>000</pcz></data>", out o), o);
             Show("Ocko v2 dose 1", s.Ocko.Vakcinace.VytvoritNeboZmenitDavkuStr(User, "<data><cisloPacienta>P1</cisloPacienta><ockovaciLatkaKod>CO01</ockovaciLatkaKod><datumVakcinace>2026-12-02</datumVakcinace><sarze>X1</sarze></data>", out o), o);
             Show("Ocko v2 dose 2", s.Ocko.Vakcinace.VytvoritNeboZmenitDavkuStr(User, "<data><cisloPacienta>P1</cisloPacienta><ockovaciLatkaKod>CO01</ockovaciLatkaKod><datumVakcinace>2026-12-09</datumVakcinace><sarze>X2</sarze></data>", out o), o);
             Show("Ocko v2 dose without vaccine (refused)", s.Ocko.Vakcinace.VytvoritNeboZmenitDavkuStr(User, "<data><cisloPacienta>P1</cisloPacienta></data>", out o), o);

@@ -449,7 +449,6 @@ namespace IsinApi
         {
             var result = Public(record);
             result["statusCode"] = "200";
-            if (registry == "pacienti") return new JObject { ["vysledek"] = "Nalezen", ["vysledekZprava"] = "Pacient uložen.", ["pacient"] = result };
             if (registry == "vakcinace" && (string)record["_druh"] == "davka") return new JObject { ["vysledek"] = "OK", ["vysledekZprava"] = "Dávka uložena.", ["vakcinace"] = result, ["cisloDavky"] = result["cisloDavky"] };
             return result;
         }

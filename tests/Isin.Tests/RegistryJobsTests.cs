@@ -30,7 +30,7 @@ namespace Isin.Tests
             Assert.Equal("P1", Doc(found).SelectSingleNode("//pacient/id")?.InnerText);
 
             Assert.Equal(0, S.VytvorPacientaCizinceStr(User, "<data><jmeno>Anna</jmeno><prijmeni>Schmidt</prijmeni><zemeObcanstviKod>DE</zemeObcanstviKod></data>", out var created));
-            var id = Doc(created).SelectSingleNode("//pacient/id").InnerText;
+            var id = Doc(created).SelectSingleNode("/result/item/id").InnerText;
             Assert.Contains(f.Registry.Records("pacienti"), r => (string)r["id"] == id && (string)r["prijmeni"] == "Schmidt");
         }
 
