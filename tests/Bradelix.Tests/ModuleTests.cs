@@ -1,0 +1,258 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Threading;
+using BradelixExample;
+using EHealthApiServer = EHealthApi.EHealthApiServer;
+using NtpStandIn = EHealthApi.NtpStandIn;
+using Org.BouncyCastle.Asn1.X509;
+using Org.BouncyCastle.Crypto.Operators;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Security;
+using Org.BouncyCastle.X509;
+using valvivex.bradelix;
+using Xunit;
+
+namespace Bradelix.Tests
+{
+    /// <summary>The eHealth API and NTP stand-ins and one library started as the host starts it.</summary>
+    public sealed class Registries : IDisposable
+    {
+        public EHealthApiServer Api { get; }
+        public ComStarter Starter { get; }
+
+        public Registries()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            Api = new EHealthApiServer(port, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "codelists.json"));
+            Api.Start();
+            Starter = Program.Start(new HostServerCore { ServerName = "127.0.0.1", ServerPort = port.ToString() });
+        }
+
+        public void Dispose()
+        {
+            Starter.Dispose();
+            Api.Dispose();
+        }
+    }
+
+    [CollectionDefinition("registries")]
+    public class RegistriesCollection : ICollectionFixture<Registries> { }
+
+    [Collection("registries")]
+    public class ModuleTests
+    {
+        private const string Relay = Program.Relay;
+        private readonly ComStarter s;
+
+        public ModuleTests(Registries registries)
+        {
+            s = registries.Starter;
+        }
+
+        private static string Rid(ComStarter s, string jmeno)
+        {
+            Assert.Equal(0, s.Pacient.ZalozitPacientStr(Relay, $"<data><jmeno>{jmeno}</jmeno><prijmeni>Testovací</prijmeni><datumnarozeni>1990-01-02</datumnarozeni></data>", out var r));
+            return Program.Value(r, "rid");
+        }
+
+        [Fact]
+        public void Patients_CreatedPatientIsFoundByRidAndByName()
+        {
+            string rid = Rid(s, "Karel");
+            Assert.Equal(0, s.Pacient.HledatRIDStr(Relay, $"<data><rid>{rid}</rid></data>", out var r));
+            Assert.Contains("<jmeno>Karel</jmeno>", r);
+            Assert.Equal(0, s.Pacient.HledatJmenoPrijmeniDatumNarozeniStr(Relay, "<data><jmeno>Karel</jmeno><prijmeni>Testovací</prijmeni><datumnarozeni>1990-01-02</datumnarozeni></data>", out r));
+            Assert.Contains($"<rid>{rid}</rid>", r);
+        }
+
+        [Fact]
+        public void MalformedRequest_IsRefusedBeforeSending()
+        {
+            Assert.Equal(600, s.Pacient.HledatRIDStr(Relay, Program.Broken, out var r));
+            Assert.Contains("System.Xml.XmlException", r);
+        }
+
+        [Fact]
+        public void WorkersAndProviders_SearchesAnswerFromTheRegistry()
+        {
+            Assert.Equal(0, s.Pracovnik.HledatJmenoPrijmeniDatumNarozeniStr(Relay, "<data><jmeno>Nikdo</jmeno><prijmeni>Neznámý</prijmeni><datumnarozeni>1950-01-01</datumnarozeni></data>", out var r));
+            Assert.Contains("<celkem>0</celkem>", r);
+            Assert.Equal(0, s.Poskytovatel.NastavitUrlNotifikaceStr(Relay, "<data><ico>87654321</ico><url>http://127.0.0.1/n</url></data>", out r));
+            Assert.Equal(0, s.Poskytovatel.HledatIcoStr(Relay, "<data><ico>87654321</ico></data>", out r));
+            Assert.Contains("<celkem>1</celkem>", r);
+        }
+
+        [Fact]
+        public void CodeLists_ComeFromTheRegistry()
+        {
+            Assert.Equal(0, s.Ciselnik.PohlaviStr(Relay, out var r));
+            Assert.Contains("<kod>M</kod>", r);
+            Assert.Equal(0, s.TERMX.CiselnikStr(Relay, "<data><kod>stat</kod></data>", out r));
+            Assert.Contains("<kod>CZ</kod>", r);
+        }
+
+        [Fact]
+        public void TemporaryStorage_StoredConsignmentIsFetchedById()
+        {
+            Assert.Equal(0, s.Uloziste.ZasilkaUlozitStr(Relay, "<data><typ><kod>ZPRAVA</kod></typ><nazev>Zpráva z vyšetření</nazev></data>", out var r));
+            string id = Program.Value(r, "id");
+            Assert.Equal(0, s.Uloziste.ZasilkaStahnoutStr(Relay, $"<data><idzasilky>{id}</idzasilky></data>", out r));
+            Assert.Contains("Zpráva z vyšetření", r);
+        }
+
+        [Fact]
+        public void DriverAssessments_CreatedAssessmentIsFoundByRid()
+        {
+            string rid = Rid(s, "Řidič");
+            Assert.Equal(0, s.Posudky.Ridic.ZalozitStr(Relay, $"<data><rid>{rid}</rid><druhposudku><kod>RO</kod></druhposudku></data>", out var r));
+            Assert.Equal(0, s.Posudky.Ridic.VyhledatStr(Relay, $"<data><rid>{rid}</rid></data>", out r));
+            Assert.Contains("<celkem>1</celkem>", r);
+        }
+
+        [Fact]
+        public void HealthRecord_BloodGroupIsStoredAndFound()
+        {
+            string rid = Rid(s, "Krev");
+            Assert.Equal(0, s.SZZ.Emergency.KrevniSkupina.ZalozitStr(Relay, $"<data><rid>{rid}</rid><krevniskupina><kod>0-</kod></krevniskupina></data>", out var r));
+            Assert.Equal(0, s.SZZ.Emergency.KrevniSkupina.VyhledatStr(Relay, $"<data><rid>{rid}</rid></data>", out r));
+            Assert.Contains("<kod>0-</kod>", r);
+        }
+
+        [Fact]
+        public void AuthorisationNotificationsAndCertificates_AreAccepted()
+        {
+            Assert.Equal(0, s.Opravneni.OveritStr(Relay, "<data><idsluzbyez>EZ1</idsluzbyez><idtypudokumentace>T1</idtypudokumentace><opravnujiciosobarole>PACIENT</opravnujiciosobarole><opravnujiciosobahodnota>1</opravnujiciosobahodnota><opravnenaosobarole>LEKAR</opravnenaosobarole><opravnenaosobahodnota>2</opravnenaosobahodnota></data>", out var r));
+            Assert.Equal(0, s.Notifikace.OdeslatStr(Relay, "<data><kanal>EMAIL</kanal><sablona>PRIPOMINKA</sablona></data>", out r));
+            Assert.Equal(0, s.EZCA2.Sluzby.PreregistrovatStr(Relay, "<data><iczid>99999999</iczid><nazevsluzby>Ordinace</nazevsluzby></data>", out r));
+            Assert.Contains("<iczId>99999999</iczId>", r);
+        }
+
+        [Fact]
+        public void EReferrals_UnknownReferralGivesTheRegistrysError()
+        {
+            Assert.Equal(0, s.Zadanka.VyhledatStr(Relay, "<data><rid>1234567890</rid></data>", out var r));
+            Assert.Equal(404, s.Zadanka.StornovatStr(Relay, "<data><id>11111111-2222-3333-4444-555555555555</id><verzezaznamu>1</verzezaznamu></data>", out r));
+            Assert.Contains("ZAZNAM_NENALEZEN", r);
+        }
+
+        [Fact]
+        public void AsyncCall_IsPickedUpByItsUuid()
+        {
+            string rid = Rid(s, "Asynchronní");
+            string uuid = s.Pacient.Async.HledatRIDStr(Relay, $"<data><rid>{rid}</rid></data>");
+            string picked = null;
+            for (int i = 0; i < 100 && !s.PickupMessageStr(uuid, out picked); i++) Thread.Sleep(100);
+            Assert.Contains("service=\"KRP_HLEDAT_RID\"", picked);
+            Assert.Contains(rid, picked);
+        }
+
+        [Fact]
+        public void EveryServiceEntryHasExactlyOneExecutor()
+        {
+            var assembly = typeof(ComStarter).Assembly;
+            var executor = assembly.GetType("valvivex.bradelix.Interfaces.IServiceExecutor");
+            var services = assembly.GetType("valvivex.bradelix.Modules.ServicesEnum");
+            var all = assembly.GetTypes().Where(t => t.GetInterfaces().Contains(executor) && !t.IsAbstract && !t.ContainsGenericParameters)
+                .Select(Activator.CreateInstance).ToList();
+            var isMain = executor.GetMethod("IsMain");
+            var wrong = Enum.GetValues(services).Cast<object>()
+                .Where(v => all.Count(e => (bool)isMain.Invoke(e, new[] { v })) != 1)
+                .ToList();
+            Assert.Equal(new[] { "KRP_ZTOTOZNIHROMADNE_ZADOST" }, wrong.Select(v => v.ToString()));
+        }
+    }
+
+    [Collection("registries")]
+    public class ConnectionTests
+    {
+        private readonly Registries registries;
+
+        public ConnectionTests(Registries registries)
+        {
+            this.registries = registries;
+        }
+
+        [Fact]
+        public void ClockCheck_RefusesAClockOutOfRange()
+        {
+            Assert.False(ClockProbe.Check(3600, out var r));
+            Assert.Contains("DateTimeSynchroni", r);
+            Assert.True(ClockProbe.Check(0, out r));
+        }
+
+        [Fact]
+        public void DirectConnection_TokenIsIssuedForASignedAssertionAndKept()
+        {
+            var helper = typeof(ComStarter).Assembly.GetType("valvivex.bradelix.Common.JWT.JwtTokenHelper").GetMethod("GetJWTToken");
+            var config = (ContractConfigServer)new ContractConfig(Program.Custom).ConfigServer;
+            config.ServerContract = new valvivex.bradelix.ServerClient.Direct.KRP_CustomContract { JwtAuthServer = $"http://127.0.0.1:{registries.Api.Port}/connect/token" };
+            var error = Assert.Throws<TargetInvocationException>(() => helper.Invoke(null, new object[] { null, config, 300 }));
+            Assert.IsType<InvalidOperationException>(error.InnerException);
+
+            X509Certificate2 certificate = SelfSigned();
+            string token = (string)helper.Invoke(null, new object[] { certificate, config, 300 });
+            Assert.False(string.IsNullOrEmpty(token));
+            Assert.Equal(token, (string)helper.Invoke(null, new object[] { certificate, config, 300 }));
+        }
+
+        private static X509Certificate2 SelfSigned()
+        {
+            var keys = DotNetUtilities.GetRsaKeyPair(new RSACryptoServiceProvider(2048));
+            var generator = new X509V3CertificateGenerator();
+            generator.SetSerialNumber(BigInteger.One);
+            generator.SetIssuerDN(new X509Name("CN=Ordinace"));
+            generator.SetSubjectDN(new X509Name("CN=Ordinace"));
+            generator.SetNotBefore(DateTime.UtcNow.AddDays(-1));
+            generator.SetNotAfter(DateTime.UtcNow.AddDays(1));
+            generator.SetPublicKey(keys.Public);
+            var certificate = generator.Generate(new Asn1SignatureFactory("SHA256WITHRSA", keys.Private));
+            var store = new Org.BouncyCastle.Pkcs.Pkcs12StoreBuilder().Build();
+            store.SetKeyEntry("ordinace", new Org.BouncyCastle.Pkcs.AsymmetricKeyEntry(keys.Private), new[] { new Org.BouncyCastle.Pkcs.X509CertificateEntry(certificate) });
+            using (var pfx = new MemoryStream())
+            {
+                store.Save(pfx, "heslo".ToCharArray(), new SecureRandom());
+                return new X509Certificate2(pfx.ToArray(), "heslo", X509KeyStorageFlags.Exportable);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The clock check in an application domain of its own: it runs once per process and reads
+    /// the NTP server from the configuration file of the tests.
+    /// </summary>
+    public class ClockProbe : MarshalByRefObject
+    {
+        public const int NtpPort = 12492; // App.config points the clock check here
+
+        public static bool Check(double offsetSeconds, out string response)
+        {
+            var setup = new AppDomainSetup
+            {
+                ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
+                ConfigurationFile = typeof(ClockProbe).Assembly.Location + ".config",
+            };
+            // The domain is left to the end of the run: unloading it would abort the library's
+            // background threads.
+            AppDomain domain = AppDomain.CreateDomain("clock" + offsetSeconds, null, setup);
+            using (new NtpStandIn(NtpPort, offsetSeconds))
+            {
+                var probe = (ClockProbe)domain.CreateInstanceAndUnwrap(typeof(ClockProbe).Assembly.FullName, typeof(ClockProbe).FullName);
+                return probe.Run(out response);
+            }
+        }
+
+        public bool Run(out string response)
+        {
+            return new ComStarter().CheckDateTimeStr(Program.Custom, out response);
+        }
+    }
+}
