@@ -20,7 +20,17 @@ namespace valvivex.serverupdatelib
             InstallLogs,
             ReportFileLogs,
             clientDir,
-            RootDir
+            RootDir,
+            /// <summary>Downloaded packages (the same folder as DocumentRoot).</summary>
+            Update,
+            /// <summary>Update lists of the licences, in its "available" subfolder (as ConfigRoot).</summary>
+            Download,
+            /// <summary>Same as Download.</summary>
+            updates,
+            /// <summary>Install folder of the server, holding its deploy.xml (as RootDir).</summary>
+            LOCALCGMSERVERINFO,
+            /// <summary>Client packages of the server modules (as clientDir).</summary>
+            CgmserverUsersideApplication
         };
 
         /// <summary>
@@ -58,27 +68,33 @@ namespace valvivex.serverupdatelib
                  
                 switch (dirType)
                 {
+                    // Folder names joined one by one, so the path also holds where "\" is no separator (Mono).
                     case DirType.ConfigRoot:
+                    case DirType.Download:
+                    case DirType.updates:
                         // All other folders are under data under the install directory;
                         // ReportFileLogs lies inside InstallLogs.
-                        result = Path.Combine(installpath, @"data\updates");
+                        result = Path.Combine(installpath, "data", "updates");
                         break;
 
                     case DirType.DocumentRoot:
-                        result = Path.Combine(installpath, @"data\web\package");
+                    case DirType.Update:
+                        result = Path.Combine(installpath, "data", "web", "package");
                         break;
 
                     case DirType.InstallLogs:
-                        result = Path.Combine(installpath, @"data\web\logs");
+                        result = Path.Combine(installpath, "data", "web", "logs");
                         break;
                     case DirType.ReportFileLogs:
-                        result = Path.Combine(installpath, @"data\web\logs\reports");
+                        result = Path.Combine(installpath, "data", "web", "logs", "reports");
                         break;
 
                     case DirType.clientDir:
-                        result = Path.Combine(installpath, @"data\web\package\client");
+                    case DirType.CgmserverUsersideApplication:
+                        result = Path.Combine(installpath, "data", "web", "package", "client");
                         break;
                     case DirType.RootDir:
+                    case DirType.LOCALCGMSERVERINFO:
                         result = installpath;
                         break;
 
