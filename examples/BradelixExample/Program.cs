@@ -1,5 +1,6 @@
 // Example of the host's part for 012 bradelix. Start the eHealth API stand-in first
-// (mono stubs/EHealthApi/bin/Debug/EHealthApi.exe), then: mono BradelixExample.exe [host] [port].
+// (mono stubs/EHealthApi/bin/Debug/EHealthApi.exe), then: mono BradelixExample.exe [host] [port] [http|https]
+// (through the vendor-server stand-in: 127.0.0.1 12343 https).
 // The host hands the library its initialise document and its server core service (pointing at
 // the vendor server, or straight at the stand-in, which takes the relayed "/bradelix/..." paths),
 // then calls each module's jobs; App.config points the clock check at the NTP stand-in.
@@ -22,7 +23,7 @@ namespace BradelixExample
 
         public static int Main(string[] args)
         {
-            var core = new HostServerCore { ServerName = args.Length > 0 ? args[0] : "127.0.0.1", ServerPort = args.Length > 1 ? args[1] : "12391" };
+            var core = new HostServerCore { ServerName = args.Length > 0 ? args[0] : "127.0.0.1", ServerPort = args.Length > 1 ? args[1] : "12391", ServerSchema = args.Length > 2 ? args[2] : "http" };
             using (var s = Start(core))
             {
                 Console.WriteLine("== GetVersion: " + ComStarterCore.GetVersion());
