@@ -81,7 +81,11 @@ namespace BradelixExample
                 // Certificate authority (EZCA2)
                 Call("EZCA2.Sluzby.Seznam", s.EZCA2.Sluzby.SeznamStr(Relay, "<data><externiid>12345678</externiid><typseznamu>PLATNE</typseznamu></data>", out r), r);
                 Call("EZCA2.Sluzby.Preregistrovat", s.EZCA2.Sluzby.PreregistrovatStr(Relay, "<data><iczid>12345678</iczid><seriovecislo>0A1B2C</seriovecislo><nazevsluzby>Ordinace</nazevsluzby></data>", out r), r);
-                Call("EZCA2.Sluzby.Seznam (chybné XML)", s.EZCA2.Sluzby.SeznamStr(Relay, Broken, out r), r);
+                // Issuing a certificate: request, state polling, detail and download, under the
+                // library's wait dialog (a display is needed: xvfb-run under Linux).
+                Console.WriteLine("== EZCA2.Sluzby.VystavitCertifikat: " + s.EZCA2.Sluzby.VystavitCertifikatStr(Relay, "<data><nazevsluzby>Ordinace Novák</nazevsluzby><heslo>Heslo123</heslo></data>", out r));
+                Console.WriteLine(r);
+                                Call("EZCA2.Sluzby.Seznam (chybné XML)", s.EZCA2.Sluzby.SeznamStr(Relay, Broken, out r), r);
 
                 // Asynchronous call and its pickup
                 string uuid = s.Pacient.Async.HledatRIDStr(Relay, $"<data><rid>{rid}</rid></data>");

@@ -151,7 +151,7 @@ namespace EHealthApi
 
             string method = request.HttpMethod;
             if (action != null && SearchActions.Any(a => action.StartsWith(a)) || method == "GET")
-                return Search(list, id, data, query, out answer);
+                return Search(list, id, action, data, query, out answer);
             if (method == "POST" && (action == null || CreateActions.Any(a => action.StartsWith(a))))
             {
                 var record = (JObject)data.DeepClone();
@@ -160,6 +160,7 @@ namespace EHealthApi
                 record["stav"] = "AKTIVNI";
                 record["datumVytvoreni"] = DateTime.Now.ToString("s");
                 if (key.EndsWith("pacient") && record["rid"] == null) record["rid"] = (_nextRid++).ToString();
+                if (key.Contains("ezca2") && action == "vystavit") CertificateAuthority.Issue(record, (string)data["heslo"] ?? "");
                 list.Add(record);
                 answer = record;
                 return 201;
@@ -205,7 +206,7 @@ namespace EHealthApi
             return new JObject { ["items"] = token };
         }
 
-        private int Search(List<JObject> list, string id, JObject data, System.Collections.Specialized.NameValueCollection query, out JToken answer)
+        private int Search(List<JObject> list, string id, string action, JObject data, System.Collections.Specialized.NameValueCollection query, out JToken answer)
         {
             if (id != null)
             {
@@ -226,7 +227,8 @@ namespace EHealthApi
                 var leaves = Leaves(r).ToLookup(l => l.Key, l => l.Value);
                 return criteria.All(c => leaves[c.Key].Any(v => Same(v, c.Value)));
             }).ToList();
-            answer = new JObject { ["celkem"] = hits.Count, ["vysledky"] = new JArray(hits) };
+            // The state of one certificate request is answered as the request itself.
+            answer = action == "stav" && hits.Count == 1 ? hits[0] : new JObject { ["celkem"] = hits.Count, ["vysledky"] = new JArray(hits) };
             return 200;
         }
 

@@ -137,6 +137,16 @@ namespace Bradelix.Tests
         }
 
         [Fact]
+        public void CertificateWorkflow_IssuedCertificateIsDownloadedUnderItsPassword()
+        {
+            Assert.True(s.EZCA2.Sluzby.VystavitCertifikatStr(Relay, "<data><nazevsluzby>Ordinace Test</nazevsluzby><heslo>Tajne1</heslo></data>", out var r));
+            string file = Program.Value(r, "souborCesta").Replace('\\', '/');
+            var certificate = new X509Certificate2(File.ReadAllBytes(file), "Tajne1");
+            Assert.Equal(Program.Value(r, "hash"), certificate.Thumbprint.ToLowerInvariant());
+            Assert.True(certificate.HasPrivateKey);
+        }
+
+        [Fact]
         public void EReferrals_UnknownReferralGivesTheRegistrysError()
         {
             Assert.Equal(0, s.Zadanka.VyhledatStr(Relay, "<data><rid>1234567890</rid></data>", out var r));
