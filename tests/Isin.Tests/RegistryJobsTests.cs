@@ -30,7 +30,7 @@ namespace Isin.Tests
             Assert.Equal("P1", Doc(found).SelectSingleNode("//pacient/id")?.InnerText);
 
             Assert.Equal(0, S.VytvorPacientaCizinceStr(User, "<data><jmeno>Anna</jmeno><prijmeni>Schmidt</prijmeni><zemeObcanstviKod>DE</zemeObcanstviKod></data>", out var created));
-            var id = Doc(created).SelectSingleNode("//pacient/id").InnerText;
+            var id = Doc(created).SelectSingleNode("/result/item/id").InnerText;
             Assert.Contains(f.Registry.Records("pacienti"), r => (string)r["id"] == id && (string)r["prijmeni"] == "Schmidt");
         }
 
@@ -126,6 +126,26 @@ namespace Isin.Tests
             Assert.Equal(0, S.ISCL.LecbaInfoStr(User, "<data><pacient><pacientrid>3001</pacientrid></pacient></data>", out var info));
             Assert.NotNull(Doc(info).SelectSingleNode("//item[diagnoza='C50']"));
             Assert.Null(Doc(info).SelectSingleNode("//item[pacient/pacientRid!='3001']"));
+        }
+
+        const string UserThroughVendor = "<user><serverid>3</serverid><pcz>000</pcz><timeout>20</timeout></user>";
+
+        [Fact]
+        public void NrpzsFreeBedsOfAWardAreReportedThroughTheVendorServer()
+        {
+            const string report = "<data><ico>12345678</ico><pcz>000</pcz><pcdp>7</pcdp><datumHlaseni>2026-12-13T08:00:00</datumHlaseni><kodOborPece>101</kodOborPece><kodFormaPece>A</kodFormaPece><pocetVolnychLuzek>{0}</pocetVolnychLuzek><celkovyPocetLuzek>20</celkovyPocetLuzek></data>";
+            Assert.Equal(0, S.NRPZS.ObsazenostLuzek.VolnaLuzkaStr(UserThroughVendor, string.Format(report, 4), out _));
+            Assert.Equal(0, S.NRPZS.ObsazenostLuzek.VolnaLuzkaStr(UserThroughVendor, string.Format(report, 3), out _));
+            // The newer report of the ward replaces the older one.
+            Assert.Equal("3", (string)Assert.Single(f.Registry.Records("luzka"), r => (string)r["pcdp"] == "7")["pocetVolnychLuzek"]);
+        }
+
+        [Fact]
+        public void KsrzisRequestIsStoredThroughTheVendorServer()
+        {
+            Assert.Equal(0, S.Ksrzis.CudZadankaStr(UserThroughVendor, "<data><pacientRid>4001</pacientRid><duvod>Kontrola</duvod></data>", out var output));
+            Assert.StartsWith("Z", Doc(output).SelectSingleNode("//cisloZadanky")?.InnerText);
+            Assert.Contains(f.Registry.Records("ksrzis"), r => (string)r["pacientRid"] == "4001");
         }
 
         [Fact]
