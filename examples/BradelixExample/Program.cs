@@ -1,5 +1,6 @@
 // Example of the host's part for 012 bradelix. Start the eHealth API stand-in first
-// (mono stubs/EHealthApi/bin/Debug/EHealthApi.exe), then: mono BradelixExample.exe [host] [port].
+// (mono stubs/EHealthApi/bin/Debug/EHealthApi.exe), then: mono BradelixExample.exe [host] [port] [http|https]
+// (through the vendor-server stand-in: 127.0.0.1 12343 https).
 // The host hands the library its initialise document and its server core service (pointing at
 // the vendor server, or straight at the stand-in, which takes the relayed "/bradelix/..." paths),
 // then calls each module's jobs; App.config points the clock check at the NTP stand-in.
@@ -22,7 +23,7 @@ namespace BradelixExample
 
         public static int Main(string[] args)
         {
-            var core = new HostServerCore { ServerName = args.Length > 0 ? args[0] : "127.0.0.1", ServerPort = args.Length > 1 ? args[1] : "12391" };
+            var core = new HostServerCore { ServerName = args.Length > 0 ? args[0] : "127.0.0.1", ServerPort = args.Length > 1 ? args[1] : "12391", ServerSchema = args.Length > 2 ? args[2] : "http" };
             using (var s = Start(core))
             {
                 Console.WriteLine("== GetVersion: " + ComStarterCore.GetVersion());
@@ -80,7 +81,11 @@ namespace BradelixExample
                 // Certificate authority (EZCA2)
                 Call("EZCA2.Sluzby.Seznam", s.EZCA2.Sluzby.SeznamStr(Relay, "<data><externiid>12345678</externiid><typseznamu>PLATNE</typseznamu></data>", out r), r);
                 Call("EZCA2.Sluzby.Preregistrovat", s.EZCA2.Sluzby.PreregistrovatStr(Relay, "<data><iczid>12345678</iczid><seriovecislo>0A1B2C</seriovecislo><nazevsluzby>Ordinace</nazevsluzby></data>", out r), r);
-                Call("EZCA2.Sluzby.Seznam (chybné XML)", s.EZCA2.Sluzby.SeznamStr(Relay, Broken, out r), r);
+                // Issuing a certificate: request, state polling, detail and download, under the
+                // library's wait dialog (a display is needed: xvfb-run under Linux).
+                Console.WriteLine("== EZCA2.Sluzby.VystavitCertifikat: " + s.EZCA2.Sluzby.VystavitCertifikatStr(Relay, "<data><nazevsluzby>Ordinace Novák</nazevsluzby><heslo>Heslo123</heslo></data>", out r));
+                Console.WriteLine(r);
+                                Call("EZCA2.Sluzby.Seznam (chybné XML)", s.EZCA2.Sluzby.SeznamStr(Relay, Broken, out r), r);
 
                 // Asynchronous call and its pickup
                 string uuid = s.Pacient.Async.HledatRIDStr(Relay, $"<data><rid>{rid}</rid></data>");
