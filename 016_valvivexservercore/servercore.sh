@@ -15,7 +15,10 @@ BIN="$ROOT/bin/servercore"
 
 case "$cmd" in
 start)
-    mkdir -p "$BIN" "$ROOT/logs" "$ROOT/data"
+    # The folders an installation has and the jobs read: core and clickbox data (backups),
+    # downloaded packages, client packages and install logs (updates).
+    mkdir -p "$BIN" "$ROOT/logs" "$ROOT/temp" "$ROOT/data/core" "$ROOT/data/clickbox/config" \
+        "$ROOT/data/updates/available" "$ROOT/data/web/package/client" "$ROOT/data/web/logs/reports"
     cp -r "$HERE/bin/Debug/." "$BIN/"
     config="$BIN/valvivex.servercore.exe.config"
     sed -i -e "s|key=\"ValvivexServerRootDir\" value=\"[^\"]*\"|key=\"ValvivexServerRootDir\" value=\"$ROOT\"|" \
