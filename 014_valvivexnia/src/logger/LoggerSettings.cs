@@ -252,7 +252,7 @@ namespace valvivex.nia.logger
             {
                 Trace.WriteLine("LoggerSettings.Watch.Exception: " + ex.Message);
             }
-            this.FullLog(LoggerConfigHelper.ReadString("LoggerFull", "0") == "1");
+            this.FullLog(ConfigHelper.LoadString("LoggerFull", "0") == "1");
         }
 
 
