@@ -32,6 +32,8 @@ namespace IsinExample
             Console.SetOut(TextWriter.Null);
             using (IsinApi.Program.Start(IsinApi.Registry.FromFile(AppDomain.CurrentDomain.BaseDirectory + "registry.json"), url.Port))
             {
+                // No desktop here: the library's errors come back to the caller instead of a message box.
+                valvivex.isin.logger.Logger.ShowErrorRequested = false;
                 var starter = new ComStarter();
                 starter.Init(InitializeDoc(ConfigurationManager.AppSettings["vendorServer"] ?? "127.0.0.1:12343"));
                 starter.Login("12");
@@ -84,12 +86,15 @@ namespace IsinExample
             Show("COVID test request 1", s.Isin.CovidTesty.ZapsatZadankuStr(User, "<data><testovanyJmeno>Jan</testovanyJmeno><testovanyPrijmeni>Novák</testovanyPrijmeni><testovanyCisloPojistence>8001011234</testovanyCisloPojistence><typyTestu>PCR</typyTestu><ordinaceIcp>11111111</ordinaceIcp></data>", out o), o);
             Show("COVID test request 2", s.Isin.CovidTesty.ZapsatZadankuStr(User, "<data><testovanyJmeno>Eva</testovanyJmeno><testovanyPrijmeni>Malá</testovanyPrijmeni><testovanyCisloPojistence>8555051234</testovanyCisloPojistence><typyTestu>AG</typyTestu><ordinaceIcp>11111111</ordinaceIcp></data>", out o), o);
             Show("COVID test request check", s.Isin.CovidTesty.OveritZadankuStr(User, $"<data><cisloZadanky>{Value(o, "//cisloZadanky")}</cisloZadanky></data>", out o), o);
+            Show("COVID test request with an unknown date (refused)", s.Isin.CovidTesty.ZapsatZadankuStr(User, "<data><testovanyJmeno>Jan</testovanyJmeno><datum>zítra</datum></data>", out o), o);
             Show("Medicine request 1", s.Isin.LekoveZadanky.VytvorZadankuStr(User, "<data><pacientId>P1</pacientId><lekKod>0250916</lekKod><pocetBaleni>1</pocetBaleni></data>", out o), o);
             Show("Medicine request 2", s.Isin.LekoveZadanky.VytvorZadankuStr(User, "<data><pacientId>P1</pacientId><lekKod>0049860</lekKod><pocetBaleni>2</pocetBaleni></data>", out o), o);
             Show("Medicine requests of P1", s.Isin.LekoveZadanky.NactiZadankyPacientaStr(User, "<data><pacientId>P1</pacientId></data>", out o), o);
 
             // eOčkování v2: patient, doses, code list, infectious-disease and SARI reports.
             Show("Ocko v2 patient", s.Ocko.Pacienti.VyhledatDleJmenoPrijmeniRcStr(User, "<data><jmeno>Eva</jmeno><prijmeni>Malá</prijmeni><rodneCislo>855505/1234</rodneCislo><pcz>000</pcz></data>", out o), o);
+            Show("Ocko v2 new foreign patient", s.Ocko.Pacienti.VytvorPacientaCizinceStr(User, "<data><jmeno>Maria</jmeno><prijmeni>Kowalska</prijmeni><zemeObcanstviKod>PL</zemeObcanstviKod><datumNarozeni>1990-02-02</datumNarozeni></data>", out o), o);
+            Show("Ocko v2 id mapping (plain text)", s.Ocko.Pacienti.MapovaniIdStr(User, "<data><id>P1</id><pcz>000</pcz></data>", out o), o);
             Show("Ocko v2 dose 1", s.Ocko.Vakcinace.VytvoritNeboZmenitDavkuStr(User, "<data><cisloPacienta>P1</cisloPacienta><ockovaciLatkaKod>CO01</ockovaciLatkaKod><datumVakcinace>2026-12-02</datumVakcinace><sarze>X1</sarze></data>", out o), o);
             Show("Ocko v2 dose 2", s.Ocko.Vakcinace.VytvoritNeboZmenitDavkuStr(User, "<data><cisloPacienta>P1</cisloPacienta><ockovaciLatkaKod>CO01</ockovaciLatkaKod><datumVakcinace>2026-12-09</datumVakcinace><sarze>X2</sarze></data>", out o), o);
             Show("Ocko v2 dose without vaccine (refused)", s.Ocko.Vakcinace.VytvoritNeboZmenitDavkuStr(User, "<data><cisloPacienta>P1</cisloPacienta></data>", out o), o);
@@ -99,6 +104,7 @@ namespace IsinExample
             Show("Infectious disease report 2", s.Ocko.HlaseniInfO.VytvoritHlaseniStr(User, "<data><rid>P2</rid><datumnarozeni>1985-05-05</datumnarozeni><diagnozakod>B01.9</diagnozakod><icp>11111111</icp><pcz>000</pcz></data>", out o), o);
             Show("SARI report 1", s.Ocko.HlaseniSARI.VytvoritVstupniHlaseniStr(User, "<data><pacientrid>P1</pacientrid><datumnarozeni>1980-01-01</datumnarozeni><datumhlaseni>2026-12-10</datumhlaseni><koddiagnozy>J11.1</koddiagnozy><poskytovatel><pcz>000</pcz><icp>11111111</icp></poskytovatel></data>", out o), o);
             Show("SARI report 2", s.Ocko.HlaseniSARI.VytvoritVstupniHlaseniStr(User, "<data><pacientrid>P2</pacientrid><datumnarozeni>1985-05-05</datumnarozeni><datumhlaseni>2026-12-11</datumhlaseni><koddiagnozy>J06.9</koddiagnozy><poskytovatel><pcz>000</pcz><icp>11111111</icp></poskytovatel></data>", out o), o);
+            Show("SARI report that does not read (refused)", s.Ocko.HlaseniSARI.VytvoritVstupniHlaseniStr(User, "<hlaseni><pacientrid>P1</pacientrid></hlaseni>", out o), o);
             Show("SARI current list", s.Ocko.HlaseniSARI.AktualniVypisStr(User, "<data><poskytovatelpcz>000</poskytovatelpcz><datumhlaseniod>2026-12-01</datumhlaseniod></data>", out o), o);
 
             // ARI examinations, ISCL treatments.
@@ -122,11 +128,21 @@ namespace IsinExample
             Show("KSRZIS request (via vendor server)", s.Ksrzis.CudZadankaStr(UserThroughVendor, "<data><pacientRid>1001</pacientRid><duvod>Vyšetření</duvod></data>", out o), o);
             Show("KSRZIS second request (via vendor server)", s.Ksrzis.CudZadankaStr(UserThroughVendor, "<data><pacientRid>1002</pacientRid><duvod>Kontrola</duvod></data>", out o), o);
 
+            // SÚKL certificate choice from the local store "IsinCertificates" (the certificate UI of VALVIVEX.Tools.UI);
+            // with a thumbprint the named certificate is taken without a dialog.
+            Guarded("SÚKL certificate choice", () =>
+            {
+                var chosen = new HostStream();
+                s.SelectSuklCertificateFromLocalStore(0, null, chosen, "Certifikát pro SÚKL", ConfigurationManager.AppSettings["suklThumbprint"]);
+                return (0, chosen.ToString());
+            });
+
             // Reservatic bookings (obsolete in the library, still called): the Api-Token comes from the user XML.
             var bookingUser = User.Replace("</user>", "<apikey>token-of-the-practice</apikey></user>");
             Show("Reservatic services", s.Reservatic.VratServicesStr(bookingUser, out o), o);
             Show("Reservatic reservations", s.Reservatic.VratRezervaceStr(bookingUser, "<data><service>1</service><dateFrom>2026-12-14</dateFrom><dateTo>2026-12-15</dateTo></data>", out o), o);
             Show("Reservatic without the Api-Token (refused)", s.Reservatic.VratServicesStr(User, out o), o);
+            Show("ARI examination without the data root (refused)", s.ARI.ZalozVysetreniStr(User, "<vysetreni><pacientRID>1004</pacientRID></vysetreni>", out o), o);
             Show("ISCL treatments of 1001", s.ISCL.LecbaInfoStr(User, "<data><pacient><pacientrid>1001</pacientrid></pacient></data>", out o), o);
         }
 

@@ -38,6 +38,24 @@ namespace Isin.Tests
         }
 
         [Fact]
+        public void SariReportThatDoesNotReadIsNotSent()
+        {
+            var before = f.Registry.Records("sari").Count;
+            Assert.NotEqual(0, S.Ocko.HlaseniSARI.VytvoritVstupniHlaseniStr(User, "<hlaseni><pacientrid>P1</pacientrid></hlaseni>", out var output));
+            Assert.Contains("was not expected", Doc(output).SelectSingleNode("/result/vysledek")?.InnerText);
+            Assert.Equal(before, f.Registry.Records("sari").Count);
+        }
+
+        [Fact]
+        public void StreamFormWritesTheAnswerIntoTheHostStream()
+        {
+            var output = new IsinExample.HostStream();
+            Assert.Equal(0, S.VyhledatDleJmenoPrijmeniRcXml(new IsinExample.HostStream(User),
+                new IsinExample.HostStream("<data><jmeno>Eva</jmeno><prijmeni>Malá</prijmeni><rodneCislo>8555051234</rodneCislo></data>"), output));
+            Assert.Equal("P2", Doc(output.ToString()).SelectSingleNode("//pacient/id")?.InnerText);
+        }
+
+        [Fact]
         public void UnknownPatientIsAnsweredAsNotFoundNotAsAnError()
         {
             // The registry's 404 is turned into a PacientNebylNalezen result with code 0.
