@@ -65,10 +65,11 @@ namespace NiaSignIn
             var token = new byte[32];
             using (var random = RandomNumberGenerator.Create())
                 random.GetBytes(token);
-            var now = DateTime.Now;
+            // The times in RFC 1123 (UTC), as the token reader expects a calendar date.
+            var now = DateTime.UtcNow;
             var back = query["navrat"] + (query["navrat"].Contains("?") ? "&" : "?") + string.Format("token={0}&platOd={1}&platDo={2}&stahovaniOd={3}",
-                Uri.EscapeDataString(Convert.ToBase64String(token)), Uri.EscapeDataString(now.ToString("o")),
-                Uri.EscapeDataString(now.AddHours(1).ToString("o")), Uri.EscapeDataString(now.ToString("o")));
+                Uri.EscapeDataString(Convert.ToBase64String(token)), Uri.EscapeDataString(now.ToString("r")),
+                Uri.EscapeDataString(now.AddHours(1).ToString("r")), Uri.EscapeDataString(now.ToString("r")));
             Console.WriteLine("sign-in of {0} (login {1}) confirmed", query["osoba"], query["uuid"]);
             response.Redirect(back);
             response.Close();

@@ -45,7 +45,7 @@ namespace VendorServer.Routes
                 else if (rest == "logout")
                     Logout(context);
                 else if (rest == "status")
-                    Http.ReplyJson(context, 200, new JObject { ["status"] = "OK", ["cas"] = DateTime.Now.ToString("o") });
+                    Http.ReplyJson(context, 200, new JObject { ["status"] = "OK", ["cas"] = DateTime.UtcNow.ToString("r") });
                 else
                     return false;
             }
@@ -142,7 +142,7 @@ namespace VendorServer.Routes
                 Error(context, 401, "TOKEN", "Neplatné UUID volání nebo token ještě nebyl vydán, token expiroval.");
                 return;
             }
-            login.Token["platDo"] = DateTime.Now.AddHours(1).ToString("o");
+            login.Token["platDo"] = DateTime.UtcNow.AddHours(1).ToString("r");
             Http.ReplyJson(context, 200, login.Token);
         }
 
