@@ -5,6 +5,9 @@
 // the vendor server, or straight at the stand-in, which takes the relayed "/bradelix/..." paths),
 // then calls each module's jobs; App.config points the clock check at the NTP stand-in.
 using System;
+using System.Linq;
+using System.Security.Cryptography.X509Certificates;
+using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Xml;
@@ -85,6 +88,19 @@ namespace BradelixExample
                 // library's wait dialog (a display is needed: xvfb-run under Linux).
                 Console.WriteLine("== EZCA2.Sluzby.VystavitCertifikat: " + s.EZCA2.Sluzby.VystavitCertifikatStr(Relay, "<data><nazevsluzby>Ordinace Novák</nazevsluzby><heslo>Heslo123</heslo></data>", out r));
                 Console.WriteLine(r);
+                                // Certificate picker: the practice puts the issued certificate into its personal
+                // store; the library's picker lists it and this example presses OK for the user.
+                string pfx = Value(r, "souborCesta")?.Replace('\\', '/');
+                if (pfx != null && System.IO.File.Exists(pfx))
+                    using (var store = new X509Store(StoreName.My, StoreLocation.CurrentUser))
+                    {
+                        store.Open(OpenFlags.ReadWrite);
+                        store.Add(new X509Certificate2(pfx, "Heslo123", X509KeyStorageFlags.PersistKeySet | X509KeyStorageFlags.Exportable));
+                    }
+                using (new System.Threading.Timer(_ => PressOk(), null, 1500, 500))
+                    s.Certificate.SelectCertificateFromLocalStoregeStr(0, null, out r);
+                Console.WriteLine("== Certificate.SelectCertificateFromLocalStorage");
+                Console.WriteLine(r);
                                 Call("EZCA2.Sluzby.Seznam (chybné XML)", s.EZCA2.Sluzby.SeznamStr(Relay, Broken, out r), r);
 
                 // Asynchronous call and its pickup
@@ -119,6 +135,18 @@ namespace BradelixExample
         {
             Console.WriteLine($"== {job}: {code}");
             Console.WriteLine(response);
+        }
+
+        // What the user does in the picker: the first certificate, OK.
+        private static void PressOk()
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                form.BeginInvoke(new Action(() =>
+                {
+                    var list = form.Controls.OfType<ListView>().FirstOrDefault();
+                    if (list != null && list.Items.Count > 0) list.Items[0].Selected = true;
+                    (form.AcceptButton as Button)?.PerformClick();
+                }));
         }
 
         // First value of an element in an XML answer.
