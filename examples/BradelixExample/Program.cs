@@ -90,7 +90,7 @@ namespace BradelixExample
                 Console.WriteLine(r);
                                 // Certificate picker: the practice puts the issued certificate into its personal
                 // store; the library's picker lists it and this example presses OK for the user.
-                string pfx = Value(r, "souborCesta")?.Replace('\\', '/');
+                string pfx = Value(r, "souborCesta");
                 if (pfx != null && System.IO.File.Exists(pfx))
                     using (var store = new X509Store(StoreName.My, StoreLocation.CurrentUser))
                     {
