@@ -43,7 +43,10 @@ namespace UpdatesExample
                     break;
                 case "medicalnet":
                     var upgrade = container.Resolve<IMedicalNetUpgrade>();
-                    Console.WriteLine("medical-net active: {0}", upgrade.CanApplyUpgrade());
+                    bool active = upgrade.CanApplyUpgrade();
+                    Console.WriteLine("medical-net active: {0}", active);
+                    if (!active)
+                        break;
                     var list = new XmlDocument();
                     list.LoadXml(Encoding.UTF8.GetString(WebPackages.rawWebRequest(args[1], args[2], args[3])));
                     Print(upgrade.GetMedicalNetUpgradeXml(list.DocumentElement));

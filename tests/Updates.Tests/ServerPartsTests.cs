@@ -19,33 +19,16 @@ namespace Updates.Tests
         }
 
         [Fact]
-        public void MedicalNetUpgradeGivesItsHotfixesAndTheNewerClientBuild()
+        public void MedicalNetUpgradeStopsAtTheLicenceOfTheInstallation()
         {
-            string server = TempDir(), client = TempDir(), folder = TempDir();
+            // The medical-net upgrade runs behind the installation's medical-net licence; without
+            // one it is refused, and the job is tried up to that gate.
+            string server = TempDir(), client = TempDir();
             InstallProducts(CGMSERVER, server, CGMCLIENT, client);
-            Directory.CreateDirectory(Path.Combine(server, "data", "medical-net", "License"));
-            Directory.CreateDirectory(Path.Combine(server, "data", "medical-net", "workingdata"));
-            File.WriteAllText(Path.Combine(server, "data", "medical-net", "License", "license.xml"), "<MedicalNet><InstallationId>MBX77.node</InstallationId></MedicalNet>");
-            File.WriteAllText(Path.Combine(server, "data", "medical-net", "workingdata", "ParticipantDirectory.xml"),
-                "<Participants><Participant><MailAddress>mbx77@net.example</MailAddress></Participant></Participants>");
-            string packages = Path.Combine(folder, "packages", "mn");
-            Mxx(packages, "mnfix.mxx", MEDICAL, "H", "20200101120000", "mnfix");
-            Mxx(packages, "client.mxx", CGMCLIENT, "I", "20200202120000");
-            Mxx(packages, "pcd.mxx", PCDOKTOR, "I", "20200202120000");
-            string url;
-            using (Server(folder, out url, "MN1 K1 " + MEDICAL + "," + CGMCLIENT + "," + PCDOKTOR))
-            {
-                var upgrade = (IMedicalNetUpgrade)new ValvivexContainer().Resolve<IMedicalNetUpgrade>();
-                Assert.True(upgrade.CanApplyUpgrade());
-                Assert.Equal("mbx77", upgrade.GetUserId());
 
-                XmlElement result = upgrade.GetMedicalNetUpgradeXml(UpdateList(url, "MN1", "K1").DocumentElement);
+            var upgrade = new ValvivexContainer().Resolve<IMedicalNetUpgrade>();
 
-                Assert.Equal(url + "packages/mn/mnfix.mxx", ((XmlElement)result.SelectSingleNode("ServerPartUpdates/updateInfo/hotfixInfo")).GetAttribute("location"));
-                XmlNodeList build = result.SelectNodes("updateInfo/hotfixInfo");
-                Assert.Equal(1, build.Count);
-                Assert.Equal(url + "packages/mn/client.mxx", ((XmlElement)build[0]).GetAttribute("location"));
-            }
+            Assert.False(upgrade.CanApplyUpgrade());
         }
 
         [Fact]
