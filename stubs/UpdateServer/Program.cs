@@ -1,3 +1,4 @@
+// Stand-in for the vendor's public update server: the program that starts it (see Server.cs).
 using System;
 
 namespace UpdateServer

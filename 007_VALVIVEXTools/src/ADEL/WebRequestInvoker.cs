@@ -265,8 +265,7 @@ namespace VALVIVEX.Tools.ADEL
 
                     if (stream != null)
                         using (MemoryStream rd = new MemoryStream()) {
-                            // Rewinding assumes a seekable response stream; a non-seekable stream
-                            // throws here, inside the catch block.
+                            // Only a seekable response stream is rewound.
                             if (stream.CanSeek)
                                 stream.Position = 0;
                             stream.CopyTo(rd);

@@ -295,8 +295,8 @@ namespace VALVIVEX.Tools.cgmserver {
         public CgmserverCertificateRepository(Int32 hwnd, ICertificateRepositoryFactoryCore core) {
             this.hwnd = hwnd;
             this.core = core;
-            // Every request from this repository uses GET and has no cancellation source.
-            // The repository sends its input as a JSON body, which a GET cannot carry.
+            // Every request from this repository uses POST (its input is a JSON body, which a GET
+            // cannot carry) and has no cancellation source.
             this.cgmserverInvoker = new CgmserverInvoker(hwnd, core, HttpMethod.POST, null);
         }
 
