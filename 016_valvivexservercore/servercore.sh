@@ -25,6 +25,7 @@ start)
         -e "s|key=\"PostgresPort\" value=\"[^\"]*\"|key=\"PostgresPort\" value=\"${PG_PORT:-12379}\"|" \
         -e "s|key=\"PostgresBinDir\" value=\"[^\"]*\"|key=\"PostgresBinDir\" value=\"${PG_BIN:-/usr/lib/postgresql/15/bin}\"|" \
         -e "s|key=\"RestarterDisabled\" value=\"[^\"]*\"|key=\"RestarterDisabled\" value=\"1\"|" "$config"
+    bash "$HERE/../stubs/PgChkpass/install.sh"
     bash "$HERE/../scripts/postgres.sh" start "$ROOT/data/pgsql"
     cd "$BIN"
     MONO_IOMAP=all mono-service -l:"$ROOT/servercore.lock" -d:"$BIN" valvivex.servercore.exe

@@ -69,6 +69,50 @@ namespace ServerCore.Tests
         }
 
         [Fact]
+        public void AisInitModule_applies_the_module_change_file_and_maps_its_address()
+        {
+            var auth = host.Auth();
+            XmlElement manifest;
+            var dbid = auth.AisSubscribe("AMICUS", "http://127.0.0.1:1/module-" + Guid.NewGuid().ToString("N"), "CERT", out manifest);
+            // The module's change file as a release ships it: an SQLite file with its schema version
+            // and the commands up to it.
+            var moduleDir = Path.Combine(host.Root, "bin", "ordering-2");
+            Directory.CreateDirectory(moduleDir);
+            try
+            {
+                using (var file = new System.Data.SQLite.SQLiteConnection("Data Source=" + Path.Combine(moduleDir, "ordering.pg")))
+                {
+                    file.Open();
+                    foreach (var sql in new[] {
+                        "CREATE TABLE manifest (property TEXT, value TEXT)", "INSERT INTO manifest VALUES ('version', '2')",
+                        "CREATE TABLE commands (version INTEGER, command TEXT)",
+                        "INSERT INTO commands VALUES (1, 'CREATE TABLE ordering.orders (id integer)')",
+                        "INSERT INTO commands VALUES (2, 'ALTER TABLE ordering.orders ADD note text')" })
+                    {
+                        using (var cmd = file.CreateCommand())
+                        {
+                            cmd.CommandText = sql;
+                            cmd.ExecuteScalar();
+                        }
+                    }
+                }
+
+                auth.AisInitModule(dbid, "ordering", 2, out manifest);
+                Assert.NotNull(manifest);
+                Sql("ais" + dbid.ToString("N"), "INSERT INTO ordering.orders (id, note) VALUES (1, 'x')");
+                Assert.True(File.Exists(Path.Combine(host.Root, "data", "core", dbid.ToString("N").ToUpperInvariant() + ".ORDERING.location")));
+                // A module without a folder in bin is refused.
+                Assert.Throws<FaultException<ExceptionDetail>>(() => auth.AisInitModule(dbid, "missing", 1, out manifest));
+            }
+            finally
+            {
+                System.Data.SQLite.SQLiteConnection.ClearAllPools();
+                Directory.Delete(moduleDir, true);
+                DropDatabase(dbid);
+            }
+        }
+
+        [Fact]
         public void LdapLogin_checks_the_service_login_and_LdapLookup_finds_it()
         {
             var auth = host.Auth();

@@ -44,6 +44,7 @@ namespace ServerCore.Tests
             }
             foreach (var dir in new[] { "bin", "logs", "temp", Path.Combine("data", "core"), Path.Combine("data", "clickbox", "config") })
                 Directory.CreateDirectory(Path.Combine(Root, dir));
+            Assert.Equal(0, Run(Path.Combine(repoDir, "stubs", "PgChkpass", "install.sh"), ""));
             Assert.Equal(0, Postgres("start"));
 
             // The service logs into "logs" two folders above its assembly, which an installation has.
@@ -101,10 +102,15 @@ namespace ServerCore.Tests
             }
         }
 
-        /// <summary>The project's own script starts or stops the cluster on the set port.</summary>
+        /// <summary>The project's own scripts: the cluster on the set port, the chkpass stand-in.</summary>
         private int Postgres(string command)
         {
-            var start = new ProcessStartInfo("bash", string.Format("\"{0}\" {1} \"{2}\"", Path.Combine(repoDir, "scripts", "postgres.sh"), command, pgData)) { UseShellExecute = false };
+            return Run(Path.Combine(repoDir, "scripts", "postgres.sh"), string.Format("{0} \"{1}\"", command, pgData));
+        }
+
+        private int Run(string script, string args)
+        {
+            var start = new ProcessStartInfo("bash", string.Format("\"{0}\" {1}", script, args)) { UseShellExecute = false };
             start.EnvironmentVariables["PG_PORT"] = Port.ToString();
             using (var p = Process.Start(start))
             {
