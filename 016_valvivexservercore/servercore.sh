@@ -29,7 +29,7 @@ start)
     bash "$HERE/../scripts/postgres.sh" start "$ROOT/data/pgsql"
     cd "$BIN"
     MONO_IOMAP=all mono-service -l:"$ROOT/servercore.lock" -d:"$BIN" valvivex.servercore.exe
-    for i in $(seq 20); do [ -s "$ROOT/servercore.lock" ] && break; sleep 0.5; done
+    for i in $(seq 60); do [ -s "$ROOT/servercore.lock" ] && break; sleep 0.5; done
     echo "server core on 127.0.0.1:12385 (pid $(cat "$ROOT/servercore.lock" 2>/dev/null)), root $ROOT"
     ;;
 stop)
