@@ -25,10 +25,11 @@ start)
         -e "s|key=\"PostgresPort\" value=\"[^\"]*\"|key=\"PostgresPort\" value=\"${PG_PORT:-12379}\"|" \
         -e "s|key=\"PostgresBinDir\" value=\"[^\"]*\"|key=\"PostgresBinDir\" value=\"${PG_BIN:-/usr/lib/postgresql/15/bin}\"|" \
         -e "s|key=\"RestarterDisabled\" value=\"[^\"]*\"|key=\"RestarterDisabled\" value=\"1\"|" "$config"
+    bash "$HERE/../stubs/PgChkpass/install.sh"
     bash "$HERE/../scripts/postgres.sh" start "$ROOT/data/pgsql"
     cd "$BIN"
     MONO_IOMAP=all mono-service -l:"$ROOT/servercore.lock" -d:"$BIN" valvivex.servercore.exe
-    for i in $(seq 20); do [ -s "$ROOT/servercore.lock" ] && break; sleep 0.5; done
+    for i in $(seq 60); do [ -s "$ROOT/servercore.lock" ] && break; sleep 0.5; done
     echo "server core on 127.0.0.1:12385 (pid $(cat "$ROOT/servercore.lock" 2>/dev/null)), root $ROOT"
     ;;
 stop)
