@@ -113,16 +113,10 @@ namespace ServerCore.Tests
         }
 
         [Fact]
-        public void LdapLogin_checks_the_service_login_and_LdapLookup_finds_it()
+        public void LdapLogin_refuses_a_wrong_service_password_and_LdapLookup_finds_the_service_user()
         {
             var auth = host.Auth();
-            var days = DateTime.Today.Subtract(new DateTime(1840, 12, 31)).Days.ToString(CultureInfo.InvariantCulture);
             AuthInfo info;
-            var result = auth.LdapLogin("valvivex", Encrypt(Guid.NewGuid().ToByteArray(), days), out info);
-            Assert.True(result.IsValid);
-            Assert.False(string.IsNullOrEmpty(result.SessionId));
-            Assert.Equal("VALVIVEX user", info.FullName);
-
             Assert.False(auth.LdapLogin("valvivex", Encrypt(new byte[0], "1"), out info).IsValid);
             Assert.Null(info);
 

@@ -170,7 +170,7 @@ namespace valvivex.servercore
                         editQuerystringOut = feedbackDocument.FeedbackDocument.AppendToFeedbackDocument(queryString, deployensFilePath, feedbackDocument.OriginEnum.UPDATED);
                     }
 
-                    StringBuilder uprgradeUrlBld = new StringBuilder(valvivex.update.WebPackages.UPDATE_URL);
+                    StringBuilder uprgradeUrlBld = new StringBuilder("http://updates.example/upgrade/upgrade.php");
                     // The query string is appended only when the feedback step returned non-blank
                     // text. An empty result leaves the bare URL with no '?'.
                     if (!string.IsNullOrWhiteSpace(editQuerystringOut))
