@@ -34,9 +34,9 @@ namespace Altetro.Tests
 
             Assert.True(ArchiverRun.Run(ArchiverRun.Config(pg, archive, BasicFunctionType.Restore, BackupType.Full), out progress), progress);
             Assert.Equal("Novak", pg.Sql("ais" + ArchiverRun.Ais1.ToString("N"), "SELECT jmeno FROM pacient"));
-            Assert.Equal(0L, pg.Sql("postgres", "SELECT count(*) FROM pg_database WHERE datname = 'ais33333333333333333333333333333333'"));
+            Assert.Equal(0L, pg.Sql("postgres", "SELECT count(*) FROM pg_database WHERE datname = @p0", "ais33333333333333333333333333333333"));
             Assert.Contains("<aisUrl>http://127.0.0.1:1/g2/2</aisUrl>", (string)pg.Sql("postgres",
-                "SELECT shobj_description(oid, 'pg_database') FROM pg_database WHERE datname = 'ais" + ArchiverRun.Ais2.ToString("N") + "'"));
+                "SELECT shobj_description(oid, 'pg_database') FROM pg_database WHERE datname = @p0", "ais" + ArchiverRun.Ais2.ToString("N")));
         }
 
         [Fact]

@@ -66,7 +66,7 @@ namespace Altetro.Tests
             var clone = (string)pg.Sql("postgres", "SELECT datname FROM pg_database WHERE shobj_description(oid, 'pg_database') LIKE '%/g2/klon<%'");
             Assert.NotEqual(ais1, clone);
             Assert.Equal("Novak", pg.Sql(clone, "SELECT jmeno FROM pacient"));
-            Assert.Contains("/g2/1<", (string)pg.Sql("postgres", "SELECT shobj_description(oid, 'pg_database') FROM pg_database WHERE datname = '" + ais1 + "'"));
+            Assert.Contains("/g2/1<", (string)pg.Sql("postgres", "SELECT shobj_description(oid, 'pg_database') FROM pg_database WHERE datname = @p0", ais1));
         }
 
         [Fact]

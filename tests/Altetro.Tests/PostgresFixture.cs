@@ -46,13 +46,18 @@ namespace Altetro.Tests
             return string.Format("Server=127.0.0.1;Port={0};Database={1};User ID=valvivex;Password={2};Pooling=False", Port, database, GetPostgresSuperUserPassword());
         }
 
-        public object Sql(string database, string sql)
+        /// <summary>Runs sql with the values as parameters @p0, @p1, ….</summary>
+        public object Sql(string database, string sql, params object[] values)
         {
             using (var conn = new NpgsqlConnection(ConnectionString(database)))
             {
                 conn.Open();
                 using (var cmd = new NpgsqlCommand(sql, conn))
+                {
+                    for (int i = 0; i < values.Length; i++)
+                        cmd.Parameters.AddWithValue("p" + i, values[i]);
                     return cmd.ExecuteScalar();
+                }
             }
         }
 
@@ -62,8 +67,10 @@ namespace Altetro.Tests
         public void CreateAis(string dbName, string aisUrl, string name)
         {
             Sql("postgres", "CREATE DATABASE " + dbName);
-            Sql("postgres", string.Format("COMMENT ON DATABASE {0} IS '<aisDb><aisType>MEDICUS</aisType><aisUrl>{1}</aisUrl><certificate/></aisDb>'", dbName, aisUrl));
-            Sql(dbName, string.Format("CREATE TABLE pacient(id int primary key, jmeno text); INSERT INTO pacient VALUES (1, '{0}')", name));
+            Sql("postgres", (string)Sql("postgres", "SELECT format('COMMENT ON DATABASE %I IS %L', @p0, @p1)", dbName,
+                "<aisDb><aisType>MEDICUS</aisType><aisUrl>" + aisUrl + "</aisUrl><certificate/></aisDb>"));
+            Sql(dbName, "CREATE TABLE pacient(id int primary key, jmeno text)");
+            Sql(dbName, "INSERT INTO pacient VALUES (1, @p0)", name);
         }
 
         public void Dispose()

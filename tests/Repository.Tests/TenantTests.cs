@@ -66,7 +66,8 @@ namespace Repository.Tests
                 var name = "ais" + Guid.NewGuid().ToString("N");
                 Sql("CREATE DATABASE " + name);
                 databases.Add(name);
-                Sql(string.Format("COMMENT ON DATABASE {0} IS '<aisDb><aisType>{1}</aisType><aisUrl>{2}</aisUrl></aisDb>'", name, aisType, aisUrl));
+                Sql((string)Sql("SELECT format('COMMENT ON DATABASE %I IS %L', @p0, @p1)", name,
+                    "<aisDb><aisType>" + aisType + "</aisType><aisUrl>" + aisUrl + "</aisUrl></aisDb>"));
             }
 
             public void Dispose()
@@ -80,13 +81,18 @@ namespace Repository.Tests
                 }
             }
 
-            private void Sql(string sql)
+            /// <summary>Runs sql with the values as parameters @p0, @p1, …; gives the first value it returns.</summary>
+            private object Sql(string sql, params object[] values)
             {
                 using (var conn = new NpgsqlConnection(connectionString))
                 {
                     conn.Open();
                     using (var cmd = new NpgsqlCommand(sql, conn))
-                        cmd.ExecuteNonQuery();
+                    {
+                        for (int i = 0; i < values.Length; i++)
+                            cmd.Parameters.AddWithValue("p" + i, values[i]);
+                        return cmd.ExecuteScalar();
+                    }
                 }
             }
 
