@@ -12,6 +12,7 @@ using System.Net;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Web;
 using Newtonsoft.Json;
@@ -148,6 +149,8 @@ namespace EHealthApi
             id = id ?? query["Id"] ?? query["id"] ?? (string)data["id"];
             string key = string.Join("/", collection);
             if (!_records.TryGetValue(key, out var list)) _records[key] = list = new List<JObject>();
+            if (action == "ztotoznihromadne" || action == "ztotoznenihromadne")
+                return BulkIdentification(key, list, action, request.ContentType, body, data, out answer);
 
             string method = request.HttpMethod;
             if (action != null && SearchActions.Any(a => action.StartsWith(a)) || method == "GET")
@@ -193,6 +196,69 @@ namespace EHealthApi
                 found["stav"] = (action ?? method).ToUpperInvariant();
             found["verze"] = (int)found["verze"] + 1;
             answer = found;
+            return 200;
+        }
+
+        // Bulk identification: a multipart form with the request's fields and one file of patients
+        // (a header line of field names, then one patient a line, ';'-separated). Each line is
+        // identified against the patients held; the request is kept with its results, which the
+        // results route answers by "idZadosti".
+        private int BulkIdentification(string key, List<JObject> patients, string action, string contentType, string body, JObject data, out JToken answer)
+        {
+            if (!_records.TryGetValue(key + "/ztotoznihromadne", out var requests)) _records[key + "/ztotoznihromadne"] = requests = new List<JObject>();
+            if (action == "ztotoznenihromadne")
+            {
+                answer = requests.FirstOrDefault(r => (string)r["id"] == (string)data["idZadosti"]) ?? (JToken)Error("ZAZNAM_NENALEZEN", $"Žádost '{data["idZadosti"]}' neexistuje.");
+                return answer["id"] == null ? 404 : 200;
+            }
+            string boundary = (contentType ?? "").Split(';').Select(p => p.Trim()).FirstOrDefault(p => p.StartsWith("boundary="))?.Substring(9).Trim('"');
+            if (string.IsNullOrEmpty(boundary) || !contentType.StartsWith("multipart/form-data"))
+            {
+                answer = Error("CHYBNY_FORMAT", "Žádost musí být multipart/form-data s hranicí částí (boundary).");
+                return 400;
+            }
+            var fields = new JObject();
+            string file = null;
+            foreach (string part in body.Split(new[] { "--" + boundary }, StringSplitOptions.None))
+            {
+                int split = part.IndexOf("\r\n\r\n", StringComparison.Ordinal);
+                if (split < 0) continue;
+                string headers = part.Substring(0, split), value = part.Substring(split + 4);
+                if (value.EndsWith("\r\n")) value = value.Substring(0, value.Length - 2);
+                if (headers.Contains("filename=")) file = value;
+                else fields[Regex.Match(headers, "name=\"([^\"]*)\"").Groups[1].Value] = value;
+            }
+            var lines = (file ?? "").Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
+            if (lines.Length < 2)
+            {
+                answer = Error("CHYBI_SOUBOR", "Žádost neobsahuje soubor s pacienty.");
+                return 400;
+            }
+            string[] names = lines[0].Split(';').Select(n => n.Trim().ToLowerInvariant()).ToArray();
+            var results = new JArray();
+            for (int i = 1; i < lines.Length; i++)
+            {
+                string[] values = lines[i].Split(';');
+                var criteria = names.Select((n, c) => new KeyValuePair<string, string>(n, c < values.Length ? values[c].Trim() : "")).Where(c => c.Value != "").ToList();
+                var hits = patients.Where(r => criteria.All(c => Leaves(r).Any(l => l.Key == c.Key && Same(l.Value, c.Value)))).ToList();
+                results.Add(new JObject
+                {
+                    ["radek"] = i,
+                    ["stav"] = hits.Count == 1 ? "ZTOTOZNEN" : hits.Count == 0 ? "NEZTOTOZNEN" : "NEJEDNOZNACNY",
+                    ["rid"] = hits.Count == 1 ? hits[0]["rid"] : null,
+                });
+            }
+            var zadost = new JObject
+            {
+                ["id"] = (string)fields["ZadostInfo.ZadostId"] ?? Guid.NewGuid().ToString(),
+                ["stav"] = "ZPRACOVANO",
+                ["zadost"] = fields,
+                ["celkem"] = results.Count,
+                ["ztotozneno"] = results.Count(r => (string)r["stav"] == "ZTOTOZNEN"),
+                ["vysledky"] = results,
+            };
+            requests.Add(zadost);
+            answer = zadost;
             return 200;
         }
 

@@ -177,7 +177,7 @@ namespace Bradelix.Tests
             var wrong = Enum.GetValues(services).Cast<object>()
                 .Where(v => all.Count(e => (bool)isMain.Invoke(e, new[] { v })) != 1)
                 .ToList();
-            Assert.Equal(new[] { "KRP_ZTOTOZNIHROMADNE_ZADOST" }, wrong.Select(v => v.ToString()));
+            Assert.Empty(wrong);
         }
     }
 

@@ -1,4 +1,3 @@
-using valvivex.bradelix.interfaces;
 using valvivex.bradelix.KRP;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -6,9 +5,9 @@ using System.Runtime.InteropServices;
 namespace valvivex.bradelix.CommonData
 {
     [ComVisible(false)]
-    internal class ZtotozneniMultiPartWriter : IMultiPartClient<DTO_Ztotozneni_Zadost>, IMultiPartWriter<DTO_Ztotozneni_Zadost>
+    internal class ZtotozneniMultiPartWriter : Common.IMultiPartClient<DTO_KRP_Ztotozneni_Zadost>, Common.IMultiPartWriter<DTO_KRP_Ztotozneni_Zadost>
     {
-        public Dictionary<string, string> GetAdditionalContent(ServiceData<DTO_Ztotozneni_Zadost> source)
+        public Dictionary<string, string> GetAdditionalContent(ServiceData<DTO_KRP_Ztotozneni_Zadost> source)
         {
             // Form field names must match the server's "ZadostData.X" binding names.
             return new Dictionary<string, string>
@@ -19,7 +18,7 @@ namespace valvivex.bradelix.CommonData
                        };
         }
 
-        public Dictionary<string, string> GetAdditionalFiles(ServiceData<DTO_Ztotozneni_Zadost> source)
+        public Dictionary<string, string> GetAdditionalFiles(ServiceData<DTO_KRP_Ztotozneni_Zadost> source)
         {
             // The path serves as both the form key and the file path, so only one file can be
             // attached.
@@ -29,14 +28,14 @@ namespace valvivex.bradelix.CommonData
                        };
         }
 
-        public bool IsMine(ServiceData<DTO_Ztotozneni_Zadost> source)
+        public bool IsMine(ServiceData<DTO_KRP_Ztotozneni_Zadost> source)
         {
             // Chosen only for the concrete Service_ZtotozneniHromadne; other ServiceData of the
             // same T are ignored.
             return source as Service_ZtotozneniHromadne != null;
         }
 
-        public IMultiPartWriter<DTO_Ztotozneni_Zadost> GetMultiPartWriter()
+        public Common.IMultiPartWriter<DTO_KRP_Ztotozneni_Zadost> GetMultiPartWriter()
         {
             return this;
         }

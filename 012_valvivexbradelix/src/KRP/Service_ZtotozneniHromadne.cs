@@ -40,8 +40,11 @@ namespace valvivex.bradelix.KRP {
         protected override IServerCoreService GetServerCoreService (IServiceContract contract) {
             // The base instance is created first, and then its ContentType is replaced. The
             // request is written by MultiPartFormWriter, so the header must be
-            // "multipart/form-data". ContractResolver has no initializer here, so it stays null.
+            // "multipart/form-data" with the writer's boundary. ContractResolver has no
+            // initializer here, so it stays null.
             IServerCoreService scs = base.GetServerCoreService (contract);
+            if (RequestSerializer is Common.MultiPartFormWriter<DTO_KRP_Ztotozneni_Zadost> writer)
+                ContentType = writer.ContentType;
             // If this assignment is dropped, the server keeps whatever content type the base set,
             // which would not match the multipart body.
             scs.ContentType = ContentType;
