@@ -26,7 +26,7 @@ namespace Updates.Tests
                             text = reader.ReadToEnd();
                 }
                 // A failed run keeps its log window open (Application.Run); a good one ends.
-                exitCode = process.WaitForExit(3000) ? process.ExitCode : (int?)null;
+                exitCode = process.WaitForExit(1500) ? process.ExitCode : (int?)null;
                 if (exitCode == null) process.Kill();
                 return text;
             }
@@ -40,6 +40,17 @@ namespace Updates.Tests
 
             Assert.Contains("CHYBA: Špatné parametry na příkazové řádce", log);
             Assert.Contains("conftool.exe setshare shareName", log);
+            Assert.Null(exitCode);
+        }
+
+        [Fact]
+        public void UacFixWithoutTheProgramIsAnApplicationError()
+        {
+            int? exitCode;
+            string log = Run("uacfix", out exitCode);
+
+            Assert.Contains("CHYBA: Aplikace PC DOKTOR neni nainstalovana", log);
+            Assert.DoesNotContain("Špatné parametry", log);
             Assert.Null(exitCode);
         }
 

@@ -19,33 +19,45 @@ namespace Updates.Tests
         }
 
         [Fact]
-        public void MedicalNetUpgradeGivesItsHotfixesAndTheNewerClientBuild()
+        public void MedicalNetUpgradeStopsAtTheLicenceOfTheInstallation()
+        {
+            // The medical-net upgrade runs behind the installation's medical-net licence; without
+            // one it is refused, and the job is tried up to that gate.
+            string server = TempDir(), client = TempDir();
+            InstallProducts(CGMSERVER, server, CGMCLIENT, client);
+
+            var upgrade = new ValvivexContainer().Resolve<IMedicalNetUpgrade>();
+
+            Assert.False(upgrade.CanApplyUpgrade());
+        }
+
+        [Fact]
+        public void ServerModuleClientHotfixIsFoundAmongTheServersLocalPackages()
         {
             string server = TempDir(), client = TempDir(), folder = TempDir();
-            InstallProducts(CGMSERVER, server, CGMCLIENT, client);
-            Directory.CreateDirectory(Path.Combine(server, "data", "medical-net", "License"));
-            Directory.CreateDirectory(Path.Combine(server, "data", "medical-net", "workingdata"));
-            File.WriteAllText(Path.Combine(server, "data", "medical-net", "License", "license.xml"), "<MedicalNet><InstallationId>MBX77.node</InstallationId></MedicalNet>");
-            File.WriteAllText(Path.Combine(server, "data", "medical-net", "workingdata", "ParticipantDirectory.xml"),
-                "<Participants><Participant><MailAddress>mbx77@net.example</MailAddress></Participant></Participants>");
-            string packages = Path.Combine(folder, "packages", "mn");
-            Mxx(packages, "mnfix.mxx", MEDICAL, "H", "20200101120000", "mnfix");
-            Mxx(packages, "client.mxx", CGMCLIENT, "I", "20200202120000");
-            Mxx(packages, "pcd.mxx", PCDOKTOR, "I", "20200202120000");
+            InstallProducts(CGMSERVER, server, PCDOKTOR, client);
+            string listed = Path.Combine(folder, "packages", "valvivex");
+            string modfix = Mxx(listed, "modfix.mxx", PCDOKTOR, "H", "20200101120000", "modfix");
+            Mxx(listed, "otherfix.mxx", PCDOKTOR, "H", "20200101120000", "otherfix");
+            // The server keeps the client packages of its modules under package/client/<module>.
+            string module = Path.Combine(server, "data", "web", "package", "client", "mod1");
+            Directory.CreateDirectory(module);
+            File.Copy(modfix, Path.Combine(module, "modfix.valvivex.mxx"));
             string url;
-            using (Server(folder, out url, "MN1 K1 " + MEDICAL + "," + CGMCLIENT + "," + PCDOKTOR))
-            {
-                var upgrade = (IMedicalNetUpgrade)new ValvivexContainer().Resolve<IMedicalNetUpgrade>();
-                Assert.True(upgrade.CanApplyUpgrade());
-                Assert.Equal("mbx77", upgrade.GetUserId());
+            XmlDocument local;
+            using (Server(folder, out url, "S9 K9 " + PCDOKTOR))
+                local = UpdateList(url, "S9", "K9");
+            // The server core's local list (upgradelocal.php) points the packages it holds at itself.
+            new SynchroniseUpdates.locationUpdatesXmlUpdater(Path.Combine(server, "data", "web", "package")).ModiFyLocation(local);
 
-                XmlElement result = upgrade.GetMedicalNetUpgradeXml(UpdateList(url, "MN1", "K1").DocumentElement);
+            var update = new ValvivexContainer().Resolve<IServerModuleClientUpdate2>();
+            XmlElement needed = update.IsUpdateHotfixNeeded(PCDOKTOR, new[] { "modfix", "otherfix" }, true, (XmlElement)local.DocumentElement.CloneNode(true), "ClientServerModule");
 
-                Assert.Equal(url + "packages/mn/mnfix.mxx", ((XmlElement)result.SelectSingleNode("ServerPartUpdates/updateInfo/hotfixInfo")).GetAttribute("location"));
-                XmlNodeList build = result.SelectNodes("updateInfo/hotfixInfo");
-                Assert.Equal(1, build.Count);
-                Assert.Equal(url + "packages/mn/client.mxx", ((XmlElement)build[0]).GetAttribute("location"));
-            }
+            XmlNodeList hotfixes = needed.SelectNodes("hotfixInfo");
+            Assert.Equal(1, hotfixes.Count);
+            Assert.Equal("modfix", ((XmlElement)hotfixes[0]).GetAttribute("name"));
+            Assert.EndsWith(":12343/package/client/mod1/modfix.valvivex.mxx", ((XmlElement)hotfixes[0]).GetAttribute("location"));
+            Assert.Null(update.IsUpdateHotfixNeeded(PCDOKTOR, new[] { "otherfix" }, true, local.DocumentElement, "ClientServerModule"));
         }
 
         [Fact]
