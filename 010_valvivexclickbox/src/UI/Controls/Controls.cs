@@ -658,7 +658,7 @@ namespace valvivex.clickbox.UI.Controls
             }
             else
             {
-                tsc = new iTextSharp.text.pdf.TsaClientBouncyCastle(tsaURL, tsaLogin, tsaPwd);
+                tsc = new TsaClientWithSubjectSerialNumber(tsaURL, tsaLogin, tsaPwd, tsaSubjectSerialNumber);
             }
         }
 
