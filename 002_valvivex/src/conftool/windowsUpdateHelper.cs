@@ -121,7 +121,19 @@ namespace conftool	{
 
 			string url = string.Format("https://{0}:12343/upgrade/upgradelocal.php", serverName);
 
-			var webPackages = new valvivex.update.WebPackages(productCode, url, "", "");
+			// The server answers the list of the licence that the credentials name: the serial and
+			// key of the client's core service, as for the server's name.
+			string serial = "", licence = "";
+			try	{
+				ICoreService coreService = new valvivex.lib.ValvivexContainer().Resolve<ICoreService>();
+				serial = coreService.Serial ?? "";
+				licence = coreService.Licence ?? "";
+			}
+			catch (Exception ex)	{
+				Trace.WriteLine(ex.ToString());
+			}
+
+			var webPackages = new valvivex.update.WebPackages(productCode, url, serial, licence);
 			return webPackages.GetWebPackagesInfos();	
 		}
 
