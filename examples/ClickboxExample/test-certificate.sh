@@ -18,9 +18,17 @@ openssl x509 -req -in "$work/user.csr" -CA "$work/ca.pem" -CAkey "$work/ca.key" 
   -extfile "$work/ext" -out "$work/user.pem" 2>/dev/null
 openssl pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -in "$work/user.pem" -inkey "$work/user.key" -certfile "$work/ca.pem" -passout pass:test \
   -out "$out/test-signing.pfx"
-trust="${XDG_CONFIG_HOME:-$HOME/.config}/.mono/new-certs/Trust"
+mono="${XDG_CONFIG_HOME:-$HOME/.config}/.mono"
+trust="$mono/new-certs/Trust"
+# An earlier run's test CA and certificate go first: Mono finds a CA by its name alone.
+for f in "$mono"/certs/My/*.cer "$mono"/certs/Trust/*.cer "$trust"/*.0; do
+  [ -f "$f" ] || continue
+  form=DER; case "$f" in *.0) form=PEM;; esac
+  if openssl x509 -inform $form -in "$f" -noout -subject -issuer 2>/dev/null | grep -q "Clickbox example NCA SubCA"; then rm -f "$f"; fi
+done
 mkdir -p "$trust"
 cp "$work/ca.pem" "$trust/$(openssl x509 -in "$work/ca.pem" -noout -subject_hash).0"
-certmgr -add -c Trust "$work/ca.pem" >/dev/null
+openssl x509 -in "$work/ca.pem" -outform DER -out "$work/ca.cer"
+certmgr -add -c Trust "$work/ca.cer" >/dev/null
 certmgr -add -c -p test My "$out/test-signing.pfx" >/dev/null
 echo "$out/test-signing.pfx in the personal store"

@@ -456,7 +456,7 @@ namespace VendorServer
             if (!Jobs.TryGetValue(uid, out Job job))
                 return Error(context, 404, "Úloha " + uid + " není známa.");
             if (job.Polls++ == 0)
-                return Json(context, 200, new JObject { ["status"] = job.RunningStatus == 200 ? 201 : job.RunningStatus == 401 ? 402 : 301 });
+                return Json(context, 200, new JObject { ["status"] = job.RunningStatus == 200 ? 201 : job.RunningStatus == 401 ? 402 : job.RunningStatus == 100 ? 101 : 301 });
             Jobs.Remove(uid);
             return Json(context, 201, job.Result);
         }

@@ -453,6 +453,13 @@ namespace valvivex.clickbox.UI.Controls
                 {
                     throw new ApplicationException("Načtení bližších informací o privátním klíči se nezdařilo.");
                 }
+                // A key held under no CSP name (a runtime without Windows providers, e.g. Mono) is
+                // taken as the certificate carries it and signs in code, as a PKCS#12 key does.
+                if (string.IsNullOrEmpty(csp.CspKeyContainerInfo.ProviderName))
+                {
+                    akp = Org.BouncyCastle.Security.DotNetUtilities.GetRsaKeyPair(csp).Private;
+                    return;
+                }
                 CspParameters cspparams = new CspParameters();
                 cspparams.ProviderName = csp.CspKeyContainerInfo.ProviderName;
                 cspparams.ProviderType = csp.CspKeyContainerInfo.ProviderType;
