@@ -15,24 +15,30 @@ namespace Isin.Tests
 
         public CertificateChoiceTests(IsinFixture fixture) => f = fixture;
 
-        /// <summary>A self-signed certificate with its key, issued as by the ÚZIS authority (EZCA), which the ISIN filter lists.</summary>
-        static X509Certificate2 UzisCertificate()
+        /// <summary>
+        /// A self-signed certificate issued as by the ÚZIS authority (EZCA), which the ISIN filter lists, put with
+        /// its private key into the personal store (this run's, see IsinFixture) as certmgr imports a PFX.
+        /// </summary>
+        static X509Certificate2 UzisCertificateInPersonalStore()
         {
             var dir = Path.Combine(Path.GetTempPath(), "isin-cert-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             try
             {
-                void openssl(string args)
+                void run(string program, string args)
                 {
-                    using (var p = Process.Start(new ProcessStartInfo("openssl", args) { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardError = true }))
+                    using (var p = Process.Start(new ProcessStartInfo(program, args) { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
                     {
+                        p.StandardOutput.ReadToEnd();
                         p.StandardError.ReadToEnd();
                         p.WaitForExit();
+                        Assert.True(p.ExitCode == 0, program + " " + args);
                     }
                 }
-                openssl("req -x509 -newkey rsa:2048 -nodes -days 2 -subj \"/CN=MUDr. Test EZCA\" -keyout key.pem -out cert.pem");
-                openssl("pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -inkey key.pem -in cert.pem -out cert.pfx -passout pass:");
-                return new X509Certificate2(File.ReadAllBytes(Path.Combine(dir, "cert.pfx")), "", X509KeyStorageFlags.PersistKeySet | X509KeyStorageFlags.Exportable);
+                run("openssl", "req -x509 -newkey rsa:2048 -nodes -days 2 -subj \"/CN=MUDr. Isin Tests EZCA\" -keyout key.pem -out cert.pem");
+                run("openssl", "pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -inkey key.pem -in cert.pem -out cert.pfx -passout pass:");
+                run("certmgr", "-add -c -p \"\" My cert.pfx");
+                return new X509Certificate2(File.ReadAllBytes(Path.Combine(dir, "cert.pem")));
             }
             finally
             {
@@ -43,10 +49,7 @@ namespace Isin.Tests
         [Fact]
         public void NamedIsinCertificateIsAnsweredWithoutADialog()
         {
-            var certificate = UzisCertificate();
-            var store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
-            store.Open(OpenFlags.ReadWrite);
-            store.Add(certificate);
+            var certificate = UzisCertificateInPersonalStore();
             try
             {
                 var chosen = new IsinExample.HostStream();
@@ -54,14 +57,12 @@ namespace Isin.Tests
                 var doc = new XmlDocument();
                 doc.LoadXml(chosen.ToString());
                 Assert.Equal("SelectCertificateFromServerStoreResult", doc.DocumentElement.Name);
-                // Mono's store keeps no private key, so the certificate is not offered there and the
-                // answer is empty; where the key is kept, the named certificate is the one chosen.
-                var selected = doc.SelectSingleNode("//SelectedCertificate");
-                if (selected != null)
-                    Assert.Equal(certificate.Thumbprint, selected.SelectSingleNode("Thumbprint")?.InnerText);
+                Assert.Equal(certificate.Thumbprint, doc.SelectSingleNode("//SelectedCertificate/Thumbprint")?.InnerText);
             }
             finally
             {
+                var store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
+                store.Open(OpenFlags.ReadWrite);
                 store.Remove(certificate);
                 store.Close();
             }

@@ -2,6 +2,7 @@ using System;
 using System.Configuration;
 using System.IO;
 using System.Net;
+using System.Security.Cryptography.X509Certificates;
 using valvivex.isin;
 using Xunit;
 
@@ -21,9 +22,16 @@ namespace Isin.Tests
         public ComStarter Starter { get; }
         readonly HttpListener _server;
         readonly HttpListener _vendorServer;
+        /// <summary>Mono's stores and key pairs of this run (XDG_CONFIG_HOME), so the user's own stay clean.</summary>
+        readonly string _monoConfig = Path.Combine(Path.GetTempPath(), "isin-tests-config-" + Guid.NewGuid().ToString("N"));
 
         public IsinFixture()
         {
+            // Set before anything opens a store: Mono keeps the store paths it first reads.
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _monoConfig);
+            // The personal store exists on a user's machine (the NRPZS client certificate is looked up there).
+            using (var personal = new X509Store(StoreName.My, StoreLocation.CurrentUser))
+                personal.Open(OpenFlags.ReadWrite);
             var url = new Uri(ConfigurationManager.AppSettings["isinUrl"]);
             Registry = IsinApi.Registry.FromFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "registry.json"));
             _server = IsinApi.Program.Start(Registry, url.Port);
@@ -50,6 +58,7 @@ namespace Isin.Tests
             Starter.Dispose();
             _server.Close();
             _vendorServer.Close();
+            Directory.Delete(_monoConfig, true);
         }
     }
 
