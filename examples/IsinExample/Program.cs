@@ -128,13 +128,22 @@ namespace IsinExample
             Show("KSRZIS request (via vendor server)", s.Ksrzis.CudZadankaStr(UserThroughVendor, "<data><pacientRid>1001</pacientRid><duvod>Vyšetření</duvod></data>", out o), o);
             Show("KSRZIS second request (via vendor server)", s.Ksrzis.CudZadankaStr(UserThroughVendor, "<data><pacientRid>1002</pacientRid><duvod>Kontrola</duvod></data>", out o), o);
 
-            // SÚKL certificate choice from the local store "IsinCertificates" (the certificate UI of VALVIVEX.Tools.UI);
-            // with a thumbprint the named certificate is taken without a dialog.
+            // SÚKL certificate choice from the local store "IsinCertificates" (the certificate UI of VALVIVEX.Tools.UI):
+            // a test certificate with its key is put into this user's personal store, named by its thumbprint
+            // (so it is taken without a dialog), and removed afterwards.
             Guarded("SÚKL certificate choice", () =>
             {
-                var chosen = new HostStream();
-                s.SelectSuklCertificateFromLocalStore(0, null, chosen, "Certifikát pro SÚKL", ConfigurationManager.AppSettings["suklThumbprint"]);
-                return (0, chosen.ToString());
+                var certificate = TestCertificate.Add("MUDr. Isin Example");
+                try
+                {
+                    var chosen = new HostStream();
+                    s.SelectSuklCertificateFromLocalStore(0, null, chosen, "Certifikát pro SÚKL", certificate.Thumbprint);
+                    return (0, chosen.ToString());
+                }
+                finally
+                {
+                    TestCertificate.Remove(certificate);
+                }
             });
 
             // Reservatic bookings (obsolete in the library, still called): the Api-Token comes from the user XML.
