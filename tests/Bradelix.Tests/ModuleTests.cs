@@ -1,9 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
@@ -26,12 +24,17 @@ namespace Bradelix.Tests
         public EHealthApiServer Api { get; }
         public ComStarter Starter { get; }
 
+        /// <summary>
+        /// Mono keeps the user's certificate stores and their keys under XDG_CONFIG_HOME: a folder
+        /// of the tests' own, set before anything opens a store, so the user's stores stay as they were.
+        /// </summary>
+        public string ConfigHome { get; } = Path.Combine(Path.GetTempPath(), "bradelix-tests-" + Guid.NewGuid().ToString("N"));
+
         public Registries()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            Directory.CreateDirectory(ConfigHome);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", ConfigHome);
+            const int port = 12491; // App.config points the direct contract of patients here
             Api = new EHealthApiServer(port, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "codelists.json"));
             Api.Start();
             Starter = Program.Start(new HostServerCore { ServerName = "127.0.0.1", ServerPort = port.ToString() });
@@ -41,6 +44,8 @@ namespace Bradelix.Tests
         {
             Starter.Dispose();
             Api.Dispose();
+            if (Directory.Exists(ConfigHome))
+                Directory.Delete(ConfigHome, true);
         }
     }
 
@@ -200,38 +205,55 @@ namespace Bradelix.Tests
         }
 
         [Fact]
-        public void DirectConnection_TokenIsIssuedForASignedAssertionAndKept()
+        public void DirectConnection_CertificateFromThePersonalStoreSignsTheTokenOfTheCall()
         {
-            var helper = typeof(ComStarter).Assembly.GetType("valvivex.bradelix.Common.JWT.JwtTokenHelper").GetMethod("GetJWTToken");
-            var config = (ContractConfigServer)new ContractConfig(Program.Custom).ConfigServer;
-            config.ServerContract = new valvivex.bradelix.ServerClient.Direct.KRP_CustomContract { JwtAuthServer = $"http://127.0.0.1:{registries.Api.Port}/connect/token" };
-            var error = Assert.Throws<TargetInvocationException>(() => helper.Invoke(null, new object[] { null, config, 300 }));
-            Assert.IsType<InvalidOperationException>(error.InnerException);
+            // The practice's certificate with its key in the personal store, as certmgr puts it there.
+            string pfx = Path.Combine(registries.ConfigHome, "direct.pfx");
+            string thumbprint = SelfSigned(pfx, "heslo");
+            var certmgr = new ProcessStartInfo("certmgr", $"-add -c -p heslo My \"{pfx}\"") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            certmgr.EnvironmentVariables["XDG_CONFIG_HOME"] = registries.ConfigHome;
+            using (var process = Process.Start(certmgr))
+            {
+                string output = process.StandardOutput.ReadToEnd() + process.StandardError.ReadToEnd();
+                process.WaitForExit();
+                Assert.True(process.ExitCode == 0, output);
+            }
+            try
+            {
+                // App.config points the direct patients contract (serverid 0) at the stand-in,
+                // which takes the module's own path only with a Bearer token from its token endpoint.
+                string Direct(string hash) => Program.Custom.Replace("<hash></hash>", $"<hash>{hash}</hash>");
+                var s = registries.Starter;
+                Assert.Equal(0, s.Pacient.ZalozitPacientStr(Direct(thumbprint), "<data><jmeno>Přímý</jmeno><prijmeni>Testovací</prijmeni><datumnarozeni>1990-01-02</datumnarozeni></data>", out var r));
+                string rid = Program.Value(r, "rid");
+                Assert.Equal(0, s.Pacient.HledatRIDStr(Direct(thumbprint), $"<data><rid>{rid}</rid></data>", out r));
+                Assert.Contains("<jmeno>Přímý</jmeno>", r);
 
-            X509Certificate2 certificate = SelfSigned();
-            string token = (string)helper.Invoke(null, new object[] { certificate, config, 300 });
-            Assert.False(string.IsNullOrEmpty(token));
-            Assert.Equal(token, (string)helper.Invoke(null, new object[] { certificate, config, 300 }));
+                Assert.NotEqual(0, s.Pacient.HledatRIDStr(Direct(new string('0', 40)), $"<data><rid>{rid}</rid></data>", out r));
+                Assert.Contains("není vybrán certifikát", r);
+            }
+            finally
+            {
+                Directory.Delete(Path.Combine(registries.ConfigHome, ".mono"), true);
+            }
         }
 
-        private static X509Certificate2 SelfSigned()
+        private static string SelfSigned(string file, string password)
         {
             var keys = DotNetUtilities.GetRsaKeyPair(new RSACryptoServiceProvider(2048));
             var generator = new X509V3CertificateGenerator();
             generator.SetSerialNumber(BigInteger.One);
-            generator.SetIssuerDN(new X509Name("CN=Ordinace"));
-            generator.SetSubjectDN(new X509Name("CN=Ordinace"));
+            generator.SetIssuerDN(new X509Name("CN=Bradelix tests direct connection"));
+            generator.SetSubjectDN(new X509Name("CN=Bradelix tests direct connection"));
             generator.SetNotBefore(DateTime.UtcNow.AddDays(-1));
             generator.SetNotAfter(DateTime.UtcNow.AddDays(1));
             generator.SetPublicKey(keys.Public);
             var certificate = generator.Generate(new Asn1SignatureFactory("SHA256WITHRSA", keys.Private));
-            var store = new Org.BouncyCastle.Pkcs.Pkcs12StoreBuilder().Build();
+            var store = new Org.BouncyCastle.Pkcs.Pkcs12StoreBuilder().SetUseDerEncoding(true).Build(); // certmgr reads DER only
             store.SetKeyEntry("ordinace", new Org.BouncyCastle.Pkcs.AsymmetricKeyEntry(keys.Private), new[] { new Org.BouncyCastle.Pkcs.X509CertificateEntry(certificate) });
-            using (var pfx = new MemoryStream())
-            {
-                store.Save(pfx, "heslo".ToCharArray(), new SecureRandom());
-                return new X509Certificate2(pfx.ToArray(), "heslo", X509KeyStorageFlags.Exportable);
-            }
+            using (var stream = File.Create(file))
+                store.Save(stream, password.ToCharArray(), new SecureRandom());
+            return new X509Certificate2(certificate.GetEncoded()).Thumbprint;
         }
     }
 
