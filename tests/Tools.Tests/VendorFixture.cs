@@ -15,8 +15,30 @@ namespace Tools.Tests
 
         public VendorFixture()
         {
-            RenewCertificate(Port);
+            // The user's certificates are shared with other programs: a server whose certificate
+            // the client does not accept gets a new one, once.
             listener = VendorServer.Program.Start(Port, Data, "http://127.0.0.1:1");
+            if (!Answers())
+            {
+                listener.Stop();
+                RenewCertificate(Port);
+                listener = VendorServer.Program.Start(Port, Data, "http://127.0.0.1:1");
+            }
+        }
+
+        private static bool Answers()
+        {
+            try
+            {
+                var request = (HttpWebRequest)WebRequest.Create($"https://127.0.0.1:{Port}/dialogmis/reports");
+                request.Timeout = 5000;
+                using (request.GetResponse())
+                    return true;
+            }
+            catch (WebException e)
+            {
+                return e.Response != null;
+            }
         }
 
         /// <summary>
