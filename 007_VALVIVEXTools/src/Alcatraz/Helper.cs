@@ -174,9 +174,12 @@ namespace VALVIVEX.Tools.Alcatraz
             return WritePem(new PemObject(CmsPemType, enveloped.GetEncoded()));
         }
 
-        public static string PemEncryptData(AsymmetricKeyParameter publicKey, byte[] data, byte[] salt, byte[] unused)
+        /// <summary>
+        /// The data for one public key and, when password (UTF-8) is given, for that password too.
+        /// </summary>
+        public static string PemEncryptData(AsymmetricKeyParameter publicKey, byte[] data, byte[] salt, byte[] password)
         {
-            return PemEncryptData(new[] { publicKey }, null, data, null, null, salt, null);
+            return PemEncryptData(new[] { publicKey }, password == null ? null : System.Text.Encoding.UTF8.GetString(password), data, null, null, salt, null);
         }
 
         public static byte[] PemDecryptData(string password, string pemData)
