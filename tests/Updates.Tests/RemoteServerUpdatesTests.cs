@@ -104,7 +104,10 @@ namespace Updates.Tests
                     int ticks = 0, run = i;
                     closer.Tick += (s, e) =>
                     {
-                        Form form = Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null;
+                        Form form = null;
+                        foreach (Form open in Application.OpenForms)
+                            if (open is progressbarServerupdates.Form1 && !open.IsDisposed && open.Visible)
+                                form = open;
                         if (form == null) return;
                         Control status = form.Controls.Find("lblStatus", true)[0];
                         Control fail = form.Controls.Find("failLabel", true)[0];
