@@ -35,33 +35,31 @@ namespace VendorServer
         /// <summary>Port of the listener (argument port=, setting "port").</summary>
         public static int Port { get; private set; }
 
-        /// <summary>Starts the listener: VendorServer.exe [port=12343] [data=FOLDER] [core=http://127.0.0.1:12385]</summary>
+        /// <summary>Starts the listener: VendorServer.exe [port=12343] [data=FOLDER] [core=http://127.0.0.1:12385] [adel=http://127.0.0.1:12347]</summary>
         public static int Main(string[] args)
         {
-            var settings = ConfigurationManager.AppSettings.AllKeys.ToDictionary(k => k, k => ConfigurationManager.AppSettings[k], StringComparer.OrdinalIgnoreCase);
             foreach (var arg in args)
             {
                 var i = arg.IndexOf('=');
                 if (i <= 0)
                 {
-                    Console.Error.WriteLine("usage: VendorServer.exe [port=12343] [data=FOLDER] [core=http://127.0.0.1:12385]");
+                    Console.Error.WriteLine("usage: VendorServer.exe [port=12343] [data=FOLDER] [core=http://127.0.0.1:12385] [adel=http://127.0.0.1:12347]");
                     return 2;
                 }
                 settings[arg.Substring(0, i).TrimStart('-')] = arg.Substring(i + 1);
             }
-            var listener = Start(int.Parse(Setting(settings, "port", "12343")), Setting(settings, "data", "vendor-data"),
-                Setting(settings, "core", "http://127.0.0.1:12385"));
+            var listener = Start(int.Parse(Setting("port", "12343")), Setting("data", "vendor-data"), Setting("core", "http://127.0.0.1:12385"));
             Console.WriteLine("Vendor server stand-in on https://127.0.0.1:{0}/, data in {1}, server core {2}", Port, DataFolder, ServerCore);
             foreach (var r in routes)
                 Console.WriteLine("  {0} -> {1}", r.Prefix, r.GetType().Name);
-            Serve(listener);
+            Thread.Sleep(Timeout.Infinite);
             return 0;
         }
 
         /// <summary>
         /// Makes the certificate of the port when it is missing (setup-cert.sh beside the program),
-        /// finds the routes and starts listening; Serve(listener) then answers the requests. Tests
-        /// that need the server start it this way, on a thread of their own.
+        /// finds the routes and starts answering on a background thread until the listener stops.
+        /// Tests that need the server start it this way.
         /// </summary>
         public static HttpListener Start(int port, string data, string core)
         {
@@ -83,28 +81,31 @@ namespace VendorServer
             listener.Prefixes.Add(string.Format("https://127.0.0.1:{0}/", port));
             listener.Prefixes.Add(string.Format("https://localhost:{0}/", port));
             listener.Start();
+            new Thread(() =>
+            {
+                while (listener.IsListening)
+                {
+                    HttpListenerContext context;
+                    try
+                    {
+                        context = listener.GetContext();
+                    }
+                    catch (Exception) when (!listener.IsListening)
+                    {
+                        return;
+                    }
+                    ThreadPool.QueueUserWorkItem(_ => Serve(context));
+                }
+            }) { IsBackground = true }.Start();
             return listener;
         }
 
-        /// <summary>Answers the requests until the listener stops, each on a pool thread.</summary>
-        public static void Serve(HttpListener listener)
-        {
-            while (listener.IsListening)
-            {
-                HttpListenerContext context;
-                try
-                {
-                    context = listener.GetContext();
-                }
-                catch (Exception) when (!listener.IsListening)
-                {
-                    return;
-                }
-                ThreadPool.QueueUserWorkItem(_ => Serve(context));
-            }
-        }
+        /// <summary>The settings: App.config's appSettings, overridden by the arguments key=value.</summary>
+        private static readonly Dictionary<string, string> settings = ConfigurationManager.AppSettings.AllKeys
+            .ToDictionary(k => k, k => ConfigurationManager.AppSettings[k], StringComparer.OrdinalIgnoreCase);
 
-        private static string Setting(Dictionary<string, string> settings, string key, string fallback)
+        /// <summary>A setting (argument key=value, else appSettings), or fallback when it is not set.</summary>
+        public static string Setting(string key, string fallback)
         {
             return settings.TryGetValue(key, out var value) && !string.IsNullOrEmpty(value) ? value : fallback;
         }
@@ -125,7 +126,7 @@ namespace VendorServer
             try
             {
                 if (ForwardedPrefixes.Any(p => path.StartsWith(p, StringComparison.OrdinalIgnoreCase) || path.Equals(p.TrimEnd('/'), StringComparison.OrdinalIgnoreCase)))
-                    Forward(context);
+                    Forward(context, ServerCore + context.Request.RawUrl);
                 else
                 {
                     var route = routes.FirstOrDefault(r => path.StartsWith(r.Prefix, StringComparison.OrdinalIgnoreCase));
@@ -142,11 +143,11 @@ namespace VendorServer
             try { context.Response.Close(); } catch (Exception) { }
         }
 
-        /// <summary>Hands the request on to the server core (method, headers, body) and its answer back.</summary>
-        private static void Forward(HttpListenerContext context)
+        /// <summary>Hands the request on to url (method, headers, body) and its answer back, as nginx does.</summary>
+        public static void Forward(HttpListenerContext context, string url)
         {
             var request = context.Request;
-            var forward = (HttpWebRequest)WebRequest.Create(ServerCore + request.RawUrl);
+            var forward = (HttpWebRequest)WebRequest.Create(url);
             forward.Method = request.HttpMethod;
             forward.AllowAutoRedirect = false;
             forward.KeepAlive = false;
@@ -183,7 +184,7 @@ namespace VendorServer
             }
             catch (WebException e)
             {
-                Http.Reply(context, 502, "server core " + ServerCore + ": " + e.Message);
+                Http.Reply(context, 502, url + ": " + e.Message);
                 return;
             }
             using (answer)

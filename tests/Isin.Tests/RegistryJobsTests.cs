@@ -100,10 +100,20 @@ namespace Isin.Tests
             Assert.NotNull(Doc(list).SelectSingleNode($"/result/hlaseni[cisloHlaseni='{id}']"));
         }
 
-        [Fact]
-        public void AriExaminationIsStored()
+        /// <summary>Sends an examination asynchronously and picks the answer up by its uuid, as the host polls.</summary>
+        internal static string AriAsync(ComStarter s, string data)
         {
-            Assert.Equal(0, S.ARI.ZalozVysetreniStr(User, "<data><zarizeniBase><pcz>000</pcz><icp>11111111</icp></zarizeniBase><pacientRID>2001</pacientRID><datumNarozeni>1980-01-01</datumNarozeni><datumVysetreni>2026-12-10</datumVysetreni><hlavniDg>J06.9</hlavniDg></data>", out _));
+            var uuid = s.ARI.ZalozVysetreniAsync(new IsinExample.HostStream(User), new IsinExample.HostStream(data));
+            string picked = null;
+            for (int i = 0; i < 100 && !s.Pickup.PickupMessageStr(uuid, out picked); i++) System.Threading.Thread.Sleep(100);
+            return picked;
+        }
+
+        [Fact]
+        public void AriExaminationIsStoredAndPickedUp()
+        {
+            var picked = AriAsync(S, "<data><zarizeniBase><pcz>000</pcz><icp>11111111</icp></zarizeniBase><pacientRID>2001</pacientRID><datumNarozeni>1980-01-01</datumNarozeni><datumVysetreni>2026-12-10</datumVysetreni><hlavniDg>J06.9</hlavniDg></data>");
+            Assert.Equal("zalozVysetreni", Doc(picked).DocumentElement.Name);
             Assert.Contains(f.Registry.Records("ari"), r => (string)r["hlavniDg"] == "J06.9" && (string)r["pacientRID"] == "2001");
         }
 
@@ -112,8 +122,30 @@ namespace Isin.Tests
         {
             Assert.Equal(0, S.ISCL.LecbaNovaStr(User, "<data><pacient><pacientrid>3001</pacientrid><jmeno>Jan</jmeno><prijmeni>Novák</prijmeni></pacient><diagnoza>C50</diagnoza><datumzahajeni>2026-11-01</datumzahajeni></data>", out var created));
             Assert.StartsWith("L", Doc(created).SelectSingleNode("//cisloLecby")?.InnerText);
+            Assert.Equal(0, S.ISCL.LecbaNovaStr(User, "<data><pacient><pacientrid>3002</pacientrid><jmeno>Eva</jmeno><prijmeni>Malá</prijmeni></pacient><diagnoza>C61</diagnoza><datumzahajeni>2026-11-15</datumzahajeni></data>", out _));
             Assert.Equal(0, S.ISCL.LecbaInfoStr(User, "<data><pacient><pacientrid>3001</pacientrid></pacient></data>", out var info));
             Assert.NotNull(Doc(info).SelectSingleNode("//item[diagnoza='C50']"));
+            Assert.Null(Doc(info).SelectSingleNode("//item[pacient/pacientRid!='3001']"));
+        }
+
+        const string UserThroughVendor = "<user><serverid>3</serverid><pcz>000</pcz><timeout>20</timeout></user>";
+
+        [Fact]
+        public void NrpzsFreeBedsOfAWardAreReportedThroughTheVendorServer()
+        {
+            const string report = "<data><ico>12345678</ico><pcz>000</pcz><pcdp>7</pcdp><datumHlaseni>2026-12-13T08:00:00</datumHlaseni><kodOborPece>101</kodOborPece><kodFormaPece>A</kodFormaPece><pocetVolnychLuzek>{0}</pocetVolnychLuzek><celkovyPocetLuzek>20</celkovyPocetLuzek></data>";
+            Assert.Equal(0, S.NRPZS.ObsazenostLuzek.VolnaLuzkaStr(UserThroughVendor, string.Format(report, 4), out _));
+            Assert.Equal(0, S.NRPZS.ObsazenostLuzek.VolnaLuzkaStr(UserThroughVendor, string.Format(report, 3), out _));
+            // The newer report of the ward replaces the older one.
+            Assert.Equal("3", (string)Assert.Single(f.Registry.Records("luzka"), r => (string)r["pcdp"] == "7")["pocetVolnychLuzek"]);
+        }
+
+        [Fact]
+        public void KsrzisRequestIsStoredThroughTheVendorServer()
+        {
+            Assert.Equal(0, S.Ksrzis.CudZadankaStr(UserThroughVendor, "<data><pacientRid>4001</pacientRid><duvod>Kontrola</duvod></data>", out var output));
+            Assert.StartsWith("Z", Doc(output).SelectSingleNode("//cisloZadanky")?.InnerText);
+            Assert.Contains(f.Registry.Records("ksrzis"), r => (string)r["pacientRid"] == "4001");
         }
 
         [Fact]
