@@ -16,6 +16,7 @@ namespace VALVIVEX.Tools.Providers.Abstracts
 
     /// <summary>
     /// Contract for resolving a compositor by composition type.
+    /// Returns the compositor registered for the given composition type, cast to TCompositor.
     /// </summary>
     public interface ICompositorProvider: IProvider
     {

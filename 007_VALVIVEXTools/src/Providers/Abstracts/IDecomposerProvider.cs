@@ -4,6 +4,7 @@ namespace VALVIVEX.Tools.Providers.Abstracts
 {
     /// <summary>
     /// Contract for resolving a decomposer by composition type.
+    /// Uses the same CompositionType as the compositor provider.
     /// </summary>
     public interface IDecomposerProvider:IProvider
     {

@@ -4,6 +4,7 @@ namespace VALVIVEX.Tools.Providers.Abstracts
 {
     /// <summary>
     /// Contract for resolving a repository by storage type.
+    /// The repository is picked by RepositoryType.
     /// </summary>
     public interface IRepositoryProvider: IProvider
     {

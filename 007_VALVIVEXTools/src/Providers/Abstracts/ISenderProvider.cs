@@ -5,6 +5,7 @@ namespace VALVIVEX.Tools.Providers.Abstracts
 {
     /// <summary>
     /// Contract for resolving a sender by recipient type.
+    /// The sender is picked by recipient.
     /// </summary>
     public interface ISenderProvider: IProvider
     {

@@ -5,6 +5,7 @@ namespace VALVIVEX.Tools.Providers.Abstracts
 {
     /// <summary>
     /// Contract for resolving a serializer by MIME type.
+    /// The serializer is picked by MIME type.
     /// </summary>
     public interface ISerializationProvider: IProvider
     {
