@@ -84,7 +84,7 @@ namespace ixberen
         }
 
         /// <summary>
-        /// Fixed port returned as a string; nothing is looked up.
+        /// The port as a string: the appSetting PostgresPort where one is set, else the fixed 12379.
         /// </summary>
         public string ResolvePostgressPort()
         {
