@@ -37,8 +37,15 @@ namespace ToolsExample
                     Thread.Sleep(500);
                     Console.WriteLine("campaign info: " + Pickup(adel, adel.InformaceOKampanich.InvokeAsycStr($"<request>{AdelConfig}<data><userId>u1</userId></data></request>")));
                     if (args.Length > 1)
+                    {
+                        // The library sends the displayed-ad statistic in the background and then ends the intro
+                        // screen ("-Dispose()" in its trace); the host stays running until then.
+                        var introEnded = new IntroEndListener();
+                        System.Diagnostics.Trace.Listeners.Add(introEnded);
                         Console.WriteLine("intro screen: " + adel.GetIntroScreenStr($"<request>{AdelConfig}<data><ais>PCDOKTOR</ais><specialtycode>001</specialtycode><userid>u1</userid>" +
                             $"<advertdbfolder>{args[1]}</advertdbfolder><displayedforday>{DateTime.Now:yyyy-MM-ddTHH:mm:ss}</displayedforday></data></request>"));
+                        Console.WriteLine("displayed statistic: " + (introEnded.Ended.Wait(30000) ? "background send finished" : "background send not finished in 30 s"));
+                    }
                     adel.Dispose();
                     break;
                 case "advert":
@@ -104,6 +111,14 @@ namespace ToolsExample
                     return 2;
             }
             return 0;
+        }
+
+        /// <summary>Notes the end of an intro screen in the library's trace.</summary>
+        private sealed class IntroEndListener : System.Diagnostics.TraceListener
+        {
+            public readonly ManualResetEventSlim Ended = new ManualResetEventSlim();
+            public override void Write(string message) { }
+            public override void WriteLine(string message) { if (message != null && message.Contains("|-Dispose()")) Ended.Set(); }
         }
 
         /// <summary>Waits for an asynchronous ADEL result and returns it.</summary>

@@ -3,7 +3,8 @@
 // on 127.0.0.1. It keeps the clicks and displays it is sent (<data>/clicks.jsonl, displayed.jsonl),
 // offers the campaigns of <data>/campaigns.json (a JSON array; none when absent) to the requests
 // whose placementCode, specialtyCode and ais fit, and counts a day's displays and clicks per campaign
-// from what it kept.
+// from what it kept, answered as one JSON object {"campaigns": [...]}: the library wraps the answer
+// under one name and turns it into XML, which needs an object (an array gives one root per campaign).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -106,20 +107,20 @@ namespace AdelServer
             return File.Exists(path) ? JArray.Parse(File.ReadAllText(path)).OfType<JObject>().ToList() : new List<JObject>();
         }
 
-        /// <summary>Each campaign of the day with the displays and clicks kept for it (of one user when given).</summary>
-        private static JArray CampaignInfo(string time, string userId)
+        /// <summary>Each campaign of the day with the displays and clicks kept for it (of one user when given), under "campaigns".</summary>
+        private static JObject CampaignInfo(string time, string userId)
         {
             var day = DateTime.TryParse(time, out var t) ? t.Date : DateTime.Today;
             var displayed = Kept("displayed", day, userId);
             var clicks = Kept("clicks", day, userId);
             var ids = Campaigns().Select(c => (string)c["campaignId"]).Concat(displayed.Concat(clicks).Select(CampaignId))
                 .Where(id => !string.IsNullOrEmpty(id)).Distinct();
-            return new JArray(ids.Select(id => new JObject(
+            return new JObject(new JProperty("campaigns", new JArray(ids.Select(id => new JObject(
                 new JProperty("campaignId", id),
                 new JProperty("campaignLabel", Campaigns().FirstOrDefault(c => (string)c["campaignId"] == id)?["campaignLabel"]),
                 new JProperty("day", day.ToString("yyyy-MM-dd")),
                 new JProperty("displayed", displayed.Count(r => CampaignId(r) == id)),
-                new JProperty("clicked", clicks.Count(r => CampaignId(r) == id)))));
+                new JProperty("clicked", clicks.Count(r => CampaignId(r) == id)))))));
         }
 
         private static string CampaignId(JObject record) => (string)record["body"]?["campaignId"] ?? (string)record["body"]?["daId"];
