@@ -10,7 +10,7 @@ namespace Tools.Tests
     // J1: ADEL ads through AdelComStarter.
     public class AdelTests : IClassFixture<AdelTests.CustomAdelServer>
     {
-        /// <summary>The custom ADEL server (id 0) on a free port, with one campaign; the requests name it in their config.</summary>
+        /// <summary>The custom ADEL server (id 0) on a free port, with two campaigns; the requests name it in their config.</summary>
         public sealed class CustomAdelServer : IDisposable
         {
             public readonly string Data = Path.Combine(Path.GetTempPath(), "adel-" + Guid.NewGuid().ToString("N"));
@@ -21,7 +21,8 @@ namespace Tools.Tests
             {
                 Directory.CreateDirectory(Data);
                 File.WriteAllText(Path.Combine(Data, "campaigns.json"),
-                    "[{\"campaignId\":\"K-7\",\"campaignLabel\":\"chripka\",\"placementCode\":\"RECEPT\",\"bannerLink\":\"chripka.png\"}]");
+                    "[{\"campaignId\":\"K-7\",\"campaignLabel\":\"chripka\",\"placementCode\":\"RECEPT\",\"bannerLink\":\"chripka.png\"}," +
+                    "{\"campaignId\":\"K-8\",\"campaignLabel\":\"zima\",\"placementCode\":\"POUKAZ\",\"bannerLink\":\"zima.png\"}]");
                 var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
                 probe.Start();
                 Port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
@@ -66,12 +67,13 @@ namespace Tools.Tests
                     System.Threading.Thread.Sleep(100);
                 Assert.Contains("K-7", File.ReadAllText(clicks));
 
-                // Campaign info of the day counts the click the server kept.
+                // Campaign info of the day lists both campaigns and counts the click the server kept.
                 uuid = starter.InformaceOKampanich.InvokeAsycStr($"<request>{Config}<data><userId>u1</userId></data></request>");
                 string info = null;
                 for (int i = 0; i < 100 && !starter.PickupMessageStr(uuid, out info); i++)
                     System.Threading.Thread.Sleep(100);
                 Assert.Contains("<clicked>1</clicked>", info);
+                Assert.Contains("<campaignId>K-8</campaignId>", info);
 
                 // An intro screen drawn for today is reported as displayed.
                 string store = MakeAdStore(("intro_screens.xml", $"<intro_screens><intro_screen bannerLink=\"dnes.png\" campaignId=\"K-1\">" +
