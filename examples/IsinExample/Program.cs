@@ -30,6 +30,10 @@ namespace IsinExample
             var url = new Uri(ConfigurationManager.AppSettings["isinUrl"]);
             Out = Console.Out;
             Console.SetOut(TextWriter.Null);
+            // The host's part: the user's personal certificate store exists (the NRPZS client certificate
+            // is looked up there, in an existing store only); a fresh home has none until it is opened for writing.
+            using (var personal = new System.Security.Cryptography.X509Certificates.X509Store(System.Security.Cryptography.X509Certificates.StoreName.My, System.Security.Cryptography.X509Certificates.StoreLocation.CurrentUser))
+                personal.Open(System.Security.Cryptography.X509Certificates.OpenFlags.ReadWrite);
             using (IsinApi.Program.Start(IsinApi.Registry.FromFile(AppDomain.CurrentDomain.BaseDirectory + "registry.json"), url.Port))
             {
                 // No desktop here: the library's errors come back to the caller instead of a message box.
@@ -66,6 +70,9 @@ namespace IsinExample
             Show("ISIN code list: vaccines", s.NactiOckovaciLatkyStr(User, out o), o);
             Show("ISIN code list: insurers", s.NactiZdravotniPojistovnaStr(User, out o), o);
             Show("NRZP workers", s.NactiPracovnikyStr(User, out o), o);
+            Show("ISIN provider by ICO 12345678", s.NactiIcoIcpStr(User, "<data><ico>12345678</ico></data>", out o), o);
+            Show("ISIN provider by ICP 22222222", s.NactiIcoIcpStr(User, "<data><icp>22222222</icp><pocetZaznamu>5</pocetZaznamu></data>", out o), o);
+            Show("ISIN provider by an unknown ICP (none)", s.NactiIcoIcpStr(User, "<data><icp>99999999</icp></data>", out o), o);
 
             // ISIN v1 patients: two from the register, one foreigner created, and a call without the worker.
             Show("ISIN patient Jan Novák", s.VyhledatDleJmenoPrijmeniRcStr(User, "<data><jmeno>Jan</jmeno><prijmeni>Novák</prijmeni><rodneCislo>8001011234</rodneCislo></data>", out o), o);
@@ -81,6 +88,7 @@ namespace IsinExample
             Show("ISIN dose", s.VytvorNeboZmenDavkuStr(User, $"<data><vakcinaceId>{vakcinaceId}</vakcinaceId><ockovaciLatkaKod>TE01</ockovaciLatkaKod><datumVakcinace>2026-12-01</datumVakcinace><sarze>AB123</sarze><aplikacniCestaKod>IM</aplikacniCestaKod></data>", out o), o);
             Show("ISIN vaccinations of P2", s.NacistVakcinacePacientaStr(User, "<data><pacientId>P2</pacientId></data>", out o), o);
             Show("ISIN vaccination certificate PDF", s.NacistVakcinaceCertifikatPdfStr(User, $"<data><vakcinaceId>{vakcinaceId}</vakcinaceId></data>", out o), o);
+            Show("ISIN dose delete without an id (not found)", s.SmazatDavkuStr(User, "<data><id></id></data>", out o), o);
 
             // COVID tests and medicine requests.
             Show("COVID test request 1", s.Isin.CovidTesty.ZapsatZadankuStr(User, "<data><testovanyJmeno>Jan</testovanyJmeno><testovanyPrijmeni>Novák</testovanyPrijmeni><testovanyCisloPojistence>8001011234</testovanyCisloPojistence><typyTestu>PCR</typyTestu><ordinaceIcp>11111111</ordinaceIcp></data>", out o), o);
@@ -96,12 +104,21 @@ namespace IsinExample
             Show("Ocko v2 new foreign patient", s.Ocko.Pacienti.VytvorPacientaCizinceStr(User, "<data><jmeno>Maria</jmeno><prijmeni>Kowalska</prijmeni><zemeObcanstviKod>PL</zemeObcanstviKod><datumNarozeni>1990-02-02</datumNarozeni></data>", out o), o);
             Show("Ocko v2 id mapping (plain text)", s.Ocko.Pacienti.MapovaniIdStr(User, "<data><id>P1</id><pcz>000</pcz></data>", out o), o);
             Show("Ocko v2 dose 1", s.Ocko.Vakcinace.VytvoritNeboZmenitDavkuStr(User, "<data><cisloPacienta>P1</cisloPacienta><ockovaciLatkaKod>CO01</ockovaciLatkaKod><datumVakcinace>2026-12-02</datumVakcinace><sarze>X1</sarze></data>", out o), o);
+            var cisloDavky = Value(o, "//cisloDavky");
             Show("Ocko v2 dose 2", s.Ocko.Vakcinace.VytvoritNeboZmenitDavkuStr(User, "<data><cisloPacienta>P1</cisloPacienta><ockovaciLatkaKod>CO01</ockovaciLatkaKod><datumVakcinace>2026-12-09</datumVakcinace><sarze>X2</sarze></data>", out o), o);
             Show("Ocko v2 dose without vaccine (refused)", s.Ocko.Vakcinace.VytvoritNeboZmenitDavkuStr(User, "<data><cisloPacienta>P1</cisloPacienta></data>", out o), o);
             Show("Ocko v2 doses of P1", s.Ocko.Vakcinace.NacistDavkyPacientaStr(User, "<data><id>P1</id><pcz>000</pcz></data>", out o), o);
+            Show($"Ocko v2 dose 1 deleted ({cisloDavky})", s.Ocko.Vakcinace.SmazatDavkuStr(User, $"<data><id>{cisloDavky}</id><pcz>000</pcz></data>", out o), o);
+            Show("Ocko v2 dose delete without an id (not found)", s.Ocko.Vakcinace.SmazatDavkuStr(User, "<data><id></id><pcz>000</pcz></data>", out o), o);
+            Show("Ocko v2 doses of P1 after the deletion", s.Ocko.Vakcinace.NacistDavkyPacientaStr(User, "<data><id>P1</id><pcz>000</pcz></data>", out o), o);
             Show("Ocko v2 code list: towns", s.Ocko.Ciselniky.MestoPscStr(User, "<data><maxPocetZaznamu>2</maxPocetZaznamu></data>", out o), o);
             Show("Infectious disease report 1", s.Ocko.HlaseniInfO.VytvoritHlaseniStr(User, "<data><rid>P1</rid><datumnarozeni>1980-01-01</datumnarozeni><diagnozakod>A08.1</diagnozakod><icp>11111111</icp><pcz>000</pcz></data>", out o), o);
+            var hlaseni1 = Value(o, "//cisloHlaseni");
             Show("Infectious disease report 2", s.Ocko.HlaseniInfO.VytvoritHlaseniStr(User, "<data><rid>P2</rid><datumnarozeni>1985-05-05</datumnarozeni><diagnozakod>B01.9</diagnozakod><icp>11111111</icp><pcz>000</pcz></data>", out o), o);
+            var hlaseni2 = Value(o, "//cisloHlaseni");
+            Show($"Infectious disease report 1 changed ({hlaseni1})", s.Ocko.HlaseniInfO.ZmenitHlaseniStr(User, $"<data><cislohlaseni>{hlaseni1}</cislohlaseni><rid>P1</rid><datumnarozeni>1980-01-01</datumnarozeni><diagnozakod>A08.2</diagnozakod><icp>11111111</icp><pcz>000</pcz></data>", out o), o);
+            Show($"Infectious disease report 2 deleted ({hlaseni2})", s.Ocko.HlaseniInfO.SmazatHlaseniStr(User, $"<data><cislohlaseni>{hlaseni2}</cislohlaseni><pcz>000</pcz></data>", out o), o);
+            Show("Infectious disease report with an unknown number deleted (not found)", s.Ocko.HlaseniInfO.SmazatHlaseniStr(User, "<data><cislohlaseni>H1</cislohlaseni><pcz>000</pcz></data>", out o), o);
             Show("SARI report 1", s.Ocko.HlaseniSARI.VytvoritVstupniHlaseniStr(User, "<data><pacientrid>P1</pacientrid><datumnarozeni>1980-01-01</datumnarozeni><datumhlaseni>2026-12-10</datumhlaseni><koddiagnozy>J11.1</koddiagnozy><poskytovatel><pcz>000</pcz><icp>11111111</icp></poskytovatel></data>", out o), o);
             Show("SARI report 2", s.Ocko.HlaseniSARI.VytvoritVstupniHlaseniStr(User, "<data><pacientrid>P2</pacientrid><datumnarozeni>1985-05-05</datumnarozeni><datumhlaseni>2026-12-11</datumhlaseni><koddiagnozy>J06.9</koddiagnozy><poskytovatel><pcz>000</pcz><icp>11111111</icp></poskytovatel></data>", out o), o);
             Show("SARI report that does not read (refused)", s.Ocko.HlaseniSARI.VytvoritVstupniHlaseniStr(User, "<hlaseni><pacientrid>P1</pacientrid></hlaseni>", out o), o);
@@ -116,6 +133,14 @@ namespace IsinExample
             string picked = null;
             for (int i = 0; i < 100 && !s.Pickup.PickupMessageStr(uuid, out picked); i++) System.Threading.Thread.Sleep(100);
             Show($"ARI examination, asynchronous ({uuid})", picked == null ? -1 : 0, picked);
+            Show("ARI examinations of ICP 11111111", s.ARI.ZobrazVysetreniStr(User, "<data><icp>11111111</icp><pcz>000</pcz></data>", out o), o);
+            Show("ARI examinations without the ICP (refused)", s.ARI.ZobrazVysetreniStr(User, "<data><pcz>000</pcz></data>", out o), o);
+            Show("ISCL code list: medicines", s.ISCL.Ciselnik.LecivaStr(User, out o), o);
+            Show("ISCL code list: diagnostic groups", s.ISCL.Ciselnik.DiagnostickaSkupinaStr(User, out o), o);
+            Show("ISCL code list: insurers", s.ISCL.Ciselnik.PojistovnaStr(User, out o), o);
+            Show("ISCL code list: ATC", s.ISCL.Ciselnik.AtcStr(User, out o), o);
+            Show("ISCL code list: specialties", s.ISCL.Ciselnik.OdbornostStr(User, out o), o);
+            Show("ISCL code list: end of treatment", s.ISCL.Ciselnik.UkonceniLecbyStr(User, out o), o);
             Show("ISCL treatment 1", s.ISCL.LecbaNovaStr(User, "<data><pacient><pacientrid>1001</pacientrid><jmeno>Jan</jmeno><prijmeni>Novák</prijmeni></pacient><diagnoza>C50</diagnoza><datumzahajeni>2026-11-01</datumzahajeni></data>", out o), o);
             Show("ISCL treatment 2", s.ISCL.LecbaNovaStr(User, "<data><pacient><pacientrid>1002</pacientrid><jmeno>Eva</jmeno><prijmeni>Malá</prijmeni></pacient><diagnoza>C61</diagnoza><datumzahajeni>2026-11-15</datumzahajeni></data>", out o), o);
             // NRPZS free beds and KSRZIS requests: only through the vendor's server (stubs/VendorServer with its
@@ -127,6 +152,8 @@ namespace IsinExample
             Guarded("NRPZS report with an unknown element (refused)", () => { var c = s.NRPZS.ObsazenostLuzek.VolnaLuzkaStr(UserThroughVendor, "<data><pcz>000</pcz><formaPece>A</formaPece></data>", out var x); return (c, x); });
             Show("KSRZIS request (via vendor server)", s.Ksrzis.CudZadankaStr(UserThroughVendor, "<data><pacientRid>1001</pacientRid><duvod>Vyšetření</duvod></data>", out o), o);
             Show("KSRZIS second request (via vendor server)", s.Ksrzis.CudZadankaStr(UserThroughVendor, "<data><pacientRid>1002</pacientRid><duvod>Kontrola</duvod></data>", out o), o);
+            Show("KSRZIS request without data (refused)", s.Ksrzis.CudZadankaStr(UserThroughVendor, "", out o), o);
+            Show("KSRZIS request after it (via vendor server)", s.Ksrzis.CudZadankaStr(UserThroughVendor, "<data><pacientRid>1003</pacientRid><duvod>Kontrola</duvod></data>", out o), o);
 
             // SÚKL certificate choice from the local store "IsinCertificates" (the certificate UI of VALVIVEX.Tools.UI):
             // a test certificate with its key is put into this user's personal store, named by its thumbprint

@@ -57,7 +57,8 @@ namespace IsinApi
             catch (Exception e)
             {
                 Console.Error.WriteLine(e);
-                context.Response.StatusCode = 500;
+                // The listener may have answered and closed the response itself (411 to a body without a length).
+                try { context.Response.StatusCode = 500; } catch (ObjectDisposedException) { }
             }
             finally
             {

@@ -69,6 +69,19 @@ namespace IsinApi
             "pracovnikTitulPred", "pracovnikTitulZa", "maxPocetZaznamu", "vynechPocetZaznamu", "pin", "icp",
         };
 
+        /// <summary>Query names that state a condition on a record rather than name one of its fields.</summary>
+        static readonly Dictionary<string, Func<JObject, string, bool>> Conditions = new Dictionary<string, Func<JObject, string, bool>>(StringComparer.OrdinalIgnoreCase)
+        {
+            ["vcetneOdebranych"] = (r, v) => Same(v, "true") || (bool?)r["odebran"] != true,
+            ["datumOd"] = (r, v) => Date(r["datumPlanovanehoOckovani"]) >= Date(v),
+            ["datumDo"] = (r, v) => Date(r["datumPlanovanehoOckovani"]) <= Date(v),
+            ["datumNarozeniOd"] = (r, v) => Date(r["datumNarozeni"]) >= Date(v),
+            ["datumNarozeniDo"] = (r, v) => Date(r["datumNarozeni"]) <= Date(v),
+            ["jenCizince"] = (r, v) => !Same(v, "true") || (bool?)r["jeCizinec"] == true,
+        };
+
+        static DateTime? Date(object value) => DateTime.TryParse(value?.ToString(), out var date) ? date : (DateTime?)null;
+
         readonly object _lock = new object();
         readonly List<JObject> _records = new List<JObject>();
         readonly JObject _codeLists;
@@ -107,6 +120,18 @@ namespace IsinApi
             var method = segments.Count > 0 ? segments[0] : "";
             var args = segments.Skip(1).ToList();
             if (root.registry == "ksrzis") method = "CudZadanka";
+            // An infectious-disease report is changed (PUT) or deleted (DELETE) by its number in the path.
+            if (root.registry == "hlaseni" && method != "") { args.Insert(0, method); method = httpMethod.Equals("PUT", StringComparison.OrdinalIgnoreCase) ? "Zmenit" : ""; }
+            // The ARI list names its filters in the path: Vysetreni/Seznam/icp/X/pcz/Y (the provider's examinations).
+            if (root.registry == "ari" && method == "Vysetreni" && args.FirstOrDefault() == "Seznam")
+            {
+                var parts = rest.Split('/');
+                query = new NameValueCollection();
+                for (int i = 2; i + 1 < parts.Length; i += 2) query["zarizeniBase." + parts[i]] = parts[i + 1];
+                if (string.IsNullOrEmpty(query["zarizeniBase.icp"]) || string.IsNullOrEmpty(query["zarizeniBase.pcz"]))
+                    return Answer.Error(400, "Požadavek obsahuje chyby.", "IČP i PČZ jsou povinné.");
+                args.Clear();
+            }
             JObject data = null;
             if (!string.IsNullOrWhiteSpace(body))
             {
@@ -171,11 +196,15 @@ namespace IsinApi
             var list = _codeLists.Properties().FirstOrDefault(p => p.Name.Equals(name, StringComparison.OrdinalIgnoreCase))?.Value as JArray;
             if (list == null) return Answer.Error(404, $"Číselník '{name}' neexistuje.");
             IEnumerable<JToken> items = list;
-            var text = query["hledanyText"] ?? query["text"] ?? query["nazev"];
+            var text = query["hledanyText"] ?? query["text"] ?? query["nazev"] ?? query["textKVyhledani"];
             if (!string.IsNullOrEmpty(text))
                 items = items.Where(i => i.ToString().IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
+            // Any other value names a field of the item (ico, icp …): an item without that field does not match.
+            var paging = new[] { "hledanyText", "text", "nazev", "textKVyhledani", "maxPocetZaznamu", "vynechPocetZaznamu", "pocetZaznamu" };
+            foreach (var key in query.AllKeys.Where(k => k != null && !string.IsNullOrEmpty(query[k]) && (k == "icp" || !NotFilters.Contains(k)) && !paging.Contains(k, StringComparer.OrdinalIgnoreCase)))
+                items = items.Where(i => Same((string)i[key], query[key])).ToList();
             int.TryParse(query["vynechPocetZaznamu"], out var skip);
-            var take = int.TryParse(query["maxPocetZaznamu"], out var max) && max > 0 ? max : int.MaxValue;
+            var take = int.TryParse(query["maxPocetZaznamu"] ?? query["pocetZaznamu"], out var max) && max > 0 ? max : int.MaxValue;
             return Answer.Json(new JArray(items.Skip(skip).Take(take)));
         }
 
@@ -237,7 +266,17 @@ namespace IsinApi
                         return Answer.Error(404, "Pacient nenalezen.");
                     return Answer.Json(Public(Store(registry, kind, created)));
                 }
-                var target = Find(registry, kind, args.Take(1).ToList(), new NameValueCollection()).FirstOrDefault()
+                // A change names its record in the path. A deletion names it by its key (in the path or as cislo),
+                // or by the patient in the path and a code in the query; no key, or an unknown one, finds nothing.
+                JObject target;
+                if (method.StartsWith("Smaz", StringComparison.Ordinal))
+                {
+                    var key = args.FirstOrDefault() ?? query["cislo"];
+                    target = string.IsNullOrEmpty(key) ? null : _records.FirstOrDefault(r => (string)r["_registr"] == registry && Keys(r).Contains(key))
+                        ?? (args.Count > 0 && query.AllKeys.Any(k => k != null && !NotFilters.Contains(k) && !string.IsNullOrEmpty(query[k])) ? Find(registry, kind, args, query).FirstOrDefault() : null);
+                }
+                else
+                    target = args.Count == 0 ? null : Find(registry, kind, args.Take(1).ToList(), new NameValueCollection()).FirstOrDefault()
                              ?? Find(registry, null, args.Take(1).ToList(), new NameValueCollection()).FirstOrDefault();
                 if (target == null) return Answer.Error(404, "Záznam nenalezen.");
                 if (method.StartsWith("Smaz", StringComparison.Ordinal)) { _records.Remove(target); return Answer.Json(new JObject { ["vysledek"] = "OK", ["id"] = target["id"] }); }
@@ -412,7 +451,7 @@ namespace IsinApi
             var filters = query.AllKeys.Where(k => k != null && !NotFilters.Contains(k) && !string.IsNullOrEmpty(query[k])).ToList();
             return _records.Where(r => (string)r["_registr"] == registry && (kind == null || (string)r["_druh"] == kind)
                 && args.All(a => Values(r).Any(v => Same(v, a)))
-                && filters.All(f => r.SelectToken(f) == null || Same((string)r.SelectToken(f), query[f])));
+                && filters.All(f => Conditions.TryGetValue(f, out var holds) ? holds(r, query[f]) : Same((string)r.SelectToken(f), query[f])));
         }
 
         /// <summary>The patient and the vaccinations that belong with the found records, for a certificate.</summary>

@@ -212,8 +212,8 @@ namespace valvivex.isin.isin
 					// The parameters are appended to serviceName in place (by ref). The order of
 					// these calls is the order of the query parameters in the URL.
 					UrlBuilder.AppendParam(ref serviceName, reader, @"ico", "ico", false);
-					UrlBuilder.AppendParam(ref serviceName, @"icp", "icp", false);
-					UrlBuilder.AppendParam(ref serviceName, @"pocetZaznamu", "pocetZaznamu", false);
+					UrlBuilder.AppendParam(ref serviceName, reader, @"icp", "icp", false);
+					UrlBuilder.AppendParam(ref serviceName, reader, @"pocetZaznamu", "pocetZaznamu", false);
 				}
 
 				var uri = @"api/v1/ciselniky/Nacti";
