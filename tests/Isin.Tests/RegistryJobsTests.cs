@@ -59,6 +59,13 @@ namespace Isin.Tests
         }
 
         [Fact]
+        public void IsinProviderIsLookedUpByIcp()
+        {
+            Assert.Equal(0, S.NactiIcoIcpStr(User, "<data><icp>22222222</icp></data>", out var found));
+            Assert.Equal(new[] { "87654321" }, Doc(found).SelectNodes("/result/item/ico").Cast<XmlNode>().Select(n => n.InnerText).ToArray());
+        }
+
+        [Fact]
         public void CovidTestRequestIsWrittenAndChecked()
         {
             Assert.Equal(0, S.Isin.CovidTesty.ZapsatZadankuStr(User, "<data><testovanyJmeno>Eva</testovanyJmeno><testovanyPrijmeni>Malá</testovanyPrijmeni><testovanyCisloPojistence>8555051234</testovanyCisloPojistence><typyTestu>AG</typyTestu></data>", out var written));
@@ -86,13 +93,19 @@ namespace Isin.Tests
             Assert.StartsWith("D", Doc(dose).SelectSingleNode("/result/cisloDavky")?.InnerText);
             Assert.Equal(0, S.Ocko.Vakcinace.NacistDavkyPacientaStr(User, "<data><id>P2</id><pcz>000</pcz></data>", out var doses));
             Assert.NotNull(Doc(doses).SelectSingleNode("/result/vakcinace[sarze='X7']"));
+            Assert.Equal(0, S.Ocko.Vakcinace.SmazatDavkuStr(User, $"<data><id>{Doc(dose).SelectSingleNode("/result/cisloDavky").InnerText}</id><pcz>000</pcz></data>", out _));
+            Assert.DoesNotContain(f.Registry.Records("vakcinace"), r => (string)r["sarze"] == "X7");
         }
 
         [Fact]
         public void OckoReportsAreFiledAndSariListed()
         {
             Assert.Equal(0, S.Ocko.HlaseniInfO.VytvoritHlaseniStr(User, "<data><rid>P1</rid><datumnarozeni>1980-01-01</datumnarozeni><diagnozakod>A08.1</diagnozakod><icp>11111111</icp><pcz>000</pcz></data>", out var report));
-            Assert.StartsWith("H", Doc(report).SelectSingleNode("//cisloHlaseni")?.InnerText);
+            var number = Doc(report).SelectSingleNode("//cisloHlaseni").InnerText;
+            Assert.Equal(0, S.Ocko.HlaseniInfO.ZmenitHlaseniStr(User, $"<data><cislohlaseni>{number}</cislohlaseni><rid>P1</rid><datumnarozeni>1980-01-01</datumnarozeni><diagnozakod>A08.2</diagnozakod><icp>11111111</icp><pcz>000</pcz></data>", out _));
+            Assert.Equal("A08.2", (string)Assert.Single(f.Registry.Records("hlaseni"), r => (string)r["cisloHlaseni"] == number)["diagnozaKod"]);
+            Assert.Equal(0, S.Ocko.HlaseniInfO.SmazatHlaseniStr(User, $"<data><cislohlaseni>{number}</cislohlaseni><pcz>000</pcz></data>", out _));
+            Assert.DoesNotContain(f.Registry.Records("hlaseni"), r => (string)r["cisloHlaseni"] == number);
 
             Assert.Equal(0, S.Ocko.HlaseniSARI.VytvoritVstupniHlaseniStr(User, "<data><pacientrid>P1</pacientrid><datumnarozeni>1980-01-01</datumnarozeni><datumhlaseni>2026-12-10</datumhlaseni><koddiagnozy>J11.1</koddiagnozy><poskytovatel><pcz>000</pcz></poskytovatel></data>", out var sari));
             var id = Doc(sari).SelectSingleNode("//idHlaseni").InnerText;
@@ -115,6 +128,8 @@ namespace Isin.Tests
             var picked = AriAsync(S, "<data><zarizeniBase><pcz>000</pcz><icp>11111111</icp></zarizeniBase><pacientRID>2001</pacientRID><datumNarozeni>1980-01-01</datumNarozeni><datumVysetreni>2026-12-10</datumVysetreni><hlavniDg>J06.9</hlavniDg></data>");
             Assert.Equal("zalozVysetreni", Doc(picked).DocumentElement.Name);
             Assert.Contains(f.Registry.Records("ari"), r => (string)r["hlavniDg"] == "J06.9" && (string)r["pacientRID"] == "2001");
+            Assert.Equal(0, S.ARI.ZobrazVysetreniStr(User, "<data><icp>11111111</icp><pcz>000</pcz></data>", out var list));
+            Assert.NotNull(Doc(list).SelectSingleNode("/result/item[pacientRID='2001']"));
         }
 
         [Fact]
@@ -126,6 +141,8 @@ namespace Isin.Tests
             Assert.Equal(0, S.ISCL.LecbaInfoStr(User, "<data><pacient><pacientrid>3001</pacientrid></pacient></data>", out var info));
             Assert.NotNull(Doc(info).SelectSingleNode("//item[diagnoza='C50']"));
             Assert.Null(Doc(info).SelectSingleNode("//item[pacient/pacientRid!='3001']"));
+            Assert.Equal(0, S.ISCL.Ciselnik.LecivaStr(User, out var medicines));
+            Assert.Equal(2, Doc(medicines).SelectNodes("/result/item").Count);
         }
 
         const string UserThroughVendor = "<user><serverid>3</serverid><pcz>000</pcz><timeout>20</timeout></user>";
