@@ -78,6 +78,8 @@ namespace IsinApi
             ["datumNarozeniOd"] = (r, v) => Date(r["datumNarozeni"]) >= Date(v),
             ["datumNarozeniDo"] = (r, v) => Date(r["datumNarozeni"]) <= Date(v),
             ["jenCizince"] = (r, v) => !Same(v, "true") || (bool?)r["jeCizinec"] == true,
+            // A passport's issuing state, where the record names none, is the state of citizenship.
+            ["statVydani"] = (r, v) => Same((string)(r["statVydani"] ?? r["zemeObcanstviKod"]), v),
         };
 
         static DateTime? Date(object value) => DateTime.TryParse(value?.ToString(), out var date) ? date : (DateTime?)null;
