@@ -5,6 +5,7 @@
 // the vendor server, or straight at the stand-in, which takes the relayed "/bradelix/..." paths),
 // then calls each module's jobs; App.config points the clock check at the NTP stand-in.
 using System;
+using System.Diagnostics;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
@@ -37,6 +38,8 @@ namespace BradelixExample
                 string rid = Value(r, "rid");
                 Call("Pacient.HledatRID", s.Pacient.HledatRIDStr(Relay, $"<data><rid>{rid}</rid></data>", out r), r);
                 Call("Pacient.HledatJmenoPrijmeniDatumNarozeni", s.Pacient.HledatJmenoPrijmeniDatumNarozeniStr(Relay, "<data><jmeno>Jan</jmeno><prijmeni>Novák</prijmeni><datumnarozeni>1980-05-17</datumnarozeni></data>", out r), r);
+                Call("Pacient.ZmenitPacient", s.Pacient.ZmenitPacientStr(Relay, $"<data><rid>{rid}</rid><kontaktniemail>jan.novak@example.test</kontaktniemail></data>", out r), r);
+                Call("Pacient.HledatJmenoPrijmeniDatumNarozeni (po změně)", s.Pacient.HledatJmenoPrijmeniDatumNarozeniStr(Relay, "<data><jmeno>Jan</jmeno><prijmeni>Novák</prijmeni><datumnarozeni>1980-05-17</datumnarozeni></data>", out r), r);
                 Call("Pacient.HledatRID (chybné XML)", s.Pacient.HledatRIDStr(Relay, Broken, out r), r);
 
                 // Workers (KRZP) and providers (KRPZS)
@@ -50,6 +53,7 @@ namespace BradelixExample
                 // Code lists
                 Call("Ciselnik.Pohlavi", s.Ciselnik.PohlaviStr(Relay, out r), r);
                 Call("Ciselnik.Stat", s.Ciselnik.StatStr(Relay, out r), r);
+                Call("Ciselnik.DruhPece", s.Ciselnik.DruhPeceStr(Relay, out r), r);
                 Call("Pacient.Ciselnik.ZdravotniPojistovna", s.Pacient.Ciselnik.ZdravotniPojistovnaStr(Relay, out r), r);
 
                 // Temporary storage (DU)
@@ -64,10 +68,13 @@ namespace BradelixExample
                 Call("Posudky.Ridic.Vyhledat", s.Posudky.Ridic.VyhledatStr(Relay, $"<data><rid>{rid}</rid></data>", out r), r);
                 Call("Posudky.Ridic.Nacist (chybné XML)", s.Posudky.Ridic.NacistStr(Relay, Broken, out r), r);
 
-                // Authorisation check (KRO) and notifications (SN)
-                Call("Opravneni.Overit", s.Opravneni.OveritStr(Relay, "<data><kod>ZADANKA</kod><idsluzbyez>EZ1</idsluzbyez><idtypudokumentace>T1</idtypudokumentace><opravnujiciosobarole>PACIENT</opravnujiciosobarole><opravnujiciosobahodnota>" + rid + "</opravnujiciosobahodnota><opravnenaosobarole>LEKAR</opravnenaosobarole><opravnenaosobahodnota>100200300</opravnenaosobahodnota></data>", out r), r);
+                // Authorisation check (KRO): the doctor who made the patient's assessment, then a colleague
+                // with no record of the patient; notifications (SN) to the patient and to the colleague
+                foreach (string krzpId in new[] { "100200300", "100200301" })
+                    Call("Opravneni.Overit " + krzpId, s.Opravneni.OveritStr(Relay, "<data><kod>ZADANKA</kod><idsluzbyez>EZ1</idsluzbyez><idtypudokumentace>T1</idtypudokumentace><opravnujiciosobarole>PACIENT</opravnujiciosobarole><opravnujiciosobahodnota>" + rid + "</opravnujiciosobahodnota><opravnenaosobarole>LEKAR</opravnenaosobarole><opravnenaosobahodnota>" + krzpId + "</opravnenaosobahodnota></data>", out r), r);
                 Call("Opravneni.Overit (chybné XML)", s.Opravneni.OveritStr(Relay, Broken, out r), r);
                 Call("Notifikace.Odeslat", s.Notifikace.OdeslatStr(Relay, $"<data><kanal>EMAIL</kanal><sablona>PRIPOMINKA</sablona><prijemce><id>{rid}</id><typ>PACIENT</typ><emial>jan.novak@example.test</emial></prijemce></data>", out r), r);
+                Call("Notifikace.Odeslat (pracovník)", s.Notifikace.OdeslatStr(Relay, "<data><kanal>EMAIL</kanal><sablona>ZPRAVA</sablona><prijemce><id>100200301</id><typ>PRACOVNIK</typ><emial>petr.dvorak@example.test</emial></prijemce></data>", out r), r);
                 Call("Notifikace.KanalyKatalog", s.Notifikace.KanalyKatalogStr(Relay, "<data><kod>EMAIL</kod></data>", out r), r);
                 Call("Notifikace.Vyhledat (chybné XML)", s.Notifikace.VyhledatStr(Relay, Broken, out r), r);
 
@@ -88,19 +95,28 @@ namespace BradelixExample
                 // library's wait dialog (a display is needed: xvfb-run under Linux).
                 Console.WriteLine("== EZCA2.Sluzby.VystavitCertifikat: " + s.EZCA2.Sluzby.VystavitCertifikatStr(Relay, "<data><nazevsluzby>Ordinace Novák</nazevsluzby><heslo>Heslo123</heslo></data>", out r));
                 Console.WriteLine(r);
-                                // Certificate picker: the practice puts the issued certificate into its personal
-                // store; the library's picker lists it and this example presses OK for the user.
-                string pfx = Value(r, "souborCesta");
-                if (pfx != null && System.IO.File.Exists(pfx))
-                    using (var store = new X509Store(StoreName.My, StoreLocation.CurrentUser))
-                    {
-                        store.Open(OpenFlags.ReadWrite);
-                        store.Add(new X509Certificate2(pfx, "Heslo123", X509KeyStorageFlags.PersistKeySet | X509KeyStorageFlags.Exportable));
-                    }
+                // Certificate picker: the practice puts the issued certificate with its key into its personal
+                // store (under Mono as certmgr imports the PKCS#12 file); the library's picker lists it and this
+                // example presses OK for the user, then takes certificate and key out of the store again.
+                string pfx = Value(r, "souborCesta")?.Replace('\\', '/');
+                var issued = pfx != null && System.IO.File.Exists(pfx) ? new X509Certificate2(pfx, "Heslo123") : null;
+                if (issued != null)
+                    Process.Start(new ProcessStartInfo("certmgr", $"-add -c -p Heslo123 My \"{pfx}\"") { UseShellExecute = false, RedirectStandardOutput = true }).WaitForExit();
                 using (new System.Threading.Timer(_ => PressOk(), null, 1500, 500))
                     s.Certificate.SelectCertificateFromLocalStoregeStr(0, null, out r);
                 Console.WriteLine("== Certificate.SelectCertificateFromLocalStorage");
                 Console.WriteLine(r);
+                if (issued != null)
+                    using (var store = new X509Store(StoreName.My, StoreLocation.CurrentUser))
+                    {
+                        store.Open(OpenFlags.ReadWrite);
+                        store.Remove(issued);
+                        // Mono keeps the key in .mono/keypairs, in the file that holds its modulus.
+                        string modulus = Convert.ToBase64String(issued.GetRSAPublicKey().ExportParameters(false).Modulus);
+                        string keypairs = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "keypairs");
+                        foreach (string file in System.IO.Directory.Exists(keypairs) ? System.IO.Directory.GetFiles(keypairs, "*.xml") : new string[0])
+                            if (System.IO.File.ReadAllText(file).Contains(modulus)) System.IO.File.Delete(file);
+                    }
                                 Call("EZCA2.Sluzby.Seznam (chybné XML)", s.EZCA2.Sluzby.SeznamStr(Relay, Broken, out r), r);
 
                 // Asynchronous call and its pickup

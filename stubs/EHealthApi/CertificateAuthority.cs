@@ -45,7 +45,7 @@ namespace EHealthApi
             generator.SetPublicKey(keys.Public);
             var certificate = generator.Generate(new Asn1SignatureFactory("SHA256WITHRSA", CaKeys.Private));
 
-            var store = new Pkcs12StoreBuilder().Build();
+            var store = new Pkcs12StoreBuilder().SetUseDerEncoding(true).Build(); // DER, as certmgr reads it
             store.SetKeyEntry(name, new AsymmetricKeyEntry(keys.Private), new[] { new X509CertificateEntry(certificate) });
             byte[] pfx;
             using (var stream = new MemoryStream())

@@ -3,7 +3,8 @@
 // TermX, e-referrals, EZCA2) and of its token endpoint. Direct calls (module path such as
 // "krp/api/v3/...") need a Bearer token that "/connect/token" issued for a client-assertion JWT
 // signed with a certificate; relayed calls ("bradelix/...", as the vendor server forwards them) need
-// Basic authorisation. Records are kept in memory per collection and searched by the fields sent.
+// Basic authorisation. Records are kept in memory per collection and searched by the fields sent; the
+// registries' own records that no caller files (workers, providers) come from registry.json.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,6 +44,12 @@ namespace EHealthApi
         {
             Port = port;
             _codeLists = File.Exists(codeListFile) ? JObject.Parse(File.ReadAllText(codeListFile)) : new JObject();
+            // The records no caller files (the workers of KRZP, the providers of KRPZS): registry.json
+            // beside the code lists, one collection a property.
+            string registry = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(codeListFile)), "registry.json");
+            if (File.Exists(registry))
+                foreach (var collection in JObject.Parse(File.ReadAllText(registry)).Properties())
+                    _records[collection.Name] = ((JArray)collection.Value).Cast<JObject>().ToList();
             _listener.Prefixes.Add($"http://127.0.0.1:{port}/");
         }
 
@@ -130,6 +137,8 @@ namespace EHealthApi
             int codeList = lower.FindIndex(s => s.StartsWith("ciselnik") || s == "termx");
             if (codeList >= 0)
                 return CodeList(lower, codeList, query, data, out answer);
+            if (lower.Contains("opravneni") && lower.LastOrDefault() == "over")
+                return Authorisation(query, out answer);
 
             // Collection: the path up to the first action, without version and id segments.
             var collection = new List<string>();
@@ -169,15 +178,18 @@ namespace EHealthApi
                 return 201;
             }
 
-            JObject found = id == null ? null : list.FirstOrDefault(r => (string)r["id"] == id || (string)r["rid"] == id);
+            // A record is named by its id, or (patients' changes) by the rid the request carries.
+            string rid = id == null ? (string)data["rid"] : null;
+            JObject found = id == null && rid == null ? null : list.FirstOrDefault(r => (string)r["id"] == (id ?? rid) || (string)r["rid"] == (id ?? rid));
             if (found == null)
             {
                 // Claims on data, merges and other requests that name no record are accepted as
-                // requests of their own.
+                // requests of their own, kept apart from the records (in "<collection>/<action>").
                 if (id == null && method == "POST")
                 {
                     var zadost = new JObject { ["id"] = Guid.NewGuid().ToString(), ["stav"] = "PRIJATO", ["akce"] = action, ["data"] = data };
-                    list.Add(zadost);
+                    if (!_records.TryGetValue(key + "/" + action, out var requests)) _records[key + "/" + action] = requests = new List<JObject>();
+                    requests.Add(zadost);
                     answer = zadost;
                     return 200;
                 }
@@ -281,7 +293,7 @@ namespace EHealthApi
                 return one == null ? 404 : 200;
             }
             var criteria = Leaves(data).Concat(query.AllKeys.Where(k => k != null).Select(k => new KeyValuePair<string, string>(k.ToLowerInvariant(), query[k])))
-                .Where(c => !string.IsNullOrEmpty(c.Value) && !NoCriteria.Contains(c.Key) && c.Value != "true" && c.Value != "false")
+                .Where(c => !string.IsNullOrEmpty(c.Value) && !NoCriteria.Contains(c.Key) && !bool.TryParse(c.Value, out _))
                 .ToList();
             if (criteria.Count == 0)
             {
@@ -333,6 +345,29 @@ namespace EHealthApi
                 return 404;
             }
             answer = new JObject { ["kod"] = name, ["polozky"] = items };
+            return 200;
+        }
+
+        // Authorisation check (KRO, GET ".../Opravneni/Over" with the two persons' roles and values in the query):
+        // each person is looked up among the records held (role PACIENT among the patients by rid, any other
+        // role among the workers by KRZP id); authorised when both are held and a record held names both values
+        // (an assessment, a health record, a referral the worker filed for the patient).
+        private int Authorisation(System.Collections.Specialized.NameValueCollection query, out JToken answer)
+        {
+            JObject Person(string side)
+            {
+                bool patient = string.Equals(query[side + "Role"], "PACIENT", StringComparison.OrdinalIgnoreCase);
+                return _records.TryGetValue(patient ? "krp/pacient" : "krzp/pracovnik", out var held)
+                    ? held.FirstOrDefault(r => (string)r[patient ? "rid" : "krzpId"] == query[side + "Hodnota"]) : null;
+            }
+            string granting = query["OpravnujiciOsobaHodnota"], authorised = query["OpravnenaOsobaHodnota"];
+            JObject grantor = Person("OpravnujiciOsoba"), grantee = Person("OpravnenaOsoba");
+            bool related = grantor != null && grantee != null && _records.Where(c => c.Key != "krp/pacient" && c.Key != "krzp/pracovnik")
+                .SelectMany(c => c.Value).Select(r => Leaves(r).Select(l => l.Value).ToList()).Any(v => v.Contains(granting) && v.Contains(authorised));
+            answer = new JObject { ["idSluzbyEZ"] = query["IdSluzbyEZ"], ["idTypuDokumentace"] = query["IdTypuDokumentace"], ["opravneno"] = related };
+            if (!related)
+                answer["duvod"] = grantor == null ? $"Oprávňující osoba '{granting}' není v registru." : grantee == null
+                    ? $"Oprávněná osoba '{authorised}' není v registru." : "Žádný záznam neuvádí obě osoby.";
             return 200;
         }
 

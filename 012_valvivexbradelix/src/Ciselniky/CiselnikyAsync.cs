@@ -82,16 +82,13 @@ namespace valvivex.bradelix.Ciselniky
 		[ComVisible(true)]
 		public string DruhPeceXml(IStream config)
 		{
-			// Runs under the KRPZS module with the same service value that the KRZP document-type
-			// calls use. The module argument is the only thing that distinguishes the two
-			// requests.
-			return ServiceManager.StartServiceAsync(ModulesEnum.KRPZS, ServicesEnum.CISELNIK_DRUHDOKLADU, config).ToString().ToUpper();
+			return ServiceManager.StartServiceAsync(ModulesEnum.KRPZS, ServicesEnum.CISELNIK_DRUH_PECE, config).ToString().ToUpper();
 		}
 
 		[ComVisible(true)]
 		public string DruhPeceStr(string config)
 		{
-			return ServiceManager.StartServiceAsync(ModulesEnum.KRPZS, ServicesEnum.CISELNIK_DRUHDOKLADU, config).ToString().ToUpper();
+			return ServiceManager.StartServiceAsync(ModulesEnum.KRPZS, ServicesEnum.CISELNIK_DRUH_PECE, config).ToString().ToUpper();
 		}
 
 		[ComVisible(true)]

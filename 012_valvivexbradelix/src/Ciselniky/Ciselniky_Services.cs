@@ -89,13 +89,13 @@ namespace valvivex.bradelix.Ciselniky
 		[ComVisible(true)]
 		public int DruhPeceXml(IStream config, IStream response)
 		{
-			return ServiceManager.StartService(ModulesEnum.KRPZS, ServicesEnum.CISELNIK_DRUHDOKLADU, config, null, response);
+			return ServiceManager.StartService(ModulesEnum.KRPZS, ServicesEnum.CISELNIK_DRUH_PECE, config, null, response);
 		}
 
 		[ComVisible(true)]
 		public int DruhPeceStr(string config, out string response)
 		{
-			return ServiceManager.StartService(ModulesEnum.KRPZS, ServicesEnum.CISELNIK_DRUHDOKLADU, config, null, out response);
+			return ServiceManager.StartService(ModulesEnum.KRPZS, ServicesEnum.CISELNIK_DRUH_PECE, config, null, out response);
 		}
 
 		[ComVisible(true)]

@@ -32,8 +32,8 @@ namespace valvivex.bradelix.Common
             ContractResolver = new DU_ServiceDataContractResolver(contractResolver.Mapping())
           };
 
-        // The "ZadostData" node may be missing; then the result is an empty array.
-        var jsonData = JObject.Parse(JsonConvert.SerializeObject(source, settings))["ZadostData"]
+        // The "zadostData" node (ServiceData.ZadostData) may be missing; then the result is an empty array.
+        var jsonData = JObject.Parse(JsonConvert.SerializeObject(source, settings))["zadostData"]
                     ?.ToString(Formatting.Indented);
       if (!jsonData.IsNullOrEmpty())
       {
