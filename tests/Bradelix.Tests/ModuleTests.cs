@@ -77,6 +77,10 @@ namespace Bradelix.Tests
             Assert.Contains("<jmeno>Karel</jmeno>", r);
             Assert.Equal(0, s.Pacient.HledatJmenoPrijmeniDatumNarozeniStr(Relay, "<data><jmeno>Karel</jmeno><prijmeni>Testovací</prijmeni><datumnarozeni>1990-01-02</datumnarozeni></data>", out r));
             Assert.Contains($"<rid>{rid}</rid>", r);
+            Assert.Equal(0, s.Pacient.ZmenitPacientStr(Relay, $"<data><rid>{rid}</rid><kontaktniemail>karel@example.test</kontaktniemail></data>", out r));
+            Assert.Equal(0, s.Pacient.HledatJmenoPrijmeniDatumNarozeniStr(Relay, "<data><jmeno>Karel</jmeno><prijmeni>Testovací</prijmeni><datumnarozeni>1990-01-02</datumnarozeni></data>", out r));
+            Assert.Contains("<celkem>1</celkem>", r);
+            Assert.Contains("karel@example.test", r);
         }
 
         [Fact]
@@ -91,6 +95,8 @@ namespace Bradelix.Tests
         {
             Assert.Equal(0, s.Pracovnik.HledatJmenoPrijmeniDatumNarozeniStr(Relay, "<data><jmeno>Nikdo</jmeno><prijmeni>Neznámý</prijmeni><datumnarozeni>1950-01-01</datumnarozeni></data>", out var r));
             Assert.Contains("<celkem>0</celkem>", r);
+            Assert.Equal(0, s.Pracovnik.HledatZamestnavatelStr(Relay, "<data><ico>12345678</ico></data>", out r));
+            Assert.Contains("<celkem>2</celkem>", r);
             Assert.Equal(0, s.Poskytovatel.NastavitUrlNotifikaceStr(Relay, "<data><ico>87654321</ico><url>http://127.0.0.1/n</url></data>", out r));
             Assert.Equal(0, s.Poskytovatel.HledatIcoStr(Relay, "<data><ico>87654321</ico></data>", out r));
             Assert.Contains("<celkem>1</celkem>", r);
@@ -103,6 +109,8 @@ namespace Bradelix.Tests
             Assert.Contains("<kod>M</kod>", r);
             Assert.Equal(0, s.TERMX.CiselnikStr(Relay, "<data><kod>stat</kod></data>", out r));
             Assert.Contains("<kod>CZ</kod>", r);
+            Assert.Equal(0, s.Ciselnik.DruhPeceStr(Relay, out r));
+            Assert.Contains("lůžková", r);
         }
 
         [Fact]
@@ -135,8 +143,13 @@ namespace Bradelix.Tests
         [Fact]
         public void AuthorisationNotificationsAndCertificates_AreAccepted()
         {
-            Assert.Equal(0, s.Opravneni.OveritStr(Relay, "<data><idsluzbyez>EZ1</idsluzbyez><idtypudokumentace>T1</idtypudokumentace><opravnujiciosobarole>PACIENT</opravnujiciosobarole><opravnujiciosobahodnota>1</opravnujiciosobahodnota><opravnenaosobarole>LEKAR</opravnenaosobarole><opravnenaosobahodnota>2</opravnenaosobahodnota></data>", out var r));
+            string rid = Rid(s, "Oprávněný");
+            Assert.Equal(0, s.Posudky.Ridic.ZalozitStr(Relay, $"<data><rid>{rid}</rid><krzpid>100200300</krzpid><druhposudku><kod>RO</kod></druhposudku></data>", out var r));
+            string Check(string krzpId) => s.Opravneni.OveritStr(Relay, $"<data><idsluzbyez>EZ1</idsluzbyez><idtypudokumentace>T1</idtypudokumentace><opravnujiciosobarole>PACIENT</opravnujiciosobarole><opravnujiciosobahodnota>{rid}</opravnujiciosobahodnota><opravnenaosobarole>LEKAR</opravnenaosobarole><opravnenaosobahodnota>{krzpId}</opravnenaosobahodnota></data>", out r) + r;
+            Assert.Contains("<opravneno>true</opravneno>", Check("100200300"));
+            Assert.Contains("<opravneno>false</opravneno>", Check("100200301"));
             Assert.Equal(0, s.Notifikace.OdeslatStr(Relay, "<data><kanal>EMAIL</kanal><sablona>PRIPOMINKA</sablona></data>", out r));
+            Assert.Contains("<sablona>PRIPOMINKA</sablona>", r);
             Assert.Equal(0, s.EZCA2.Sluzby.PreregistrovatStr(Relay, "<data><iczid>99999999</iczid><nazevsluzby>Ordinace</nazevsluzby></data>", out r));
             Assert.Contains("<iczId>99999999</iczId>", r);
         }
