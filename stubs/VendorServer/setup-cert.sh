@@ -11,13 +11,17 @@ dir="${XDG_CONFIG_HOME:-$HOME/.config}/.mono/httplistener"
 mkdir -p "$dir"
 work="$(mktemp -d)"
 trap 'rm -rf "$work"' EXIT
-openssl req -x509 -newkey rsa:2048 -nodes -sha256 -days 3650 \
+# Mono pads the key's numbers to full length and then loads no key whose private exponent or CRT
+# value starts with a 00 byte (SetPrivateKey throws): a new key while one is shorter (hex digits).
+while openssl genrsa -traditional -out "$work/key.pem" 2048 2>/dev/null &&
+  openssl asn1parse -in "$work/key.pem" | grep -Eq 'INTEGER +:(.{256})*.{7,255}$'; do :; done
+openssl req -x509 -key "$work/key.pem" -sha256 -days 3650 \
   -subj "/CN=127.0.0.1/O=Vendor server stand-in/OU=port $port" \
   -addext "subjectAltName=IP:127.0.0.1,DNS:127.0.0.1,DNS:localhost" \
   -addext "basicConstraints=critical,CA:TRUE" \
   -addext "keyUsage=critical,digitalSignature,keyEncipherment,keyCertSign" \
   -addext "extendedKeyUsage=serverAuth" \
-  -keyout "$work/key.pem" -out "$work/cert.pem" 2>/dev/null
+  -out "$work/cert.pem" 2>/dev/null
 openssl x509 -in "$work/cert.pem" -outform DER -out "$dir/$port.cer"
 openssl rsa -in "$work/key.pem" -outform PVK -pvk-none -out "$dir/$port.pvk" 2>/dev/null
 # Trusted roots of this user: the legacy store through certmgr, and the BTLS store (a hashed
