@@ -11,8 +11,12 @@ trap 'rm -rf "$work"' EXIT
 openssl req -x509 -newkey rsa:2048 -nodes -sha256 -days 3650 -subj "/CN=Clickbox example NCA SubCA/O=Test" \
   -addext "basicConstraints=critical,CA:TRUE" -addext "keyUsage=critical,keyCertSign,cRLSign" \
   -keyout "$work/ca.key" -out "$work/ca.pem" 2>/dev/null
-openssl req -utf8 -newkey rsa:2048 -nodes -sha256 -subj "/CN=MUDr. Jana Testová/O=Ordinace Příklad/serialNumber=P123456" \
-  -keyout "$work/user.key" -out "$work/user.csr" 2>/dev/null
+# Mono pads the key's numbers to full length and then loads no key whose private exponent or CRT
+# value starts with a 00 byte (its store lists the certificate without it): a new key while one is shorter.
+while openssl genrsa -traditional -out "$work/user.key" 2048 2>/dev/null &&
+  openssl asn1parse -in "$work/user.key" | grep -Eq 'INTEGER +:(.{256})*.{7,255}$'; do :; done
+openssl req -utf8 -new -key "$work/user.key" -sha256 -subj "/CN=MUDr. Jana Testová/O=Ordinace Příklad/serialNumber=P123456" \
+  -out "$work/user.csr" 2>/dev/null
 printf "keyUsage=critical,digitalSignature,nonRepudiation\n" > "$work/ext"
 openssl x509 -req -in "$work/user.csr" -CA "$work/ca.pem" -CAkey "$work/ca.key" -CAcreateserial -days 365 -sha256 \
   -extfile "$work/ext" -out "$work/user.pem" 2>/dev/null

@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
+using System.Text.RegularExpressions;
 
 namespace IsinExample
 {
@@ -19,7 +20,11 @@ namespace IsinExample
             Directory.CreateDirectory(dir);
             try
             {
-                Run(dir, "openssl", $"req -x509 -newkey rsa:2048 -nodes -days 2 -subj \"/CN={name} EZCA\" -keyout key.pem -out cert.pem");
+                // Mono pads the key's numbers to full length and then loads no key whose private exponent or
+                // CRT value starts with a 00 byte (its store lists the certificate without it): a new key while one is shorter.
+                do Run(dir, "openssl", "genrsa -traditional -out key.pem 2048");
+                while (Regex.IsMatch(Run(dir, "openssl", "asn1parse -in key.pem"), "INTEGER +:(.{256})*.{7,255}$", RegexOptions.Multiline));
+                Run(dir, "openssl", $"req -x509 -key key.pem -days 2 -subj \"/CN={name} EZCA\" -out cert.pem");
                 Run(dir, "openssl", "pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -inkey key.pem -in cert.pem -out cert.pfx -passout pass:");
                 Run(dir, "certmgr", "-add -c -p \"\" My cert.pfx");
                 return new X509Certificate2(File.ReadAllBytes(Path.Combine(dir, "cert.pem")));
@@ -45,15 +50,16 @@ namespace IsinExample
                     File.Delete(file);
         }
 
-        static void Run(string dir, string program, string args)
+        static string Run(string dir, string program, string args)
         {
             using (var p = Process.Start(new ProcessStartInfo(program, args) { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
             {
-                p.StandardOutput.ReadToEnd();
+                var output = p.StandardOutput.ReadToEnd();
                 var error = p.StandardError.ReadToEnd();
                 p.WaitForExit();
                 if (p.ExitCode != 0)
                     throw new InvalidOperationException($"{program} {args}: {error}");
+                return output;
             }
         }
     }

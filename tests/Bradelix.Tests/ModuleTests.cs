@@ -240,7 +240,12 @@ namespace Bradelix.Tests
 
         private static string SelfSigned(string file, string password)
         {
-            var keys = DotNetUtilities.GetRsaKeyPair(new RSACryptoServiceProvider(2048));
+            // Mono loads no key whose private exponent or CRT value starts with a 00 byte (its store lists the
+            // certificate without it): a new key while one does.
+            RSAParameters key;
+            do key = new RSACryptoServiceProvider(2048).ExportParameters(true);
+            while (new[] { key.D, key.DP, key.DQ, key.InverseQ }.Any(n => n[0] == 0));
+            var keys = DotNetUtilities.GetRsaKeyPair(key);
             var generator = new X509V3CertificateGenerator();
             generator.SetSerialNumber(BigInteger.One);
             generator.SetIssuerDN(new X509Name("CN=Bradelix tests direct connection"));

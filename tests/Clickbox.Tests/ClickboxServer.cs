@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Newtonsoft.Json.Linq;
 using valvivex.clickbox;
@@ -112,9 +113,13 @@ namespace Clickbox.Tests
             if (!File.Exists(pem) || !File.Exists(cer) || !File.Exists(pvk))
             {
                 string key = Path.Combine(dir, "clickbox-tests.key");
-                Run("openssl", "req -x509 -newkey rsa:2048 -nodes -sha256 -days 3650 -subj \"/CN=127.0.0.1/O=Clickbox tests\" -addext \"subjectAltName=IP:127.0.0.1\" "
+                // Mono pads the key's numbers to full length and then loads no key whose private exponent or
+                // CRT value starts with a 00 byte: a new key while one is shorter (hex digits).
+                do Run("openssl", "genrsa -traditional -out \"" + key + "\" 2048");
+                while (Regex.IsMatch(Run("openssl", "asn1parse -in \"" + key + "\""), "INTEGER +:(.{256})*.{7,255}$", RegexOptions.Multiline));
+                Run("openssl", "req -x509 -key \"" + key + "\" -sha256 -days 3650 -subj \"/CN=127.0.0.1/O=Clickbox tests\" -addext \"subjectAltName=IP:127.0.0.1\" "
                     + "-addext \"basicConstraints=critical,CA:TRUE\" -addext \"keyUsage=critical,digitalSignature,keyEncipherment,keyCertSign\" "
-                    + "-addext \"extendedKeyUsage=serverAuth\" -keyout \"" + key + "\" -out \"" + pem + "\"");
+                    + "-addext \"extendedKeyUsage=serverAuth\" -out \"" + pem + "\"");
                 Run("openssl", "rsa -in \"" + key + "\" -outform PVK -pvk-none -out \"" + pvk + "\"");
                 Run("openssl", "x509 -in \"" + pem + "\" -outform DER -out \"" + cer + "\"");
                 File.Delete(key);

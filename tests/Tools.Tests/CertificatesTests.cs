@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
+using System.Text.RegularExpressions;
 using valvivex.lib;
 using valvivex.lib.Certificates;
 using VALVIVEX.Tools.Certificates;
@@ -50,7 +51,11 @@ namespace Tools.Tests
             Directory.CreateDirectory(dir);
             try
             {
-                Run($"req -x509 -newkey rsa:2048 -nodes -days 30 -subj \"/CN={subject}\" -keyout \"{dir}/k.pem\" -out \"{dir}/c.pem\"");
+                // Mono pads the key's numbers to full length and then loads no key whose private exponent or
+                // CRT value starts with a 00 byte (its store lists the certificate without it): a new key while one is shorter.
+                do Run($"genrsa -traditional -out \"{dir}/k.pem\" 2048");
+                while (Regex.IsMatch(Run($"asn1parse -in \"{dir}/k.pem\""), "INTEGER +:(.{256})*.{7,255}$", RegexOptions.Multiline));
+                Run($"req -x509 -key \"{dir}/k.pem\" -days 30 -subj \"/CN={subject}\" -out \"{dir}/c.pem\"");
                 Run($"pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -inkey \"{dir}/k.pem\" -in \"{dir}/c.pem\" -passout pass:{password} -out \"{dir}/c.pfx\"");
                 Run($"x509 -in \"{dir}/c.pem\" -outform DER -out \"{dir}/c.cer\"");
                 return (File.ReadAllBytes(Path.Combine(dir, "c.pfx")), File.ReadAllBytes(Path.Combine(dir, "c.cer")));
@@ -61,13 +66,15 @@ namespace Tools.Tests
             }
         }
 
-        private static void Run(string arguments)
+        private static string Run(string arguments)
         {
-            using (var p = Process.Start(new ProcessStartInfo("openssl", arguments) { UseShellExecute = false, RedirectStandardError = true }))
+            using (var p = Process.Start(new ProcessStartInfo("openssl", arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
             {
+                string output = p.StandardOutput.ReadToEnd();
                 p.StandardError.ReadToEnd();
                 p.WaitForExit();
                 Assert.Equal(0, p.ExitCode);
+                return output;
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -35,8 +36,18 @@ namespace Updates.Tests
                 Base = string.Format("https://127.0.0.1:{0}/", port);
                 certDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "httplistener");
                 Directory.CreateDirectory(certDir);
-                Process.Start(new ProcessStartInfo("makecert", string.Format("-r -n CN=127.0.0.1 -sv \"{0}/{1}.pvk\" \"{0}/{1}.cer\"", certDir, port))
-                    { UseShellExecute = false, RedirectStandardOutput = true }).WaitForExit();
+                // Mono loads no key whose private exponent or CRT value starts with a 00 byte: a new key while one
+                // does (makecert keeps a key file it finds). The key file holds them little-endian: DP, DQ and
+                // InverseQ end 3, 4 and 5 half-moduli after the modulus (which starts at 44), D ends the file.
+                byte[] key;
+                do
+                {
+                    File.Delete(Path.Combine(certDir, port + ".pvk"));
+                    Process.Start(new ProcessStartInfo("makecert", string.Format("-r -n CN=127.0.0.1 -sv \"{0}/{1}.pvk\" \"{0}/{1}.cer\"", certDir, port))
+                        { UseShellExecute = false, RedirectStandardOutput = true }).WaitForExit();
+                    key = File.ReadAllBytes(Path.Combine(certDir, port + ".pvk"));
+                }
+                while (new[] { 3, 4, 5 }.Select(k => 44 + BitConverter.ToInt32(key, 36) / 16 * (2 + k)).Append(key.Length).Any(end => key[end - 1] == 0));
                 Listener.Prefixes.Add(Base);
                 Listener.Start();
                 new Thread(Serve) { IsBackground = true }.Start();
