@@ -2,8 +2,9 @@
 // ComStarter, hands it its initialise document (the vendor server at ServerName:ServerPort) and the
 // doctor's SSL certificate, and calls the jobs of ComStarter.Sukl with the user XML, printing what
 // comes back. The vendor server (stubs/VendorServer, /sukl/nia/) and the sign-in service
-// (stubs/NiaSignIn) are the stand-ins, started here; the wait form opens the browser loader
-// stand-in beside this program, which signs in.
+// (stubs/NiaSignIn, on 12351) are the stand-ins, started here; the wait form opens the browser loader
+// stand-in, which signs in, from the folder of the program's first argument (with a port, the current
+// folder: start the example in its bin folder).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
