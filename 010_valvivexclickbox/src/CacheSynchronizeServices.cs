@@ -1,4 +1,6 @@
 using valvivex.logger;
+using valvivex.clickbox.logger;
+using valvivex.clickbox.Services;
 using System;
 using System.Runtime.InteropServices.ComTypes;
 using System.Xml;

@@ -1,4 +1,5 @@
 using valvivex.logger;
+using valvivex.clickbox.Services;
 using valvivex.clickbox.Tools;
 using System;
 using System.Runtime.InteropServices;

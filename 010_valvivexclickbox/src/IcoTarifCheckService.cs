@@ -1,4 +1,6 @@
 using valvivex.logger;
+using valvivex.clickbox.logger;
+using valvivex.clickbox.Services;
 using valvivex.clickbox;
 using valvivex.clickbox.Tools;
 using System;
@@ -47,7 +49,7 @@ namespace valvivex.clickbox
                             Logger.Method();
                             res = CheckTarifForIco(ico);
                             // Raised on a thread-pool thread, not the caller's thread.
-                            OnTarifChecked?.Invoke(this, new TarifCheckArgs(ico, res));
+                            OnTarifChecked?.Invoke(this, new TarifCheckArgs(res, ico));
                             Logger.Result();
                                              };
 

@@ -1,5 +1,7 @@
 using valvivex.clickbox.Tools;
 using valvivex.logger;
+using valvivex.clickbox.logger;
+using valvivex.clickbox.Services;
 using System;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;

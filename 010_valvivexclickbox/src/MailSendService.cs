@@ -5,7 +5,10 @@ namespace valvivex.clickbox
     using System.Runtime.InteropServices.ComTypes;
 
 using valvivex.logger;
+using valvivex.clickbox.logger;
+using valvivex.clickbox.Services;
     using valvivex.Tools;
+    using valvivex.clickbox.Tools;
 
     /// <summary>
     /// Obsluha pro poslani xml na clickbox
@@ -40,7 +43,7 @@ using valvivex.logger;
                         xmlRep.AppendChild(xmlD.CreateElement("filename"));
                         xmlD.DocumentElement.AppendChild(xmlRep);
                     }
-                    Result = SendToService.Json("mail-send", xmlUser, xmlD.ToString(), out xmlOutput);
+                    Result = SendToService.Json("mail-send", xmlUser, xmlD.ToString(), out xmlOutput, RequestMethod.POST);
                 }
             }
             catch (Exception exc)

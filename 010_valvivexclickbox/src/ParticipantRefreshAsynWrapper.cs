@@ -2,6 +2,8 @@ using valvivex.clickbox.Tools;
 using valvivex.clickbox.UI;
 using valvivex.clickbox.UI.Forms;
 using valvivex.logger;
+using valvivex.clickbox.logger;
+using valvivex.clickbox.Services;
 using System;
 using System.Net;
 using System.Runtime.InteropServices.ComTypes;
@@ -177,7 +179,7 @@ namespace valvivex.clickbox
             {
                 using (var sendToService = new SendToService(service, xmlUserThread))
                 {
-                    var result = sendToService.SendAsJson();
+                    var result = sendToService.SendAsJson(RequestMethod.GET);
                     var xmlRes = sendToService.XmlOutput;
                     var version = xmlRes.SelectSingleValue("version");
 

@@ -5,6 +5,7 @@ using valvivex.clickbox.Communication;
 using valvivex.clickbox.Tools;
 
 using valvivex.logger;
+using valvivex.clickbox.logger;
 using Newtonsoft.Json.Linq;
 
 using valvivex.Tools.Xml;
@@ -70,7 +71,7 @@ namespace valvivex.clickbox
 
                     IRequestWriter writer = new DataFromJson(tmpData, false);
 
-                    IResponseReader reader = new XmlResponseReader();
+                    IResponse reader = new XmlResponseReader();
 
                     theResult = senderData.Send(writer, reader, RequestMethod.POST);
                     // On failure the directory keeps its earlier value, the empty document set by

@@ -4,6 +4,7 @@ namespace valvivex.clickbox
 
     using valvivex.clickbox.Tools;
     using valvivex.logger;
+    using valvivex.clickbox.Services;
 
     internal class SalesServices : IDisposable
     {
@@ -59,7 +60,7 @@ namespace valvivex.clickbox
                     var xmlIns = data.BuildNccTarifInfoXml(isUpdateExists);
                     if (AliveService.NccService())
                     {
-                        resAlive = SendToService.Json("contract-tarif", user.ToString(), xmlIns.Root.ToString(), out string xmlOut);
+                        resAlive = SendToService.Json("contract-tarif", user.ToString(), xmlIns.Root.ToString(), out string xmlOut, RequestMethod.POST);
                     }
                     else
                     {

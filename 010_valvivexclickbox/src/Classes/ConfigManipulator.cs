@@ -1,5 +1,7 @@
 using valvivex.clickbox.Tools;
 using valvivex.logger;
+using valvivex.clickbox.logger;
+using valvivex.clickbox.Services;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 using System;
@@ -52,7 +54,7 @@ namespace valvivex.clickbox.Classes
         public int Export(out string xmlOutput)
         {
             // A return of 0 means success; any other code is passed on unchanged.
-            int ret = SendToService.Json("config-export", xml.ToString(), xmlData, out xmlOutput);
+            int ret = SendToService.Json("config-export", xml.ToString(), xmlData, out xmlOutput, RequestMethod.POST);
             Logger.ResultAndTrace(new LoggerParams("xmlOutput", xmlOutput));
             return ret;
         }
@@ -69,7 +71,7 @@ namespace valvivex.clickbox.Classes
 
         public int Import(out string xmlOutput)
         {
-            int ret = SendToService.Json("config-import", xml.ToString(), xmlData, out xmlOutput) ;
+            int ret = SendToService.Json("config-import", xml.ToString(), xmlData, out xmlOutput, RequestMethod.POST) ;
             // The import is always sent first; "onlysave" decides only whether details are fetched
             // afterwards.
             bool onlySave = false;
@@ -119,7 +121,7 @@ namespace valvivex.clickbox.Classes
 
                                 // From here, ret and xmlOutput hold the properties call's result,
                                 // not the import's.
-                                ret = SendToService.Json("institution-properties-get", xml.ToString(), xsb.ToString(), out xmlOutput);
+                                ret = SendToService.Json("institution-properties-get", xml.ToString(), xsb.ToString(), out xmlOutput, RequestMethod.POST);
 
                                 if(ret == 0)
                                 {

@@ -1,6 +1,8 @@
 using valvivex.clickbox.Tools;
 using valvivex.Tools;
 using valvivex.logger;
+using valvivex.clickbox.logger;
+using valvivex.clickbox.Services;
 using System;
 using System.Threading.Tasks;
 
@@ -76,7 +78,7 @@ namespace valvivex.clickbox.Classes
                 // The user header gets a GET request type, and the body is an empty data element.
                 header.Add("requestType", "GET");
                 ret = SendToService.Json("institution-email-generate", header.ToString(),
-                    "<data/>", out data);
+                    "<data/>", out data, RequestMethod.GET);
             }
             if (ret == 0)
             {
