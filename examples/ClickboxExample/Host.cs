@@ -98,7 +98,11 @@ namespace ClickboxExample
                 case "tariff-check": code = starter.TarifCheckStr(User(), Account(), out output); break;
                 case "tariff-info": code = starter.TarifInfoStr(User(), "<data>" + E("ico", Setting("ico", "25596641")) + "</data>", out output); break;
                 case "ico-change": code = starter.ZmenaIcoStr(User(), Account(E("ico", Setting("newico", "27082440"))), out output); break;
-                case "ico-change-form": code = starter.ZmenaIcoWStr(User(), Account(E("ico", Setting("ico", "25596641"))), out output); break;
+                case "ico-change-form":
+                    // The form changes the organisation of the institution's current SAP id, as the server has it.
+                    starter.InstitutionDetailAccountStr(User(), Account(), out string detail);
+                    code = starter.ZmenaIcoWStr(User(), Account(E("oldsapid", Value(detail, "sapid")), E("ico", Setting("newico", "27082440"))), out output);
+                    break;
                 case "send":
                     code = starter.InboxSendNewMessageStr(User(), Account(E("recipient", Setting("recipient", uid)), E("subject", "Zpráva z příkladu"), E("body", "Dobrý den, posíláme výsledky.")), out output);
                     break;
@@ -131,7 +135,7 @@ namespace ClickboxExample
         /// <summary>The registration wizard, then the account it made is kept for the next jobs.</summary>
         private string Register()
         {
-            string input = "<data>" + E("ico", Setting("ico", "25596641")) + E("availableico", Setting("ico", "25596641")) + E("organisationname", Setting("name", "Ordinace Příklad s.r.o."))
+            string input = "<data>" + E("ico", Setting("ico", "25596641")) + E("availableico", Setting("ico", "25596641")) + E("sapid", Setting("sapid", "10025596")) + E("organisationname", Setting("name", "Ordinace Příklad s.r.o."))
                 + E("zarizeni", Setting("name", "Ordinace Příklad s.r.o.")) + E("pracoviste", "Ambulance") + E("communicationemail", Setting("email", "ordinace@example.invalid"))
                 + E("email", Setting("email", "ordinace@example.invalid")) + E("city", "Brno") + E("street", "Lidická") + E("popisne", "12")
                 + E("postalcode", "602 00") + E("phoneoffice", "542 123 456") + E("phonemobile", "602 123 456") + E("tarif", "1")
