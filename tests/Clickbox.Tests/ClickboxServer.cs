@@ -39,9 +39,11 @@ namespace Clickbox.Tests
         public static string User => "<user><serverID>1</serverID><timeout>20000</timeout></user>";
 
         /// <summary>An institution registered through the server's own registration call (the test's arrangement).</summary>
-        public (string Uid, string Key) Register(string ico, string email)
+        public (string Uid, string Key) Register(string ico, string email, string sapid = null)
         {
-            var started = Call("POST", "institution-register-async", new JObject { ["ico"] = ico, ["organisationname"] = "Ordinace " + ico, ["email"] = email, ["city"] = "Brno", ["tarif"] = 1 });
+            var body = new JObject { ["ico"] = ico, ["organisationname"] = "Ordinace " + ico, ["email"] = email, ["city"] = "Brno", ["tarif"] = 1 };
+            if (sapid != null) body["sapid"] = sapid;
+            var started = Call("POST", "institution-register-async", body);
             string job = (string)started["uid"];
             Call("GET", "institution-register-async?uid=" + job, null);
             var result = Call("GET", "institution-register-async?uid=" + job, null);

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using System.Xml;
 using valvivex.clickbox;
@@ -88,6 +89,21 @@ namespace Clickbox.Tests
             Assert.Contains("IČ nemá platný formát", refused);
 
             Assert.Equal(0, Starter.ZmenaIcoStr(User, Account(account, "<ico>26185610</ico>"), out string changed));
+            Starter.InstitutionDetailAccountStr(User, Account(account), out string detail, out Institution institution);
+            Assert.Equal("26185610", institution.Ico);
+        }
+
+        [Fact]
+        public void CompanyIdFormConfirmedMovesTheOrganisationOfTheSapId()
+        {
+            var account = server.Register("24829871", "icoform@example.invalid", "20024829");
+            using (var user = new System.Windows.Forms.Timer { Interval = 300 })
+            {
+                user.Tick += (s, e) => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>()
+                    .OfType<valvivex.clickbox.UI.Forms.ChangeIcoForm>().FirstOrDefault()?.AcceptButton.PerformClick();
+                user.Start();
+                Assert.Equal(0, Starter.ZmenaIcoWStr(User, Account(account, "<oldsapid>20024829</oldsapid><ico>26185610</ico>"), out string output));
+            }
             Starter.InstitutionDetailAccountStr(User, Account(account), out string detail, out Institution institution);
             Assert.Equal("26185610", institution.Ico);
         }
