@@ -25,8 +25,28 @@ start)
         -e "s|key=\"PostgresPort\" value=\"[^\"]*\"|key=\"PostgresPort\" value=\"${PG_PORT:-12379}\"|" \
         -e "s|key=\"PostgresBinDir\" value=\"[^\"]*\"|key=\"PostgresBinDir\" value=\"${PG_BIN:-/usr/lib/postgresql/15/bin}\"|" \
         -e "s|key=\"RestarterDisabled\" value=\"[^\"]*\"|key=\"RestarterDisabled\" value=\"1\"|" "$config"
+    # The installation's record of its installed server product (the setup writes it on Windows):
+    # the feedback document and the install check read it.
+    code='{8FE2C676-72E8-4024-9066-710FE32112E8}'
+    [ -f "$ROOT/deploy.xml" ] || printf '<deploy><product productCode="%s"><s pc="%s" rv="" pv="1.0" ls="%s" id="%s" it="%s"/></product></deploy>\n' \
+        "$code" "$code" "$(date +%Y%m%d%H%M%S)" "$(date +%F)" "$(date +%T)" > "$ROOT/deploy.xml"
+    # Change files of the modules' schemas (ROOT/bin/<module>-<version>/<module>.pg, SQLite), which
+    # the schema updater applies to every AIS database, made from their SQL in changefiles/.
+    for sql in "$HERE"/changefiles/*.sql; do
+        name="$(basename "$sql" .sql)"
+        mkdir -p "$ROOT/bin/$name-1"
+        rm -f "$ROOT/bin/$name-1/$name.pg"
+        sqlite3 "$ROOT/bin/$name-1/$name.pg" < "$sql"
+    done
     bash "$HERE/../stubs/PgChkpass/install.sh"
-    bash "$HERE/../scripts/postgres.sh" start "$ROOT/data/pgsql"
+    bash "$HERE/../scripts/postgres.sh" status "$ROOT/data/pgsql" >/dev/null 2>&1 ||
+        bash "$HERE/../scripts/postgres.sh" start "$ROOT/data/pgsql"
+    # A lock file left by a service that died names no running process: it goes.
+    if [ -s "$ROOT/servercore.lock" ] && kill -0 "$(cat "$ROOT/servercore.lock")" 2>/dev/null; then
+        echo "server core already runs (pid $(cat "$ROOT/servercore.lock")), root $ROOT"
+        exit 0
+    fi
+    rm -f "$ROOT/servercore.lock"
     cd "$BIN"
     MONO_IOMAP=all mono-service -l:"$ROOT/servercore.lock" -d:"$BIN" valvivex.servercore.exe
     for i in $(seq 60); do [ -s "$ROOT/servercore.lock" ] && break; sleep 0.5; done

@@ -90,6 +90,8 @@ namespace valvivex.servercore
             var httpBinding = new WebHttpBinding(WebHttpSecurityMode.TransportCredentialOnly);
             httpBinding.HostNameComparisonMode = HostNameComparisonMode.Exact;
             httpBinding.MaxReceivedMessageSize = 1024 * 1024 * 1024;
+            // The clients post text/xml, which Mono reads as raw bytes unless a mapper says XML.
+            httpBinding.ContentTypeMapper = new XmlMapper();
             Logger.WriteToLog(ssIntf, "Initialize", "Getting 'upgrade' contract");
             var upgades = ContractDescription.GetContract(typeof(IUpgrade));
             Logger.WriteToLog(ssIntf, "Initialize", "Creating 'upgrade' ServiceEndpoint");

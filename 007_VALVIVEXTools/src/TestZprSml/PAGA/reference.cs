@@ -294,7 +294,7 @@ namespace altetro
             {
                 System.Xml.XmlElement modules = doc.CreateElement("modules");
 
-                var locFiles = System.IO.Directory.GetFiles(System.IO.Path.Combine(cgmroot, @"data\core"), string.Format("{0}.*.location", dbid.ToString("N")));
+                var locFiles = System.IO.Directory.GetFiles(System.IO.Path.Combine(cgmroot, @"data\core"), string.Format("{0}.*.location", dbid.ToString("N").ToUpperInvariant()));
                 foreach(var locFile in locFiles)
                 {
                     string modName = System.IO.Path.GetFileNameWithoutExtension(locFile).Split('.')[1].ToLowerInvariant();

@@ -27,16 +27,18 @@ namespace VALVIVEX.Tools.Wcf
 
         /// <summary>
         /// Leaving the fault untouched keeps WCF's default fault, so exception details reach the
-        /// client only if the service is set to include them.
+        /// client only if the service is set to include them. The REST endpoints (MessageVersion.None)
+        /// get an HTTP 500 with the message instead: Mono's default fault cannot be written without
+        /// SOAP, and the exception that throws then ends the whole process.
         /// </summary>
         public void ProvideFault(Exception error,
                                   MessageVersion version,
                                   ref Message fault)
         {
-            // Do nothing. This method is required
-            // by the interface, but returning false
-            // from HandleError means we don't need to 
-            // add anything here.
+            if (fault != null || version != MessageVersion.None)
+                return;
+            fault = Message.CreateMessage(version, (string)null, error.Message);
+            fault.Properties[HttpResponseMessageProperty.Name] = new HttpResponseMessageProperty { StatusCode = System.Net.HttpStatusCode.InternalServerError };
         }
     }
 
