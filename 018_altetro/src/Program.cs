@@ -31,6 +31,12 @@ namespace altetro
                 Console.Error.WriteLine(e.Message);
                 return 2;
             }
+            catch (Exception e)
+            {
+                // E.g. the archive that /restore names is missing: its own message, not the trace.
+                Console.Error.WriteLine(e.GetBaseException().Message);
+                return 1;
+            }
 
             Trace.Listeners.Add(new ConsoleTraceListener());
             using (var archiver = new ValvivexArchiver(config))
@@ -42,6 +48,8 @@ namespace altetro
                     Thread.Sleep(200);
                 }
 
+                if (!result.Value)
+                    Console.Error.WriteLine(archiver.FailureMessage);
                 return result.Value ? 0 : 1;
             }
         }

@@ -36,7 +36,7 @@ namespace altetro
             {
                 if (!oa.DbId.HasValue)
                 {
-                    throw new ArgumentNullException("U BackupType G3AIS je vyžadován zadaný dbId", "oa.DbId");
+                    throw new ArgumentNullException("oa.DbId", "U BackupType G3AIS je vyžadován zadaný dbId");
                 }
 
                 this.databaseInfosForBackup = new FilteredDatabaseCollection(databaseInfos, oa);

@@ -624,6 +624,12 @@ namespace altetro
             }
         }
 
+        /// <summary>The message of the failure that ended the job; null while it runs, after success or cancellation.</summary>
+        public string FailureMessage
+        {
+            get { return backgroundTask != null && backgroundTask.IsFaulted ? backgroundTask.Exception.InnerException.GetBaseException().Message : null; }
+        }
+
         private bool? backupResult
         {
             get

@@ -54,7 +54,16 @@ namespace UpdatesExample
                 case "serverupdates":
                     if (args.Length > 4)
                         ServicePointManager.ServerCertificateValidationCallback = (s, c, ch, e) => true;
-                    ((IServerUpdatsRemotely)container.Resolve<IUpgradeTool>()).GetServerUpdatesRemotely(args[1], args[2], args[3]);
+                    try
+                    {
+                        ((IServerUpdatsRemotely)container.Resolve<IUpgradeTool>()).GetServerUpdatesRemotely(args[1], args[2], args[3]);
+                    }
+                    catch (WebException e)
+                    {
+                        // E.g. the server keeps no list for the serial: what it answered.
+                        Console.Error.WriteLine(e.Message);
+                        return 1;
+                    }
                     break;
                 default:
                     Console.Error.WriteLine(USAGE);

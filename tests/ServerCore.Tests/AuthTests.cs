@@ -101,6 +101,10 @@ namespace ServerCore.Tests
                 Assert.NotNull(manifest);
                 Sql("ais" + dbid.ToString("N"), "INSERT INTO ordering.orders (id, note) VALUES (1, 'x')");
                 Assert.True(File.Exists(Path.Combine(host.Root, "data", "core", dbid.ToString("N").ToUpperInvariant() + ".ORDERING.location")));
+                // The database's manifest (backups) lists the module by that file.
+                var aisDb = new XmlDocument();
+                aisDb.LoadXml("<aisDb/>");
+                Assert.Contains("name=\"ordering\"", altetro.DatabaseAisInfoManifestHelper.CreateManifest(new ixberen.ValvivexServerConfig2(), null, aisDb, dbid, null).OuterXml);
                 // A module without a folder in bin is refused.
                 Assert.Throws<FaultException<ExceptionDetail>>(() => auth.AisInitModule(dbid, "missing", 1, out manifest));
             }
@@ -109,6 +113,42 @@ namespace ServerCore.Tests
                 System.Data.SQLite.SQLiteConnection.ClearAllPools();
                 Directory.Delete(moduleDir, true);
                 DropDatabase(dbid);
+            }
+        }
+
+        [Fact]
+        public void AisSubscribe_of_a_MEDICUS_AIS_passes_over_the_shipped_change_files()
+        {
+            // The change files as servercore.sh lays them out from 016's changefiles/*.sql.
+            var dirs = new System.Collections.Generic.List<string>();
+            foreach (var sql in Directory.GetFiles(Path.Combine(host.RepoDir, "016_valvivexservercore", "changefiles"), "*.sql"))
+            {
+                var name = Path.GetFileNameWithoutExtension(sql);
+                dirs.Add(Path.Combine(host.Root, "bin", name + "-1"));
+                Directory.CreateDirectory(dirs[dirs.Count - 1]);
+                using (var file = new System.Data.SQLite.SQLiteConnection("Data Source=" + Path.Combine(dirs[dirs.Count - 1], name + ".pg")))
+                {
+                    file.Open();
+                    using (var cmd = file.CreateCommand())
+                    {
+                        cmd.CommandText = File.ReadAllText(sql);
+                        cmd.ExecuteNonQuery();
+                    }
+                }
+            }
+            var dbid = Guid.Empty;
+            try
+            {
+                XmlElement manifest;
+                dbid = host.Auth().AisSubscribe("MEDICUS", "127.0.0.1/3050:/var/tmp/" + Guid.NewGuid().ToString("N") + ".fdb", "CERT", out manifest);
+                Sql("ais" + dbid.ToString("N"), "INSERT INTO integration.patient (id) VALUES (1)");
+            }
+            finally
+            {
+                System.Data.SQLite.SQLiteConnection.ClearAllPools();
+                dirs.ForEach(d => Directory.Delete(d, true));
+                if (dbid != Guid.Empty)
+                    DropDatabase(dbid);
             }
         }
 

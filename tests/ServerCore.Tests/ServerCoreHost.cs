@@ -26,6 +26,9 @@ namespace ServerCore.Tests
         public readonly string Root;
         public readonly int Port;
         private readonly string repoDir;
+
+        /// <summary>The repository's root folder.</summary>
+        public string RepoDir => repoDir;
         private readonly string pgData;
         private readonly AuthService service;
 

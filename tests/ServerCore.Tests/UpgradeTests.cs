@@ -59,9 +59,12 @@ namespace ServerCore.Tests
             Assert.Equal(HttpStatusCode.OK, local.Item1);
             Assert.Contains("<local", local.Item2);
 
-            var server = ServerCoreHost.Http(ServerCoreHost.UpgradeUrl + "/GetServerUpdates", "<serverUpdates serial=\"SN-LOCAL\"/>", "application/xml");
+            // text/xml, as the client (RemoteServerUrl) sends it.
+            var server = ServerCoreHost.Http(ServerCoreHost.UpgradeUrl + "/GetServerUpdates", "<serverUpdates serial=\"SN-LOCAL\"/>", "text/xml");
             Assert.Equal(HttpStatusCode.OK, server.Item1);
             Assert.Contains("ServerPartUpdates", server.Item2);
+            // A body the endpoint cannot read gets a 500; the service answers on.
+            Assert.Equal(HttpStatusCode.InternalServerError, ServerCoreHost.Http(ServerCoreHost.UpgradeUrl + "/GetServerUpdates", "x", "text/plain").Item1);
             // A serial that reaches out of the folder of the lists is refused.
             Assert.Equal(HttpStatusCode.InternalServerError,
                 ServerCoreHost.Http(ServerCoreHost.UpgradeUrl + "/GetServerUpdates", "<serverUpdates serial=\"../../x\"/>", "application/xml").Item1);
