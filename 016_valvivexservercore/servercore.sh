@@ -41,9 +41,10 @@ start)
     bash "$HERE/../stubs/PgChkpass/install.sh"
     bash "$HERE/../scripts/postgres.sh" status "$ROOT/data/pgsql" >/dev/null 2>&1 ||
         bash "$HERE/../scripts/postgres.sh" start "$ROOT/data/pgsql"
-    # A lock file left by a service that died names no running process: it goes.
-    if [ -s "$ROOT/servercore.lock" ] && kill -0 "$(cat "$ROOT/servercore.lock")" 2>/dev/null; then
-        echo "server core already runs (pid $(cat "$ROOT/servercore.lock")), root $ROOT"
+    # A lock file left by a service that died names no running service: it goes.
+    pid="$(cat "$ROOT/servercore.lock" 2>/dev/null || true)"
+    if [ -n "$pid" ] && grep -qs valvivex.servercore.exe "/proc/$pid/cmdline"; then
+        echo "server core already runs (pid $pid), root $ROOT"
         exit 0
     fi
     rm -f "$ROOT/servercore.lock"

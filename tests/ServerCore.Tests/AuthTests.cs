@@ -101,10 +101,9 @@ namespace ServerCore.Tests
                 Assert.NotNull(manifest);
                 Sql("ais" + dbid.ToString("N"), "INSERT INTO ordering.orders (id, note) VALUES (1, 'x')");
                 Assert.True(File.Exists(Path.Combine(host.Root, "data", "core", dbid.ToString("N").ToUpperInvariant() + ".ORDERING.location")));
-                // The database's manifest (backups) lists the module by that file.
-                var aisDb = new XmlDocument();
-                aisDb.LoadXml("<aisDb/>");
-                Assert.Contains("name=\"ordering\"", altetro.DatabaseAisInfoManifestHelper.CreateManifest(new ixberen.ValvivexServerConfig2(), null, aisDb, dbid, null).OuterXml);
+                // The AIS manifest lists the module by that file.
+                Assert.True(auth.AisGetInfoById(dbid, out manifest));
+                Assert.Contains("name=\"ordering\"", manifest.OuterXml);
                 // A module without a folder in bin is refused.
                 Assert.Throws<FaultException<ExceptionDetail>>(() => auth.AisInitModule(dbid, "missing", 1, out manifest));
             }
