@@ -6,7 +6,10 @@
 #   016_valvivexservercore/servercore.sh start [ROOT]   (after: dotnet build 016_valvivexservercore)
 #   016_valvivexservercore/servercore.sh stop  [ROOT]
 #
-# ROOT defaults to /var/tmp/valvivex-server. Logs: ROOT/logs.
+# ROOT defaults to /var/tmp/valvivex-server. Logs: ROOT/logs. The vendor's update address is fixed in
+# the code: GetUpdates and AisStart reach the update-server stand-in through http_proxy, e.g.
+#   http_proxy=http://127.0.0.1:12390/ 016_valvivexservercore/servercore.sh start
+# Needs sqlite3 (the change files).
 set -e
 cmd="${1:-start}"
 ROOT="${2:-/var/tmp/valvivex-server}"
@@ -15,6 +18,13 @@ BIN="$ROOT/bin/servercore"
 
 case "$cmd" in
 start)
+    # A lock file left by a service that died names no running service: it goes.
+    pid="$(cat "$ROOT/servercore.lock" 2>/dev/null || true)"
+    if [ -n "$pid" ] && grep -qs valvivex.servercore.exe "/proc/$pid/cmdline"; then
+        echo "server core already runs (pid $pid), root $ROOT"
+        exit 0
+    fi
+    rm -f "$ROOT/servercore.lock"
     # The folders an installation has and the jobs read: core and clickbox data (backups),
     # downloaded packages, client packages and install logs (updates).
     mkdir -p "$BIN" "$ROOT/logs" "$ROOT/temp" "$ROOT/data/core" "$ROOT/data/clickbox/config" \
@@ -41,13 +51,6 @@ start)
     bash "$HERE/../stubs/PgChkpass/install.sh"
     bash "$HERE/../scripts/postgres.sh" status "$ROOT/data/pgsql" >/dev/null 2>&1 ||
         bash "$HERE/../scripts/postgres.sh" start "$ROOT/data/pgsql"
-    # A lock file left by a service that died names no running service: it goes.
-    pid="$(cat "$ROOT/servercore.lock" 2>/dev/null || true)"
-    if [ -n "$pid" ] && grep -qs valvivex.servercore.exe "/proc/$pid/cmdline"; then
-        echo "server core already runs (pid $pid), root $ROOT"
-        exit 0
-    fi
-    rm -f "$ROOT/servercore.lock"
     cd "$BIN"
     MONO_IOMAP=all mono-service -l:"$ROOT/servercore.lock" -d:"$BIN" valvivex.servercore.exe
     for i in $(seq 60); do [ -s "$ROOT/servercore.lock" ] && break; sleep 0.5; done
