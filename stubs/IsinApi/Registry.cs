@@ -80,6 +80,8 @@ namespace IsinApi
             ["jenCizince"] = (r, v) => !Same(v, "true") || (bool?)r["jeCizinec"] == true,
             // A passport's issuing state, where the record names none, is the state of citizenship.
             ["statVydani"] = (r, v) => Same((string)(r["statVydani"] ?? r["zemeObcanstviKod"]), v),
+            // NRZP asks for a worker by number; the register keeps it as nrzpCislo.
+            ["pracovnikCislo"] = (r, v) => Same((string)r["nrzpCislo"], v),
         };
 
         static DateTime? Date(object value) => DateTime.TryParse(value?.ToString(), out var date) ? date : (DateTime?)null;
@@ -201,10 +203,11 @@ namespace IsinApi
             var text = query["hledanyText"] ?? query["text"] ?? query["nazev"] ?? query["textKVyhledani"];
             if (!string.IsNullOrEmpty(text))
                 items = items.Where(i => i.ToString().IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
-            // Any other value names a field of the item (ico, icp …): an item without that field does not match.
+            // Any other value names a field of the item (ico, icp …): an item without that field does not match;
+            // only a source (zdroj) leaves the items that name none, which belong to every source.
             var paging = new[] { "hledanyText", "text", "nazev", "textKVyhledani", "maxPocetZaznamu", "vynechPocetZaznamu", "pocetZaznamu" };
             foreach (var key in query.AllKeys.Where(k => k != null && !string.IsNullOrEmpty(query[k]) && (k == "icp" || !NotFilters.Contains(k)) && !paging.Contains(k, StringComparer.OrdinalIgnoreCase)))
-                items = items.Where(i => Same((string)i[key], query[key])).ToList();
+                items = items.Where(i => (key.Equals("zdroj", StringComparison.OrdinalIgnoreCase) && i[key] == null) || Same((string)i[key], query[key])).ToList();
             int.TryParse(query["vynechPocetZaznamu"], out var skip);
             var take = int.TryParse(query["maxPocetZaznamu"] ?? query["pocetZaznamu"], out var max) && max > 0 ? max : int.MaxValue;
             return Answer.Json(new JArray(items.Skip(skip).Take(take)));

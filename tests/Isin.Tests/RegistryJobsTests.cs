@@ -59,6 +59,19 @@ namespace Isin.Tests
         }
 
         [Fact]
+        public void NrzpWorkerIsFoundByNumberAndOckoCodeListsBySource()
+        {
+            Assert.Equal(0, S.NactiPracovnikaStr(User, "<data><id>987654321</id></data>", out var worker));
+            Assert.Equal("Svoboda", Doc(worker).SelectSingleNode("/result/item/prijmeni")?.InnerText);
+            Assert.Equal(0, S.NactiPracovnikaStr(User, "<data><id>555555555</id></data>", out var none));
+            Assert.Null(Doc(none).SelectSingleNode("/result/item"));
+            Assert.Equal(0, S.Ocko.Ciselniky.KolektivSARIStr(User, out var kolektiv));
+            Assert.Equal(2, Doc(kolektiv).SelectNodes("/result/item").Count);
+            Assert.Equal(0, S.Ocko.Ciselniky.SouvislostStr(User, "<data/>", out var souvislost));
+            Assert.Equal(2, Doc(souvislost).SelectNodes("/result/item").Count);
+        }
+
+        [Fact]
         public void IsinProviderIsLookedUpByIcp()
         {
             Assert.Equal(0, S.NactiIcoIcpStr(User, "<data><icp>22222222</icp></data>", out var found));
