@@ -15,7 +15,8 @@ openssl req -x509 -newkey rsa:2048 -nodes -sha256 -days 3650 -subj "/CN=Clickbox
 # value starts with a 00 byte (its store lists the certificate without it): a new key while one is shorter.
 while openssl genrsa -traditional -out "$work/user.key" 2048 2>/dev/null &&
   openssl asn1parse -in "$work/user.key" | grep -Eq 'INTEGER +:(.{256})*.{7,255}$'; do :; done
-openssl req -utf8 -new -key "$work/user.key" -sha256 -subj "/CN=MUDr. Jana Testová/O=Ordinace Příklad/serialNumber=P123456" \
+# In a qualified certificate's order, CN last: the library finds the CN only where another part follows it as shown.
+openssl req -utf8 -new -key "$work/user.key" -sha256 -subj "/C=CZ/O=Ordinace Příklad/serialNumber=P123456/CN=MUDr. Jana Testová" \
   -out "$work/user.csr" 2>/dev/null
 printf "keyUsage=critical,digitalSignature,nonRepudiation\n" > "$work/ext"
 openssl x509 -req -in "$work/user.csr" -CA "$work/ca.pem" -CAkey "$work/ca.key" -CAcreateserial -days 365 -sha256 \

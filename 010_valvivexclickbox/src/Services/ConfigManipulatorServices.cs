@@ -144,8 +144,8 @@ namespace valvivex.clickbox.Services
                 outputXml.InsertUpdateChild("configSaved", res == 0);
                 if (res != 0)
                 {
-                    // On failure ResponseXml is never assigned from outputXml, so callers see null
-                    // unless it was set earlier.
+                    // On failure the service's answer (with configSaved false) is the output.
+                    ResponseXml = outputXml;
                     Logger.ResultAndTrace();
                     return res;
                 }
