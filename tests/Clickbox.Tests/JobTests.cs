@@ -204,6 +204,10 @@ namespace Clickbox.Tests
 
             Assert.Equal(0, Starter.ConfigImportStr(User, Account(account), out string imported));
             Assert.Equal("00064581", Value(imported, "//ico"));
+
+            // An import that the server refuses answers the server's code and answer.
+            Assert.Equal(4040, Starter.ConfigImportStr(User, Account((account.Uid, "x")), out string refused));
+            Assert.Equal("False", Value(refused, "//configSaved"));
         }
 
         [Fact]
