@@ -41,6 +41,8 @@ namespace BradelixExample
                 Call("Pacient.ZmenitPacient", s.Pacient.ZmenitPacientStr(Relay, $"<data><rid>{rid}</rid><kontaktniemail>jan.novak@example.test</kontaktniemail></data>", out r), r);
                 Call("Pacient.HledatJmenoPrijmeniDatumNarozeni (po změně)", s.Pacient.HledatJmenoPrijmeniDatumNarozeniStr(Relay, "<data><jmeno>Jan</jmeno><prijmeni>Novák</prijmeni><datumnarozeni>1980-05-17</datumnarozeni></data>", out r), r);
                 Call("Pacient.HledatRID (chybné XML)", s.Pacient.HledatRIDStr(Relay, Broken, out r), r);
+                Call("Pacient.GenerovatDocasnyRid", s.Pacient.GenerovatDocasnyRidStr(Relay, "<data><pocet>2</pocet></data>", out r), r);
+                Call("Pacient.GenerovatDocasnyRid (chybné XML)", s.Pacient.GenerovatDocasnyRidStr(Relay, Broken, out r), r);
 
                 // Workers (KRZP) and providers (KRPZS)
                 Call("Pracovnik.HledatJmenoPrijmeniDatumNarozeni", s.Pracovnik.HledatJmenoPrijmeniDatumNarozeniStr(Relay, "<data><jmeno>Eva</jmeno><prijmeni>Malá</prijmeni><datumnarozeni>1975-02-03</datumnarozeni></data>", out r), r);
@@ -60,6 +62,9 @@ namespace BradelixExample
                 Call("Uloziste.ZasilkaUlozit", s.Uloziste.ZasilkaUlozitStr(Relay, "<data><typ><kod>ZPRAVA</kod></typ><nazev>Propouštěcí zpráva</nazev><pacient>" + rid + "</pacient></data>", out r), r);
                 string idZasilky = Value(r, "id");
                 Call("Uloziste.ZasilkaStahnout", s.Uloziste.ZasilkaStahnoutStr(Relay, $"<data><idzasilky>{idZasilky}</idzasilky></data>", out r), r);
+                Call("Uloziste.ZasilkaUlozit (druhá)", s.Uloziste.ZasilkaUlozitStr(Relay, "<data><typ><kod>ZPRAVA</kod></typ><nazev>Laboratorní výsledky</nazev><pacient>" + rid + "</pacient></data>", out r), r);
+                foreach (string den in new[] { DateTime.Today.ToString("yyyy-MM-dd"), "2000-01-01" })
+                    Call("Uloziste.ZasilkaVyhledat " + den, s.Uloziste.ZasilkaVyhledatStr(Relay, $"<data><datumod>{den}</datumod><datumdo>{den}</datumdo></data>", out r), r);
                 Call("Uloziste.ZasilkaVyhledat (chybné XML)", s.Uloziste.ZasilkaVyhledatStr(Relay, Broken, out r), r);
 
                 // Driver assessments (ELP)
@@ -76,6 +81,10 @@ namespace BradelixExample
                 Call("Notifikace.Odeslat", s.Notifikace.OdeslatStr(Relay, $"<data><kanal>EMAIL</kanal><sablona>PRIPOMINKA</sablona><prijemce><id>{rid}</id><typ>PACIENT</typ><emial>jan.novak@example.test</emial></prijemce></data>", out r), r);
                 Call("Notifikace.Odeslat (pracovník)", s.Notifikace.OdeslatStr(Relay, "<data><kanal>EMAIL</kanal><sablona>ZPRAVA</sablona><prijemce><id>100200301</id><typ>PRACOVNIK</typ><emial>petr.dvorak@example.test</emial></prijemce></data>", out r), r);
                 Call("Notifikace.KanalyKatalog", s.Notifikace.KanalyKatalogStr(Relay, "<data><kod>EMAIL</kod></data>", out r), r);
+                foreach (string prijemce in new[] { rid, "100200301", "100200399" })
+                    Call("Notifikace.Vyhledat " + prijemce, s.Notifikace.VyhledatStr(Relay, $"<data><idprijemce>{prijemce}</idprijemce></data>", out r), r);
+                foreach (string sablona in new[] { "", "ZPRAVA", "NEZNAMA" })
+                    Call("Notifikace.SablonyKatalog " + sablona, s.Notifikace.SablonyKatalogStr(Relay, $"<data><kod>{sablona}</kod></data>", out r), r);
                 Call("Notifikace.Vyhledat (chybné XML)", s.Notifikace.VyhledatStr(Relay, Broken, out r), r);
 
                 // Terminology server (TermX)
@@ -93,7 +102,7 @@ namespace BradelixExample
                 Call("EZCA2.Sluzby.Preregistrovat", s.EZCA2.Sluzby.PreregistrovatStr(Relay, "<data><iczid>12345678</iczid><seriovecislo>0A1B2C</seriovecislo><nazevsluzby>Ordinace</nazevsluzby></data>", out r), r);
                 // Issuing a certificate: request, state polling, detail and download, under the
                 // library's wait dialog (a display is needed: xvfb-run under Linux).
-                Console.WriteLine("== EZCA2.Sluzby.VystavitCertifikat: " + s.EZCA2.Sluzby.VystavitCertifikatStr(Relay, "<data><nazevsluzby>Ordinace Novák</nazevsluzby><heslo>Heslo123</heslo></data>", out r));
+                Console.WriteLine("== EZCA2.Sluzby.VystavitCertifikat: " + s.EZCA2.Sluzby.VystavitCertifikatStr(Relay, "<data><nazevsluzby>Ordinace Novák</nazevsluzby><heslo>Heslo123</heslo><subjekt><externiid>12345678</externiid></subjekt></data>", out r));
                 Console.WriteLine(r);
                 // Certificate picker: the practice puts the issued certificate with its key into its personal
                 // store (under Mono as certmgr imports the PKCS#12 file); the library's picker lists it and this
@@ -117,7 +126,10 @@ namespace BradelixExample
                         foreach (string file in System.IO.Directory.Exists(keypairs) ? System.IO.Directory.GetFiles(keypairs, "*.xml") : new string[0])
                             if (System.IO.File.ReadAllText(file).Contains(modulus)) System.IO.File.Delete(file);
                     }
-                                Call("EZCA2.Sluzby.Seznam (chybné XML)", s.EZCA2.Sluzby.SeznamStr(Relay, Broken, out r), r);
+                Console.WriteLine("== EZCA2.Sluzby.VystavitCertifikat (druhý): " + s.EZCA2.Sluzby.VystavitCertifikatStr(Relay, "<data><nazevsluzby>Ordinace Novák 2</nazevsluzby><heslo>Heslo123</heslo><subjekt><externiid>12345678</externiid></subjekt></data>", out r));
+                foreach (string externiId in new[] { "12345678", "99999999" })
+                    Call("EZCA2.Sluzby.Seznam " + externiId, s.EZCA2.Sluzby.SeznamStr(Relay, $"<data><externiid>{externiId}</externiid><typseznamu>PLATNE</typseznamu></data>", out r), r);
+                Call("EZCA2.Sluzby.Seznam (chybné XML)", s.EZCA2.Sluzby.SeznamStr(Relay, Broken, out r), r);
 
                 // Asynchronous call and its pickup
                 string uuid = s.Pacient.Async.HledatRIDStr(Relay, $"<data><rid>{rid}</rid></data>");
@@ -129,6 +141,9 @@ namespace BradelixExample
                 // Health record: emergency data, prevention, screening (SZZ). Last: in production each call
                 // is also reported to the vendor server's audit log, three seconds after the call.
                 Call("SZZ.Emergency.KrevniSkupina.Zalozit", s.SZZ.Emergency.KrevniSkupina.ZalozitStr(Relay, $"<data><rid>{rid}</rid><krevniskupina><kod>A+</kod></krevniskupina><ico>12345678</ico><krzpid>100200300</krzpid></data>", out r), r);
+                Call("SZZ.Emergency.Alergie.Zalozit", s.SZZ.Emergency.Alergie.ZalozitStr(Relay, $"<data><rid>{rid}</rid><nazev>Penicilin</nazev><alergen><kod>PNC</kod></alergen><ico>12345678</ico><krzpid>100200300</krzpid></data>", out r), r);
+                foreach (string pacient in new[] { rid, "1234567890" })
+                    Call("SZZ.Emergency.Nacist " + pacient, s.SZZ.Emergency.NacistStr(Relay, $"<data><rid>{pacient}</rid></data>", out r), r);
                 Call("SZZ.Emergency.KrevniSkupina.Vyhledat", s.SZZ.Emergency.KrevniSkupina.VyhledatStr(Relay, $"<data><rid>{rid}</rid></data>", out r), r);
                 Call("SZZ.Prevence.Vyhledat", s.SZZ.Prevence.VyhledatStr(Relay, $"<data><rid>{rid}</rid></data>", out r), r);
                 Call("SZZ.Screening.Vyhledat", s.SZZ.Screening.VyhledatStr(Relay, $"<data><rid>{rid}</rid></data>", out r), r);

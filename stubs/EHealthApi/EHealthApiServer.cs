@@ -4,9 +4,11 @@
 // "krp/api/v3/...") need a Bearer token that "/connect/token" issued for a client-assertion JWT
 // signed with a certificate; relayed calls ("bradelix/...", as the vendor server forwards them) need
 // Basic authorisation. Records are kept in memory per collection and searched by the fields sent; the
-// registries' own records that no caller files (workers, providers) come from registry.json.
+// registries' own records that no caller files (workers, providers, notification templates) come
+// from registry.json.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -23,12 +25,12 @@ namespace EHealthApi
 {
     public class EHealthApiServer : IDisposable
     {
-        private static readonly string[] SearchActions = { "hledat", "vyhledat", "vyhledej", "dej", "seznam", "nacist", "detail", "stav" };
-        private static readonly string[] CreateActions = { "zalozit", "uloz", "generovat", "priradit", "vystavit", "preregistrovat", "ztotoznihromadne" };
+        private static readonly string[] SearchActions = { "hledat", "vyhledat", "vyhledej", "dej", "seznam", "nacist", "detail", "stav", "katalog" };
+        private static readonly string[] CreateActions = { "zalozit", "uloz", "odeslat", "generovat", "priradit", "vystavit", "preregistrovat", "ztotoznihromadne" };
         private static readonly string[] UpdateActions = { "zmen", "uprav" };
         private static readonly string[] OtherActions = { "zrus", "zneplatni", "zpochybnit", "obnovit", "stornovat", "prijmout", "vyridit", "zaznacit", "vratit", "reklamuj", "overit", "nastavit", "potvrd", "slouceni", "revokovat", "stahnout", "ztotozneni" };
         private static readonly HashSet<string> NoCriteria = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
-            { "page", "size", "sort", "order", "stranka", "velikost", "velikoststranky", "pocet", "ucel", "zadostid", "id" };
+            { "page", "size", "sort", "order", "stranka", "velikost", "velikoststranky", "pocet", "limit", "ucel", "zadostid", "id" };
 
         private readonly HttpListener _listener = new HttpListener();
         private readonly Dictionary<string, List<JObject>> _records = new Dictionary<string, List<JObject>>(StringComparer.OrdinalIgnoreCase);
@@ -44,7 +46,7 @@ namespace EHealthApi
         {
             Port = port;
             _codeLists = File.Exists(codeListFile) ? JObject.Parse(File.ReadAllText(codeListFile)) : new JObject();
-            // The records no caller files (the workers of KRZP, the providers of KRPZS): registry.json
+            // The records no caller files (the workers of KRZP, the providers of KRPZS, the templates of SN): registry.json
             // beside the code lists, one collection a property.
             string registry = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(codeListFile)), "registry.json");
             if (File.Exists(registry))
@@ -162,19 +164,39 @@ namespace EHealthApi
                 return BulkIdentification(key, list, action, request.ContentType, body, data, out answer);
 
             string method = request.HttpMethod;
+            // The emergency record ("emergentniZaznam/vyhledat") is put together from the patient's
+            // records of each of its sections held (blood group, allergies, ...), one array a section.
+            if (key.EndsWith("emergentnizaznam") && action == "vyhledat")
+            {
+                var zaznam = new JObject { ["rid"] = data["rid"] ?? query["rid"] };
+                foreach (var section in _records.Where(c => c.Key.StartsWith(key + "/") && !c.Key.Substring(key.Length + 1).Contains("/")).ToList())
+                {
+                    int status = Search(section.Value, null, action, data, query, out var part);
+                    if (status != 200) { answer = part; return status; }
+                    zaznam[section.Key.Substring(key.Length + 1)] = part["vysledky"];
+                }
+                answer = zaznam;
+                return 200;
+            }
             if (action != null && SearchActions.Any(a => action.StartsWith(a)) || method == "GET")
                 return Search(list, id, action, data, query, out answer);
             if (method == "POST" && (action == null || CreateActions.Any(a => action.StartsWith(a))))
             {
-                var record = (JObject)data.DeepClone();
-                record["id"] = Guid.NewGuid().ToString();
-                record["verze"] = 1;
-                record["stav"] = "AKTIVNI";
-                record["datumVytvoreni"] = DateTime.Now.ToString("s");
-                if (key.EndsWith("pacient") && record["rid"] == null) record["rid"] = (_nextRid++).ToString();
-                if (key.Contains("ezca2") && action == "vystavit") CertificateAuthority.Issue(record, (string)data["heslo"] ?? "");
-                list.Add(record);
-                answer = record;
+                // A generation ("generovat", e.g. temporary RIDs) makes as many records as "pocet" asks.
+                var made = new JArray();
+                for (int i = 0; i < (action == "generovat" ? Math.Max((int?)data["pocet"] ?? 1, 1) : 1); i++)
+                {
+                    var record = (JObject)data.DeepClone();
+                    record["id"] = Guid.NewGuid().ToString();
+                    record["verze"] = 1;
+                    record["stav"] = "AKTIVNI";
+                    record["datumVytvoreni"] = DateTime.Now.ToString("s");
+                    if (key.EndsWith("pacient") && record["rid"] == null) record["rid"] = (_nextRid++).ToString();
+                    if (key.Contains("ezca2") && action == "vystavit") CertificateAuthority.Issue(record, (string)data["heslo"] ?? "");
+                    list.Add(record);
+                    made.Add(record);
+                }
+                answer = action == "generovat" ? new JObject { ["celkem"] = made.Count, ["vysledky"] = made } : made[0];
                 return 201;
             }
 
@@ -295,7 +317,7 @@ namespace EHealthApi
             var criteria = Leaves(data).Concat(query.AllKeys.Where(k => k != null).Select(k => new KeyValuePair<string, string>(k.ToLowerInvariant(), query[k])))
                 .Where(c => !string.IsNullOrEmpty(c.Value) && !NoCriteria.Contains(c.Key) && !bool.TryParse(c.Value, out _))
                 .ToList();
-            if (criteria.Count == 0)
+            if (criteria.Count == 0 && action != "katalog") // a catalogue with no filter lists all it holds
             {
                 answer = Error("CHYBI_KRITERIA", "Vyhledání potřebuje alespoň jedno kritérium.");
                 return 400;
@@ -303,7 +325,9 @@ namespace EHealthApi
             var hits = list.Where(r =>
             {
                 var leaves = Leaves(r).ToLookup(l => l.Key, l => l.Value);
-                return criteria.All(c => leaves[c.Key].Any(v => Same(v, c.Value)));
+                return criteria.All(c => c.Key == "datumod" || c.Key == "oddata" || c.Key == "datumdo" ? InRange((string)r["datumVytvoreni"], c.Key, c.Value)
+                    : c.Key == "typseznamu" ? !c.Value.Equals("PLATNE", StringComparison.OrdinalIgnoreCase) || (DateTime?)r["platnostDo"] > DateTime.Now
+                    : leaves[c.Key].Any(v => Same(v, c.Value)));
             }).ToList();
             // The state of one certificate request is answered as the request itself.
             answer = action == "stav" && hits.Count == 1 ? hits[0] : new JObject { ["celkem"] = hits.Count, ["vysledky"] = new JArray(hits) };
@@ -316,13 +340,28 @@ namespace EHealthApi
             return DateTime.TryParse(stored, out var a) && DateTime.TryParse(wanted, out var b) && a.Date == b.Date && (a.TimeOfDay == TimeSpan.Zero || b.TimeOfDay == TimeSpan.Zero);
         }
 
+        // A date range ("datumOd"/"datumDo", the notifications' "odData") bounds the record's creation
+        // date; an upper bound with no time of day takes in that whole day.
+        private static bool InRange(string created, string bound, string value)
+        {
+            var styles = DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal;
+            if (!DateTime.TryParse(created, CultureInfo.InvariantCulture, styles, out var made) || !DateTime.TryParse(value, CultureInfo.InvariantCulture, styles, out var limit))
+                return false;
+            return bound != "datumdo" ? made >= limit : limit.TimeOfDay == TimeSpan.Zero ? made.Date <= limit : made <= limit;
+        }
+
         private static IEnumerable<KeyValuePair<string, string>> Leaves(JToken token)
         {
             foreach (var value in token.SelectTokens("..*").OfType<JValue>().Concat(token is JValue v ? new[] { v } : new JValue[0]))
             {
                 var property = value.Parent as JProperty;
-                if (property != null && value.Value != null)
-                    yield return new KeyValuePair<string, string>(property.Name.ToLowerInvariant(), value.Type == JTokenType.Date ? ((DateTime)value).ToString("s") : value.ToString());
+                if (property == null || value.Value == null) continue;
+                string text = value.Type == JTokenType.Date ? ((DateTime)value).ToString("s") : value.ToString();
+                yield return new KeyValuePair<string, string>(property.Name.ToLowerInvariant(), text);
+                // The id of a nested object is also named after it: "prijemce": [{ "id": … }] answers "idPrijemce".
+                var owner = property.Parent?.Parent is JArray array ? array.Parent : property.Parent?.Parent;
+                if (property.Name == "id" && owner is JProperty named)
+                    yield return new KeyValuePair<string, string>("id" + named.Name.ToLowerInvariant(), text);
             }
         }
 

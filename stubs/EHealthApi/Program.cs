@@ -1,5 +1,5 @@
 // Stand-in of the national eHealth REST API and of an NTP server for 012 bradelix (see EHealthApiServer).
-// Start: mono EHealthApi.exe [httpPort=12391] [ntpPort=12392] [ntpOffsetSeconds=0]
+// Start: mono EHealthApi.exe [httpPort] [ntpPort] [ntpOffsetSeconds] (positional; 12391, 12392 and 0 when left out)
 using System;
 using System.IO;
 using System.Threading;
