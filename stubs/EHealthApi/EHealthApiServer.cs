@@ -4,7 +4,7 @@
 // "krp/api/v3/...") need a Bearer token that "/connect/token" issued for a client-assertion JWT
 // signed with a certificate; relayed calls ("bradelix/...", as the vendor server forwards them) need
 // Basic authorisation. Records are kept in memory per collection and searched by the fields sent; the
-// registries' own records that no caller files (workers, providers, notification templates) come
+// registries' own records that no caller files (workers, providers, notification templates and channels) come
 // from registry.json.
 using System;
 using System.Collections.Generic;
@@ -46,7 +46,7 @@ namespace EHealthApi
         {
             Port = port;
             _codeLists = File.Exists(codeListFile) ? JObject.Parse(File.ReadAllText(codeListFile)) : new JObject();
-            // The records no caller files (the workers of KRZP, the providers of KRPZS, the templates of SN): registry.json
+            // The records no caller files (the workers of KRZP, the providers of KRPZS, the templates and channels of SN): registry.json
             // beside the code lists, one collection a property.
             string registry = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(codeListFile)), "registry.json");
             if (File.Exists(registry))
