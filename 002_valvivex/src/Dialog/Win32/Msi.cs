@@ -159,10 +159,18 @@ namespace Dialog.Win32
 	   	    [In] ref FILETIME fileTime,
 	   	    [In][Out] ref FILETIME LocalFileTime);
 
-	    [DllImport("Kernel32.dll", EntryPoint = "FileTimeToSystemTime")]
-	    public extern static int FileTimeToSystemTime(
+	    public static int FileTimeToSystemTime(
 	   	    [In] FILETIME fileTime,
-	   	    out SystemTime systemTime);
+	   	    out SystemTime systemTime)
+	    {
+	        systemTime = new SystemTime();
+	        return FileTimeToSystemTimeNative(ref fileTime, systemTime);
+	    }
+
+	    [DllImport("Kernel32.dll", EntryPoint = "FileTimeToSystemTime")]
+	    private extern static int FileTimeToSystemTimeNative(
+	   	    [In] ref FILETIME fileTime,
+	   	    [Out] SystemTime systemTime);
 
 	    // msi functions
 	    [DllImport("msi", EntryPoint = "MsiCreateRecord")]
