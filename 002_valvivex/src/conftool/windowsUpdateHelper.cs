@@ -36,7 +36,7 @@ namespace conftool	{
                     using (var cext = new System.Diagnostics.Process()) {
                         cext.StartInfo.UseShellExecute = true;
                         cext.StartInfo.FileName = "conftool.exe";
-                        cext.StartInfo.Arguments = "defenderexception " + dialogupPath;
+                        cext.StartInfo.Arguments = "defenderexception \"" + dialogupPath + "\"";
 
                         if (cext.Start()) {
                             // This blocks the caller until conftool exits. Its exit code is not
