@@ -73,13 +73,20 @@ namespace medicalnet.info
             {
                 participantDirDoc.Load(participantDirecotryPath);
 
-                if (participantDirDoc.SelectSingleNode(string.Format("Participants/Participant/MailAddress[contains(., {0})]", mailBox)) != null)
+                if (participantDirDoc.SelectSingleNode(string.Format("Participants/Participant/MailAddress[contains(., {0})]", XPathLiteral(mailBox))) != null)
                 {
                     active = true;
                 }
             }
 
             return active;
+        }
+
+        private static string XPathLiteral(string value)
+        {
+            if (!value.Contains("'")) return "'" + value + "'";
+            if (!value.Contains("\"")) return "\"" + value + "\"";
+            return "concat('" + value.Replace("'", "',\"'\",'") + "')";
         }
     }
 }
