@@ -229,7 +229,7 @@ namespace progressbarServerupdates
                 this.logfile.ProgressReadingLog += (s, k) =>
                     {
                         doc.DocumentElement.SelectSingleNode("logmessage/text()").Value = k.LogMessage;
-                        m_oWorker.ReportProgress(5, doc.DocumentElement);
+                        m_oWorker.ReportProgress(5, doc.DocumentElement.CloneNode(true));
                     };
 
                 // Polls every 100 ms and blocks the worker until Read returns false.
@@ -373,7 +373,7 @@ namespace progressbarServerupdates
 
                 if (!String.IsNullOrEmpty(progressbardEl.GetAttribute("value")))
                 {
-                    this.progressBar2.Increment(Int32.Parse(progressbardEl.GetAttribute("value")));
+                    this.progressBar2.Value = Int32.Parse(progressbardEl.GetAttribute("value"));
                 }
 
                 XmlNode progressLabelEl = installInfoEl.SelectSingleNode("progressLabel/text()");
@@ -457,6 +457,16 @@ namespace progressbarServerupdates
         /// </summary>
         private void m_oWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                Trace.WriteLine(e.Error.ToString());
+                this.progressBar1.MarqueeAnimationSpeed = 0;
+                this.actionLabel.Text = "";
+                this.lblStatus.Text = string.Format("Selhala instalace serverových balíčků! \r\n Popis chyby: {0}", e.Error.Message);
+                this.ok.Enabled = true;
+                this.Refresh();
+                return;
+            }
             if ((this.successInstall.Count + this.failToInstall.Count) == this.updatesToInstall.Count && this.failToInstall.Count != this.updatesToInstall.Count)
             {
                 //instalace dokoncena
