@@ -17,8 +17,11 @@ namespace valvivex.update
         public FileInstallInfo(Dictionary<string, string> fileInsInfs)
         {
 
-            // Keys missing from the dictionary leave the matching fields null. Note that
-            // installType is never read from the dictionary, so it stays at its default, I.
+            // Keys missing from the dictionary leave the matching fields null. A missing
+            // installType entry leaves it at its default, I.
+            string installTypeString;
+            if (fileInsInfs.TryGetValue("installType", out installTypeString) && installTypeString != null)
+                installType = (InstallType)Enum.Parse(typeof(InstallType), installTypeString);
             fileInsInfs.TryGetValue("changesInnerXml", out changesInnerXml);
             fileInsInfs.TryGetValue("lastSaveDateString", out lastSaveDateString);
             string tmp = null;
