@@ -98,12 +98,12 @@ namespace valvivex.update
 
             DateTime installTime;
             if (!DateTime.TryParse(its, out installTime))
-                installTime = new DateTime();
+                installTime = DateTime.Today;
 
             // Combines the date part of id with the time of day of it. Parsing "14:44:45" gives
             // today at 14:44:45, so subtracting Today leaves 14:44:45. Example: id 19.7.2010 and
-            // it 14:44:45 give 19.7.2010 14:44:45. A failed time parse gives MinValue, and the
-            // subtraction makes the offset hugely negative, which throws on Add.
+            // it 14:44:45 give 19.7.2010 14:44:45. A failed time parse gives Today, so the
+            // offset is zero and the date part is kept as it is.
             d.Add("installedDate", installedDate.Add(installTime.Subtract(DateTime.Today)).ToString());
 
             return new InstalledInfo(d);
