@@ -407,7 +407,8 @@ namespace valvivex.update
                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
 
                 string contentLength = response.Headers["Content-Length"];
-                returnState.ReadBytes += Int32.Parse(contentLength);
+                if (contentLength != null)
+                    returnState.ReadBytes += Int32.Parse(contentLength);
                 returnState.StatusCode = response.StatusCode;
                 returnState.ResponseStream = response.GetResponseStream();
             }
@@ -417,6 +418,7 @@ namespace valvivex.update
                 {
                     var response2 = (HttpWebResponse)e.Response;
                     returnState.StatusCode = response2.StatusCode;
+                    response2.Close();
                 }
                 Trace.WriteLine(e.ToString());
             }
