@@ -111,10 +111,18 @@ namespace valvivex.update
                 {
                     requestStream.Write(bytedata, 0, bytedata.Length);
                 }
-                var response = (HttpWebResponse) request.GetResponse();
-                var doc1 = new XmlDocument();
-                if (input != null) doc1.Load(response.GetResponseStream());
-                return doc1.DocumentElement;
+                using (var response = (HttpWebResponse) request.GetResponse())
+                {
+                    var doc1 = new XmlDocument();
+                    if (input != null)
+                    {
+                        using (Stream responseStream = response.GetResponseStream())
+                        {
+                            doc1.Load(responseStream);
+                        }
+                    }
+                    return doc1.DocumentElement;
+                }
             }
             catch (WebException ex)
             {
