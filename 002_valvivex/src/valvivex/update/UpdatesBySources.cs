@@ -33,9 +33,8 @@ namespace valvivex.update
 
         public void SetUpdatesFromSource(Uri source, IEnumerable<IInstallInfo> infos)
         {
-            // Sources are keyed by Uri.AbsolutePath, so two URIs with different hosts but the same
-            // path collide, and adding the same source twice throws ArgumentException.
-            updates.Add(source.AbsolutePath, infos);
+            // Sources are keyed by Uri.AbsoluteUri; setting the same source again replaces its updates.
+            updates[source.AbsoluteUri] = infos;
         }
 
         public XmlElement ToXml(XmlDocument doc)
@@ -46,8 +45,8 @@ namespace valvivex.update
             foreach (var sourceInfo in updates)
             {
                 XmlElement sourceElement = doc.CreateElement("source");
-                // The url attribute holds only that path string, not the full URI.
-                sourceElement.SetAttribute("url", sourceInfo.Key.ToString());
+                // The url attribute holds only the path of the source URI, not the full URI.
+                sourceElement.SetAttribute("url", new Uri(sourceInfo.Key).AbsolutePath);
 
                 foreach (var info in sourceInfo.Value)
                 {
