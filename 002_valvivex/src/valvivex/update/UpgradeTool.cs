@@ -941,7 +941,7 @@ namespace valvivex.update
                 {
                     if (!string.IsNullOrEmpty(reportFile))
                     {
-                        args = args + string.Format(" -z {0}", reportFile);
+                        args = args + string.Format(" -z \"{0}\"", escapeArgument(reportFile));
                     }
                     if (!string.IsNullOrEmpty(logFileName))
                     {
