@@ -344,7 +344,7 @@ namespace valvivex.update
 
                         try {
                             // pokus o nacteni informaci o procesu podle pidu
-                            var proc = Process.GetProcessById(pid);
+                            var proc = result ? Process.GetProcessById(pid) : null;
                             if(proc != null) {
                                 Trace.WriteLineIf(
                                     upgradetoolSwitch.Enabled, string.Format(
@@ -513,8 +513,8 @@ namespace valvivex.update
             {
                 throw new ArgumentException(string.Format("Neexistuje adresář: {0}", SERVICE_INSTALL_DIR));
             }
-            // When the check fails, nothing is written. The caller still fires the trigger and
-            // then waits for the old file.
+            // When the check fails, nothing is written and this throws, so the caller does not
+            // fire the trigger.
             if (checkBeforeRewriteInstallparams())
             {
                 var args = "";
@@ -526,7 +526,7 @@ namespace valvivex.update
                     String.Format(
                         "-t \"{5}\" -g {0} -p \"{2}\" -y \"{4}\" -l \"{6}\" -z \"{7}\"",
                         "4",
-                        "", msiParameters, "", updatesBuilder.ToString(), applicatinTemp, installlogPath,
+                        "", msiParameters, "", updatesBuilder.ToString(), applicatinTemp.TrimEnd(new char[] { '\\' }), installlogPath,
                         reportPath);
                 // The file is overwritten, not appended, so any pid line from a previous run is
                 // dropped.
@@ -541,6 +541,11 @@ namespace valvivex.update
                     upgradetoolSwitch.Enabled, string.Format(
                         "{2}[{0}|-prepareAndPassInstallParams  installparams {1} ]", upgradetoolSwitch.DisplayName, args,
                         DateTime.Now.ToString("o")));
+            }
+            else
+            {
+                throw new InvalidOperationException(
+                    string.Format("Nepodařilo se zapsat parametry instalace do souboru: {0}", SERVICE_PARAMS_FILE));
             }
         }
 
