@@ -124,6 +124,7 @@ namespace PostgresSchemaUpgrade.DbScema {
                         updaterApply.Commit();
                     } catch (Exception ex) {
                         System.Diagnostics.Trace.WriteLine(ex.ToString());
+                        throw;
                     }
                 }
 
