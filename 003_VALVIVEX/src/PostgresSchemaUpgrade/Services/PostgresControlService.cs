@@ -336,6 +336,8 @@ namespace PostgresSchemaUpgrade.Services {
 
                     Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|starting initdb|{1}|{2}|{3}", ssIntf.DisplayName, DateTime.Now.ToString("o"), processInfo.FileName, processInfo.Arguments));
                     var process = Process.Start(processInfo);
+                    var initdbStdErr = process.StandardError.ReadToEndAsync();
+                    var initdbStdOut = process.StandardOutput.ReadToEndAsync();
                     Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|controller started - waiting for exit|{1}", ssIntf.DisplayName, DateTime.Now.ToString("o")));
                     process.WaitForExit();
                     Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|controller finished|{1}|{2}", ssIntf.DisplayName, DateTime.Now.ToString("o"), process.ExitCode));
@@ -343,12 +345,11 @@ namespace PostgresSchemaUpgrade.Services {
 
                     Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|process output|{1}|{2}", ssIntf.DisplayName, DateTime.Now.ToString("o"), errorMessage));
 
-                    // The output streams are read only when initdb fails, so they are traced for
-                    // diagnosis.
+                    // The output streams are traced only when initdb fails, for diagnosis.
                     if (process.ExitCode != 0) {
                         Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|initdb FAILED|{1}|{2}", ssIntf.DisplayName, DateTime.Now.ToString("o"), process.ExitCode));
-                        Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|initdb StandardError|{1}|{2}", ssIntf.DisplayName, DateTime.Now.ToString("o"), process.StandardError.ReadToEnd()));
-                        Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|initdb StandardOutput|{1}|{2}", ssIntf.DisplayName, DateTime.Now.ToString("o"), process.StandardOutput.ReadToEnd()));
+                        Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|initdb StandardError|{1}|{2}", ssIntf.DisplayName, DateTime.Now.ToString("o"), initdbStdErr.Result));
+                        Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|initdb StandardOutput|{1}|{2}", ssIntf.DisplayName, DateTime.Now.ToString("o"), initdbStdOut.Result));
                         throw new ApplicationException(string.Format("Selhalo vytvoření databázové clusteru. Error code:{0}", process.ExitCode));
                     }
                     else {
