@@ -69,10 +69,10 @@ namespace PostgresSchemaUpgrade.Services
 						if (win32Exception != null)
 						{
 							Trace.WriteLineIf(ssIntf.Enabled, "[" + ssIntf.DisplayName + "]|" + "Win32Error" + "|" + DateTime.Now.ToString("o") + "|" + win32Exception.ErrorCode + " ");
-							// This HRESULT is the only Win32 failure tolerated; the service is
+							// This Win32 error is the only Win32 failure tolerated; the service is
 							// mid-transition and the caller is expected to wait for the state
 							// afterwards.
-							if (win32Exception.ErrorCode == -2147023835)
+							if (win32Exception.NativeErrorCode == 1061)
 							{
 								// The service cannot accept control messages at this time
 								isExpectedError = true;
@@ -125,8 +125,8 @@ namespace PostgresSchemaUpgrade.Services
 						var win32Exception = invalidOperationException.InnerException as Win32Exception;
 						if (win32Exception != null)
 						{
-							// NativeErrorCode is the raw Win32 code, unlike ErrorCode used in
-							// Command, which is the HRESULT form.
+							// NativeErrorCode is the raw Win32 code, the same form that Command
+							// compares against.
 							int serviceSpecficErrorCode = win32Exception.NativeErrorCode;
 							ss = new ServiceStatus(this.serviceName, serviceSpecficErrorCode);
 						}
