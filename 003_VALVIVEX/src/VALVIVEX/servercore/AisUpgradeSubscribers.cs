@@ -182,10 +182,9 @@ namespace valvivex.servercore
                     string uprgradeUrl = uprgradeUrlBld.ToString();
                     Trace.WriteLine(string.Format("uprgradeUrl {0}", uprgradeUrl));
 
-                    // Reads the dictionary without taking the lock, unlike the snapshot above. If
-                    // several started systems share this serial, the dbid taken here can come from
-                    // a different entry than the key taken from ui.
-                    var aisUpradeInfo = startedAisList.Select(rec => rec.Value).FirstOrDefault(rec => rec.Serial == serial);
+                    // The dbid is taken from the same snapshot entry as the key, so each document
+                    // pairs the key and dbid of one started system.
+                    var aisUpradeInfo = ui;
                     string dbid = aisUpradeInfo == null ? null : aisUpradeInfo.Dbid;
                     webupdateservice.UserUpdatesDocument webUserUpdatesDocument = new webupdateservice.UserUpdatesDocument(serial, key, dbid);
                     // Passing null instead of the upgrade URL asks for local updates only.
