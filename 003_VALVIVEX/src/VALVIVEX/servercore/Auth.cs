@@ -54,7 +54,7 @@ namespace valvivex.servercore
 			try
 			{
 				ValvivexArchiver valvivexArchiver;
-				if (valvivexArchivers.TryGetValue(JobId, out valvivexArchiver))
+				if (TryGetArchiver(JobId, out valvivexArchiver))
 				{
 					valvivexArchiver.CancelBackup();
 				}
@@ -118,7 +118,7 @@ namespace valvivex.servercore
 			{
 				progress = string.Empty;
 				ValvivexArchiver valvivexArchiver;
-				if (valvivexArchivers.TryGetValue(JobId, out valvivexArchiver) && valvivexArchiver != null)
+				if (TryGetArchiver(JobId, out valvivexArchiver) && valvivexArchiver != null)
 					ret = valvivexArchiver.GetBackupStatus(out progress, limit, offset);
 			}
 			catch (Exception e)
@@ -168,7 +168,8 @@ namespace valvivex.servercore
 									 String.Format("Zadána nepodporovaná operace: {0}", function), "Function");
 						}
 						var opConfig = new OperationConfig(path, config, backupType, Dbid, function, true, false, true, G2ServerUrl);
-						valvivexArchivers.Add(JobId, new ValvivexArchiver(opConfig));
+						lock (valvivexArchivers)
+							valvivexArchivers.Add(JobId, new ValvivexArchiver(opConfig));
 					}
 					catch (Exception inner)
 					{
@@ -495,7 +496,9 @@ namespace valvivex.servercore
 			}
 			else
 			{
-				dbid = Convert.ToString(inputJsonObject["dbid"]);
+				var bodyDbid = Convert.ToString(inputJsonObject["dbid"]);
+				if (!string.IsNullOrWhiteSpace(bodyDbid))
+					dbid = bodyDbid;
 				Guid aisDbId = new Guid(dbid);
 				aisInfo = subscribers.GetDatabaseAisInfoByDbId(valvivexServerConfig, aisDbId);
 				Logger.WriteToLog(ssIntf, "Auth.G2Invoke2", "#invoke-target-dbidc", aisDbId);
@@ -904,6 +907,12 @@ namespace valvivex.servercore
 			var nullXml = new XmlDocument { XmlResolver = null };
 			nullXml.LoadXml("<null/>");
 			return nullXml.DocumentElement;
+		}
+
+		private bool TryGetArchiver(Guid jobId, out ValvivexArchiver archiver)
+		{
+			lock (valvivexArchivers)
+				return valvivexArchivers.TryGetValue(jobId, out archiver);
 		}
 
 		public void Logout()
