@@ -39,7 +39,7 @@ namespace valvivex.servercore {
         ds.Filter = strFilter;
         try {
           SearchResult result = ds.FindOne();
-          foundUser = true;
+          foundUser = result != null;
         } catch (DirectoryServicesCOMException exception) {
           if (exception.ExtendedError == -2146893044) { // SEC_E_LOGON_DENIED
             foundUser = false;
