@@ -264,12 +264,19 @@ namespace valvivex.servercore {
         string dbName = AisSubscribers.GenerateDbName(DbId);
         Trace.WriteLine(string.Format("AisUnSubscribe|{0}", dbName));
 
-        using (NpgsqlConnection conn = new NpgsqlConnection())
+        string adminConnectionString = string.Format(
+          "Server=127.0.0.1;Port={2};Database=postgres;User ID={0};Password={1};Encoding=UTF8;Enlist=false;CommandTimeout=180;Pooling=True;MaxPoolSize=2",
+          valvivexServerConfig.GetPostgresSuperUserName(),
+          valvivexServerConfig.GetPostgresSuperUserPassword(),
+          valvivexServerConfig.ResolvePostgressPort()
+          );
+        using (NpgsqlConnection conn = new NpgsqlConnection(adminConnectionString))
         using (NpgsqlCommand cmd = conn.CreateCommand()) {
+          conn.Open();
           cmd.CommandText = @"SELECT pg_terminate_backend(pg_stat_activity.pid) FROM pg_stat_activity WHERE pg_stat_activity.datname = '" + dbName + @"' AND pid <> pg_backend_pid()";
           Logger.WriteToLog(ssIntf, "AisUnsubscribe", "cmd.CommandText", cmd.CommandText);
           cmd.ExecuteNonQuery();
-          cmd.CommandText = string.Format("DROP DATABASE '{0}';", dbName);
+          cmd.CommandText = string.Format("DROP DATABASE {0};", dbName);
           Logger.WriteToLog(ssIntf, "AisUnsubscribe", "cmd.CommandText", cmd.CommandText);
           cmd.ExecuteNonQuery();
         }
