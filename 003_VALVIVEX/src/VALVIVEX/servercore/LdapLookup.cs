@@ -44,7 +44,8 @@ namespace valvivex.servercore
             DirectoryEntry entry = new DirectoryEntry(String.Format("LDAP://{0}", adConfig.DomainName),
                                                        null,
                                                        null,
-                                                        AuthenticationTypes.Delegation
+                                                        AuthenticationTypes.Secure
+                                                       |AuthenticationTypes.Delegation
                                                        |AuthenticationTypes.ReadonlyServer);
 
             searcher = new DirectorySearcher(entry);
@@ -140,16 +141,18 @@ namespace valvivex.servercore
         public AuthInfo[] FindAll()
         {
             Queue<AuthInfo> authInfos = new Queue<AuthInfo>();
-            SearchResultCollection src = searcher.FindAll();
-            if (null != src)
+            using (SearchResultCollection src = searcher.FindAll())
             {
-                foreach (SearchResult validationAdSearchResult in src)
+                if (null != src)
                 {
-                    DirectoryEntry validationAdSearchResultEntry = validationAdSearchResult.GetDirectoryEntry();
-                    
-                    AuthInfo authInfo = loadAuthInfo(validationAdSearchResultEntry);
+                    foreach (SearchResult validationAdSearchResult in src)
+                    {
+                        DirectoryEntry validationAdSearchResultEntry = validationAdSearchResult.GetDirectoryEntry();
+                        
+                        AuthInfo authInfo = loadAuthInfo(validationAdSearchResultEntry);
 
-                    authInfos.Enqueue(authInfo);
+                        authInfos.Enqueue(authInfo);
+                    }
                 }
             }
 
