@@ -23,7 +23,9 @@ namespace valvivex.servercore
             timer.Elapsed += (s, e) =>
             {
                 OnDayChanged();
-                timer.Interval = GetSleepTime();
+                // Aim past the midnight nearest to now, even if the event fired slightly early.
+                var now = DateTime.Now;
+                timer.Interval = (now.AddHours(12).Date.AddDays(1) - now).TotalMilliseconds;
             };
             timer.Start();
 
