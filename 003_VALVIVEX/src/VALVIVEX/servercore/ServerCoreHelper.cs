@@ -419,7 +419,7 @@ namespace valvivex.servercore
                                     // 0x80070425 means the service cannot take control messages
                                     // yet. In that case the code still waits for Stopped rather
                                     // than failing.
-                                    isExceptedError = win.ErrorCode == unchecked((int)0x80070425);
+                                    isExceptedError = win.NativeErrorCode == 0x425;
                                 }
 
                                 Logger.WriteToLog(ssIntf, "RestartHcsMedconnectService", "isExceptedError", isExceptedError);
