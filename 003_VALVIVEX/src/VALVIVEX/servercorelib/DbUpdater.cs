@@ -265,13 +265,13 @@ namespace valvivex.servercorelib
 
 		private void CreateSchema(string schema, NpgsqlConnection conValvivex)
 		{
-			// Lower-cased before quoting; InspectSchemaStatus looks up the name unchanged, so a
-			// mixed-case name is reported Missing on every run.
-			schema = schema.ToLowerInvariant();
+			// Lower-cased before quoting; InspectSchemaStatus looks up the same lower-case name,
+			// and the owner is the role exactly as CreateRole named it.
+			var schemaName = schema.ToLowerInvariant();
 			Logger.WriteToLog(ssIntf, "+CreateSchema", schema, conValvivex);
 			try
 			{
-				this.ApplyChange($"CREATE SCHEMA {QuoteIdentifier(schema)} AUTHORIZATION {QuoteIdentifier(schema)}", conValvivex);
+				this.ApplyChange($"CREATE SCHEMA {QuoteIdentifier(schemaName)} AUTHORIZATION {QuoteIdentifier(schema)}", conValvivex);
 			}
 			catch (Exception exc)
 			{
@@ -291,7 +291,7 @@ namespace valvivex.servercorelib
 			using (var cmd = conValvivex.CreateCommand())
 			{
 				cmd.CommandText = "SELECT schema_owner FROM information_schema.schemata WHERE schema_name=@schema";
-				cmd.Parameters.AddWithValue("@schema", schema);
+				cmd.Parameters.AddWithValue("@schema", schema.ToLowerInvariant());
 
 				var exeResult = cmd.ExecuteScalar();
 				// Owner is compared case-insensitively to the schema name: null means Missing, a
