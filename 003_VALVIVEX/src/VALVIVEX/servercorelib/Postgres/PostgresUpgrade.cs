@@ -224,15 +224,20 @@ namespace valvivex.servercorelib.Postgres
                         Logger.WriteToLog(ssIntf, $"PerformMigration|Deleting DIR: {oldDataDir} ");
                         // Rollback deletes the new directory and moves the old data back. If these
                         // steps fail themselves, the exception leaves PerformMigration.
-                        System.IO.Directory.Delete(pgsqlDir, true);
+                        service.Stop();
+                        System.Threading.Thread.Sleep(500);
+                        service.Stop();
+                        if (System.IO.Directory.Exists(pgsqlDir))
+                            System.IO.Directory.Delete(pgsqlDir, true);
                         Logger.WriteToLog(ssIntf, $"PerformMigration|Reverse DIR: {baseName} -> {pgsqlDirectory}");
                         System.IO.Directory.Move(oldDataDir, pgsqlDir);
+                        throw;
                     }
 
                     //Aktualizuje schema service databáze
                     Logger.WriteToLog(ssIntf, "PerformMigration|UpdateServiceSchema");
-                    // The schema update also runs after a rollback, so it works on whichever data
-                    // directory is currently in place.
+                    // The schema update runs only after a successful start and restore; after a
+                    // rollback the original exception is passed on instead.
                     SchemaUpdater.UpdateServiceSchema(valvivexServerConfig, null);
                     Logger.WriteToLog(ssIntf, "PerformMigration|done");
 
@@ -313,8 +318,11 @@ namespace valvivex.servercorelib.Postgres
                 }
                 cancellationToken.ThrowIfCancellationRequested();
             }
-            // The path is returned even if pg_dumpall failed, so the caller only checks that the
+            // If pg_dumpall failed, the partial file is deleted, so the caller only checks that the
             // file exists.
+            process.WaitForExit();
+            if (process.ExitCode != 0 && File.Exists(fileFullPath))
+                File.Delete(fileFullPath);
             return fileFullPath;
         }
 
