@@ -165,6 +165,10 @@ namespace valvivex.servercorelib.Postgres
                     {
                         PostgresUpgrade.PerformMigrationIfNeeded(trace, config, request, token);
                     }
+                    catch (Exception exc)
+                    {
+                        Logger.WriteToLog(ssIntf, "UpgradePostgresJob.PerformMigrationIfNeeded.EX|" + exc.ToString());
+                    }
                     finally
                     {
                         // Reset in finally, so the status report shows the job as finished even
