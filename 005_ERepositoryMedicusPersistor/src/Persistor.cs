@@ -516,7 +516,8 @@ namespace ERepositoryMedicusPersistor
             // Delete-then-rename is not atomic. A failure between the two steps leaves only the
             // temporary file on disk.
             FileDelete(t, oldFilePath);
-            FileMove(t, tmpFilePath, oldFilePath);
+            if (!FileMove(t, tmpFilePath, oldFilePath))
+              throw new IOException("Could not rename file '" + tmpFilePath + "' to '" + oldFilePath + "'.");
           }
           catch
           {
@@ -1119,10 +1120,11 @@ WHERE RDB$RELATION_NAME = 'VERSION' AND RDB$FIELD_NAME IN ('VERSIONNUM', 'CONFIG
             cmdSave.Parameters.Add("@FILENAME", FbDbType.VarChar).Value = Path.GetFileName(filePath);
             cmdSave.Parameters.Add("@DATA", FbDbType.Binary).Value = data;
             res = (int)cmdSave.ExecuteScalar();
-            if (res != 0)
-              length += bytesRead;
+            if (res == 0)
+              throw new IOException("Could not save file '" + filePath + "'.");
+            length += bytesRead;
           }
-          // Appending stops as soon as a server call returns 0. length counts only the bytes the
+          // A server call that returns 0 throws an IOException. length counts only the bytes the
           // server accepted.
           if (bytesRead > 0 && res != 0)
           {
@@ -1137,8 +1139,9 @@ WHERE RDB$RELATION_NAME = 'VERSION' AND RDB$FIELD_NAME IN ('VERSIONNUM', 'CONFIG
                 Array.Copy(buffer, data, data.Length);
                 cmdAppend.Parameters["@DATA"].Value = data;
                 res = (int)cmdAppend.ExecuteScalar();
-                if (res != 0)
-                  length += bytesRead;
+                if (res == 0)
+                  throw new IOException("Could not append to file '" + filePath + "'.");
+                length += bytesRead;
               }
             }
           }
