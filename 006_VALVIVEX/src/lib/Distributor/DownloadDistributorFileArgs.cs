@@ -17,7 +17,7 @@ namespace valvivex.lib.Distributor
 		/// Oznacuje, je li v atributu FileName predano jako plna cesta adresar
 		/// </summary>
 		public bool IsDirectory =>
-			!string.IsNullOrEmpty(this.FileName) && (File.GetAttributes(this.FileName) & FileAttributes.Directory) == FileAttributes.Directory;
+			!string.IsNullOrEmpty(this.FileName) && Directory.Exists(this.FileName);
 		public DownloadDistributorFileArgs(string fullPath, string id) : this(fullPath, id, null, null)
 		{
 		}
