@@ -46,6 +46,7 @@ namespace VALVIVEX.Tools.ADEL
         [ThreadStatic]
         private Exception _lastException;
         private Subject<string> _notificationSubject;
+        private IDisposable _monitorSubscription;
 
         /// <summary>Vyvolá událost OnException</summary>
         public Exception LastException
@@ -123,13 +124,13 @@ namespace VALVIVEX.Tools.ADEL
         [ComVisible(true)]
         public void Dispose()
         {
-            // Repeated calls return early. Distributor is not cleared and the notification timer
-            // is not unsubscribed here.
+            // Repeated calls return early. Distributor is not cleared here.
             if (this.Disposing) return;
             this.WriteLog("-ComStarter", nameof(Dispose));
 
             this.Disposing = true;
             this.Monitor = null;
+            this._monitorSubscription?.Dispose();
 
             // Advert is disposed but kept, so later extraction calls use a disposed instance.
             this.Advert.Dispose();
@@ -480,6 +481,7 @@ namespace VALVIVEX.Tools.ADEL
             try
             {
                 this.Advert.AdvertDbFolder = pathToAdvertDb;
+                this.Advert.ButtonsExtract = false;
                 result = this.Advert.ExtractFiles(sourceName, fileMask);
             }
             catch (Exception ex) when (!ProcessException("*GetFilesFromAdvert", ex))
@@ -505,8 +507,8 @@ namespace VALVIVEX.Tools.ADEL
             try
             {
                 this.Advert.AdvertDbFolder = pathToAdvertDb;
-                // ButtonsExtract is set on the shared Advert instance and is never reset here, so
-                // later GetFilesFromAdvert calls also extract buttons.
+                // ButtonsExtract is set on the shared Advert instance; GetFilesFromAdvert sets it
+                // back to false.
                 this.Advert.ButtonsExtract = true;
                 result = this.Advert.ExtractFiles(sourceName, fileMask);
             }
@@ -722,8 +724,7 @@ namespace VALVIVEX.Tools.ADEL
             {
                 try
                 {
-                    // Data is parsed as it stands. Empty Data, or the null message returned for an
-                    // empty UUID, ends up in ProcessException.
+                    // Data is parsed as it stands. Empty Data ends up in ProcessException.
                     result = JObject.Parse(pickupMessage.Data);
                     found = true;
                 }
@@ -750,7 +751,8 @@ namespace VALVIVEX.Tools.ADEL
             // Polls the waiting list on a timer and pushes only non-empty snapshots. The same
             // pending entries are re-announced on every tick until they are picked up or pass five
             // minutes.
-            Observable.Interval(TimeSpan.FromMilliseconds(monitorFrequencyMilisec))
+            _monitorSubscription?.Dispose();
+            _monitorSubscription = Observable.Interval(TimeSpan.FromMilliseconds(monitorFrequencyMilisec))
                 .Select(_ => GetWaitingMessages())
                 .Where(semaphore => !string.IsNullOrEmpty(semaphore))
                 .Subscribe(_notificationSubject = new Subject<string>());
@@ -763,12 +765,16 @@ namespace VALVIVEX.Tools.ADEL
         {
             this.WriteLog("+ComStarter.CreateMonitor", string.Format("Thread.ID={0}", Thread.CurrentThread.ManagedThreadId));
             ConversionHelper.MinValue(ref monitorFrequencyMilisec, 100);
-            // Emits a single snapshot right away. The frequency argument is clamped but otherwise
-            // has no effect on this monitor.
-            Observable.Range(1, 1)
+            // Emits a single snapshot once the caller has subscribed, checked at the given
+            // frequency. The subject is not completed.
+            var subject = _notificationSubject = new Subject<string>();
+            _monitorSubscription?.Dispose();
+            _monitorSubscription = Observable.Interval(TimeSpan.FromMilliseconds(monitorFrequencyMilisec))
+                .Where(_ => subject.HasObservers)
+                .Take(1)
                 .Select(_ => GetWaitingMessages())
                 .Where(semaphore => !string.IsNullOrEmpty(semaphore))
-                .Subscribe(_notificationSubject = new Subject<string>());
+                .Subscribe(semaphore => subject.OnNext(semaphore));
 
             WriteLog("-ComStarter.CreateMonitor");
             return new ComObservableStringWrap(_notificationSubject);
@@ -831,12 +837,11 @@ namespace VALVIVEX.Tools.ADEL
 
         private bool TryPickupMessage(string uuid, out PickupMessage pickupMessage)
         {
-            // An empty or null UUID counts as found with no message. Callers must cope with a null
-            // pickupMessage here; PickupMessageDoc and PickupMessageJson dereference it.
+            // An empty or null UUID counts as not found.
             if (uuid.IsNullOrEmpty())
             {
                 pickupMessage = null;
-                return true;
+                return false;
             }
 
             WriteLog("+PickupMessage", uuid);
