@@ -79,6 +79,8 @@ namespace VALVIVEX.Tools.ADEL.Advert
                     _advertTools = valvivex.Resolve<IAdvert2Tool>();
                     if (_advertDbFolder.IsNotNullOrEmpty()) { _advertTools.AdvertDbFolder = _advertDbFolder; }
                     _advertTools.ButtonsExtract = _buttonsExtract;
+                    _advertTools.EmptyTrashCanOnDispose = _emptyTrashCanOnDispose;
+                    _advertTools.EmptyDirectoryBeforeExtract = _emptyDirectoryBeforeExtract;
                 }
                 return _advertTools;
             }
@@ -97,8 +99,8 @@ namespace VALVIVEX.Tools.ADEL.Advert
             set
             {
                 _emptyTrashCanOnDispose = value;
-                // Reaches only an inner tool that already exists; a tool created later does not
-                // receive this value.
+                // Reaches only an inner tool that already exists; a tool created later takes
+                // this value when it is created.
                 if (_advertTools != null) { _advertTools.EmptyTrashCanOnDispose = value; }
             }
         }
@@ -118,8 +120,8 @@ namespace VALVIVEX.Tools.ADEL.Advert
             set
             {
                 _emptyDirectoryBeforeExtract = value;
-                // Reaches only an inner tool that already exists; a tool created later does not
-                // receive this value.
+                // Reaches only an inner tool that already exists; a tool created later takes
+                // this value when it is created.
                 if (_advertTools != null) { _advertTools.EmptyDirectoryBeforeExtract = value; }
             }
         }
