@@ -13,9 +13,9 @@ namespace VALVIVEX.Tools.ADEL.Advert.DTO
     {
         public void Dispose()
         {
-            // Throws if either part has been set to null.
-            this.Config.Dispose();
-            this.Data.Dispose();
+            // Either part may have been set to null.
+            this.Config?.Dispose();
+            this.Data?.Dispose();
         }
 
         [Newtonsoft.Json.JsonProperty("data")]
