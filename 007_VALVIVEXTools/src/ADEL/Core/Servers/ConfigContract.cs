@@ -20,6 +20,12 @@ namespace VALVIVEX.Tools.ADEL.Core.Servers
             {
                 if (value.IsNotNullOrEmpty())
                 {
+                    if (value.IndexOf("://", StringComparison.Ordinal) < 0)
+                    {
+                        serverName = value;
+                        Updated = true;
+                        return;
+                    }
                     try
                     {
                         var uri = new Uri(value);
