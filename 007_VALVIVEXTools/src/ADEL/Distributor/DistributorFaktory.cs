@@ -161,6 +161,7 @@ namespace VALVIVEX.Tools.ADEL.Distributor
                     return result;
                 }
                 downloadingFile = true;
+                DownloadAdvertWinResult = null;
                 // The services object is created once and reused, so the "config" of the first
                 // request applies to every later download on this instance.
                 if (downloadServices == null)
@@ -208,7 +209,8 @@ namespace VALVIVEX.Tools.ADEL.Distributor
                 string successResult = result?.SelectSingleNode(".//*/status")?.InnerText.ToLower() ?? result?.SelectSingleNode(".//*/success")?.InnerText.ToLower() ?? "false";
                 starter.WriteLog("+AdelComStarter.DistributorFaktory.DownloadAdvertWinXml.Success|" + successResult, "");
                 success = success && successResult == "true";
-                outputData.ToIStream(result.OuterXml);
+                if (result != null)
+                    outputData.ToIStream(result.OuterXml);
             }
             catch (Exception exc)
             {
@@ -233,10 +235,10 @@ namespace VALVIVEX.Tools.ADEL.Distributor
                 XmlDocument result;
                 success = DownloadAdvertW(inputStream.ToXmlDocument(), out result);
                 if (DownloadAdvertWinResult != null && DownloadAdvertWinResult.SelectSingleNode(".//*/version") != null)
-                    result.LoadXml(DownloadAdvertWinResult.OuterXml);
+                    result = DownloadAdvertWinResult;
                 string successResult = result?.SelectSingleNode(".//*/status")?.InnerText.ToLower() ?? result?.SelectSingleNode(".//*/success")?.InnerText.ToLower() ?? "false";
                 success = success && successResult == "true";
-                outputData = result.OuterXml;
+                outputData = result?.OuterXml;
             }
             catch (Exception exc)
             {
