@@ -389,7 +389,7 @@ namespace VALVIVEX.Tools.ADEL
                 ExceptionProcess(userException, "VALVIVEX.Tools.Distributor.DonwloadAdvertDbAsync");
                 // Vypočítám variabilní parametry
 
-                Distributor_OnDownloadFailed(this, new DownloadDistributorFileArgs(Path.Combine(guidElement.Path, guidElement.Version), guidElement.Version, userException, guidElement.Uuid));
+                Distributor_OnDownloadFailed(this, new DownloadDistributorFileArgs(Path.Combine(guidElement.Path ?? string.Empty, guidElement.Version ?? string.Empty), guidElement.Version, userException, guidElement.Uuid));
                 return guidTemp;
 
             }
@@ -588,9 +588,9 @@ namespace VALVIVEX.Tools.ADEL
             catch (Exception exc)
             {
                 // Unlike the normal path, errors are reported here even for silent requests, and
-                // with throwException false, so the message is typed "advert" with the error text
-                // stored under "path".
-                Pickup((guidItem?.Uuid ?? guidAdel).ToString(), exc.Message, throwException: false, rawException: exc);
+                // with throwException true, so the message is typed "exception" with the error text
+                // stored under "exception".
+                Pickup((guidItem?.Uuid ?? guidAdel).ToString(), exc.Message, throwException: true, rawException: exc);
                 ExceptionProcess(exc, "VALVIVEX.Tools.ADEL.DistributorServices.OnDownloadComplete");
             }
             finally
