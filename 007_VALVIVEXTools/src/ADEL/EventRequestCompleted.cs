@@ -54,6 +54,7 @@ namespace VALVIVEX.Tools.ADEL
             var result = new EventRequestCompleted(null, uuid)
             {
                 Canceled = true,
+                Success = false,
                 Uuid = uuid
             };
             return result;
