@@ -159,10 +159,17 @@ namespace VALVIVEX.Tools.ADEL
             {
                 Newtonsoft.Json.Linq.JObject json = null;
                 // The body is parsed as JSON only when it starts with "{". Any other non-empty
-                // body is kept as a plain string under "content".
+                // body, or one that does not parse, is kept as a plain string under "content".
                 if (!string.IsNullOrEmpty(e.Body) && e.Body.StartsWith("{"))
                 {
-                    json = Newtonsoft.Json.Linq.JObject.Parse(e.Body);
+                    try
+                    {
+                        json = Newtonsoft.Json.Linq.JObject.Parse(e.Body);
+                    }
+                    catch (Newtonsoft.Json.JsonReaderException)
+                    {
+                        json = null;
+                    }
                 }
 
                 Newtonsoft.Json.Linq.JObject Response = new Newtonsoft.Json.Linq.JObject(
