@@ -246,26 +246,26 @@ namespace VALVIVEX.Tools.ADEL
                 try
                 {
                     var response = new JObject(
-                                    new JProperty("response", new object[] {}),
+                                    new JProperty("response",
                                         new JObject(
                                             new JProperty("exception", "InternalException"),
                                             new JProperty("type", "InvalidJsonStructure"),
-                                            new JProperty("source", aex.Source)));
+                                            new JProperty("source", aex.Source))));
 
                     var paramNames = new JArray();
-                    foreach (string entry in aex.ParamName.Split(','))
-                        paramNames.Root.AddAfterSelf(new JProperty("paramName", entry));
+                    foreach (string entry in (aex.ParamName ?? string.Empty).Split(','))
+                        paramNames.Add(new JObject(new JProperty("paramName", entry)));
 
                     var dataJson = new JArray();
-                    foreach (KeyValuePair<string, string> entry in aex.Data)
-                        dataJson.Root.AddAfterSelf(new JProperty("item",
-                                new JProperty("key", entry.Key),
-                                new JProperty("value", entry.Value)));
+                    foreach (System.Collections.DictionaryEntry entry in aex.Data)
+                        dataJson.Add(new JObject(new JProperty("item", new JObject(
+                                new JProperty("key", entry.Key?.ToString()),
+                                new JProperty("value", entry.Value?.ToString())))));
 
 
-                    var responseEnclosed = new JObject("exception",
+                    var responseEnclosed = new JObject(new JProperty("exception", new JObject(
                                                 new JProperty("paramNames", paramNames),
-                                                new JProperty("data", dataJson));
+                                                new JProperty("data", dataJson))));
 
                     // Type "internalException" tells a failure while building the JSON apart from
                     // an error reported by the service.
