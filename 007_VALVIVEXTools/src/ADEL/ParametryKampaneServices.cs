@@ -280,6 +280,9 @@ namespace VALVIVEX.Tools.ADEL
 
         private void Sender_OnAfterResponse(object sender, EventAfterResponse e)
         {
+            if (Disposing)
+                return;
+
             starter.WriteLog($"+{nameof(ParametryKampaneServices)}.OnResponse");
             starter.WriteLog($"{nameof(ParametryKampaneServices)}.OnResponse", StreamConverterHelper.ToString(e.Stream));
             starter.WriteLog($"-{nameof(ParametryKampaneServices)}.OnResponse");
@@ -316,7 +319,7 @@ namespace VALVIVEX.Tools.ADEL
         /// </summary>
         private void ResetLastError()
         {
-            starter.ResetLastError();
+            starter?.ResetLastError();
             LastException = null;
         }
     }
