@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
+using System.Globalization;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Runtime.InteropServices;
@@ -269,11 +270,11 @@ namespace VALVIVEX.Tools.ADEL
                 // null instead of throwing.
                 if (StringHelpers.IsNullOrEmpty(value))
                     Value = null;
-                else if (double.TryParse(value, out double valueAsDouble))
+                else if (double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out double valueAsDouble))
                     Value = valueAsDouble;
-                else if (double.TryParse(value.Replace(",", "."), out valueAsDouble))
+                else if (double.TryParse(value.Replace(",", "."), NumberStyles.Float, CultureInfo.CurrentCulture, out valueAsDouble))
                     Value = valueAsDouble;
-                else if (double.TryParse(value.Replace(".", ","), out valueAsDouble))
+                else if (double.TryParse(value.Replace(".", ","), NumberStyles.Float, CultureInfo.CurrentCulture, out valueAsDouble))
                     Value = valueAsDouble;
                 else
                     Value = null;
