@@ -83,11 +83,11 @@ namespace VALVIVEX.Tools.ADEL.Statistics
         private void InformaceOKliknuti_OnRequestFailed(object sender, EventRequestFailed e)
         {
             starter.WriteLog($"+{nameof(DisplayedSaveService)}_OnRequestFailed", e.Body);
-            // Wraps the failure into a JSON diagnostic kept in the inner exception. JObject.Parse
-            // throws if the error body is not a JSON object.
+            // Wraps the failure into a JSON diagnostic kept in the inner exception. An error body
+            // that is not a JSON object is kept as plain text.
             JObject json = new JObject(new JProperty("response", new JObject(
                 new JProperty("exception", e.Exception.Message),
-                new JProperty("content", string.IsNullOrEmpty(e.Body) ? null : JObject.Parse(e.Body)),
+                new JProperty("content", string.IsNullOrEmpty(e.Body) ? null : ParseBody(e.Body)),
                 new JProperty("stack", e.Exception.StackTrace))));
             Exception ex = new Exception(e.Exception.Message, new Exception(json.ToString()));
 
@@ -95,6 +95,18 @@ namespace VALVIVEX.Tools.ADEL.Statistics
             // Send.
             if(!starter.ProcessException($"*{nameof(DisplayedSaveService)}_OnRequestFailed", ex))
                 throw ex;
+        }
+
+        private static JToken ParseBody(string body)
+        {
+            try
+            {
+                return JObject.Parse(body);
+            }
+            catch (Newtonsoft.Json.JsonReaderException)
+            {
+                return body;
+            }
         }
 
         void Sender_OnBeforeResponse(object sender, EventBeforeResponse e)
