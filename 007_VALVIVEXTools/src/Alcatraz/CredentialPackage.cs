@@ -516,7 +516,7 @@ namespace VALVIVEX.Tools.Alcatraz
             }
 
             CredentialDescriptor cd;
-            if (this._hashtable.TryGetValue(target, out cd))
+            if (this._hashtable.TryGetValue(target, out cd) && cd.State != CredentialState.Deleted)
             {
                 if (this._secretManager == null)
                 {
