@@ -178,8 +178,8 @@ namespace VALVIVEX.Tools.Alcatraz
             ResetLastError();
             try
             {
-                // Both key strings are written to the trace unmasked when the switch is enabled.
-                Trace.WriteLineIf(ssIntf.Enabled, $"[{ssIntf.DisplayName}]|{DateTime.Now:o}|+SetKeyPair|{publicKey}|{encryptedPrivateKey}");
+                // The public key is written to the trace unmasked when the switch is enabled; the private key is masked.
+                Trace.WriteLineIf(ssIntf.Enabled, $"[{ssIntf.DisplayName}]|{DateTime.Now:o}|+SetKeyPair|{publicKey}|{"*****"}");
                 SetKeyPair(publicKey, encryptedPrivateKey);
                 Trace.WriteLineIf(ssIntf.Enabled, $"[{ssIntf.DisplayName}]|{DateTime.Now:o}|-SetKeyPair");
             }
