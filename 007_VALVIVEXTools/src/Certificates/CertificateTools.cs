@@ -33,9 +33,11 @@ namespace VALVIVEX.Tools.Certificates
 
             // Requires a seekable stream, because Length must be known.
             byte[] buffer = new byte[stream.Length];
-            // A single Read call may return fewer bytes than asked for; the count it returns is
-            // not checked here.
-            stream.Read(buffer, 0, buffer.Length);
+            // A single Read call may return fewer bytes than asked for, so reading repeats until
+            // the buffer is full or the stream ends.
+            int offset = 0, read;
+            while (offset < buffer.Length && (read = stream.Read(buffer, offset, buffer.Length - offset)) > 0)
+                offset += read;
             return this.CertificateFromByteArray(buffer);
         }
 
