@@ -366,12 +366,18 @@ namespace VALVIVEX.Tools.Converters {
             if (offset != 0) {
                 throw new ArgumentException("musi byt nula", "offset");
             }
-            var readbytes = new IntPtr(0);
+            var readbytes = System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(int));
+            System.Runtime.InteropServices.Marshal.WriteInt32(readbytes, 0);
             // Clearing the buffer first lets the fallback below treat the first zero byte as the
             // end of the data read.
             System.Array.Clear(buffer, 0, buffer.Length);
-            this.inner.Read(buffer, count, readbytes);
-            int rebytes = readbytes.ToInt32();
+            int rebytes;
+            try {
+                this.inner.Read(buffer, count, readbytes);
+                rebytes = System.Runtime.InteropServices.Marshal.ReadInt32(readbytes);
+            } finally {
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(readbytes);
+            }
             // With no count reported, the length is the index of the first zero byte, or the whole
             // buffer if there is none. For example, "abc" read into an 8-byte buffer gives 3.
             if (rebytes == 0) {
