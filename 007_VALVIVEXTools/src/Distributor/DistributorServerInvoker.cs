@@ -48,9 +48,8 @@ namespace VALVIVEX.Tools.Distributor
                 {
                     core.ResponseAccept = "*/*";
 
-                    // The switch tests the field, which is null at this point, so the default
-                    // branch is always the one taken.
-                    switch (_downloadServer)
+                    // The switch tests the resolved downloader factory to pick the v1 branch when supported.
+                    switch (serverDownloaderFactory)
                     {
                         case IDownloadInvokerFactory_v1 _downloadServer_v1:
                             _downloadServer = _downloadServer_v1.CreateCgmserverDownloader(ServerWithRecovery.Cgmserver, core, HttpMethod.POST, cancellationToken);
