@@ -114,7 +114,8 @@ namespace VALVIVEX.Tools.Exceptions
                                     // address failed.
                                     this.Content = wx.Response.ResponseUri.OriginalString;
 
-                                    HttpWebResponse httpResponse = (HttpWebResponse)wx.Response;
+                                    HttpWebResponse httpResponse = wx.Response as HttpWebResponse;
+                                    if (httpResponse != null)
                                     {
                                         this._errorCode = (int)httpResponse.StatusCode;
                                     }
@@ -147,7 +148,7 @@ namespace VALVIVEX.Tools.Exceptions
             {
                 WriteLog("*TOIStream()", ex);
                 using (ExceptionWriter e = new ExceptionWriter(ex))
-                    e.ToIStream(toStream);
+                    Data.ToIStream(toStream, e.ToXml().OuterXml);
             }
         }
 
@@ -252,7 +253,7 @@ namespace VALVIVEX.Tools.Exceptions
             try
             {
                 using (ExceptionWriter ew = new ExceptionWriter(e))
-                    Result = ew.ToXml().ToString();
+                    Result = ew.ToXml().OuterXml;
             }
             catch (Exception ex)
             {
