@@ -35,9 +35,9 @@ namespace VALVIVEX.Tools.Helpers
                 if (string.IsNullOrEmpty(fullEntryAssemblyPath) && !string.IsNullOrEmpty(subDirName))
                     return Path.Combine(subDirName, fullFileName);
 
-                //Prvni moznost - adresar a subadresar, jinak jen jmeno souboru
-                return (!string.IsNullOrEmpty(fullEntryAssemblyPath) && !string.IsNullOrEmpty(subDirName)) ?
-                    Path.Combine(fullEntryAssemblyPath, subDirName, fullFileName) : fullFileName;
+                //Prvni moznost - adresar (a pripadne subadresar), jinak jen jmeno souboru
+                return !string.IsNullOrEmpty(fullEntryAssemblyPath) ?
+                    Path.Combine(fullEntryAssemblyPath, subDirName ?? string.Empty, fullFileName) : fullFileName;
             }
             catch (Exception ex)
             {
