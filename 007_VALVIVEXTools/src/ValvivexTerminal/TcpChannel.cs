@@ -91,11 +91,13 @@ namespace VALVIVEX.Tools.ValvivexTerminal
             #region Open socket
             PrintLog("Socket connecting...");
             int port;
-            IPAddress[] addresses = GetOpitunnelAddress(endpointAddress, out port);
+            bool connected = false;
             try
             {
+                IPAddress[] addresses = GetOpitunnelAddress(endpointAddress, out port);
                 // Tries each resolved address in turn on the same port.
                 _client.Connect(addresses, port);
+                connected = true;
             }
             catch (SocketException se)
             {
@@ -109,6 +111,14 @@ namespace VALVIVEX.Tools.ValvivexTerminal
                 else
                 {
                     throw;
+                }
+            }
+            finally
+            {
+                if (!connected)
+                {
+                    _client.Close();
+                    _client = null;
                 }
             }
             PrintLog("Socket connected");
