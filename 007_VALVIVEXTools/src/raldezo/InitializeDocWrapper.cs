@@ -33,8 +33,7 @@ namespace VALVIVEX.Tools.raldezo
         {
             get
             {
-                // Unlike the other getters this throws instead of defaulting, and ToString reads
-                // it, so ToString throws when aisDb is absent.
+                // Unlike the other getters this throws instead of defaulting.
                 var x = InitializeDoc.SelectSingleNode("aisDb") as XmlElement
                     ?? throw new ArgumentException("V initializeDoc není uveden Manifest, tedy element aisDb");
                 return x;
@@ -106,16 +105,15 @@ namespace VALVIVEX.Tools.raldezo
             // No null check here; every getter and TryGet dereferences InitializeDoc, so they
             // throw NullReferenceException until a non-null element is set.
             this.InitializeDoc = initializeDoc;
-            // ToString reads Manifest, so with tracing on this call throws when the document has
-            // no aisDb element.
+            // ToString is built even with tracing off; it does not throw for a missing aisDb.
             Trace.WriteIf(ssIntf.Enabled, String.Format("[valvivex.tools]|+InitailizeDocWrapper.SetInitializeDoc|{0}|{1}|", DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss.fffffffzzz"), this.ToString()));
         }
         #region debug overrides
         public override string ToString()
         {
-            // Reading Manifest makes this throw ArgumentException when aisDb is missing, and the
-            // other parts may print empty.
-            return $"InitializeDocW|{AisDbid}|{NetType}|{ServerName}|{ServerPort}|{Manifest}";
+            // The aisDb element is read directly, so a missing one prints empty like the other
+            // parts instead of throwing as Manifest does.
+            return $"InitializeDocW|{AisDbid}|{NetType}|{ServerName}|{ServerPort}|{InitializeDoc.SelectSingleNode("aisDb")}";
         }
         #endregion
 
