@@ -69,7 +69,7 @@ namespace MSQL {
                 var disableJournal = document.DocumentElement.GetAttribute("disableJournal");
                 // XmlConvert.ToBoolean accepts only "true", "false", "1" and "0", so any other
                 // text for the attribute throws a FormatException.
-                if (disableJournal != null && XmlConvert.ToBoolean(disableJournal)) {
+                if (!string.IsNullOrEmpty(disableJournal) && XmlConvert.ToBoolean(disableJournal)) {
                   using (var cmd = con.CreateCommand()) {
                     // The journal is switched off only while the database is being created, and
                     // only on this connection.
