@@ -696,14 +696,16 @@ namespace MSQL {
     private ISqlDatabase getDatabase(string moniker) {
       ISqlDatabase result = null;
       databaseInfo info;
-      if (dbs.TryGetValue(moniker, out info)) {
-        result = info.Database;
-      } else if (autoMount) {
-        Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|+AutoMount|{2}", ssIntf.DisplayName, DateTime.Now.ToString("o"), moniker));
-        Mount(moniker);
-
+      lock (dbs) {
         if (dbs.TryGetValue(moniker, out info)) {
           result = info.Database;
+        } else if (autoMount) {
+          Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|+AutoMount|{2}", ssIntf.DisplayName, DateTime.Now.ToString("o"), moniker));
+          Mount(moniker);
+
+          if (dbs.TryGetValue(moniker, out info)) {
+            result = info.Database;
+          }
         }
       }
       return result;
