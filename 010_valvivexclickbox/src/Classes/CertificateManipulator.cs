@@ -160,10 +160,10 @@ namespace valvivex.clickbox.Classes
 	    public string CN => string.IsNullOrEmpty(Subject) ? null : getValue("(CN=)+(.*?),");
 	    public string SerialNumber => string.IsNullOrEmpty(Subject) ? null : getValue("(SERIALNUMBER=)+(.*?),");
 	    /// <summary>
-	    /// The pattern is not anchored, so "T=" also matches inside names such as "ST=", and "SN="
+	    /// The SN pattern is not anchored, so "SN="
 	    /// matches inside other keys that end in SN.
 	    /// </summary>
-	    public string T => string.IsNullOrEmpty(Subject) ? null : getValue("(T=)+(.*?),");
+	    public string T => string.IsNullOrEmpty(Subject) ? null : getValue("(?<![A-Za-z])(T=)+(.*?),");
 	    public string O => string.IsNullOrEmpty(Subject) ? null : getValue("(O=)+(.*?),");
 	    public string G => string.IsNullOrEmpty(Subject) ? null : getValue("(G=)+(.*?),");
 	    public string SN => string.IsNullOrEmpty(Subject) ? null : getValue("(SN=)+(.*?),");
