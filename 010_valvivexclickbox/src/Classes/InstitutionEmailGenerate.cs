@@ -25,7 +25,7 @@ namespace valvivex.clickbox.Classes
         {
             // Disposing does not wait for a running generation, and the task may still raise the
             // event afterwards.
-            t?.Dispose();
+            if (t != null && t.IsCompleted) t.Dispose();
             xmlUser = null;
         }
 
