@@ -229,7 +229,7 @@ namespace valvivex.clickbox
         {
             Logger.MethodAndTrace(new LoggerParams("xmlUser", xmlUser),
                 new LoggerParams("vstupniData", vstupniData.ToString()));
-            Logger.Info(new LoggerParams("cm", vstupniData.CM.ToString()));
+            Logger.Info(new LoggerParams("cm", vstupniData.CM?.ToString()));
             // Cleared first so that a path from an earlier call cannot be shown after a failure.
             inputFile = null;
             string sXmlInput = null;
