@@ -1,5 +1,6 @@
 using valvivex.clickbox.logger;
 using System;
+using System.Globalization;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
@@ -106,9 +107,8 @@ namespace valvivex.clickbox.dto
             {
                 if (xml.DocumentElement != null)
                 {
-                    // This retry only reassigns the local variable and does not set inner, so the
-                    // check below still returns early.
-                    xml = new Tools.Xml(xml.OuterXml);
+                    // Retry by wrapping a fresh copy built from the document's markup.
+                    inner = new Tools.Xml(xml.OuterXml);
                 }
                 else
                 {
@@ -174,9 +174,9 @@ namespace valvivex.clickbox.dto
             if (Tools.Helper.IsNullOrEmpty(text))
                 return vychozi;
 
-            // Parsed with the current culture, so the decimal separator must match the machine's
-            // locale.
-            if (!decimal.TryParse(text, out decimal r))
+            // Parsed with the invariant culture, so the decimal separator is a dot whatever the
+            // machine's locale.
+            if (!decimal.TryParse(text, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal r))
                 return vychozi;
 
             return r;
