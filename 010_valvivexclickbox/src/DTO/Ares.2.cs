@@ -228,47 +228,46 @@ namespace valvivex.clickbox.dto
         }
 
         /// <summary>
-        /// All fields here dereference InnerText directly, so any missing element in Adresa_UIR
-        /// throws on access.
+        /// All fields here use ?. so any missing element in Adresa_UIR yields null on access.
         /// </summary>
         public class AdresaUIR
         {
             private const string root = "result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR";
             
-            public int? KodOblasti => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_oblasti", nsmgr).InnerText);
+            public int? KodOblasti => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_oblasti", nsmgr)?.InnerText);
 
-            public int? KodKraje => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_kraje", nsmgr).InnerText);
+            public int? KodKraje => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_kraje", nsmgr)?.InnerText);
 
-            public int? KodOkresu => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_okresu", nsmgr).InnerText);
+            public int? KodOkresu => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_okresu", nsmgr)?.InnerText);
 
-            public int? KodObce => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_obce", nsmgr).InnerText);
+            public int? KodObce => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_obce", nsmgr)?.InnerText);
 
-            public int? KodPobvod => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_pobvod", nsmgr).InnerText);
+            public int? KodPobvod => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_pobvod", nsmgr)?.InnerText);
 
-            public int? KodNobvod => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_nobvod", nsmgr).InnerText);
+            public int? KodNobvod => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_nobvod", nsmgr)?.InnerText);
 
-            public int? KodCastiObce => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_casti_obce", nsmgr).InnerText);
+            public int? KodCastiObce => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_casti_obce", nsmgr)?.InnerText);
 
-            public int? KodMestskeCasti => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_mestske_casti", nsmgr).InnerText);
+            public int? KodMestskeCasti => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_mestske_casti", nsmgr)?.InnerText);
 
-            public int? PSC => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:PSC", nsmgr).InnerText);
+            public int? PSC => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:PSC", nsmgr)?.InnerText);
 
-            public int? KodUlice => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_ulice", nsmgr).InnerText);
+            public int? KodUlice => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_ulice", nsmgr)?.InnerText);
 
-            public int? CisloDomovni => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Cislo_domovni", nsmgr).InnerText);
+            public int? CisloDomovni => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Cislo_domovni", nsmgr)?.InnerText);
 
-            public int? TypCisloDomovni => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Typ_cislo_domovni", nsmgr).InnerText);
+            public int? TypCisloDomovni => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Typ_cislo_domovni", nsmgr)?.InnerText);
 
-            public int? CisloOrientacni => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Cislo_orientacni", nsmgr).InnerText);
+            public int? CisloOrientacni => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Cislo_orientacni", nsmgr)?.InnerText);
 
             /// <summary>
             /// Kept as text because the orientation number letter is not numeric.
             /// </summary>
-            public string PismCisloOrientacni => xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Pism_cislo_orientacni", nsmgr).InnerText;
+            public string PismCisloOrientacni => xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Pism_cislo_orientacni", nsmgr)?.InnerText;
 
-            public int? KodAdresy => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_adresy", nsmgr).InnerText);
+            public int? KodAdresy => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_adresy", nsmgr)?.InnerText);
 
-            public int? KodObjektu => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_objektu", nsmgr).InnerText);
+            public int? KodObjektu => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_objektu", nsmgr)?.InnerText);
 
         }
 
