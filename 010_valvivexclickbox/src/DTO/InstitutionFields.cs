@@ -55,46 +55,45 @@ namespace valvivex.clickbox.dto
         public bool TestAccount
         {
             get => _testAccount;
-            // The event carries the bound control property name ("Visible"), not the C# property
-            // name, so bindings keyed on it refresh that control property.
-            set => SetField(ref _testAccount, value, "Visible");
+            // The event carries the C# property name, so bindings keyed on it refresh the control.
+            set => SetField(ref _testAccount, value, nameof(TestAccount));
         }
 
         private string _lifeKey = string.Empty;
         public string LifeKey
         {
             get => _lifeKey;
-            // Every text field raises "Text", so a listener cannot tell which field changed from
-            // the event alone.
-            set => SetField(ref _lifeKey, value, "Text");
+            // Every text field raises its own property name, so a listener can tell which field
+            // changed from the event alone.
+            set => SetField(ref _lifeKey, value, nameof(LifeKey));
         }
 
         private string _valvivexNumber = string.Empty;
         public string ValvivexNumber
         {
             get => _valvivexNumber;
-            set => SetField(ref _valvivexNumber, value, "Text");
+            set => SetField(ref _valvivexNumber, value, nameof(ValvivexNumber));
         }
 
         private string _lifeUID = string.Empty;
         public string LifeUID
         {
             get => _lifeUID;
-            set => SetField(ref _lifeUID, value, "Text");
+            set => SetField(ref _lifeUID, value, nameof(LifeUID));
         }
 
         private string _organizationName = string.Empty;
         public string OrganizationName
         {
             get => _organizationName;
-            set => SetField(ref _organizationName, value, "Text");
+            set => SetField(ref _organizationName, value, nameof(OrganizationName));
         }
 
         private string _zarizeni = string.Empty;
         public string Zarizeni
         {
             get => _zarizeni;
-            set => SetField(ref _zarizeni, value, "Text");
+            set => SetField(ref _zarizeni, value, nameof(Zarizeni));
         }
 
         private string _corpotateSapId = string.Empty;
@@ -103,7 +102,7 @@ namespace valvivex.clickbox.dto
             get => _corpotateSapId;
             set
             {
-                SetField(ref _corpotateSapId, value, "Text");
+                SetField(ref _corpotateSapId, value, nameof(CorporateSapId));
                 // Runs even when SetField found no change, so MnetEnabled is recomputed on every
                 // assignment: Mnet is editable only while there is no corporate SAP id.
                 MnetEnabled = string.IsNullOrEmpty(value);
@@ -116,7 +115,7 @@ namespace valvivex.clickbox.dto
             // With no tenant id set, the corporate id stands in; assigning null here restores that
             // fallback.
             get => _tenantSapId ?? CorporateSapId;
-            set => SetField(ref _tenantSapId, value, "Text");
+            set => SetField(ref _tenantSapId, value, nameof(TenantSapId));
         }
 
         private string _ico = string.Empty;
@@ -124,35 +123,35 @@ namespace valvivex.clickbox.dto
         public string Ico
         {
             get => _ico;
-            set => SetField(ref _ico, value, "Text");
+            set => SetField(ref _ico, value, nameof(Ico));
         }
 
         private string _pracoviste = string.Empty;
         public string Pracoviste
         {
             get => _pracoviste;
-            set => SetField(ref _pracoviste, value, "Text");
+            set => SetField(ref _pracoviste, value, nameof(Pracoviste));
         }
 
         private string _street = string.Empty;
         public string Street
         {
             get => _street;
-            set => SetField(ref _street, value, "Text");
+            set => SetField(ref _street, value, nameof(Street));
         }
 
         private string _cisloPopisne = string.Empty;
         public string CisloPopisne
         {
             get => _cisloPopisne;
-            set => SetField(ref _cisloPopisne, value, "Text");
+            set => SetField(ref _cisloPopisne, value, nameof(CisloPopisne));
         }
 
         private string _cisloOrientacni = string.Empty;
         public string CisloOrientacni
         {
             get => _cisloOrientacni;
-            set => SetField(ref _cisloOrientacni, value, "Text");
+            set => SetField(ref _cisloOrientacni, value, nameof(CisloOrientacni));
         }
 
         /// <summary>
@@ -165,14 +164,14 @@ namespace valvivex.clickbox.dto
         public string Psc
         {
             get => _psc;
-            set => SetField(ref _psc, value, "Text");
+            set => SetField(ref _psc, value, nameof(Psc));
         }
 
         private string _city = string.Empty;
         public string City
         {
             get => _city;
-            set => SetField(ref _city, value, "Text");
+            set => SetField(ref _city, value, nameof(City));
         }
 
         public string Sidlo { get; set; } = string.Empty;
@@ -181,7 +180,7 @@ namespace valvivex.clickbox.dto
         public string Mnet
         {
             get => _mnet;
-            set => SetField(ref _mnet, value, "Text");
+            set => SetField(ref _mnet, value, nameof(Mnet));
         }
         private bool _mnetIsEnabled = true;
         public bool MnetEnabled
@@ -194,35 +193,35 @@ namespace valvivex.clickbox.dto
         public string PhoneOffice
         {
             get => _phoneOffice;
-            set => SetField(ref _phoneOffice, value, "Text");
+            set => SetField(ref _phoneOffice, value, nameof(PhoneOffice));
         }
 
         private string _phoneMobile = string.Empty;
         public string PhoneMobile
         {
             get => _phoneMobile;
-            set => SetField(ref _phoneMobile, value, "Text");
+            set => SetField(ref _phoneMobile, value, nameof(PhoneMobile));
         }
 
         private string _emailRegistr = string.Empty;
         public string EmailRegistr
         {
             get => _emailRegistr;
-            set => SetField(ref _emailRegistr, value, "Text");
+            set => SetField(ref _emailRegistr, value, nameof(EmailRegistr));
         }
 
         private string _emailContact = string.Empty;
         public string EmailContact
         {
             get => _emailContact;
-            set => SetField(ref _emailContact, value, "Text");
+            set => SetField(ref _emailContact, value, nameof(EmailContact));
         }
 
         private string _iczListAsString = string.Empty;
         public string IczListAsString
         {
             get => _iczListAsString;
-            set => SetField(ref _iczListAsString, value, "Text");
+            set => SetField(ref _iczListAsString, value, nameof(IczListAsString));
         }
 
         private List<string> _iczList = new List<string>();
@@ -243,7 +242,7 @@ namespace valvivex.clickbox.dto
         public string IcpListAsString
         {
             get => _icpListAsString;
-            set => SetField(ref _icpListAsString, value, "Text");
+            set => SetField(ref _icpListAsString, value, nameof(IcpListAsString));
         }
 
         private List<string> _icpList = new List<string>();
@@ -267,7 +266,7 @@ namespace valvivex.clickbox.dto
         public string OdbListAsString
         {
             get => _odbListAsString;
-            set => SetField(ref _odbListAsString, value, "Text");
+            set => SetField(ref _odbListAsString, value, nameof(OdbListAsString));
         }
 
         private List<string> _odbList = new List<string>();
