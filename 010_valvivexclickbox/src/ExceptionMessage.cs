@@ -8,30 +8,28 @@ namespace valvivex.clickbox
    internal class ExceptionMessage
    {
       /// <summary>
-      /// Only exc.InnerException goes into the XML; the outer exception's own message is not
-      /// written.
+      /// The exception's own message goes into the XML.
       /// </summary>
       static XDocument ToXDocument(Exception exc, string exceptionElement, StackTrace stack = null)
       {
           XDocument x_doc = null;
           if (stack != null)
           {
-              // With a stack, the inner exception sits in a message element and the stack text in
+              // With a stack, the exception message sits in a message element and the stack text in
               // a sibling stack element.
               x_doc =
                 new XDocument(
                  new XElement("result",
-                  new XElement(exceptionElement, new XElement("message", exc.InnerException)),
+                  new XElement(exceptionElement, new XElement("message", exc.Message)),
                   new XElement("stack", stack.ToString())));
           }
           else 
           { 
-              // Without a stack, the inner exception is the element's direct content; a null inner
-              // exception gives an empty element.
+              // Without a stack, the exception message is the element's direct content.
               x_doc =
                 new XDocument(
                  new XElement("result",
-                  new XElement(exceptionElement, exc.InnerException)));
+                  new XElement(exceptionElement, exc.Message)));
           }
           return x_doc;
       }
