@@ -88,7 +88,7 @@ namespace valvivex.clickbox
                 result = "ApplicationException";
                 ErrorCode = -1002;
             }
-            else if (exc is ArgumentException)
+            else if (exc is ArgumentException && !(exc is ArgumentNullException))
             {
                 result = "ArgumentException";
                 ErrorCode = -1003;
@@ -98,7 +98,7 @@ namespace valvivex.clickbox
                 result = "ArgumentNullException";
                 ErrorCode = -1004;
             }
-            else if (exc is JsonException)
+            else if (exc is JsonException && !(exc is JsonSerializationException || exc is JsonWriterException || exc is JsonSchemaException))
             {
                 result = "JsonException";
                 ErrorCode = -1005;
@@ -108,7 +108,7 @@ namespace valvivex.clickbox
                 result = "NullReferenceException";
                 ErrorCode = -1006;
             }
-            else if (exc is FormatException)
+            else if (exc is FormatException && !(exc is UriFormatException))
             {
                 result = "FormatException";
                 ErrorCode = -1007;
@@ -153,15 +153,10 @@ namespace valvivex.clickbox
                 result = "StackOverflowException";
                 ErrorCode = -1016;
             }
-            else if (exc is OperationCanceledException)
+            else if (exc is OperationCanceledException && !(exc is TaskCanceledException))
             {
                 result = "OperationCanceledException";
                 ErrorCode = -1052;
-            }
-            else if (exc is SystemException)
-            {
-                result = "SystemException";
-                ErrorCode = -1017;
             }
             else if (exc is TaskCanceledException)
             {
@@ -253,7 +248,7 @@ namespace valvivex.clickbox
                 result = "SerializationException";
                 ErrorCode = -1035;
             }
-            else if (exc is IOException)
+            else if (exc is IOException && !(exc is FileLoadException || exc is FileNotFoundException || exc is EndOfStreamException))
             {
                 result = "IOException";
                 ErrorCode = -1036;
@@ -332,6 +327,11 @@ namespace valvivex.clickbox
             {
                 result = "InvalidAsynchronousStateException";
                 ErrorCode = -1051;
+            }
+            else if (exc is SystemException)
+            {
+                result = "SystemException";
+                ErrorCode = -1017;
             }
             else
             {
