@@ -125,7 +125,9 @@ namespace valvivex.clickbox
             catch (Exception e)
             {
                 Logger.Exception(e, false);
-                ToIstream(e, xmlOutput);
+                var fallback = new XmlDocument();
+                fallback.LoadXml(ToString(e));
+                StreamConventor.ToIStream(fallback, xmlOutput);
             }
         }
 
