@@ -47,7 +47,14 @@ namespace valvivex.clickbox
 
             Action act = () =>{
                             Logger.Method();
-                            res = CheckTarifForIco(ico);
+                            try
+                            {
+                                res = CheckTarifForIco(ico);
+                            }
+                            catch (Exception)
+                            {
+                                res = -1;
+                            }
                             // Raised on a thread-pool thread, not the caller's thread.
                             OnTarifChecked?.Invoke(this, new TarifCheckArgs(res, ico));
                             Logger.Result();
