@@ -405,9 +405,9 @@ namespace valvivex.clickbox
                                       new XElement("validTo", (CM?.certificate?.NotAfter ?? DateTime.Now).ToString("yyyy-MM-ddTHH:mm:ss")),
                                       new XElement("fingerprint", CM?.certificate?.Thumbprint),
                                       new XElement("subject",
-                                                   new XElement("cn", CM.Subject.CN),
-                                                   new XElement("ou", CM.Subject.OU),
-                                                   new XElement("o", CM.Subject.O)
+                                                   new XElement("cn", CM?.Subject?.CN),
+                                                   new XElement("ou", CM?.Subject?.OU),
+                                                   new XElement("o", CM?.Subject?.O)
                                                   )
                                      )
                      );
