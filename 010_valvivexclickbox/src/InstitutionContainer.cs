@@ -79,20 +79,19 @@ namespace valvivex.clickbox
 
         public InstitutionContainer(Xml xmlUser, Xml xmlData, FormMode formMode, FormType formType, Speciality speciality)
         {
+            // Assigned before xmlUser, so ContractService is built with the data.
+            this.xmlData = xmlData;
             // Must come before Contract is set: the Contract setter calls into services that only
             // exist once this setter has built them.
             this.xmlUser = xmlUser;
-            // Assigned after xmlUser, so ContractService is built while xmlData is still null;
-            // xmlData itself is set only afterwards.
-            this.xmlData = xmlData;
             this.EditMode = formMode;
             this.AisType = formType;
             // Set before Contract so the checks started by the Contract setter see the final mode
             // and speciality.
             this.Speciality = speciality;
             Contract = new Institution();
-            // Adds a second subscription beside the one made in ServicesCtor; this one also stores
-            // the result in Alive.
+            // Adds a second subscription beside the one made in ServicesCtor; this one raises
+            // OnAliveCompleted.
             aliveService.OnAliveChecked += InstitutionContainer_OnAliveChecked;
             AliveCheck();
         }
@@ -116,7 +115,7 @@ namespace valvivex.clickbox
             // container until the service itself is disposed.
             aliveService.OnAliveChecked += delegate (object o, AliveCheckArgs e)
             {
-                OnAliveCompleted?.Invoke(o, e);
+                Alive = e.Alive;
             };
             aresService = new AresServices();
             aresService.OnAresAsynchDownloaded += delegate (object s, AresCheckArgs a)
@@ -189,6 +188,7 @@ namespace valvivex.clickbox
         /// </summary>
         public Xml ShowRegistracniFormular()
         {
+            completeToken = new CancellationTokenSource();
             // Both keys present means an existing institution, so its properties are fetched;
             // otherwise a load is started instead.
             if (Helper.IsNotNullOrEmpty(xmlData.SelectSingleValue("vxinstitutionuid")) && Helper.IsNotNullOrEmpty(xmlData.SelectSingleValue("institutionkey")))
@@ -217,8 +217,8 @@ namespace valvivex.clickbox
                 worker.StartAsync(dict);
             }
 
-            // Polls every 500 ms until a worker handler cancels completeToken. The token is never
-            // recreated, so after one completion a later call returns without waiting.
+            // Polls every 500 ms until a worker handler cancels completeToken. The token is
+            // recreated on each call, so every call waits for its own worker.
             var task = Task.Run(() =>
             {
                 while (!completeToken.Token.IsCancellationRequested)
@@ -326,7 +326,9 @@ namespace valvivex.clickbox
 
         private void InstitutionLoad_OnSuccess(object sender, WorkerDoSuccess e)
         {
-            // Sets no _out, so the caller gets whatever _out held before, possibly null.
+            var outXml = e.Object as Xml;
+            // _out keeps its previous value when the worker returns no Xml.
+            if (outXml != null) { _out = outXml; }
             completeToken.Cancel();
         }
 
