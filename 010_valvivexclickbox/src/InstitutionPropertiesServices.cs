@@ -85,7 +85,7 @@ namespace valvivex.clickbox
                 XmlOutput = exw.ToXml();
                 // Returns the pre-call -1 when the service call itself threw. ErrorCode and
                 // XmlOutput carry the details.
-                return result;
+                return result != 0 ? result : -1;
             }
 
             Logger.ResultAndTrace(new LoggerParams("result", result));
