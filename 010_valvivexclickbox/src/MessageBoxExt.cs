@@ -78,6 +78,8 @@ namespace valvivex.clickbox {
         /// </summary>
         private delegate int HookProcDelegate(CBTHookAction nCode, IntPtr wParam, IntPtr lParam);
 
+        private static readonly HookProcDelegate hookProcDelegate = new HookProcDelegate(HookProc);
+
         /// <summary>
         /// A negative code must be passed straight on to the next hook without being processed.
         /// </summary>
@@ -125,9 +127,9 @@ namespace valvivex.clickbox {
             ExtDialogResult result;
             try {
                 // The hook targets the first thread of the process, which is assumed to be the UI
-                // thread running the dialog. The delegate is only referenced locally and must stay
+                // thread running the dialog. The delegate is held in a static field so it stays
                 // alive until unhooking.
-                hHook = SetWindowsHookEx(HookType.WH_CBT, new HookProcDelegate(HookProc), IntPtr.Zero, Process.GetCurrentProcess().Threads[0].Id);
+                hHook = SetWindowsHookEx(HookType.WH_CBT, hookProcDelegate, IntPtr.Zero, Process.GetCurrentProcess().Threads[0].Id);
                 switch (MessageBox.Show((IWin32Window)null, text, caption, buttons, icon, defaultButton)) {
                     case DialogResult.Cancel:
                         result = ExtDialogResult.Cancel;
