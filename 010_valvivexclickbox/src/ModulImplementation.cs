@@ -350,11 +350,11 @@ namespace valvivex.clickbox
         {
             Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|+Login|{1}|{2}", ssIntf.DisplayName, DateTime.Now.ToString("o"), userId));
             int intUserId;
-            // An empty or whitespace value logs the user out, but _authUserId keeps whatever the
-            // previous login left there.
+            // An empty or whitespace value logs the user out and clears the previous auth id.
             if (string.IsNullOrWhiteSpace(userId))
             {
                 intUserId = LoginInfoConstants.USERNOTLOGGED;
+                _authUserId = string.Empty;
             }
             else
             {
