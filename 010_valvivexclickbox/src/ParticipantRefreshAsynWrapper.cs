@@ -167,10 +167,11 @@ namespace valvivex.clickbox
 
         private void OnTick(Object state)
         {
-            // Stop is called here but the tick still goes on to send one more request.
+            // A tick that runs after Stop only stops again and sends no request.
             if (isTimerRunning == false)
             {
                 Stop();
+                return;
             }
 
             var service = $"participants-refresh-async?uid={guid}";
@@ -183,7 +184,7 @@ namespace valvivex.clickbox
                     var xmlRes = sendToService.XmlOutput;
                     var version = xmlRes.SelectSingleValue("version");
 
-                    if (result != 0)
+                    if (result != 0 && result != 408)
                     {
                         isTimerRunning = false;
                         Stop();
@@ -314,8 +315,8 @@ namespace valvivex.clickbox
             Logger.Method();
             AutoEvent.Reset();
             isTimerRunning = false;
-            // Change(0, 0) stops periodic ticks; the timer is only dereferenced, not disposed.
-            timer?.Change(0, 0);
+            // Change(Infinite, Infinite) stops all further ticks; the timer is only dereferenced, not disposed.
+            timer?.Change(Timeout.Infinite, Timeout.Infinite);
             timer = null;
         }
     }
