@@ -203,18 +203,18 @@ namespace valvivex.clickbox
                 val = value;
             }
 
-            // With no response, the message text is used instead. When inner is not a
-            // WebException, webException() is null and these calls throw NullReferenceException.
+            // With no response, the message text is used instead, also when inner is not a
+            // WebException.
             if (val == null)
             {
-                if (this.webException().InnerException != null)
+                if (this.inner.InnerException != null)
                 {
                     // Cuts this phrase out of the inner message so only the address part is left
                     // to return.
-                    val = this.webException().InnerException.Message.ToString().Replace("Nemohlo být vytvořeno žádné připojení, protože cílový počítač je aktivně odmítl", "");
+                    val = this.inner.InnerException.Message.ToString().Replace("Nemohlo být vytvořeno žádné připojení, protože cílový počítač je aktivně odmítl", "");
                 }
                 else {
-                    val = this.webException().Message;
+                    val = this.inner.Message;
                 }
             }
 
