@@ -164,6 +164,8 @@ namespace valvivex.clickbox
                 catch (Exception e)
                 {
                     logger.Logger.Exception(e);
+                    errorCode = -1;
+                    xmlOutput.Assign(ExceptionMessage.ExceptionToString(e, new StackTrace()));
                     MessageBox.Show(e.Message,
                                     Localization.GetResource("Dialog.Caption.Error"),
                                     MessageBoxButtons.OK, MessageBoxIcon.Error);
