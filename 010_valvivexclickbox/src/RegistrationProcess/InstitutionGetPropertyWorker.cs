@@ -102,6 +102,8 @@ namespace valvivex.clickbox.RegistrationProcess
                         waitForm.TitleText = "Probíhá komunikace se serverem VALVIVEX CLICKBOX.";
                         waitForm.DetailText = "Stahuji aktuální data pro komunikační účet ...";
                         waitForm.OdhadVisible = false;
+                        bool cancelledByDialog = false;
+                        waitForm.CancelClick += (sender, e) => cancelledByDialog = true;
                         // Cancel from the dialog sets the shared token source, which is also
                         // handed to the service below.
                         waitForm.CancelClick += new EventHandler<EventArgs>(WaitForm_CancelClick);
@@ -142,7 +144,28 @@ namespace valvivex.clickbox.RegistrationProcess
                                     Logger.Result();
                                 }
                             }
-                        });
+                        }).ContinueWith(t =>
+                        {
+                            Exception failure = t.Exception.GetBaseException();
+                            if (failure is OperationCanceledException)
+                            {
+                                if (!cancelledByDialog)
+                                {
+                                    waitForm.Success();
+                                    OnCancel?.Invoke(this, new WorkerDoCancel());
+                                }
+                                return;
+                            }
+                            Logger.Exception(failure, false);
+                            if (!cancelledByDialog)
+                            {
+                                waitForm.Success();
+                            }
+                            using (ExceptionWriter ew = new ExceptionWriter(failure))
+                            {
+                                OnError?.Invoke(this, new WorkerDoError(failure, ew.ErrorCode));
+                            }
+                        }, TaskContinuationOptions.OnlyOnFaulted);
                         
                         // Blocks until the inner task calls Success() or the user cancels.
                         waitForm.ShowDialog();
