@@ -63,7 +63,10 @@ namespace valvivex.clickbox.RegistrationProcess
                 WorkingContainer.OnEmailGenerated -= WorkingContainer_OnEmailGenerated;
             }
             WorkingContainer = null;
-            t?.Dispose();
+            if (t != null && t.IsCompleted)
+            {
+                t.Dispose();
+            }
             Logger.Result();
         }
         #endregion Dtors
@@ -95,8 +98,8 @@ namespace valvivex.clickbox.RegistrationProcess
 
                     if (UID.IsNotNullOrEmpty() && Key.IsNotNullOrEmpty())
                     {
-                        // The task is created but not started here.
-                        t = new Task(() => LoadFromCBX(UID, Key), CancellationToken);
+                        // The task is created and started here.
+                        t = Task.Run(() => LoadFromCBX(UID, Key), CancellationToken);
                     }
                 }
                 else if (args.TryGetValue("xmlData", out argument))
@@ -114,7 +117,7 @@ namespace valvivex.clickbox.RegistrationProcess
                     // throws and the general catch reports it through OnError.
                     if (!data.IsEmpty)
                     {
-                        t = new Task(() => LoadFromXml(data), CancellationToken);
+                        t = Task.Run(() => LoadFromXml(data), CancellationToken);
                     }
                 }
             }
