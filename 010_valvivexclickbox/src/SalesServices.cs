@@ -13,9 +13,9 @@ namespace valvivex.clickbox
         private Xml xmlUser
         {
             get { return _xmlUser; }
-            // Every assignment, including the one in Dispose, rebuilds AliveService from the new
-            // value.
-            set { _xmlUser = value;AliveService = new AliveWrapper(xmlUser.ToString(), true, true); }
+            // Every non-null assignment rebuilds AliveService from the new value; the null one in
+            // Dispose clears it.
+            set { _xmlUser = value;AliveService = value == null ? null : new AliveWrapper(xmlUser.ToString(), true, true); }
         }
         Institution data;
         #region code
