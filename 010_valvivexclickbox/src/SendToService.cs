@@ -37,6 +37,7 @@ namespace valvivex.clickbox
         public HttpStatusCode StatusCode { get; private set; }
 
         public CancellationTokenSource CancellationSource { get { return CancellationTokenSource; } set { CancellationTokenSource = value; } }
+        private CancellationTokenSource requestCancellationSource;
 
         #region Constructor section
         /// <summary>
@@ -157,7 +158,7 @@ namespace valvivex.clickbox
 
                 using (var s = new SendersFaktory(xmlUser, serviceName))
                 {
-                    s.CancellationTokenSource = CancellationSource;
+                    s.CancellationTokenSource = requestCancellationSource ?? CancellationSource;
                     // Country and language fields are only added for non-GET requests.
                     if (s.serverSettings.RequestMethod != RequestMethod.GET)
                     {
@@ -183,6 +184,8 @@ namespace valvivex.clickbox
             catch (Exception exc)
             {
                 Logger.Exception(exc, true);
+                xmlOutput = ExceptionWriter.ToXml(exc);
+                res = -1;
             }
             finally
             {
@@ -212,7 +215,7 @@ namespace valvivex.clickbox
             {
                 using (var s = new SendToService(serviceName, xmlUser, xmlData))
                 {
-                    s.CancellationSource = CancellationTokenSource;
+                    s.requestCancellationSource = cancellationSource;
                     res = s.SendAsJson();
                     LastStatusCode = s.StatusCode;
                     xmlOutput = s.XmlOutput;
