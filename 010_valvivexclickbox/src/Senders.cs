@@ -177,6 +177,7 @@ namespace valvivex.clickbox
 
                 if (response == (int)WaitHandle.WaitTimeout)
                 {
+                    request.Abort();
                     // For example, with a 30000 ms Timeout the message reports "(30000 ms)".
                     var exception = new WebException(string.Format("Vypršel časový limit ({0} ms) pro komunikaci.", request.Timeout), WebExceptionStatus.Timeout);
                     logger.Logger.Exception(exception, false);
