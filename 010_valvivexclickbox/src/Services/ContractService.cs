@@ -79,11 +79,12 @@ namespace valvivex.clickbox.Services
         /// </summary>
         public void Dispose()
         {
-            // Task.Dispose throws if the task has not completed, so disposing while
-            // ContractFetchAsync is still running will fail here.
+            // Task.Dispose throws if the task has not completed, so a still running
+            // ContractFetchAsync task is released without being disposed.
             if (t != null)
             {
-                t.Dispose();
+                if (t.IsCompleted)
+                    t.Dispose();
                 t = null;
             }
 
