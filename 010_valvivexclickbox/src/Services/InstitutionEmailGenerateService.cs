@@ -50,9 +50,9 @@ namespace valvivex.clickbox.Services
         /// </summary>
         public void Dispose()
         {
-            // Disposing a Task that is still running throws InvalidOperationException, so Dispose
-            // must not be called before the asynchronous generation has finished.
-            t?.Dispose();
+            // Disposing a Task that is still running throws InvalidOperationException, so the task
+            // is disposed only once the asynchronous generation has finished.
+            if (t != null && t.IsCompleted) t.Dispose();
             xmlUser          = null;
         }
 
