@@ -77,10 +77,18 @@ namespace valvivex.clickbox.Services
             {
                 Logger.Method();
 
-                GetAlive();
-                // ResponseXml is cast to XmlDocument here; the cast relies on Xml being
-                // convertible to XmlDocument.
-                Alive aliv = new Alive((XmlDocument)this.ResponseXml);
+                Alive aliv = null;
+                try
+                {
+                    GetAlive();
+                    // ResponseXml is cast to XmlDocument here; the cast relies on Xml being
+                    // convertible to XmlDocument.
+                    aliv = new Alive((XmlDocument)this.ResponseXml);
+                }
+                catch (Exception ex)
+                {
+                    Logger.Exception(ex, false);
+                }
                 OnAliveChecked?.Invoke(this, new AliveCheckArgs(aliv));
                 Logger.Result();
             }
