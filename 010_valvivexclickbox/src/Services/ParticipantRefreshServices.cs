@@ -164,7 +164,7 @@ namespace valvivex.clickbox.Services
             Logger.Method();
             AutoEvent.Reset();
             isTimerRunning = false;
-            timer?.Change(0, 0);
+            timer?.Change(Timeout.Infinite, Timeout.Infinite);
             timer = null;
         }
         #endregion method
@@ -189,6 +189,7 @@ namespace valvivex.clickbox.Services
             if (isTimerRunning == false)
             {
                 Stop();
+                return;
             }
 
             string url = $"participants-refresh-async?uid={guid}";
@@ -202,7 +203,7 @@ namespace valvivex.clickbox.Services
                     Tools.Xml responseBody = requestSender.XmlOutput;
                     var output = responseBody.SelectSingleValue("version");
 
-                    if (errorCode != 0)
+                    if (errorCode != 0 && errorCode != 408)
                     {
                         isTimerRunning = false;
                         Stop();
@@ -319,11 +320,11 @@ namespace valvivex.clickbox.Services
                     }
                 }
             }
-            catch when (errorCounter <= ParticipantRefreshServices.maxException)
+            catch when (errorCounter <= ParticipantRefreshServices.maxException && isTimerRunning)
             {
                 errorCounter++;
             }
-            catch (Exception ex) when (errorCounter > ParticipantRefreshServices.maxException)
+            catch (Exception ex)
             {
                 Stop();
                 Logger.Exception(ex, false);
