@@ -29,6 +29,8 @@ namespace valvivex.clickbox.Services
 
         private JObject jsonData { get; set; }
 
+        private CancellationTokenSource requestCancellationSource;
+
         public Xml XmlOutput { get => xmlOutput; set => xmlOutput = value; }
 
         public HttpStatusCode StatusCode { get; private set; }
@@ -95,7 +97,7 @@ namespace valvivex.clickbox.Services
 
         /// <summary>
         /// Only this constructor fills jsonData; xmlData stays null, so InternalJson takes no tag
-        /// name and sends an empty object plus the language fields.
+        /// name and sends a copy of jsonData plus the language fields.
         /// </summary>
         public SendToService(String serviceName, Xml xmlUser, JObject jsonData)
         {
@@ -186,8 +188,7 @@ namespace valvivex.clickbox.Services
 
         /// <summary>
         /// Shared path for all three response formats; the reader decides how the answer is turned
-        /// into xmlOutput. Exceptions inside are logged and swallowed, so the caller gets
-        /// returnValue 0 and whatever xmlOutput held before.
+        /// into xmlOutput. Exceptions inside are logged and passed on to the caller.
         /// </summary>
         private int InternalJson(IResponse responseReader, RequestMethod requestMethod)
         {
@@ -208,15 +209,16 @@ namespace valvivex.clickbox.Services
                 // JSON data given directly replaces anything converted from XML.
                 if (jsonData != null)
                 {
-                    jsonWorking = jsonData;
+                    jsonWorking = (JObject)jsonData.DeepClone();
                 }
 
                 //Pokud node není, nastaví se empty object, aby dotaz fungoval.
+                if (jsonData == null)
                 jsonWorking = string.IsNullOrEmpty(tagNameForData) || string.IsNullOrEmpty(jsonWorking.SelectToken(tagNameForData)?.ToString()) ? new JObject() : JObject.Parse(jsonWorking.SelectToken(tagNameForData).ToString());
 
                 using (SendersFaktory send = new SendersFaktory(xmlUser, serviceName))
                 {
-                    send.CancellationTokenSource = CancellationSource;
+                    send.CancellationTokenSource = requestCancellationSource ?? CancellationSource;
                     #region jazykova verze
                     if (send.serverSettings.RequestMethod != CommunicationMethods.Standalone)
                     {
@@ -247,6 +249,7 @@ namespace valvivex.clickbox.Services
             catch (Exception ex)
             {
                 Logger.Exception(ex, true);
+                throw;
             }
             finally
             {
@@ -284,9 +287,9 @@ namespace valvivex.clickbox.Services
             {
                 using (SendToService oStjo = new SendToService(serviceName, xmlUser, xmlData))
                 {
-                    // Assigns the shared static source back to itself, so the optional
-                    // cancellationSource parameter is never used here.
-                    oStjo.CancellationSource = CancellationTokenSource;
+                    // The optional cancellationSource is used for this request only; without it
+                    // the shared static source applies.
+                    oStjo.requestCancellationSource = cancellationSource;
                     returnValue = oStjo.SendAsJson(requestMethod);
                     LastStatusCode = oStjo.StatusCode;
                     xmlOutput = oStjo.XmlOutput;
