@@ -59,7 +59,7 @@ namespace valvivex.clickbox.Services
 
             // PadLeft(1) turns an empty serverId into a single space, so only a serverId starting
             // with "-" passes false to TokenWrapper.
-            using (TokenWrapper tokenWrapper = new TokenWrapper(userXml.DocumentElement.SelectSingleNode("serverId")?.InnerText.PadLeft(1) != "-"))
+            using (TokenWrapper tokenWrapper = new TokenWrapper(userXml.DocumentElement.SelectSingleNode("serverId")?.InnerText.PadLeft(1).Substring(0, 1) != "-"))
             {
                 //Získá se atribut z tokenu
                 string value = tokenWrapper.GetMarketingAttribute(attrContactSales);
