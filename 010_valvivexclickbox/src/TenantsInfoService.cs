@@ -147,7 +147,7 @@ namespace valvivex.clickbox
         {
             Int32 res = 0;
 
-            if (TenantXml == null)
+            if (TenantXml?.DocumentElement == null)
             {
                 res = this.Send(corporateAccountSapId);
             }
