@@ -79,6 +79,7 @@ namespace valvivex.clickbox.Tools
             if (columnIndex < 0 || columnIndex >= grid.ColumnCount) return index;
             foreach (DataGridViewRow row in grid.Rows)
             {
+                if (row.IsNewRow) continue;
                 // Case-insensitive prefix match under the current culture; a cell with a null
                 // Value throws here.
                 if (row.Cells[columnIndex].Value.ToString().ToLower().StartsWith(findText.ToLower()))
