@@ -77,9 +77,8 @@ namespace valvivex.clickbox.Tools {
 		public XmlNode InsertChild(string xpath, object value, bool uniq = true) {
 
 			XmlNode FindElement() {
-				// The xpath and value are put into the query unescaped, so a value containing a
-				// double quote makes the query fail and the method return null.
-				return this.DocumentElement.SelectSingleNode(string.Format("//{0}[text()=\"{1}\"]", xpath, value))?.FirstChild;
+				// The value is put into the query as an XPath string literal; the xpath is used as is.
+				return this.DocumentElement.SelectSingleNode(string.Format("//{0}[text()={1}]", xpath, XPathLiteral(Convert.ToString(value))))?.FirstChild;
 			}
 
 			XmlNode retVal = null;
@@ -95,10 +94,12 @@ namespace valvivex.clickbox.Tools {
 
 					if (index > 0) {
 						string parentXpath = xpath.Substring(0, index - 1);
-						XmlNode parent = this.DocumentElement.SelectSingleNode(parentXpath) ?? CreateElement(parentXpath);
-						// A parent that already exists is moved under the root element by this
-						// call.
-						this.DocumentElement.AppendChild(parent);
+						XmlNode parent = this.DocumentElement.SelectSingleNode(parentXpath);
+						// A parent that does not exist yet is created under the root element.
+						if (parent == null) {
+							parent = CreateElement(parentXpath);
+							this.DocumentElement.AppendChild(parent);
+						}
 						if (FindElement() == null || !uniq) {
 							retVal = CreateElement(currentName);
 							parent.AppendChild(retVal);
@@ -113,6 +114,11 @@ namespace valvivex.clickbox.Tools {
 				return null;
 			}
 			return retVal;
+		}
+		private static string XPathLiteral(string s) {
+			if (!s.Contains("\"")) return "\"" + s + "\"";
+			if (!s.Contains("'")) return "'" + s + "'";
+			return "concat(\"" + s.Replace("\"", "\", '\"', \"") + "\")";
 		}
 		public static string InsertChild(string xmlOuter, string xpath, object value) {
 			try {
@@ -135,7 +141,8 @@ namespace valvivex.clickbox.Tools {
 			try {
 				// An existing node's first child, usually its text, is overwritten; a new node is
 				// created only when none matches.
-				retVal = (XmlNode)this.DocumentElement.SelectSingleNode(xpath)?.FirstChild;
+				XmlNode existing = this.DocumentElement.SelectSingleNode(xpath);
+				retVal = existing?.FirstChild ?? existing;
 				if (retVal == null) {
 					retVal = InsertChild(xpath, value);
 				}
