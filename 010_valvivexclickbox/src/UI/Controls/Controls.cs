@@ -401,6 +401,21 @@ namespace valvivex.clickbox.UI.Controls
                                 }
                             }
 
+                            // The list must be signed by the issuer of the checked certificate, which is
+                            // the next chain element, or the certificate itself for the root.
+                            X509Certificate issuerCrl = index + 1 < chainVerifa.ChainElements.Count
+                                ? certParser.ReadCertificate(chainVerifa.ChainElements[index + 1].Certificate.RawData)
+                                : chain[index];
+                            try
+                            {
+                                crl.Verify(issuerCrl.GetPublicKey());
+                            }
+                            catch
+                            {
+                                System.IO.File.Delete(System.IO.Path.Combine(pathCRLDisk, nameFile));
+                                throw;
+                            }
+
                             // In temp mode each file has a one-off GUID name and is deleted as
                             // soon as it has been parsed. The parsed list stays in memory in crl.
                             if (deleteCRLs)
