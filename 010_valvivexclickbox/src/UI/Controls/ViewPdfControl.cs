@@ -33,6 +33,7 @@ namespace valvivex.clickbox.UI.Controls
 
 		private String fileNamePDF = null;
 		private readonly Xml xmlUser = null;
+		private Boolean resourcesReleased = false;
 
 		#endregion
 
@@ -54,6 +55,7 @@ namespace valvivex.clickbox.UI.Controls
 		{
 			InitializeComponent();
 			toolBarMenu.OnPdfPrinted += OnPdfPrinted_toolBarMenu;
+			this.Disposed += ReleaseResources;
 			// The toolbar needs the document and view before ShowView loads a file.
 			toolBarMenu.AssignPageView(pdfDocument, pdfPageView);
 
@@ -73,10 +75,17 @@ namespace valvivex.clickbox.UI.Controls
 		public void Dispose()
 		{
 			this.Cursor = Cursors.Default;
-			if (pdfDocument != null) pdfDocument.Close();
-			if (xmlUser != null) xmlUser.Dispose();
+			ReleaseResources(this, EventArgs.Empty);
 			certificate = null;
 			base.Dispose();
+		}
+
+		private void ReleaseResources(Object sender, EventArgs e)
+		{
+			if (resourcesReleased) return;
+			resourcesReleased = true;
+			if (pdfDocument != null) pdfDocument.Close();
+			if (xmlUser != null) xmlUser.Dispose();
 		}
 
 		private void OnPdfPrinted_toolBarMenu(object sender, EventArgs e)
