@@ -532,6 +532,8 @@ namespace valvivex.clickbox.UI.Forms
                 {
                     LastException = exc;
                     logger.Logger.Exception(exc);
+                    using (ExceptionWriter exceptionWriter = new ExceptionWriter(exc))
+                        ShowErrorControl(exc, exceptionWriter.ToString(), OnClick_btnClose, ShowRegistrationForm);
                 }
             }
             else
@@ -593,6 +595,9 @@ namespace valvivex.clickbox.UI.Forms
                 catch (Exception exc)
                 {
                     LastException = exc;
+                    logger.Logger.Exception(exc, false);
+                    using (ExceptionWriter exceptionWriter = new ExceptionWriter(exc))
+                        ShowErrorControl(exc, exceptionWriter.ToString(), OnClick_btnClose, ShowRegistrationForm);
                 }
             }
         }
