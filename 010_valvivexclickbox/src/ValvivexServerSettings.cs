@@ -152,7 +152,8 @@ namespace valvivex.clickbox
 					}
 				}
 
-				ServerCertPolicy = new ServerCertificatePolicy { BypassCertificateValidation = serverSettings.SelectSingleValue("BypassCertificateValidition") != null };
+				bool bypassCertificateValidation;
+				ServerCertPolicy = new ServerCertificatePolicy { BypassCertificateValidation = bool.TryParse(serverSettings.SelectSingleValue("BypassCertificateValidition"), out bypassCertificateValidation) && bypassCertificateValidation };
 			}
 			catch (Exception ex)
 			{
