@@ -235,6 +235,9 @@ namespace valvivex.clickbox.logger
         {
             try
             {
+                if (Logger.LoggerOff || ConfigHelper.LoadString("LogOff", "0") == "1")
+                    return;
+
                 string zipFilePath = System.String.Empty;
                 if (CanWrite)
                 {
@@ -261,9 +264,9 @@ namespace valvivex.clickbox.logger
 
                 try
                 {
-                    // After rotation the current file is reopened with Open and not truncated;
-                    // only the first call, with false, uses Create and starts an empty file.
-                    inner = new System.IO.FileStream(CurrentLogPath, compressCurrentFile ? System.IO.FileMode.Open : System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite);
+                    // The current file is reopened with OpenOrCreate and not truncated; it is
+                    // created when it does not exist yet, for example after the date changes.
+                    inner = new System.IO.FileStream(CurrentLogPath, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite);
                     FileFullPath = CurrentLogPath;
                     CanOpen = inner.CanWrite;
                 }
@@ -462,7 +465,7 @@ namespace valvivex.clickbox.logger
         public LoggerTraceListener(string file)
         {
             circularStream = new LoggerStream(file);
-            // Passing false skips the archive copy and truncates the current file when the
+            // Passing false skips the archive copy and reopens the current file when the
             // listener starts.
             circularStream.SwitchFiles(false);
         }
