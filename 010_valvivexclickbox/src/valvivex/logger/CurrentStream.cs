@@ -38,11 +38,12 @@ namespace valvivex.logger
         }
 
         /// <summary>
-        /// Dispose only drops the reference and forces a collection; it does not call Dispose on
-        /// the FileStream itself.
+        /// Dispose closes the FileStream itself, then drops the reference and forces a
+        /// collection.
         /// </summary>
         public void Dispose()
         {
+            _current?.Dispose();
             current = null;
             GC.Collect();
         }
