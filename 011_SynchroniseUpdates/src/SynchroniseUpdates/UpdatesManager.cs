@@ -206,7 +206,7 @@ namespace SynchroniseUpdates
 
                 foreach (var prInfo in prLicInfos)
                 {
-                    System.Diagnostics.Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|.prInfo|{1}", ssIntf.DisplayName, prInfo.ToString()));
+                    System.Diagnostics.Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|.prInfo|{1}", ssIntf.DisplayName, prInfo.Serial + " " + prInfo.Dbid));
                     string filePath = Path.Combine(this.dbidCgmupDir, prInfo.Dbid + ".cgmup.xml");
 
                     System.Diagnostics.Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|.filepath|{1}", ssIntf.DisplayName, filePath));
