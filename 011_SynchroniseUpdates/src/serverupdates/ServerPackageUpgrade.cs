@@ -129,9 +129,9 @@ namespace serverupdates
 
             if(updatesel != null)
             {
-            // The "//" XPath matches updateInfo at any depth under updatesel, not only its direct
-            // children.
-            foreach (XmlNode node in updatesel.SelectNodes("//updateInfo"))
+            // The ".//" XPath matches updateInfo at any depth under updatesel, not only its direct
+            // children, and stays under it.
+            foreach (XmlNode node in updatesel.SelectNodes(".//updateInfo"))
             {
                 // An updateInfo without hotfixInfo/@location makes SelectSingleNode return null,
                 // and reading Value then throws.
