@@ -59,10 +59,11 @@ namespace valvivex.serverupdatelib
 
             try
             {
-                // Creating a ServiceController does not query the service, so this block does not
-                // fail for a missing service and the result is then true.
+                // Reading Status queries the service, so a missing service throws here and the
+                // result is then false.
                 using (ServiceController sc = new ServiceController("BITS"))
                 {
+                    ServiceControllerStatus status = sc.Status;
                     result = true;
                 }
             }
