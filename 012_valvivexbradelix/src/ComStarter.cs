@@ -80,13 +80,17 @@ namespace valvivex.bradelix
             Notifikace?.Dispose();
             Ciselnik?.Dispose();
             Zadanka?.Dispose();
-            // Pickup is static, so disposing any one instance also disposes the controller that
-            // other instances share.
-            Pickup?.Dispose();
+            ServiceManager.OnComplete -= Service_OnComplete;
+            ServiceManager.OnError -= Service_OnError;
 
+            // Pickup is static and shared, so only the current starter disposes the controller.
             // Clears the static back-reference so the disposed instance is no longer reachable as
             // the current starter.
-            Starter = null;
+            if (ReferenceEquals(Starter, this))
+            {
+                Pickup?.Dispose();
+                Starter = null;
+            }
             Logger.ResultAndTrace(ssIntf);
         }
 
@@ -202,8 +206,8 @@ namespace valvivex.bradelix
             // defined there.
             Pickup = new PickupController(this, 1500);
             Starter = this;
-            // Subscriptions go to static ServiceManager events and are never removed. Each new
-            // instance adds further handlers, and the handlers keep earlier instances alive.
+            // Subscriptions go to static ServiceManager events and are removed in Dispose. Until
+            // then the handlers keep the instance alive.
             ServiceManager.OnComplete += Service_OnComplete;
             ServiceManager.OnError += Service_OnError;
 
