@@ -183,15 +183,16 @@ namespace valvivex.bradelix.Common
 
       try
       {
-        // Files go first, then subfolders. With AllDirectories the later folder deletes may hit
-        // folders already removed together with a parent.
+        // Files go first, then subfolders. With AllDirectories folders already removed together
+        // with a parent are skipped.
         foreach (var filePath in Directory.GetFiles(DirectoryName, "*.*", level))
         {
           System.IO.File.Delete(filePath);
         }
         foreach (var directoryPath in Directory.GetDirectories(DirectoryName, "*", level))
         {
-          Directory.Delete(directoryPath, true);
+          if (Directory.Exists(directoryPath))
+            Directory.Delete(directoryPath, true);
         }
         return true;
       }
