@@ -80,7 +80,7 @@ namespace valvivex.bradelix.Common
 
 		public void SaveToXmlFile(string path)
 		{
-			using (FileStream writer = File.OpenWrite(path))
+			using (FileStream writer = File.Create(path))
 			{
 				XmlSerializer serializer = new XmlSerializer(Types.GetType());
 				serializer.Serialize(writer, Types);
