@@ -93,7 +93,8 @@ namespace valvivex.bradelix.Common.HttpSender.ResponseReaders
             jsonAsString = jsonAsString?.Replace("$", "");
             // Empty, null or invalid input leaves json as an empty object rather than throwing.
             if(jsonAsString.IsNotNullOrEmpty() && jsonAsString.IsJson()) {
-                json = JObject.Parse(jsonAsString);
+                JToken token = JToken.Parse(jsonAsString);
+                json = token as JObject ?? new JObject(new JProperty("item", token));
             }
         }
 
