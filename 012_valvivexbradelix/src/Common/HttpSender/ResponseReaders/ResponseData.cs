@@ -87,9 +87,9 @@ namespace valvivex.bradelix.Common.HttpSender.ResponseReaders
             using (var ew = new ExceptionWriter(new Exception(exception.Message, new Exception(Content))))
             {
                 json = ew.ToJson();
-                // Because the getter never returns null, the fallbacks here are not reached; the
-                // HTTP status or 0 is used.
-                ErrorCode = ErrorCode ?? ew.ErrorCode ?? int.MinValue;
+                // An explicitly set code wins, then the writer's code, then the HTTP status, then
+                // Int32.MinValue.
+                ErrorCode = _errorCode ?? ew.ErrorCode ?? (int?)HttpWrapper?.StatusCode ?? int.MinValue;
                 json["code"] = ErrorCode;
                 Content = json.Root.ToString();
             }
