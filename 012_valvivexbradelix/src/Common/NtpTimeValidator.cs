@@ -87,10 +87,12 @@ namespace valvivex.bradelix.Common
       Logger.Method(ComStarter.ssDebugLogOn);
       using (var ntpTimeValidator = new NtpTimeValidator())
       {
-        ++Attempts;
+        var vysledek = ntpTimeValidator.IsSystemDateTimeCurrent(contractConfig, out odpoved);
+        if (vysledek == null)
+          ++Attempts;
         // An unreachable server (null) is treated as current, so IsChecked is always true after
         // this line.
-        IsCurrent = ntpTimeValidator.IsSystemDateTimeCurrent(contractConfig, out odpoved) ?? true;
+        IsCurrent = vysledek ?? true;
         IsChecked = IsCurrent != null;
 
         //musím oznámit odchylku zavoláním konstruktoru pro hlášení chyb, pokud je chyba
