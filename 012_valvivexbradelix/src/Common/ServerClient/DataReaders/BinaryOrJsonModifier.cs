@@ -275,7 +275,8 @@ namespace valvivex.bradelix.Common.ServerClient.DataReaders
             ContentBytes = httpWebResponseWrapper.Content.ToBytes();
             ErrorCode = (int)httpWebResponseWrapper.StatusCode.Value;
             ContentType = httpWebResponseWrapper.ContentType;
-            ResponseFromServer(httpWebResponseWrapper.Content);
+            using (MemoryStream ms = new MemoryStream(httpWebResponseWrapper.ContentBytes))
+                ResponseFromServer(ms);
         }
 
         internal static BooleanSwitch ssIntf = new BooleanSwitch(typeof(BinaryOrJsonModifier).Name.ToLowerInvariant(), String.Format("Protokoluje rozhraní {0}", typeof(BinaryOrJsonModifier)), "1");
