@@ -188,9 +188,9 @@ namespace valvivex.bradelix.Common.ServerClient.DataReaders
             using (ExceptionWriter ew = new ExceptionWriter(new Exception(exception.Message, new Exception(ResponseContent)))) {
                 ew.OnUserMessageModify += (s, e) => { OnExceptionMessage?.Invoke(s, e); };
                 json = ew.ToJson();
-                // An existing ErrorCode wins; Int32.MinValue is used only when neither this reader
+                // An existing non-zero ErrorCode wins; Int32.MinValue is used only when neither this reader
                 // nor the writer supplies one.
-                ErrorCode = !ErrorCode.HasValue ? (ew.ErrorCode.HasValue ? ew.ErrorCode.Value : Int32.MinValue) : ErrorCode;
+                ErrorCode = (!ErrorCode.HasValue || ErrorCode.Value == 0) ? (ew.ErrorCode.HasValue ? ew.ErrorCode.Value : Int32.MinValue) : ErrorCode;
                 ResponseContent = (json.Root).ToString();
             }
         }
