@@ -35,8 +35,8 @@ namespace valvivex.bradelix.Common.ServerClient.DataReaders
             // on its own output.
             if (Helper.IsXml(jsonFormat)) { return jsonFormat; }
             // XML element names cannot hold "$" or "[n]", so a "$" before a property name, each
-            // "[digits]" and "$." become "_". For example "$ref": turns into "_ref":.
-            string escappedJsonFormat = Regex.Replace(Regex.Replace(jsonFormat, @"\$(?=\w*\"":)", "_"), @"\[\d+\]", "_").Replace("$.", "_");
+            // "[digits]" that is not a JSON array and "$." become "_". For example "$ref": turns into "_ref":.
+            string escappedJsonFormat = Regex.Replace(Regex.Replace(jsonFormat, @"\$(?=\w*\"":)", "_"), @"(?<![\s:,\[])\[\d+\]", "_").Replace("$.", "_");
             var obj = JObject.Parse(escappedJsonFormat);
             // The cast throws if "dokument" is present but not an array; if it is missing, the
             // loop is skipped.
