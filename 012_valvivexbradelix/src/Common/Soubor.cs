@@ -243,9 +243,11 @@ namespace valvivex.bradelix.Common
 
       try
       {
-        // Also stores the text through Content, which under AutoSave writes the same bytes back to
-        // the file.
-        return Content = !Exists() ? null : File.ReadAllText(this.FileName, this.FileEncoding);
+        // Also stores the text in Content and Value, without writing it back to the file.
+        var text = !Exists() ? null : File.ReadAllText(this.FileName, this.FileEncoding);
+        _content = text;
+        _value = (!string.IsNullOrEmpty(text) ? this.FileEncoding.GetBytes(text) : (byte[])null);
+        return text;
       }
       catch (Exception ex)
       {
