@@ -48,9 +48,9 @@ namespace valvivex.bradelix.Common
 
             if (exc is WebException webException && webException.Response != null)
             {
-                // Rewinds the response stream because it may already have been read. This requires
-                // a seekable stream.
-                webException.Response.GetResponseStream().Position = 0;
+                // Rewinds the response stream because it may already have been read. This is done
+                // only when the stream is seekable.
+                if (webException.Response.GetResponseStream().CanSeek) webException.Response.GetResponseStream().Position = 0;
                 ExceptionContent = new StreamReader(webException.Response.GetResponseStream()).ReadToEnd();
             }
         }
