@@ -38,7 +38,7 @@ namespace valvivex.bradelix.DU
         [JsonIgnore]
         public string DatumVytvoreniAsString
         {
-            get => DatumVytvoreni.ToString();
+            get => DatumVytvoreni?.ToString("o", System.Globalization.CultureInfo.InvariantCulture);
             set
             {
                 // Creation date is optional: a missing or unparsable value becomes null and is
