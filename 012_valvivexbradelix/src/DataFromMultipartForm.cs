@@ -146,9 +146,9 @@ internal class DataFromMultipartForm : IDisposable
         //Content:type:/2
         foreach (KeyValuePair<string, FileStream> fileItem in fileItems)
         {
-            // The dictionary key is opened as a path, so a key must name a readable file when the
-            // data is prepared.
-            using var file = new FileStream(fileItem.Key, FileMode.Open, FileAccess.Read);
+            // The path kept in the stored stream is opened again, so the file must still be readable
+            // when the data is prepared.
+            using var file = new FileStream(fileItem.Value.Name, FileMode.Open, FileAccess.Read);
             ms.Write(boundarybytes, 0, boundarybytes.Length);
 
             // The form field name is always "file", and only the file name part of the key is sent
