@@ -36,10 +36,9 @@ namespace valvivex.bradelix.Helpers
 			string v = ConfigurationManager.AppSettings[key];
 			if (!v.IsNullOrEmpty())
 			{
-				// This is a substring test, so "1", "T", "ru" or "True" all count as true; any
-				// other value is false.
-				if ("1".Contains(v)) return true;
-				else return true.ToString().Contains(v);
+				// Only "1" or "true" in any letter case counts as true; any other value is false.
+				if (v == "1") return true;
+				else return string.Equals(v, bool.TrueString, StringComparison.OrdinalIgnoreCase);
 			}
 
 			return defaultValue;
