@@ -173,7 +173,7 @@ namespace valvivex.bradelix.Helpers
 			try
 			{
 				var converter = FhirConverter;
-				converter.ServerId = 1;
+				if (converter != null) converter.ServerId = 1;
 				return converter;
 			}
 			catch (Exception ex) when (IsFhirLoadException(ex))
@@ -255,7 +255,7 @@ namespace valvivex.bradelix.Helpers
 			{
 				// A null path is replaced by an empty string before the converter is called.
 				if (outputFilePath is null) outputFilePath = string.Empty;
-				return FhirConverterV3.ConvertToPdf(fhirBundle, metadata, ref outputFilePath, initializeDoc);
+				return FhirConverterV3?.ConvertToPdf(fhirBundle, metadata, ref outputFilePath, initializeDoc);
 			}
 			catch (Exception ex) when (IsFhirLoadException(ex))
 			{
