@@ -100,7 +100,7 @@ namespace valvivex.bradelix.Helpers
 
 			// Only the first and last characters are checked, so malformed text can still throw in
 			// the parser.
-			if (!value.IsJson()) return jObjNew;
+			if (!value.IsJson() || value.IsJsonArray()) return jObjNew;
 			return value.ToJObjectRaw();
 		}
 
