@@ -50,7 +50,7 @@ namespace valvivex.bradelix.Helpers
 
       // Non-short-circuit "|": a required parameter is written even when its value is empty or
       // null.
-      if (paramValue.IsNotNullOrEmpty() | isRequired) queryDictionary[paramName] = paramValue;
+      if (paramValue.IsNotNullOrEmpty() | isRequired) queryDictionary[paramName] = paramValue ?? "";
 
       // Every key and value is escaped again here, so the output holds the parameters re-encoded.
       var updatedQueryParams = string.Join("&", queryDictionary.Select(kv => Uri.EscapeDataString(kv.Key) + "=" + Uri.EscapeDataString(kv.Value)));
