@@ -223,6 +223,17 @@ namespace valvivex.bradelix.HttpSender
                 // The token handle comes first, so when both are signalled WaitAny returns 0 and
                 // cancellation wins. On timeout WaitAny returns WaitTimeout (258).
                 int index = WaitHandle.WaitAny(handles, webrequest.Timeout);
+                if (index != 1)
+                {
+                    webrequest.Abort();
+                    try
+                    {
+                        webrequest.EndGetResponse(webResultTask).Close();
+                    }
+                    catch (WebException)
+                    {
+                    }
+                }
                 if (index > handles.Length)
                 {
                     var timeout = TimeSpan.FromMilliseconds(webrequest.Timeout);
