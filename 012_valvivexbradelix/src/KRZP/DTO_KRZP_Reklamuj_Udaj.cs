@@ -24,11 +24,11 @@ namespace valvivex.bradelix.KRZP
         public DateTime DatumReklamace { get; set; }
         /// <summary>
         /// Reading throws when the date cannot be parsed; the birth-date DTOs silently use null
-        /// instead. The output adds a literal 'Z' but does not convert to UTC: 14:05 local time
-        /// comes out as "…T14:05:00.000Z".
+        /// instead. The output converts to UTC before adding the literal 'Z': 14:05 local time
+        /// comes out as the matching UTC time.
         /// </summary>
         [XmlElement(ElementName = "datumreklamace"), JsonIgnore]
-        public string DatumReklamaceString { get { return DatumReklamace.ToString("yyyy-MM-ddTHH:mm:ss.fffZ"); } set { DateTime dt; if (!DateTime.TryParse(value, out dt)) { throw new Exception("Neplatný formát data v elementu 'datumReklamace'"); } DatumReklamace = dt; } }
+        public string DatumReklamaceString { get { return DatumReklamace.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss.fffZ"); } set { DateTime dt; if (!DateTime.TryParse(value, out dt)) { throw new Exception("Neplatný formát data v elementu 'datumReklamace'"); } DatumReklamace = dt; } }
 
         /// <summary>
         /// The complaint text and its justification are both stored raw and passed through
