@@ -26,9 +26,8 @@ namespace valvivex.bradelix.KRZP
         [JsonIgnore()]
         public String DatumReklamaceString
         {
-            // The literal Z is added without converting to UTC, so a local time is labelled as
-            // UTC.
-            get { return DatumReklamace.ToString("yyyy-MM-ddTHH:mm:ss.fffZ"); }
+            // The value is converted to UTC before the literal Z is added.
+            get { return DatumReklamace.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss.fffZ"); }
             set
             {
                 DateTime d;
