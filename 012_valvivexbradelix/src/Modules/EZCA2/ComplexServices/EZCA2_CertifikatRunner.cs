@@ -225,7 +225,10 @@ namespace valvivex.bradelix.Modules.EZCA2.ComplexServices
                     string.Equals(stav, "inprogress", StringComparison.OrdinalIgnoreCase))
                 {
                     errorCounter = 0;
-                    continue;
+                    if (i < c_maxPollingIteraci - 1)
+                    {
+                        continue;
+                    }
                 }
 
                 // Codes 1101 and 1102, or the states error or fatalerror, are terminal failures on
