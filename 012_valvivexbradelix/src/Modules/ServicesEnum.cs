@@ -529,10 +529,10 @@ namespace valvivex.bradelix.Modules
 		SZZ_EMERGENCY_NEZADOUCI_UDALOST_OBNOVIT,
 
 		/// <summary>
-		/// This POST "/lecivePripravky" path is identical to SZZ_LECIVE_PRIPRAVKY_ZALOZIT below,
-		/// with no "/vyhledat" suffix. Only the member separates the two.
+		/// This POST "/lecivePripravky/vyhledat" path differs from SZZ_LECIVE_PRIPRAVKY_ZALOZIT below
+		/// only by the "/vyhledat" suffix.
 		/// </summary>
-		[ServiceSettings(Method = "POST", Path = "/lecivePripravky")]
+		[ServiceSettings(Method = "POST", Path = "/lecivePripravky/vyhledat")]
 		SZZ_LECIVE_PRIPRAVKY_VYHLEDAT,
 
 		[ServiceSettings(Method = "POST", Path = "/lecivePripravky")]
