@@ -46,11 +46,11 @@ namespace valvivex.bradelix
         EZCA2_SPRAVA = 1100,
 
         /// <summary>
-        /// EZCA2_TOOLS has the same value, 1000, as SN, so the two compare equal and converting
-        /// 1000 back to a name cannot tell them apart.
+        /// EZCA2_TOOLS has its own value, 1200, distinct from SN, so the two compare unequal and
+        /// converting either value back to a name is unambiguous.
         /// </summary>
         [Display(Name = "EZCA II - Sign Tools", Order = 12, GroupName = "EZCA2_TOOLS")]
-        EZCA2_TOOLS = 1000,
+        EZCA2_TOOLS = 1200,
 
         [Display(Name = "DisplayTool – převod FHIR na PDF", Order = 13, GroupName = "DISPLAYTOOL")]
         DISPLAYTOOL = 1300
