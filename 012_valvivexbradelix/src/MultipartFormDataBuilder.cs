@@ -69,7 +69,7 @@ namespace valvivex.bradelix
 
         /// <summary>
         /// Opening the file here only checks that it exists and is readable, since the stream is
-        /// closed at once; PrepareData reopens it by key.
+        /// closed at once; PrepareData reopens it by its path.
         /// </summary>
         public void AddFile(string fileName)
         {
@@ -79,8 +79,7 @@ namespace valvivex.bradelix
         }
 
         /// <summary>
-        /// PrepareData opens the file by key, not by fileName, so the key must itself be a readable
-        /// path.
+        /// PrepareData reopens the file by fileName, taken from the stored stream's Name.
         /// </summary>
         public void AddFile(string key, string fileName)
         {
@@ -90,8 +89,8 @@ namespace valvivex.bradelix
         }
 
         /// <summary>
-        /// Rebuilt on every read of Data. Text fields come first, then each file, and each file
-        /// part is followed by the closing boundary.
+        /// Rebuilt on every read of Data. Text fields come first, then each file, and the body
+        /// ends with the closing boundary.
         /// </summary>
         public void PrepareData()
         {
@@ -110,7 +109,7 @@ namespace valvivex.bradelix
 
                 foreach (var item in fileItems)
                 {
-                    using (FileStream fileStream = new FileStream(item.Key, FileMode.Open, FileAccess.Read))
+                    using (FileStream fileStream = new FileStream(item.Value.Name, FileMode.Open, FileAccess.Read))
                     { 
                         requestStream.Write(startBoundary, 0, startBoundary.Length);
 
@@ -130,9 +129,10 @@ namespace valvivex.bradelix
                             requestStream.Write(buffer, 0, bytesRead);
                         }
 
-                        requestStream.Write(endBoundary, 0, endBoundary.Length);
                     }
                 }
+
+                requestStream.Write(endBoundary, 0, endBoundary.Length);
 
                 _data = requestStream.ToArray();
             }
