@@ -63,6 +63,8 @@ namespace valvivex.bradelix {
 
         private Subject<string> _notificationSubject;
         private readonly object _notificationLock = new object();
+        private IDisposable _monitorSubscription;
+        private object _monitor;
 
         /// <summary>
         /// With this constructor Starter is null, so PickupStart would throw.
@@ -92,9 +94,14 @@ namespace valvivex.bradelix {
             WaitingList.Clear();
             WaitingList = null;
 
-            // Only the reference is dropped; the subject is not completed and the interval
-            // subscription keeps running.
+            // The subject reference is dropped without completing the subject; the interval
+            // subscription is stopped and the starter's monitor released if it is this one.
             _notificationSubject = null;
+            _monitorSubscription?.Dispose();
+            _monitorSubscription = null;
+            if(Starter != null && _monitor != null && ReferenceEquals(Starter.Monitor, _monitor)) {
+                Starter.Monitor = null;
+            }
 
             Logger.Result();
         }
@@ -117,7 +124,7 @@ namespace valvivex.bradelix {
                 return monitorFrequencyMilisec;
             }
 
-            Starter.Monitor = CreateIntervalMonitor(monitorFrequencyMilisec);
+            Starter.Monitor = _monitor = CreateIntervalMonitor(monitorFrequencyMilisec);
 
             Logger.ResultAndTrace(ssIntf,
                             new LoggerParams("PickupStart", string.Format("IsMonitorStarted={0}", MonitorStarted)),
@@ -293,7 +300,7 @@ namespace valvivex.bradelix {
 
             // Every tick lists waiting messages; empty results are filtered so subscribers only
             // hear of pending items.
-            Observable
+            _monitorSubscription = Observable
                 .Interval(TimeSpan.FromMilliseconds(monitorFrequencyMilisec))
                 .Select(_ => GetWaitingMessages())
                 .Where(semaphore => !string.IsNullOrEmpty(semaphore))
