@@ -56,12 +56,12 @@ namespace valvivex.bradelix.SN
         {
             // The date is written with seven fractional digits and a literal Z, using the
             // invariant culture, so the format does not depend on the machine's locale. For
-            // example, 2024-03-05 14:30:00 becomes 2024-03-05T14:30:00.0000000Z. The value is not
+            // example, 2024-03-05 14:30:00 UTC becomes 2024-03-05T14:30:00.0000000Z. The value is
             // converted to UTC first.
             get
             {
                 // A null date gives a null string, so the odData parameter carries no date.
-                return (OdData == null) ? null : OdData.Value.ToString("yyyy-MM-ddTHH:mm:ss.fffffffZ", System.Globalization.CultureInfo.InvariantCulture);
+                return (OdData == null) ? null : OdData.Value.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss.fffffffZ", System.Globalization.CultureInfo.InvariantCulture);
             }
             // A null or empty string clears the date. Otherwise TryToDateTime decides the result,
             // and a value it cannot convert is not raised as an error at this point.
