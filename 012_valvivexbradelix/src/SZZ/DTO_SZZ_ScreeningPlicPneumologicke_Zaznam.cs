@@ -2,6 +2,7 @@ using valvivex.bradelix.DTO;
 using valvivex.bradelix.Helpers;
 using Newtonsoft.Json;
 using System;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Xml.Serialization;
 
@@ -25,7 +26,7 @@ namespace valvivex.bradelix.SZZ
         [XmlElement(ElementName = "pocetletzanechanikoureni")]
         public string PocetLetZanechaniKoureniAsString
         {
-            get { return PocetLetZanechaniKoureni?.ToString("0.##"); }
+            get { return PocetLetZanechaniKoureni?.ToString("0.##", CultureInfo.InvariantCulture); }
             set { PocetLetZanechaniKoureni = value.ToDouble(); }
         }
 
