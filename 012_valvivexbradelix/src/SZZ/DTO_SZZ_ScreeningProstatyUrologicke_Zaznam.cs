@@ -12,7 +12,7 @@ namespace valvivex.bradelix.SZZ
     public class DTO_SZZ_ScreeningProstatyUrologicke_Zaznam : DTO_SZZ_ScreeningZaznam
     {
         // Výsledek klinického vyšetření
-        [XmlElement(ElementName = "vysledekklinickehavysetreni")]
+        [XmlElement(ElementName = "vysledekklinickehovysetreni")]
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore, PropertyName = "vysledekKlinickehoVysetreni")]
         public DTO_Common_PolozkaCiselniku VysledekKlinickehoVysetreni { get; set; }
 
