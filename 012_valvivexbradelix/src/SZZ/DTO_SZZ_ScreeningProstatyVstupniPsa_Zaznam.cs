@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
@@ -29,9 +30,9 @@ namespace valvivex.bradelix.SZZ
         [JsonIgnore]
         public string HladinaPsaUgLAsString
         {
-            // "0.##" keeps at most two decimals, so 4.567 is written as "4.57" and 4.0 as "4". No
-            // culture is passed, so the decimal separator follows the current thread culture.
-            get { return HladinaPsaUgL?.ToString("0.##"); }
+            // "R" keeps the full round-trip value, so 4.567 is written as "4.567" and 4.0 as "4". The
+            // invariant culture is passed, so the decimal separator is always a dot.
+            get { return HladinaPsaUgL?.ToString("R", CultureInfo.InvariantCulture); }
             set { HladinaPsaUgL = value.ToDouble(); }
         }
     }
