@@ -6,6 +6,7 @@ namespace valvivex.bradelix.SZZ
     using Newtonsoft.Json;
     using System.Runtime.InteropServices;
     using System.Xml.Serialization;
+    using System.Globalization;
 
     [ Serializable ]
     [ ComVisible( false ) ]
@@ -37,10 +38,10 @@ namespace valvivex.bradelix.SZZ
         {
             get
             {
-                // No culture is passed here, unlike the other decimal fields, so the decimal
-                // separator depends on the current thread culture. The format keeps at most two
-                // decimals, for example 12.345 becomes "12.35".
-                return HladinaToksUgG?.ToString( "0.##" );
+                // The invariant culture is passed here, like the other decimal fields, so the decimal
+                // separator is always a period. The round-trip format keeps every decimal,
+                // for example 12.345 stays "12.345".
+                return HladinaToksUgG?.ToString( "R", CultureInfo.InvariantCulture );
             }
             set
             {
