@@ -117,10 +117,10 @@ namespace valvivex.bradelix.SZZ
         }
 
         /// <summary>
-        /// Unlike the other connectors, Async here is hidden from COM, so COM clients of this class
-        /// reach only the synchronous methods.
+        /// As in the other connectors, Async here is visible to COM, so COM clients of this class
+        /// reach the asynchronous methods as well as the synchronous ones.
         /// </summary>
-        [ComVisible(false)]
+        [ComVisible(true)]
         public SZZ_ScreeningDhcCytologieAsync Async { get; set; } = new SZZ_ScreeningDhcCytologieAsync();
     }
 }
