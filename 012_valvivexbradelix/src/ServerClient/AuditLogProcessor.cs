@@ -25,6 +25,8 @@ namespace valvivex.bradelix.ServerClient
             {
                 foreach (AuditLogMessage message in _queue.GetConsumingEnumerable())
                 {
+                    try
+                    {
                     // Creates a new contract and sender for every message, sent one at a time in
                     // queue order.
                     var contract = new ValvivexContract("bradelix/auditlog");
@@ -33,6 +35,11 @@ namespace valvivex.bradelix.ServerClient
                     var text = JsonConvert.SerializeObject(message);
                     sender.HttpSend("/bradelix/auditlog", "", text);
                     Logger.Info("AuditLogProcessor", new LoggerParams("URL: ", url),  new LoggerParams("Request", message.Request), new LoggerParams("RequestData", message.RequestAsBase64), new LoggerParams("Response", message.Response), new LoggerParams("ResponseData", message.ResponseAsBase64), new LoggerParams("Content", text));
+                    }
+                    catch (System.Exception ex)
+                    {
+                        Logger.Info("AuditLogProcessor", new LoggerParams("Exception", ex.Message));
+                    }
                 }
             }))
             { IsBackground = true, Name = "AuditLogProcessor" }.Start();
