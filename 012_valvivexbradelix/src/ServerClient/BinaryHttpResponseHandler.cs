@@ -296,7 +296,7 @@ new BooleanSwitch(nameof (BinaryHttpResponseHandler).ToLowerInvariant(), $"Proto
             {
                 exceptionWriter.OnUserMessageModify += (s, e) => { OnExceptionHandler?.Invoke(s, e); };
                 json = exceptionWriter.ToJson();
-                ErrorCode = !ErrorCode.HasValue ? (exceptionWriter.ErrorCode.HasValue ? exceptionWriter.ErrorCode.Value : -2147483648) : ErrorCode;
+                ErrorCode = (!ErrorCode.HasValue || ErrorCode == 0) ? (exceptionWriter.ErrorCode.HasValue ? exceptionWriter.ErrorCode.Value : -2147483648) : ErrorCode;
                 Content = json.Root.ToString();
                 ContentBytes = Encoding.UTF8.GetBytes(Content);
             }
@@ -321,7 +321,8 @@ new BooleanSwitch(nameof (BinaryHttpResponseHandler).ToLowerInvariant(), $"Proto
             {
                 if (File == null)
                 {
-                    var stream = new MemoryStream(Encoding.UTF8.GetBytes(data.Content));
+                    var bytes = data.ContentBytes != null && data.ContentBytes.Length > 0 ? data.ContentBytes : Encoding.UTF8.GetBytes(data.Content ?? string.Empty);
+                    var stream = new MemoryStream(bytes);
                     ResponseFromServer(stream);
                 }
             }
