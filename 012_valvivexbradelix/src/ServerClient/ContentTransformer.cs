@@ -27,7 +27,7 @@ namespace valvivex.bradelix.ServerClient
         
         public string ToContentData(byte[] data)
         {
-            return System.Text.Encoding.UTF8.GetString(data);
+            return ToContentData(System.Text.Encoding.UTF8.GetString(data));
         }
         
         public string ToContentData(string jsonFormat)
