@@ -826,7 +826,7 @@ namespace valvivex.bradelix.ServerClient
 		public string ServerSchema { get; set; } = "https";
 		public string ServerHost { get; set; } = "api.bradelix.gov.cz";
 		public string ServerPort { get; set; } = "443";
-		public string ServerPath { get; set; } = "krpzs";
+		public string ServerPath { get; set; } = "krzp";
 		public string AbsoluteUri { get { return ServerSchema + "://" + ServerHost + ":" + ServerPort + "/" + ServerPath; } }
 		public string X_VALVIVEX_INVOKE { get; } = "1";
 
