@@ -495,7 +495,7 @@ namespace valvivex.bradelix.ServerClient
                         LastException = e;
                         using (var ew = new ExceptionWriterWrapper(e))
                         {
-                            responseObject.ErrorCode = responseObject.ErrorCode;
+                            responseObject.ErrorCode = ew.ErrorCode;
                             responseObject.Content = ew.ToXml().OuterXml;
                             responseObject.ExceptionToResult(e);
                             auditRecordAsync.ResultCode = responseObject.ErrorCode;
@@ -547,7 +547,7 @@ namespace valvivex.bradelix.ServerClient
                     request.Abort();
                 using (var we = new ExceptionWriterWrapper(ex))
                 {
-                    responseObject.ErrorCode = responseObject.ErrorCode;
+                    responseObject.ErrorCode = we.ErrorCode;
                     responseObject.Content = we.ToXml()?.OuterXml;
                     responseObject.ExceptionToResult(ex);
                 }
