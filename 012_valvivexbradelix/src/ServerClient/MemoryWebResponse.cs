@@ -8,10 +8,10 @@ namespace valvivex.bradelix.ServerClient
     public class MemoryWebResponse : WebResponse
     {
         private readonly MemoryStream _responseStream;
-        public Uri ResponseUri { get; private set; }
-        public WebHeaderCollection Headers { get; private set; } = new WebHeaderCollection();
-        public bool SupportsHeaders { get; private set; }
-        public bool IsFromCache { get; private set; }
+        public override Uri ResponseUri { get; }
+        public override WebHeaderCollection Headers { get; } = new WebHeaderCollection();
+        public override bool SupportsHeaders { get; }
+        public override bool IsFromCache { get; }
         public bool IsMutuallyAuthenticated { get; set; }
         public HttpStatusCode? StatusCode { get; private set; }
         public string Server { get; private set; }
@@ -22,8 +22,8 @@ namespace valvivex.bradelix.ServerClient
         public DateTime LastModified { get; private set; }
         public string Method { get; private set; }
         public string StatusDescripion { get; private set; }
-        public long ContentLength { get; private set; }
-        public string ContentType { get; private set; } = "";
+        public override long ContentLength { get; set; }
+        public override string ContentType { get; set; } = "";
         /// <summary>
         /// Snapshots every property of the wrapper so the response can be replayed after the
         /// network response is gone.
