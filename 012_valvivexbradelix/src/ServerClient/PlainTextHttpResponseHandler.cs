@@ -154,9 +154,8 @@ namespace valvivex.bradelix.ServerClient
             {
                 ew.OnUserMessageModify += Ew_OnUserMessageModify;
                 json = ew.ToJson();
-                // Keeps an existing code; since ErrorCode defaults to 0 it normally has a value,
-                // so the writer's code is used only when it was set to null.
-                ErrorCode = ErrorCode.HasValue ? ErrorCode : ew.ErrorCode ?? int.MinValue;
+                // Keeps an existing nonzero code; when it is null or 0 the writer's code is used.
+                ErrorCode = ErrorCode.HasValue && ErrorCode != 0 ? ErrorCode : ew.ErrorCode ?? int.MinValue;
                 json["code"] = ErrorCode;
                 Content = json.Root.ToString();
                 ContentBytes = Encoding.UTF8.GetBytes(Content);
@@ -183,7 +182,9 @@ namespace valvivex.bradelix.ServerClient
             Headers = httpWebResponseWrapper.Headers;
             // Throws when the wrapper has no status code; the status must be known before the body
             // is classified.
-            ErrorCode = (int?) httpWebResponseWrapper.StatusCode.Value;
+            var status = (int) httpWebResponseWrapper.StatusCode.Value;
+            // A 2xx status counts as success and is stored as 0.
+            ErrorCode = status >= 200 && status < 300 ? 0 : status;
             ContentType = httpWebResponseWrapper.ContentType;
             ContentBytes = httpWebResponseWrapper.ContentBytes;
             ResponseFromServer(httpWebResponseWrapper.Content); 
