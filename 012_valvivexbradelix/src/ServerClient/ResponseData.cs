@@ -35,7 +35,7 @@ namespace valvivex.bradelix.ServerClient
                 json = ew.ToJson();
                 // An error code already present wins; otherwise the writer's code is used, and
                 // int.MinValue marks the case where neither has one.
-                ErrorCode = ErrorCode.HasValue ? ErrorCode : ew.ErrorCode ?? int.MinValue;
+                ErrorCode = _errorCode ?? (int?)(HttpWrapper?.StatusCode) ?? ew.ErrorCode ?? int.MinValue;
                 json["code"] = ErrorCode;
                 Content = json.Root.ToString();
             }
