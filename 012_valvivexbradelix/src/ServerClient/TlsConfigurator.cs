@@ -16,12 +16,12 @@ namespace valvivex.bradelix.ServerClient
             {
                 // Each version is OR-ed in, so flags already present in SecurityProtocol are never
                 // removed here.
-                if (!ConfigurationHelper.ReadBool("Tls10", false))
+                if (ConfigurationHelper.ReadBool("Tls10", false))
                 {
                     ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls;
                 }
 
-                if (!ConfigurationHelper.ReadBool("Tls11", false))
+                if (ConfigurationHelper.ReadBool("Tls11", false))
                 {
                     ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls11;
                 }
