@@ -28,7 +28,7 @@ namespace valvivex.bradelix.ServerClient.VALVIVEXServer
             get { return ServerSchema + @"://" + ServerHost + ":" + ServerPort + @"/" + ServerPath; }
         }
 
-        public string X_VALVIVEX_INVOKE { get; }
+        public string X_VALVIVEX_INVOKE { get; } = "3";
 
         public X509Certificate2 SslCertificate { get; set; }
 
