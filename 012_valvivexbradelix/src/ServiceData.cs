@@ -205,7 +205,8 @@ namespace valvivex.bradelix
             ResponseHandler.OnExceptionHandler -= OnExceptionHandler;
             ResponseHandler?.Dispose();
             Disposing = true;
-            ServerContract?.Dispose();
+            // The server contract belongs to the caller and is shared on this thread, so it is not
+            // disposed here.
             // Clearing the exception resets the thread-wide value for the other instances on this
             // thread too.
             LastException = null;
@@ -472,9 +473,11 @@ namespace valvivex.bradelix
         public IServiceContract GetContract(IServerContract serverCore, ComTypes.IStream data, IContractConfig config)
         {
             ServerContract = serverCore;
-            // Unlike the string overload, this one does not check ZadostInfo or config for null.
-            ZadostInfo.Ucel = config.UcelZadosti ?? AssignedService.GetUcel() ?? ZadostInfo.Ucel;
-            FromXml(data);
+            // Like the string overload, this one checks ZadostInfo and config for null.
+            if (ZadostInfo != null)
+                ZadostInfo.Ucel = config?.UcelZadosti ?? AssignedService.GetUcel() ?? ZadostInfo.Ucel;
+            if (!FromXml(data))
+                return null;
             return this;
         }
         public IServiceContract GetContract(IServerContract serverCore, string data, IContractConfig config)
