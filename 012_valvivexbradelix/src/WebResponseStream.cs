@@ -15,13 +15,13 @@ namespace valvivex.bradelix;
 public class WebResponseStream : WebResponse
 {
     private readonly MemoryStream _stream;
-    public Uri ResponseUri { get; private set; }
+    public override Uri ResponseUri { get; }
 
-    public WebHeaderCollection Headers { get; private set; } = new();
+    public override WebHeaderCollection Headers { get; } = new();
 
-    public bool SupportsHeaders { get; private set; }
+    public override bool SupportsHeaders { get; }
 
-    public bool IsFromCache { get; private set; }
+    public override bool IsFromCache { get; }
 
     public bool IsMutuallyAuthenticated { get; set; }
 
@@ -92,6 +92,5 @@ public class WebResponseStream : WebResponse
     public override void Close()
     {
         _stream.Dispose();
-        base.Close();
     }
 }
