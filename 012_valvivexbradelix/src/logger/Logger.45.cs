@@ -1025,8 +1025,8 @@ namespace valvivex.bradelix.logger
 				param = param.Add("-->Request.Method", request.Method);
 				param = param.Add("-->Request.Uri", request.RequestUri);
 				// Data is decoded as UTF-8 no matter what the request's content type says. A null
-				// array throws here before anything is logged.
-				param = param.Add("-->Request.Data", Encoding.UTF8.GetString(data));
+				// array is logged as null.
+				param = param.Add("-->Request.Data", data == null ? null : Encoding.UTF8.GetString(data));
 
 				if (allowWrite)
 					LogWrite(true, "WebRequest", null, GetSourceMethod(3), param);
@@ -1062,7 +1062,7 @@ namespace valvivex.bradelix.logger
 				}
 			}
 
-			param = param.Add("-->Request.Data", Encoding.UTF8.GetString(data));
+			param = param.Add("-->Request.Data", data == null ? null : Encoding.UTF8.GetString(data));
 
 			if (allowWrite)
 				LogWrite(true, "WebRequest", null, GetSourceMethod(3), param);
@@ -1115,19 +1115,18 @@ namespace valvivex.bradelix.logger
 				if (allowWrite && body != null)
 				{
 					string bodyOutput = null;
-					// The body is kept whole only while it is shorter than
-					// LoggerResponseContentSize. Otherwise it is cut to the first and last half of
+					// The body is kept whole while it is shorter than LoggerResponseContentSize or
+					// when that size is negative. Otherwise it is cut to the first and last half of
 					// that size with a marker between them. Example: size 1000 and a body of 5000
 					// characters keep 500 + 500 and report 4000 B removed.
-					if (LoggerSettings.Settings.LoggerResponseContentSize > 0 && body.Length < LoggerSettings.Settings.LoggerResponseContentSize)
+					if (LoggerSettings.Settings.LoggerResponseContentSize < 0 || body.Length < LoggerSettings.Settings.LoggerResponseContentSize)
 					{
 						bodyOutput = body;
 					}
 					else
 					{
-						// When the size is zero or negative, m is 0 or below. Zero keeps an empty
-						// head and tail; a negative m makes Substring throw. This overload has no
-						// ssBodyNoLimit or negative-size bypass; the wrapper overload below has
+						// When the size is zero, m is 0 and only the marker is kept. This
+						// overload has no ssBodyNoLimit bypass; the wrapper overload below has
 						// one.
 						int m = LoggerSettings.Settings.LoggerResponseContentSize / 2;
 						StringBuilder sb = new StringBuilder();
@@ -1249,12 +1248,13 @@ namespace valvivex.bradelix.logger
 			string body;
 			if (LoggerHelpers.NactiObsah(response, out body))
 			{
+				outputData.ResponseBody = body;
 				LoggerParams[] inParams = HttpResponseHeaderReader(response, body);
 
 				if (allowWrite)
 				{
-					// outputData is newly created and has no ResponseBody set here, so the logged
-					// data is always the body just read. Binary content is replaced by a
+					// outputData holds the body just read as ResponseBody, so the logged
+					// data is that body. Binary content is replaced by a
 					// placeholder unless bodynolimit is on.
 					inParams = !LoggerHelpers.IsBinary(response.ContentType) || ssBodyNoLimit.Enabled ?
 						inParams.Add("<--Response.Data", outputData.ResponseBody ?? body) :
