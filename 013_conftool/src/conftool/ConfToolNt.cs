@@ -85,7 +85,7 @@ namespace conftool
         aceSystem_F,
         aceUser_F
       };
-      LogicalfileSecuritySetting NewFolderSS = new LogicalfileSecuritySetting(new ManagementPath("Win32_LogicalfileSecuritySetting.Path='" + folderPath + "'"));
+      LogicalfileSecuritySetting NewFolderSS = new LogicalfileSecuritySetting(new ManagementPath("Win32_LogicalfileSecuritySetting.Path='" + folderPath.TrimEnd(new char[] { '\\' }) + "'"));
       uint hr = 0;
       try
       {
