@@ -73,9 +73,10 @@ namespace valvivex.nia
                 node = SelectSingleToken(json, path);
                 if (node != null)
                 {
-                    // Always parses with Czech culture, so "5.3.2024" is read as 5 March and not 3
+                    // Date tokens are taken as they are; other values are parsed with Czech culture,
+                    // so "5.3.2024" is read as 5 March and not 3
                     // May.
-                    value = DateTime.Parse(node.ToString(), CultureInfo.CreateSpecificCulture("cs-CZ"));
+                    value = node.Type == JTokenType.Date ? (DateTime)node : DateTime.Parse(node.ToString(), CultureInfo.CreateSpecificCulture("cs-CZ"));
                 }
                 else
                 {
