@@ -72,9 +72,9 @@ namespace valvivex.nia
             {
                 try
                 {
-                    // This reads the key stahovaniOd even though the property is named
+                    // This reads the key stahovaniDo, matching the property name
                     // StahovaniDo.
-                    return source == null ? string.Empty : (string)source["stahovaniOd"];
+                    return source == null ? string.Empty : (string)source["stahovaniDo"];
                 }
                 catch
                 {
