@@ -931,7 +931,7 @@ namespace valvivex.update
                         setupexe,
                         restartApplication,
                         escapeArgument(updatesBuilder.ToString()),
-                        myTemp);
+                        escapeArgument(myTemp));
                     if (!string.IsNullOrWhiteSpace(restartApplication))
                     {
                         args = args + string.Format(" -j \"{0}\"", escapeArgument(restartApplication));
@@ -955,7 +955,7 @@ namespace valvivex.update
                         msiParameters,
                         logFileName,
                         escapeArgument(updatesBuilder.ToString()),
-                        myTemp);
+                        escapeArgument(myTemp));
 
                     if (!string.IsNullOrWhiteSpace(msiParameters))
                     {
