@@ -42,5 +42,16 @@ namespace Updates.Tests
 
             Assert.Equal("broken", FeedbackDocument.AppendToFeedbackDocument("broken", Deploy(PCDOKTOR, "9.9"), OriginEnum.UPDATED));
         }
+
+        [Fact]
+        public void InstalledProductWithoutInstallTimeIsStillReported()
+        {
+            string deploy = Deploy(CGMSERVER, "1.2.3");
+            File.WriteAllText(deploy, File.ReadAllText(deploy).Replace(" it=\"10:00:00\"", ""));
+
+            XmlDocument feedback = Decode(FeedbackDocument.CreateNewFeedbackDocument(deploy, OriginEnum.cgmserver));
+
+            Assert.Equal("1.2.3", feedback.SelectSingleNode("feedback/ServerProducts/productInstalledInfos[@productCode='" + CGMSERVER + "']/installedInfoEx/@version").Value);
+        }
     }
 }

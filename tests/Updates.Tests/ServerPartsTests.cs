@@ -32,6 +32,25 @@ namespace Updates.Tests
         }
 
         [Fact]
+        public void MedicalNetIsActiveOnlyWhenTheLicencesMailboxIsAParticipant()
+        {
+            string server = TempDir(), client = TempDir();
+            InstallProducts(CGMSERVER, server, CGMCLIENT, client);
+            string medicalNet = Path.Combine(server, "data", "medical-net");
+            Directory.CreateDirectory(Path.Combine(medicalNet, "License"));
+            Directory.CreateDirectory(Path.Combine(medicalNet, "workingdata"));
+            File.WriteAllText(Path.Combine(medicalNet, "License", "license.xml"), "<MedicalNet><InstallationId>box1.inst</InstallationId></MedicalNet>");
+            string participants = Path.Combine(medicalNet, "workingdata", "ParticipantDirectory.xml");
+            var upgrade = new ValvivexContainer().Resolve<IMedicalNetUpgrade>();
+
+            File.WriteAllText(participants, "<Participants><Participant><MailAddress>box2@mn</MailAddress></Participant></Participants>");
+            Assert.False(upgrade.CanApplyUpgrade());
+
+            File.WriteAllText(participants, "<Participants><Participant><MailAddress>box1@mn</MailAddress></Participant></Participants>");
+            Assert.True(upgrade.CanApplyUpgrade());
+        }
+
+        [Fact]
         public void ServerModuleClientHotfixIsFoundAmongTheServersLocalPackages()
         {
             string server = TempDir(), client = TempDir(), folder = TempDir();
