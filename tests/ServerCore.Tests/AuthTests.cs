@@ -69,6 +69,23 @@ namespace ServerCore.Tests
         }
 
         [Fact]
+        public void AisUnsubscribe_drops_the_database()
+        {
+            var auth = host.Auth();
+            XmlElement manifest;
+            var dbid = auth.AisSubscribe("AMICUS", "http://127.0.0.1:1/unsubscribe-" + Guid.NewGuid().ToString("N"), "CERT", out manifest);
+            try
+            {
+                Assert.True(new DatabaseManager().AisUnsubscribe(dbid));
+                Assert.False(auth.AisGetInfoById(dbid, out manifest));
+            }
+            finally
+            {
+                DropDatabase(dbid);
+            }
+        }
+
+        [Fact]
         public void AisInitModule_applies_the_module_change_file_and_maps_its_address()
         {
             var auth = host.Auth();
