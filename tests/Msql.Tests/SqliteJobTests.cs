@@ -57,6 +57,15 @@ namespace Msql.Tests
         }
 
         [Fact]
+        public void CreatesADatabaseWithOrWithoutTheJournalSetting()
+        {
+            server.CreateDatabase("plain.db3", "<parameters/>");
+            server.CreateDatabase("nojournal.db3", "<parameters disableJournal=\"true\"/>");
+            Assert.True(File.Exists(Path.Combine(dir, "plain.db3")));
+            Assert.True(File.Exists(Path.Combine(dir, "nojournal.db3")));
+        }
+
+        [Fact]
         public void InsertsUpdatesSetsAndDeletesRows()
         {
             server.CreateTable(Db, "doc", "id INTEGER PRIMARY KEY, title TEXT");
