@@ -186,7 +186,7 @@ namespace valvivex.servercore
                                 Logger.WriteToLog(ssIntf, "StopHcsMedconnectService", win, "Win32Error", win.ErrorCode);
                                 // Only this Win32 error code counts as expected and is tolerated;
                                 // any other failure is rethrown to the outer catch, which logs it.
-                                isExpectedError = win.ErrorCode == -2147023835;
+                                isExpectedError = win.NativeErrorCode == 0x425;
                             }
 
                             Logger.WriteToLog(ssIntf, "StopHcsMedconnectService", "isExpectedError", isExpectedError);
