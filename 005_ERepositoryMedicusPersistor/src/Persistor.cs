@@ -770,7 +770,8 @@ namespace ERepositoryMedicusPersistor
         {
           if (FileExists(t, oldFilePath))
             FileDelete(t, oldFilePath);
-          FileMove(t, tmpFilePath, oldFilePath);
+          if (!FileMove(t, tmpFilePath, oldFilePath))
+            throw new IOException("Could not rename file '" + tmpFilePath + "' to '" + oldFilePath + "'.");
         }
         t.Commit();
       }
