@@ -507,7 +507,7 @@ namespace VALVIVEX.Tools.ADEL
                 ExceptionProcess(exc, "VALVIVEX.Tools.ADEL.DistributorServices.OnDownloadFailed");
 
                 if (guidItem?.Silent != true)
-                    Pickup((guidItem?.Uuid ?? guidAdel).ToString(), exc.Message, throwException: false, rawException: exc);
+                    Pickup((guidItem?.Uuid ?? guidAdel).ToString(), exc.Message, throwException: true, rawException: exc);
             }
             finally
             {
