@@ -209,11 +209,18 @@ namespace VALVIVEX.Tools.ADEL
                 {
                     content = e.Body;
 
-                    // Only a body that looks like an object is parsed. Any other text is passed on
-                    // as a plain string under "content".
+                    // Only a body that looks like an object is parsed. Any other text, or one that
+                    // does not parse, is passed on as a plain string under "content".
                     if (content.StartsWith("{") && content.EndsWith("}"))
                     {
-                        contentJson = JObject.Parse(e.Body);
+                        try
+                        {
+                            contentJson = JObject.Parse(e.Body);
+                        }
+                        catch (Newtonsoft.Json.JsonReaderException)
+                        {
+                            contentJson = null;
+                        }
                     }
                 }
 
