@@ -202,36 +202,34 @@ namespace VALVIVEX.Tools.ADEL
                 try
                 {
                     _ = new Newtonsoft.Json.Linq.JObject(
-                            new Newtonsoft.Json.Linq.JProperty("response"),
+                            new Newtonsoft.Json.Linq.JProperty("response",
                             new Newtonsoft.Json.Linq.JObject(
                             new Newtonsoft.Json.Linq.JProperty("exception", "InternalException")
                             , new Newtonsoft.Json.Linq.JProperty("type", "InvalidJsonStructure")
                             , new Newtonsoft.Json.Linq.JProperty("source", ex.Source)
-                            )
+                            ))
                         );
                     Newtonsoft.Json.Linq.JArray paramNames = new Newtonsoft.Json.Linq.JArray();
-                    // ParamName may be null, in which case Split throws. The inner catch below
-                    // then handles that.
-                    foreach (var s in ex.ParamName.Split(new char[] { ',' }))
+                    foreach (var s in (ex.ParamName ?? string.Empty).Split(new char[] { ',' }))
                     {
-                        paramNames.Root.AddAfterSelf(new Newtonsoft.Json.Linq.JProperty("paramName", s));
+                        paramNames.Add(new Newtonsoft.Json.Linq.JObject(new Newtonsoft.Json.Linq.JProperty("paramName", s)));
                     }
                     Newtonsoft.Json.Linq.JArray data = new Newtonsoft.Json.Linq.JArray();
-                    foreach (KeyValuePair<string, string> item in ex.Data)
+                    foreach (System.Collections.DictionaryEntry item in ex.Data)
                     {
-                        data.Root.AddAfterSelf(new Newtonsoft.Json.Linq.JProperty("item"
-                            , new Newtonsoft.Json.Linq.JProperty("key", item.Key)
-                            , new Newtonsoft.Json.Linq.JProperty("value", item.Value)));
+                        data.Add(new Newtonsoft.Json.Linq.JObject(new Newtonsoft.Json.Linq.JProperty("item", new Newtonsoft.Json.Linq.JObject(
+                            new Newtonsoft.Json.Linq.JProperty("key", item.Key?.ToString())
+                            , new Newtonsoft.Json.Linq.JProperty("value", item.Value?.ToString())))));
                     }
                     starter.AppendWaitList(e.Uuid.ToString(), new PickupMessage()
                     {
                         UUID = e.Uuid.ToString(),
                         Type = "internalException",
-                        Data = new Newtonsoft.Json.Linq.JObject(
-                            "exception"
-                            , new Newtonsoft.Json.Linq.JProperty("paramNames", paramNames)
+                        Data = new Newtonsoft.Json.Linq.JObject(new Newtonsoft.Json.Linq.JProperty(
+                            "exception", new Newtonsoft.Json.Linq.JObject(
+                            new Newtonsoft.Json.Linq.JProperty("paramNames", paramNames)
                             , new Newtonsoft.Json.Linq.JProperty("data", data)
-                        ).Root.ToString(),
+                        ))).Root.ToString(),
                         RawException = e.Exception,
                     });
                 }
