@@ -115,10 +115,17 @@ namespace VALVIVEX.Tools.ADEL
                 string responseContent = e.Body;
                 Newtonsoft.Json.Linq.JObject json = null;
                 // Unlike the campaign handler, the body must also end with "}" before it is parsed
-                // as JSON.
+                // as JSON; one that does not parse is kept as plain text.
                 if (!string.IsNullOrEmpty(responseContent) && responseContent.StartsWith("{") && responseContent.EndsWith("}"))
                 {
-                    json = Newtonsoft.Json.Linq.JObject.Parse(responseContent);
+                    try
+                    {
+                        json = Newtonsoft.Json.Linq.JObject.Parse(responseContent);
+                    }
+                    catch (Newtonsoft.Json.JsonReaderException)
+                    {
+                        json = null;
+                    }
                 }
 
                 Newtonsoft.Json.Linq.JObject Response = new Newtonsoft.Json.Linq.JObject(
@@ -146,24 +153,24 @@ namespace VALVIVEX.Tools.ADEL
                 try
                 {
                     _ = new Newtonsoft.Json.Linq.JObject(
-                            new Newtonsoft.Json.Linq.JProperty("response"),
+                            new Newtonsoft.Json.Linq.JProperty("response",
                             new Newtonsoft.Json.Linq.JObject(
                             new Newtonsoft.Json.Linq.JProperty("exception", "InternalException")
                             , new Newtonsoft.Json.Linq.JProperty("type", "InvalidJsonStructure")
                             , new Newtonsoft.Json.Linq.JProperty("source", ex.Source)
-                            )
+                            ))
                         );
                     Newtonsoft.Json.Linq.JArray paramNames = new Newtonsoft.Json.Linq.JArray();
-                    foreach (var s in ex.ParamName.Split(new char[] { ',' }))
+                    foreach (var s in (ex.ParamName ?? string.Empty).Split(new char[] { ',' }))
                     {
-                        paramNames.Root.AddAfterSelf(new Newtonsoft.Json.Linq.JProperty("paramName", s));
+                        paramNames.Add(new Newtonsoft.Json.Linq.JObject(new Newtonsoft.Json.Linq.JProperty("paramName", s)));
                     }
                     Newtonsoft.Json.Linq.JArray data = new Newtonsoft.Json.Linq.JArray();
-                    foreach (KeyValuePair<string, string> item in ex.Data)
+                    foreach (System.Collections.DictionaryEntry item in ex.Data)
                     {
-                        data.Root.AddAfterSelf(new Newtonsoft.Json.Linq.JProperty("item"
-                            , new Newtonsoft.Json.Linq.JProperty("key", item.Key)
-                            , new Newtonsoft.Json.Linq.JProperty("value", item.Value)));
+                        data.Add(new Newtonsoft.Json.Linq.JObject(new Newtonsoft.Json.Linq.JProperty("item", new Newtonsoft.Json.Linq.JObject(
+                            new Newtonsoft.Json.Linq.JProperty("key", item.Key?.ToString())
+                            , new Newtonsoft.Json.Linq.JProperty("value", item.Value?.ToString())))));
                     }
                     // Although this request is synchronous, the internal error is still queued
                     // under the event UUID so that the host can read the details.
@@ -171,11 +178,11 @@ namespace VALVIVEX.Tools.ADEL
                     {
                         UUID = e.Uuid.ToString(),
                         Type = "internalException",
-                        Data = new Newtonsoft.Json.Linq.JObject(
-                            "exception"
-                            , new Newtonsoft.Json.Linq.JProperty("paramNames", paramNames)
+                        Data = new Newtonsoft.Json.Linq.JObject(new Newtonsoft.Json.Linq.JProperty(
+                            "exception", new Newtonsoft.Json.Linq.JObject(
+                            new Newtonsoft.Json.Linq.JProperty("paramNames", paramNames)
                             , new Newtonsoft.Json.Linq.JProperty("data", data)
-                        ).Root.ToString(),
+                        ))).Root.ToString(),
                         RawException = e.Exception,
                     });
                 }
