@@ -230,7 +230,7 @@ namespace VALVIVEX.Tools.Alcatraz
             {
                 Trace.WriteLineIf(ssIntf.Enabled, $"[{ssIntf.DisplayName}]|{DateTime.Now:o}|+GetEncryptedPrivateKey");
                 var result = GetEncryptedPrivateKey();
-                Trace.WriteLineIf(ssIntf.Enabled, $"[{ssIntf.DisplayName}]|{DateTime.Now:o}|-GetEncryptedPrivateKey|{result}");
+                Trace.WriteLineIf(ssIntf.Enabled, $"[{ssIntf.DisplayName}]|{DateTime.Now:o}|-GetEncryptedPrivateKey|{"*****"}");
                 return result;
             }
             catch (Exception ex)
