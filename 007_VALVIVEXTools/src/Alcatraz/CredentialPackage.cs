@@ -291,8 +291,8 @@ namespace VALVIVEX.Tools.Alcatraz
             ResetLastError();
             try
             {
-                // The password is masked in the trace; the key arguments are written as given.
-                System.Diagnostics.Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1:o}|+Initialize|{2}|{3}|{4}", ssIntf.DisplayName, DateTime.Now, "*****", publicKey, encryptedPrivateKey));
+                // The password and the private key are masked in the trace; the public key is written as given.
+                System.Diagnostics.Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1:o}|+Initialize|{2}|{3}|{4}", ssIntf.DisplayName, DateTime.Now, "*****", publicKey, "*****"));
 
                 this.Initialize(password, publicKey, encryptedPrivateKey);
 
