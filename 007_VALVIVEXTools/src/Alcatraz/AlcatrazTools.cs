@@ -587,7 +587,7 @@ namespace VALVIVEX.Tools.Alcatraz
             ResetLastError();
             try
             {
-                Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1:o}|+CreateCredentialPackage|{2}|{3}|{4}", ssIntf.DisplayName, DateTime.Now, "*****", publicKey, encryptedPrivateKey));
+                Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1:o}|+CreateCredentialPackage|{2}|{3}|{4}", ssIntf.DisplayName, DateTime.Now, "*****", publicKey, "*****"));
                 var answer = this.CreateCredentialPackage(password, publicKey, encryptedPrivateKey);
                 Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1:o}|-CreateCredentialPackage", ssIntf.DisplayName, DateTime.Now));
                 return answer;
