@@ -175,5 +175,25 @@ namespace Tools.Tests
                 Directory.Delete(store, true);
             }
         }
+
+        [Fact]
+        public void LabValueKeepsItsDecimalSeparatorInAnyCulture()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                var lab = new PatientLabExamination();
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+                lab.ValueAsXml = "1,5";
+                Assert.Equal(1.5, lab.Value);
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                lab.ValueAsXml = "1.5";
+                Assert.Equal(1.5, lab.Value);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
     }
 }

@@ -113,5 +113,15 @@ namespace Tools.Tests
             Assert.Equal("{49420DC4-2353-4644-A9A3-B3FAA48BD8AC}", connector.GetProductCodeByProductName("adam"));
             Assert.Equal("{81F07A4F-A47E-4E0F-A75D-D24BD09BB2D8}", connector.GetProductCodeByProductName(null));
         }
+
+        [Fact]
+        public void InitializeDocWithoutAisDbCanBeSet()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<initializeDoc><AisDbid>2f0c51f8d4cb4c2f9b1b0c9f5a2a6d11</AisDbid><ServerName>127.0.0.1</ServerName></initializeDoc>");
+            var wrapper = Container.Resolve<VALVIVEX.Tools.raldezo.IInitializeDoc>();
+            wrapper.SetInitializeDoc(doc.DocumentElement);
+            Assert.Equal("127.0.0.1", wrapper.ServerName);
+        }
     }
 }

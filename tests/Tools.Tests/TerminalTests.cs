@@ -109,5 +109,21 @@ namespace Tools.Tests
             stream.Position = 0;
             Assert.Equal(1, RdpTerminalProtocol.ReadHeader(stream).Length);
         }
+
+        [Fact]
+        public void ChannelOpensAgainAfterARefusedConnection()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            using (var channel = new TcpChannel())
+            {
+                var first = Record.Exception(() => channel.Open("tcp://127.0.0.1:" + port));
+                var second = Record.Exception(() => channel.Open("tcp://127.0.0.1:" + port));
+                Assert.NotNull(first);
+                Assert.Equal(first.GetType(), second?.GetType());
+            }
+        }
     }
 }
