@@ -186,7 +186,7 @@ namespace valvivex.clickbox.dto
         public bool MnetEnabled
         {
             get => _mnetIsEnabled;
-            set => SetField(ref _mnetIsEnabled, value, "Enabled");
+            set => SetField(ref _mnetIsEnabled, value, nameof(MnetEnabled));
         }
 
         private string _phoneOffice = string.Empty;
