@@ -176,6 +176,7 @@ namespace valvivex.clickbox
             catch (Exception e)
             {
                 logger.Logger.Exception(e);
+                errorCode = -1;
                 xmlOutput.Assign(ExceptionMessage.ExceptionToString(e, new StackTrace()));
             }
 
