@@ -38,7 +38,7 @@ namespace valvivex.clickbox.RegistrationProcess
         public void Dispose()
         {
             CancellationSource.Dispose();
-            _task?.Dispose();
+            if (_task != null && _task.IsCompleted) _task.Dispose();
             WorkingArea = null;
             WorkingContainer = null;
         }
