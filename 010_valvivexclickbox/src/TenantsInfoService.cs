@@ -57,9 +57,9 @@ namespace valvivex.clickbox
         public Boolean IsNeedContactSales()
         {
             Boolean fail;
-            // The flag passed to TokenWrapper is false only when serverId is exactly "-". A
+            // The flag passed to TokenWrapper is false only when serverId starts with "-". A
             // missing node gives null, which differs from "-", so the flag is true.
-            using (var t = new TokenWrapper(userXml.DocumentElement.SelectSingleNode("serverId")?.InnerText.PadLeft(1) != "-"))
+            using (var t = new TokenWrapper(userXml.DocumentElement.SelectSingleNode("serverId")?.InnerText.PadLeft(1).Substring(0, 1) != "-"))
             {
                 fail = IsNeedContacSalesFromWhiteList(t.CorporateAccountSapId);
             }
