@@ -37,10 +37,10 @@ namespace valvivex.bradelix.Common
             // Properties read by name: a request context without one of them sends an empty field.
             object GetPropValue(string propertyName) => source.ZadostInfo?.GetType().GetProperty(propertyName)?.GetValue(source.ZadostInfo);
 
-            // Format example: 2024-03-05T14:07:09.123Z. The "Z" is literal text; the value is not
-            // converted to UTC.
+            // Format example: 2024-03-05T14:07:09.123Z. The local request time is converted to UTC
+            // first, as the "Z" says.
             var datum = GetPropValue("DatumZadosti") is DateTime datumZadosti ? datumZadosti : (DateTime?)null;
-            _form.AddContent("ZadostInfo.Datum", datum?.ToString("yyyy-MM-ddTHH:mm:ss.fffZ"));
+            _form.AddContent("ZadostInfo.Datum", datum?.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss.fffZ"));
             _form.AddContent("ZadostInfo.Ucel", GetPropValue("Ucel")?.ToString());
             _form.AddContent("ZadostInfo.ZadostId", GetPropValue("ZadostId")?.ToString());
 
