@@ -215,9 +215,9 @@ namespace valvivex.bradelix.CommonData
 
                 // Non-DateTime values, including null, end up as a null date.
                 var datum = GetPropValue(source.ZadostInfo, "DatumZadosti") is DateTime datumZadosti ? datumZadosti : (DateTime?)null;
-                // Format example: 2024-03-05T14:07:09.123Z. The "Z" is literal text; the value is
-                // not converted to UTC.
-                dataFromMultipartForm.AddContent("ZadostInfo.Datum", datum?.ToString("yyyy-MM-ddTHH:mm:ss.fffZ"));
+                // Format example: 2024-03-05T14:07:09.123Z. The local request time is converted to
+                // UTC first, as the "Z" says.
+                dataFromMultipartForm.AddContent("ZadostInfo.Datum", datum?.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss.fffZ"));
                 dataFromMultipartForm.AddContent("ZadostInfo.Ucel", GetPropValue(source.ZadostInfo, "Ucel")?.ToString());
                 dataFromMultipartForm.AddContent("ZadostInfo.ZadostId", GetPropValue(source.ZadostInfo, "ZadostId")?.ToString());
 
