@@ -72,7 +72,8 @@ namespace valvivex.bradelix.Common.ServerClient.DataReaders
             json = new JObject();
             jsonAsString = jsonAsString?.Replace("$", "");
             if(jsonAsString.IsNotNullOrEmpty() && jsonAsString.IsJson()) {
-                json = JObject.Parse(jsonAsString);
+                JToken token = JToken.Parse(jsonAsString);
+                json = token as JObject ?? new JObject(new JProperty("item", token));
             }
         }
 
