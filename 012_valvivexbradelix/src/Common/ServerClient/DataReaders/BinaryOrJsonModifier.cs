@@ -243,7 +243,7 @@ namespace valvivex.bradelix.Common.ServerClient.DataReaders
                     });
 
                 json = ew.ToJson();
-                ErrorCode = ErrorCode ?? (ew.ErrorCode ?? Int32.MinValue);
+                ErrorCode = (ErrorCode ?? 0) != 0 ? ErrorCode : (ew.ErrorCode ?? Int32.MinValue);
                 Content = json.Root.ToString();
                 ContentBytes = System.Text.Encoding.UTF8.GetBytes(this.Content);
             }
