@@ -154,9 +154,9 @@ namespace valvivex.bradelix.Common.HttpSender.ResponseReaders
             using (ExceptionWriter ew = new ExceptionWriter(new Exception(exception.Message, new Exception(ResponseContent)))) {
                 ew.OnUserMessageModify += Ew_OnUserMessageModify;
                 json = ew.ToJson();
-                // An existing ErrorCode wins; Int32.MinValue is used only when neither this reader
+                // An existing non-zero ErrorCode wins; Int32.MinValue is used only when neither this reader
                 // nor the writer supplies one.
-                ErrorCode = !ErrorCode.HasValue ? (ew.ErrorCode.HasValue ? ew.ErrorCode.Value : Int32.MinValue) : ErrorCode;
+                ErrorCode = (!ErrorCode.HasValue || ErrorCode.Value == 0) ? (ew.ErrorCode.HasValue ? ew.ErrorCode.Value : Int32.MinValue) : ErrorCode;
                 // The chosen code is written into the result so it travels with the JSON.
                 json["code"] = ErrorCode;
                 ResponseContent = (json.Root).ToString();
