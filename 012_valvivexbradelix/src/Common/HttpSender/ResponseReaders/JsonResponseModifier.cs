@@ -206,9 +206,9 @@ namespace valvivex.bradelix.Common.HttpSender.ResponseReaders
             {
                 ew.OnUserMessageModify += Ew_OnUserMessageModify;
                 json = ew.ToJson();
-                // ErrorCode is only null if a caller set it so; only then is the writer's code
-                // used, falling back to Int32.MinValue.
-                ErrorCode = ErrorCode ?? (ew.ErrorCode ?? Int32.MinValue);
+                // A null or 0 ErrorCode (its initial value) takes the writer's code, falling back
+                // to Int32.MinValue.
+                ErrorCode = (ErrorCode ?? 0) != 0 ? ErrorCode : (ew.ErrorCode ?? Int32.MinValue);
                 json["code"] = ErrorCode;
                 this.Content = json.Root.ToString();
                 this._contentBytes = System.Text.Encoding.UTF8.GetBytes(this.Content);
