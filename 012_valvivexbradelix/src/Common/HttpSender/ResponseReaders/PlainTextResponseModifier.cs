@@ -88,7 +88,8 @@ namespace valvivex.bradelix.Common.HttpSender.ResponseReaders
             // Text that is not JSON leaves an empty object instead of throwing.
             if (Helper.IsNotNullOrEmpty(jsonAsString) && Helper.IsJson(jsonAsString))
             {
-                json = JObject.Parse(jsonAsString);
+                JToken token = JToken.Parse(jsonAsString);
+                json = token as JObject ?? new JObject(new JProperty("item", token));
             }
         }
 
@@ -145,7 +146,7 @@ namespace valvivex.bradelix.Common.HttpSender.ResponseReaders
                 // applied.
                 ew.OnUserMessageModify += Ew_OnUserMessageModify;
                 json = ew.ToJson();
-                ErrorCode = ErrorCode ?? ew.ErrorCode ?? int.MinValue;
+                ErrorCode = (ErrorCode ?? 0) != 0 ? ErrorCode : ew.ErrorCode ?? int.MinValue;
                 json["code"] = ErrorCode;
                 Content = json.Root.ToString();
                 ContentBytes = Encoding.UTF8.GetBytes(Content);
