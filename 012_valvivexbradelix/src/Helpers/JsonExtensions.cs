@@ -184,9 +184,9 @@ namespace valvivex.bradelix.Helpers
 		public static string JsonTextNormalize(this string value)
 		{
 			// A "$" right before a quoted key becomes "_" and "$." prefixes are removed; then
-			// array indexes like "[3]" become "_".
+			// array indexes like "[3]" that are not a JSON array become "_".
 			var rawString = System.Text.RegularExpressions.Regex.Replace(value, @"\$(?=\w*"":)", "_").Replace("$.", "");
-			var result = System.Text.RegularExpressions.Regex.Replace(rawString, @"\[\d+\]", "_");
+			var result = System.Text.RegularExpressions.Regex.Replace(rawString, @"(?<![\s:,\[])\[\d+\]", "_");
 			return result;
 		}
 
