@@ -2,6 +2,7 @@ using valvivex.bradelix.DTO;
 using valvivex.bradelix.Helpers;
 using Newtonsoft.Json;
 using System;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Xml.Serialization;
 
@@ -25,7 +26,7 @@ namespace valvivex.bradelix.SZZ
         [XmlElement(ElementName = "hladinapsaugl")]
         public string HladinaPsaUgLAsString
         {
-            get { return HladinaPsaUgL?.ToString("0.##"); }
+            get { return HladinaPsaUgL?.ToString("R", CultureInfo.InvariantCulture); }
             set { HladinaPsaUgL = value.ToDouble(); }
         }
 
@@ -38,7 +39,7 @@ namespace valvivex.bradelix.SZZ
         [XmlElement(ElementName = "objemprostatyml")]
         public string ObjemProstatyMlAsString
         {
-            get { return ObjemProstatyMl?.ToString("0.##"); }
+            get { return ObjemProstatyMl?.ToString("R", CultureInfo.InvariantCulture); }
             set { ObjemProstatyMl = value.ToDouble(); }
         }
 
@@ -51,7 +52,7 @@ namespace valvivex.bradelix.SZZ
         [XmlElement(ElementName = "psadenzita")]
         public string PsaDenzitaAsString
         {
-            get { return PsaDenzita?.ToString("0.##"); }
+            get { return PsaDenzita?.ToString("R", CultureInfo.InvariantCulture); }
             set { PsaDenzita = value.ToDouble(); }
         }
 
@@ -64,7 +65,7 @@ namespace valvivex.bradelix.SZZ
         [XmlElement(ElementName = "psavelocity")]
         public string PsaVelocityAsString
         {
-            get { return PsaVelocity?.ToString("0.##"); }
+            get { return PsaVelocity?.ToString("R", CultureInfo.InvariantCulture); }
             set { PsaVelocity = value.ToDouble(); }
         }
 
