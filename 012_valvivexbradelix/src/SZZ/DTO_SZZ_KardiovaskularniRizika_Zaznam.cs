@@ -19,9 +19,9 @@ namespace valvivex.bradelix.SZZ {
 		public double? NtProbnp { get; set; }
 		/// <summary>
 		/// Format "0.##" keeps at most two decimals and drops trailing zeros: 125.456 gives
-		/// "125.46" and 125.0 gives "125". The decimal separator follows the current culture.
+		/// "125.46" and 125.0 gives "125". The decimal separator is always a dot.
 		/// </summary>
 		[XmlElement(ElementName = "ntprobnp"), JsonIgnore]
-		public string NtProbnpAsString { get { return NtProbnp != null ? NtProbnp.Value.ToString("0.##") : null; } set { NtProbnp = value.ToDouble(); } }
+		public string NtProbnpAsString { get { return NtProbnp != null ? NtProbnp.Value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) : null; } set { NtProbnp = value.ToDouble(); } }
 	}
 }
