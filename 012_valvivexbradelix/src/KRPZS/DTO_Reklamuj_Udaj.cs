@@ -31,9 +31,9 @@ namespace valvivex.bradelix.KRPZS
     [XmlElement(ElementName = "datumreklamace"), JsonIgnore]
     public string DatumReklamaceStr
     {
-      // The "Z" in the format is written as a literal character, and the value is not converted to
-      // UTC. For example, 2024-03-05 14:07 local time gives "2024-03-05T14:07:00.000Z".
-      get { return this.DatumReklamace.ToString("yyyy-MM-ddTHH:mm:ss.fffZ"); }
+      // The value is converted to UTC before the literal "Z" is written, so 14:07 local time gives
+      // the matching UTC time.
+      get { return this.DatumReklamace.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss.fffZ"); }
       set
       {
         DateTime datum;
