@@ -56,9 +56,8 @@ namespace valvivex.bradelix.KRP
         [JsonIgnore]
         public string DatumReklamaceString
         {
-            // The "Z" in the format is literal text and nothing converts to UTC, so a local time
-            // is labelled as UTC.
-            get => DatumReklamace.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
+            // The value is converted to UTC before the literal "Z" is added.
+            get => DatumReklamace.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
             set
             {
                 // Unlike the search dates, an unreadable complaint date stops XML deserialization
