@@ -358,9 +358,9 @@ namespace valvivex.bradelix.KRPZS
             get
             {
                 // The pattern gives year-month-day, a literal T, 24-hour time with milliseconds,
-                // then a Z. Z is not a custom format specifier, so it is written as fixed text,
-                // not as an offset.
-                return DatumReklamace.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
+                // then a Z. Z is not a custom format specifier, so the value is converted to UTC
+                // before it is written as fixed text.
+                return DatumReklamace.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
             }
         }
         [XmlElement(ElementName = "popisreklamace")]
