@@ -248,7 +248,9 @@ namespace valvivex.bradelix.ServerClient
         public void AssignHttpWebResponseWrapper(HttpWebResponseWrapper httpWebResponseWrapper)
         {
             this.HttpWrapper = httpWebResponseWrapper;
-            this.ErrorCode = (int)httpWebResponseWrapper.StatusCode;
+            var status = (int)httpWebResponseWrapper.StatusCode;
+            // A 2xx status counts as success and is stored as 0.
+            this.ErrorCode = status >= 200 && status < 300 ? 0 : status;
             this.ContentType = httpWebResponseWrapper.ContentType;
             this.ContentBytes = httpWebResponseWrapper.ContentBytes;
             ResponseFromServer(httpWebResponseWrapper.Content);
