@@ -332,9 +332,10 @@ new BooleanSwitch(nameof (BinaryHttpResponseHandler).ToLowerInvariant(), $"Proto
         {
             HttpWrapper = httpWebResponseWrapper;
             ContentBytes = ConverterAdapter.ToBytes(httpWebResponseWrapper.Content);
-            // The HTTP status is stored as ErrorCode, so any status other than 0, including 200,
-            // takes the error branch of the string parser.
-            ErrorCode = (int)httpWebResponseWrapper.StatusCode;
+            // The HTTP status is stored as ErrorCode; a 2xx status counts as success and is stored
+            // as 0, so only other statuses take the error branch of the string parser.
+            var status = (int)httpWebResponseWrapper.StatusCode;
+            ErrorCode = status >= 200 && status < 300 ? 0 : status;
             _contentType = httpWebResponseWrapper.ContentType;
             ResponseFromServer(httpWebResponseWrapper.Content);
         }
