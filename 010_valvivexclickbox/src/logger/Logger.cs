@@ -1008,9 +1008,9 @@ namespace valvivex.clickbox.logger
                 }
             }
 
-            // The body is decoded as UTF-8 whatever ContentType says. A null data array throws
-            // here.
-            p = LoggerEx.Add(p, "-->Request.Data", Encoding.UTF8.GetString(data));
+            // The body is decoded as UTF-8 whatever ContentType says. A null data array is
+            // logged as null.
+            p = LoggerEx.Add(p, "-->Request.Data", data == null ? null : Encoding.UTF8.GetString(data));
             LogWrite(true, "WebRequest", null, GetSourceMethod(), p);
 
             // The entry is flushed at once so the request is already on disk if the call that
@@ -1085,7 +1085,7 @@ namespace valvivex.clickbox.logger
                     // Bodies at or above LoggerResponseContentSize keep half the limit from each
                     // end. For example, a limit of 1000 and a 3000-character body keep 500 + 500
                     // characters, and the marker reports 2000 B removed.
-                    if (s.Length < LoggerSettings.Settings.LoggerResponseContentSize)
+                    if (LoggerSettings.Settings.LoggerResponseContentSize < 0 || s.Length < LoggerSettings.Settings.LoggerResponseContentSize)
                     {
                         txt = s;
                     }
@@ -1173,7 +1173,7 @@ namespace valvivex.clickbox.logger
                 if (loggerResponseContent)
                 {
                     string txt = null;
-                    if ((int)data.Length < LoggerSettings.Settings.LoggerResponseContentSize)
+                    if (LoggerSettings.Settings.LoggerResponseContentSize < 0 || (int)data.Length < LoggerSettings.Settings.LoggerResponseContentSize)
                     {
                         // GetBuffer avoids a copy. Length, not the buffer's capacity, bounds what
                         // is decoded.
