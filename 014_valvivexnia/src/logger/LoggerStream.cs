@@ -208,6 +208,7 @@ namespace valvivex.nia.logger
                 if (File.Exists(CurrentLogPath))
                 {
                     inner = new FileStream(CurrentLogPath, FileMode.Open);
+                    inner.Seek(0, SeekOrigin.End);
                     DataWritten = inner.Length;
                 }
                 else
