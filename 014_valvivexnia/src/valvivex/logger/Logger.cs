@@ -521,9 +521,9 @@ namespace valvivex.nia.logger {
                     AddParams("-->Request.Headers." + key, request.Headers[key].ToString());
             }
 
-            // The body is decoded as UTF-8 whatever ContentType says. A null data array throws
-            // here.
-            AddParams("-->Reqeust.Data", System.Text.Encoding.UTF8.GetString(data));
+            // The body is decoded as UTF-8 whatever ContentType says. A null data array is
+            // logged as null.
+            AddParams("-->Reqeust.Data", data == null ? null : System.Text.Encoding.UTF8.GetString(data));
 
             LogWrite(LoggerSettings.Settings.LoggedHttpRequest, "WebRequest", exc: null, methodBase: GetSourceMethod(), param: par);
 
