@@ -1167,8 +1167,8 @@ namespace valvivex.isin.logger
                 else
                     param = LoggerEx.Add(param, "-->Request.Headers." + key, val);
             }
-            // The whole body is decoded as UTF-8. A null data array throws here.
-            param = LoggerEx.Add(param, "-->Request.Data", Encoding.UTF8.GetString(data));
+            // The whole body is decoded as UTF-8. A null data array is logged as null.
+            param = LoggerEx.Add(param, "-->Request.Data", data == null ? null : Encoding.UTF8.GetString(data));
 
             if (allowWrite)
                 LogWrite(true, "WebRequest", null, GetSourceMethod(2), param);
@@ -1218,7 +1218,7 @@ namespace valvivex.isin.logger
                 {
                     string resultDataOut = null;
                     //vyřešit odkláduní dlouhého contentu
-                    if (resultData.Length < LoggerSettings.Settings.LoggerResponseContentSize)
+                    if (LoggerSettings.Settings.LoggerResponseContentSize < 0 || resultData.Length < LoggerSettings.Settings.LoggerResponseContentSize)
                         resultDataOut = resultData;
                     else
                     {
@@ -1325,7 +1325,7 @@ namespace valvivex.isin.logger
                     {
                         string resultDataOut = null;
                         //vyřešit odkláduní dlouhého contentu
-                        if ((int)resultData.Length < LoggerSettings.Settings.LoggerResponseContentSize)
+                        if (LoggerSettings.Settings.LoggerResponseContentSize < 0 || (int)resultData.Length < LoggerSettings.Settings.LoggerResponseContentSize)
                             resultDataOut = Encoding.UTF8.GetString(resultData.GetBuffer(), 0, (int)resultData.Length);
                         else
                         {
