@@ -74,7 +74,7 @@ namespace valvivex.isin.logger
                         // notified.
                         onCompleted();
                     } : null,
-                    null);
+                    onCompleted);
                 return true;
             }
             // With compression off nothing is started and the caller is notified synchronously.
@@ -273,7 +273,7 @@ namespace valvivex.isin.logger
                     return false;
 
                 bool lRes = asynchResultCompress.AsyncWaitHandle.WaitOne(timeout);
-                if (lRes)
+                if (lRes && asynchResultCompress.AsyncState == null)
                     ((CompressLogCallback)callback).EndInvoke(asynchResultCompress);
                 return lRes;
             }
@@ -386,9 +386,9 @@ namespace valvivex.isin.logger
                 foreach (KeyValuePair<DateTime, string> kvp in fileToDelete)
                 {
                     fileSizeAll += new FileInfo(kvp.Value).Length;
-                    // The int product overflows for limits of 2048 MB or more, since the
-                    // multiplication is done in Int32 before widening.
-                    if (fileSizeAll > LoggerSettings.Settings.SizeMbAllLogs * 1024 * 1024)
+                    // The multiplication is done in Int64, so limits of 2048 MB or more do not
+                    // overflow.
+                    if (fileSizeAll > LoggerSettings.Settings.SizeMbAllLogs * 1024L * 1024)
                     {
                         try
                         {
