@@ -444,18 +444,18 @@ namespace valvivex.isin.logger
         {
             if(!status) return;
 
-            Settings.LoggedException = true;
-            Settings.LoggedHint = true;
-            Settings.LoggedHttpRequest = true;
-            Settings.LoggedHttpResponse = true;
-            Settings.LoggedInfo = true;
-            Settings.LoggedInputMethod = true;
-            Settings.LoggedMemory = true;
-            Settings.LoggedParams = true;
-            Settings.LoggedResultMethod = true;
-            Settings.LoggedSeparator = true;
-            Settings.LoggedWarning = true;
-            Settings.LoggerResponseContentSize = -1;
+            this.LoggedException = true;
+            this.LoggedHint = true;
+            this.LoggedHttpRequest = true;
+            this.LoggedHttpResponse = true;
+            this.LoggedInfo = true;
+            this.LoggedInputMethod = true;
+            this.LoggedMemory = true;
+            this.LoggedParams = true;
+            this.LoggedResultMethod = true;
+            this.LoggedSeparator = true;
+            this.LoggedWarning = true;
+            this.LoggerResponseContentSize = -1;
         }
     }
 }
