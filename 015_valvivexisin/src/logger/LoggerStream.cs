@@ -153,6 +153,7 @@ namespace valvivex.isin.logger
                 if (File.Exists(currentLogPath))
                 {
                     inner = new FileStream(currentLogPath, FileMode.Open);
+                    inner.Seek(0, SeekOrigin.End);
 
                     dataWritten = inner.Length;
                 }
@@ -259,7 +260,7 @@ namespace valvivex.isin.logger
 
                         if (!File.Exists(subFileName))
                         {
-                            File.Copy(FileFullPath, subFileName);
+                            File.Move(FileFullPath, subFileName);
 
                             SetFileEveryoneFullControl(subFileName);
                         }
