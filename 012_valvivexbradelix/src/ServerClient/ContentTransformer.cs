@@ -93,8 +93,8 @@ namespace valvivex.bradelix.ServerClient
             if (jsonFormat.IsXml())
                 return jsonFormat;
             // Prepares property names for XML: a "$" just before a property name and any "[n]"
-            // index become "_", e.g. "$ref" becomes "_ref" and "a[0]" becomes "a_".
-            string result = Regex.Replace(Regex.Replace(jsonFormat, @"\$(?=\w*\"":)", "_"), @"\[\d+\]", "_").Replace("$.", "_");
+            // index that is not a JSON array become "_", e.g. "$ref" becomes "_ref" and "a[0]" becomes "a_".
+            string result = Regex.Replace(Regex.Replace(jsonFormat, @"\$(?=\w*\"":)", "_"), @"(?<![\s:,\[])\[\d+\]", "_").Replace("$.", "_");
             JObject jsonObject = result.ToJObjectRaw();
             // Najde dokumenty
             var documentTokens = FindDocumentTokens(jsonObject);
