@@ -221,9 +221,9 @@ namespace valvivex.bradelix.ServerClient
             {
                 ew.OnUserMessageModify += Ew_OnUserMessageModify;
                 json = ew.ToJson();
-                // An existing ErrorCode, including 0, is kept; only null takes the writer's code,
+                // Keeps an existing nonzero code; when it is null or 0 the writer's code is used,
                 // then int.MinValue.
-                this.ErrorCode = this.ErrorCode ?? (ew.ErrorCode ?? int.MinValue);
+                this.ErrorCode = this.ErrorCode.HasValue && this.ErrorCode != 0 ? this.ErrorCode : ew.ErrorCode ?? int.MinValue;
                 json["code"] = ErrorCode;
                 this.Content = json.Root.ToString();
                 this._contentBytes = Encoding.UTF8.GetBytes(this.Content);
