@@ -77,7 +77,10 @@ namespace valvivex.bradelix.ServerClient
             jsonAsString = jsonAsString.Replace("$", "");
             // Text that is empty or not JSON leaves json as an empty object rather than throwing.
             if (jsonAsString.IsNotNullOrEmpty() && jsonAsString.IsJson())
-                json = JObject.Parse(jsonAsString);
+            {
+                JToken token = JToken.Parse(jsonAsString);
+                json = token as JObject ?? new JObject(new JProperty("item", token));
+            }
         }
         /// <summary>
         /// vrací objekt z xml textu
