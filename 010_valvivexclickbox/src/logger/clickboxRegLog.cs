@@ -190,6 +190,7 @@ namespace valvivex.clickbox.logger
                     // FileShare.ReadWrite lets other processes or sessions keep the same file
                     // open.
                     inner = new System.IO.FileStream(CurrentLogPath, System.IO.FileMode.Open, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite);
+                    inner.Seek(0, System.IO.SeekOrigin.End);
                     // Reopening today's existing file carries its size into the quota, so a
                     // restart does not reset the byte count.
                     DataWritten = inner.Length;
@@ -265,8 +266,11 @@ namespace valvivex.clickbox.logger
                 try
                 {
                     // The current file is reopened with OpenOrCreate and not truncated; it is
-                    // created when it does not exist yet, for example after the date changes.
+                    // created when it does not exist yet, for example after the date changes. At start
+                    // the writes go on at its end.
                     inner = new System.IO.FileStream(CurrentLogPath, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite);
+                    if (!compressCurrentFile)
+                        inner.Seek(0, System.IO.SeekOrigin.End);
                     FileFullPath = CurrentLogPath;
                     CanOpen = inner.CanWrite;
                 }
