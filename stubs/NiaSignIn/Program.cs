@@ -1,7 +1,7 @@
 // Plain stand-in for the national identity sign-in service (NIA), which is not rebuilt: it confirms
 // every login it is asked about, issues a token for it and sends the browser back to the gateway.
 // GET /prihlaseni?uuid=<uuid>&osoba=<id>&navrat=<address> answers 302 to
-// <address>?token=…&platOd=…&platDo=…&stahovaniOd=… (the token is valid for an hour).
+// <address>?token=…&platOd=…&platDo=…&stahovaniOd=…&stahovaniDo=… (the token is valid for an hour).
 using System;
 using System.Net;
 using System.Security.Cryptography;
@@ -67,7 +67,7 @@ namespace NiaSignIn
                 random.GetBytes(token);
             // The times in RFC 1123 (UTC), as the token reader expects a calendar date.
             var now = DateTime.UtcNow;
-            var back = query["navrat"] + (query["navrat"].Contains("?") ? "&" : "?") + string.Format("token={0}&platOd={1}&platDo={2}&stahovaniOd={3}",
+            var back = query["navrat"] + (query["navrat"].Contains("?") ? "&" : "?") + string.Format("token={0}&platOd={1}&platDo={2}&stahovaniOd={3}&stahovaniDo={2}",
                 Uri.EscapeDataString(Convert.ToBase64String(token)), Uri.EscapeDataString(now.ToString("r")),
                 Uri.EscapeDataString(now.AddHours(1).ToString("r")), Uri.EscapeDataString(now.ToString("r")));
             Console.WriteLine("sign-in of {0} (login {1}) confirmed", query["osoba"], query["uuid"]);

@@ -92,6 +92,7 @@ namespace VendorServer.Routes
                 ["platOd"] = query["platOd"],
                 ["platDo"] = query["platDo"],
                 ["stahovaniOd"] = query["stahovaniOd"],
+                ["stahovaniDo"] = query["stahovaniDo"],
             };
             Http.Reply(context, 200, "<html><body>Přihlášení proběhlo úspěšně, okno můžete zavřít.</body></html>", "text/html; charset=utf-8");
         }
