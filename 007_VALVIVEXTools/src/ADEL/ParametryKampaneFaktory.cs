@@ -209,11 +209,18 @@ namespace VALVIVEX.Tools.ADEL
                 {
                     content = e.Body;
 
-                    // Only a body that looks like an object is parsed. Any other text is passed on
-                    // as a plain string under "content".
+                    // Only a body that looks like an object is parsed. Any other text, or one that
+                    // does not parse, is passed on as a plain string under "content".
                     if (content.StartsWith("{") && content.EndsWith("}"))
                     {
-                        contentJson = JObject.Parse(e.Body);
+                        try
+                        {
+                            contentJson = JObject.Parse(e.Body);
+                        }
+                        catch (Newtonsoft.Json.JsonReaderException)
+                        {
+                            contentJson = null;
+                        }
                     }
                 }
 
@@ -246,26 +253,26 @@ namespace VALVIVEX.Tools.ADEL
                 try
                 {
                     var response = new JObject(
-                                    new JProperty("response", new object[] {}),
+                                    new JProperty("response",
                                         new JObject(
                                             new JProperty("exception", "InternalException"),
                                             new JProperty("type", "InvalidJsonStructure"),
-                                            new JProperty("source", aex.Source)));
+                                            new JProperty("source", aex.Source))));
 
                     var paramNames = new JArray();
-                    foreach (string entry in aex.ParamName.Split(','))
-                        paramNames.Root.AddAfterSelf(new JProperty("paramName", entry));
+                    foreach (string entry in (aex.ParamName ?? string.Empty).Split(','))
+                        paramNames.Add(new JObject(new JProperty("paramName", entry)));
 
                     var dataJson = new JArray();
-                    foreach (KeyValuePair<string, string> entry in aex.Data)
-                        dataJson.Root.AddAfterSelf(new JProperty("item",
-                                new JProperty("key", entry.Key),
-                                new JProperty("value", entry.Value)));
+                    foreach (System.Collections.DictionaryEntry entry in aex.Data)
+                        dataJson.Add(new JObject(new JProperty("item", new JObject(
+                                new JProperty("key", entry.Key?.ToString()),
+                                new JProperty("value", entry.Value?.ToString())))));
 
 
-                    var responseEnclosed = new JObject("exception",
+                    var responseEnclosed = new JObject(new JProperty("exception", new JObject(
                                                 new JProperty("paramNames", paramNames),
-                                                new JProperty("data", dataJson));
+                                                new JProperty("data", dataJson))));
 
                     // Type "internalException" tells a failure while building the JSON apart from
                     // an error reported by the service.

@@ -190,6 +190,7 @@ namespace valvivex.clickbox.logger
                     // FileShare.ReadWrite lets other processes or sessions keep the same file
                     // open.
                     inner = new System.IO.FileStream(CurrentLogPath, System.IO.FileMode.Open, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite);
+                    inner.Seek(0, System.IO.SeekOrigin.End);
                     // Reopening today's existing file carries its size into the quota, so a
                     // restart does not reset the byte count.
                     DataWritten = inner.Length;
@@ -235,6 +236,9 @@ namespace valvivex.clickbox.logger
         {
             try
             {
+                if (Logger.LoggerOff || ConfigHelper.LoadString("LogOff", "0") == "1")
+                    return;
+
                 string zipFilePath = System.String.Empty;
                 if (CanWrite)
                 {
@@ -261,9 +265,12 @@ namespace valvivex.clickbox.logger
 
                 try
                 {
-                    // After rotation the current file is reopened with Open and not truncated;
-                    // only the first call, with false, uses Create and starts an empty file.
-                    inner = new System.IO.FileStream(CurrentLogPath, compressCurrentFile ? System.IO.FileMode.Open : System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite);
+                    // The current file is reopened with OpenOrCreate and not truncated; it is
+                    // created when it does not exist yet, for example after the date changes. At start
+                    // the writes go on at its end.
+                    inner = new System.IO.FileStream(CurrentLogPath, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite);
+                    if (!compressCurrentFile)
+                        inner.Seek(0, System.IO.SeekOrigin.End);
                     FileFullPath = CurrentLogPath;
                     CanOpen = inner.CanWrite;
                 }
@@ -462,7 +469,7 @@ namespace valvivex.clickbox.logger
         public LoggerTraceListener(string file)
         {
             circularStream = new LoggerStream(file);
-            // Passing false skips the archive copy and truncates the current file when the
+            // Passing false skips the archive copy and reopens the current file when the
             // listener starts.
             circularStream.SwitchFiles(false);
         }

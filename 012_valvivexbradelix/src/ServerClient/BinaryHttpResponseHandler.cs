@@ -296,7 +296,7 @@ new BooleanSwitch(nameof (BinaryHttpResponseHandler).ToLowerInvariant(), $"Proto
             {
                 exceptionWriter.OnUserMessageModify += (s, e) => { OnExceptionHandler?.Invoke(s, e); };
                 json = exceptionWriter.ToJson();
-                ErrorCode = !ErrorCode.HasValue ? (exceptionWriter.ErrorCode.HasValue ? exceptionWriter.ErrorCode.Value : -2147483648) : ErrorCode;
+                ErrorCode = (!ErrorCode.HasValue || ErrorCode == 0) ? (exceptionWriter.ErrorCode.HasValue ? exceptionWriter.ErrorCode.Value : -2147483648) : ErrorCode;
                 Content = json.Root.ToString();
                 ContentBytes = Encoding.UTF8.GetBytes(Content);
             }
@@ -321,7 +321,8 @@ new BooleanSwitch(nameof (BinaryHttpResponseHandler).ToLowerInvariant(), $"Proto
             {
                 if (File == null)
                 {
-                    var stream = new MemoryStream(Encoding.UTF8.GetBytes(data.Content));
+                    var bytes = data.ContentBytes != null && data.ContentBytes.Length > 0 ? data.ContentBytes : Encoding.UTF8.GetBytes(data.Content ?? string.Empty);
+                    var stream = new MemoryStream(bytes);
                     ResponseFromServer(stream);
                 }
             }
@@ -331,9 +332,10 @@ new BooleanSwitch(nameof (BinaryHttpResponseHandler).ToLowerInvariant(), $"Proto
         {
             HttpWrapper = httpWebResponseWrapper;
             ContentBytes = ConverterAdapter.ToBytes(httpWebResponseWrapper.Content);
-            // The HTTP status is stored as ErrorCode, so any status other than 0, including 200,
-            // takes the error branch of the string parser.
-            ErrorCode = (int)httpWebResponseWrapper.StatusCode;
+            // The HTTP status is stored as ErrorCode; a 2xx status counts as success and is stored
+            // as 0, so only other statuses take the error branch of the string parser.
+            var status = (int)httpWebResponseWrapper.StatusCode;
+            ErrorCode = status >= 200 && status < 300 ? 0 : status;
             _contentType = httpWebResponseWrapper.ContentType;
             ResponseFromServer(httpWebResponseWrapper.Content);
         }

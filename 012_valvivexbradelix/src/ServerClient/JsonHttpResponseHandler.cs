@@ -221,9 +221,9 @@ namespace valvivex.bradelix.ServerClient
             {
                 ew.OnUserMessageModify += Ew_OnUserMessageModify;
                 json = ew.ToJson();
-                // An existing ErrorCode, including 0, is kept; only null takes the writer's code,
+                // Keeps an existing nonzero code; when it is null or 0 the writer's code is used,
                 // then int.MinValue.
-                this.ErrorCode = this.ErrorCode ?? (ew.ErrorCode ?? int.MinValue);
+                this.ErrorCode = this.ErrorCode.HasValue && this.ErrorCode != 0 ? this.ErrorCode : ew.ErrorCode ?? int.MinValue;
                 json["code"] = ErrorCode;
                 this.Content = json.Root.ToString();
                 this._contentBytes = Encoding.UTF8.GetBytes(this.Content);
@@ -248,7 +248,9 @@ namespace valvivex.bradelix.ServerClient
         public void AssignHttpWebResponseWrapper(HttpWebResponseWrapper httpWebResponseWrapper)
         {
             this.HttpWrapper = httpWebResponseWrapper;
-            this.ErrorCode = (int)httpWebResponseWrapper.StatusCode;
+            var status = (int)httpWebResponseWrapper.StatusCode;
+            // A 2xx status counts as success and is stored as 0.
+            this.ErrorCode = status >= 200 && status < 300 ? 0 : status;
             this.ContentType = httpWebResponseWrapper.ContentType;
             this.ContentBytes = httpWebResponseWrapper.ContentBytes;
             ResponseFromServer(httpWebResponseWrapper.Content);
@@ -495,7 +497,7 @@ namespace valvivex.bradelix.ServerClient
                         LastException = e;
                         using (var ew = new ExceptionWriterWrapper(e))
                         {
-                            responseObject.ErrorCode = responseObject.ErrorCode;
+                            responseObject.ErrorCode = ew.ErrorCode;
                             responseObject.Content = ew.ToXml().OuterXml;
                             responseObject.ExceptionToResult(e);
                             auditRecordAsync.ResultCode = responseObject.ErrorCode;
@@ -547,7 +549,7 @@ namespace valvivex.bradelix.ServerClient
                     request.Abort();
                 using (var we = new ExceptionWriterWrapper(ex))
                 {
-                    responseObject.ErrorCode = responseObject.ErrorCode;
+                    responseObject.ErrorCode = we.ErrorCode;
                     responseObject.Content = we.ToXml()?.OuterXml;
                     responseObject.ExceptionToResult(ex);
                 }

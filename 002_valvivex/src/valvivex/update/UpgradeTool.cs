@@ -931,7 +931,7 @@ namespace valvivex.update
                         setupexe,
                         restartApplication,
                         escapeArgument(updatesBuilder.ToString()),
-                        myTemp);
+                        escapeArgument(myTemp));
                     if (!string.IsNullOrWhiteSpace(restartApplication))
                     {
                         args = args + string.Format(" -j \"{0}\"", escapeArgument(restartApplication));
@@ -941,7 +941,7 @@ namespace valvivex.update
                 {
                     if (!string.IsNullOrEmpty(reportFile))
                     {
-                        args = args + string.Format(" -z {0}", reportFile);
+                        args = args + string.Format(" -z \"{0}\"", escapeArgument(reportFile));
                     }
                     if (!string.IsNullOrEmpty(logFileName))
                     {
@@ -955,7 +955,7 @@ namespace valvivex.update
                         msiParameters,
                         logFileName,
                         escapeArgument(updatesBuilder.ToString()),
-                        myTemp);
+                        escapeArgument(myTemp));
 
                     if (!string.IsNullOrWhiteSpace(msiParameters))
                     {

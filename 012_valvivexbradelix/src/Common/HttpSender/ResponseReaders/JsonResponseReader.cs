@@ -93,7 +93,8 @@ namespace valvivex.bradelix.Common.HttpSender.ResponseReaders
             jsonAsString = jsonAsString?.Replace("$", "");
             // Empty, null or invalid input leaves json as an empty object rather than throwing.
             if(jsonAsString.IsNotNullOrEmpty() && jsonAsString.IsJson()) {
-                json = JObject.Parse(jsonAsString);
+                JToken token = JToken.Parse(jsonAsString);
+                json = token as JObject ?? new JObject(new JProperty("item", token));
             }
         }
 
@@ -153,9 +154,9 @@ namespace valvivex.bradelix.Common.HttpSender.ResponseReaders
             using (ExceptionWriter ew = new ExceptionWriter(new Exception(exception.Message, new Exception(ResponseContent)))) {
                 ew.OnUserMessageModify += Ew_OnUserMessageModify;
                 json = ew.ToJson();
-                // An existing ErrorCode wins; Int32.MinValue is used only when neither this reader
+                // An existing non-zero ErrorCode wins; Int32.MinValue is used only when neither this reader
                 // nor the writer supplies one.
-                ErrorCode = !ErrorCode.HasValue ? (ew.ErrorCode.HasValue ? ew.ErrorCode.Value : Int32.MinValue) : ErrorCode;
+                ErrorCode = (!ErrorCode.HasValue || ErrorCode.Value == 0) ? (ew.ErrorCode.HasValue ? ew.ErrorCode.Value : Int32.MinValue) : ErrorCode;
                 // The chosen code is written into the result so it travels with the JSON.
                 json["code"] = ErrorCode;
                 ResponseContent = (json.Root).ToString();

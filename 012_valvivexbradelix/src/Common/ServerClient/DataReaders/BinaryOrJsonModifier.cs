@@ -243,7 +243,7 @@ namespace valvivex.bradelix.Common.ServerClient.DataReaders
                     });
 
                 json = ew.ToJson();
-                ErrorCode = ErrorCode ?? (ew.ErrorCode ?? Int32.MinValue);
+                ErrorCode = (ErrorCode ?? 0) != 0 ? ErrorCode : (ew.ErrorCode ?? Int32.MinValue);
                 Content = json.Root.ToString();
                 ContentBytes = System.Text.Encoding.UTF8.GetBytes(this.Content);
             }
@@ -275,7 +275,8 @@ namespace valvivex.bradelix.Common.ServerClient.DataReaders
             ContentBytes = httpWebResponseWrapper.Content.ToBytes();
             ErrorCode = (int)httpWebResponseWrapper.StatusCode.Value;
             ContentType = httpWebResponseWrapper.ContentType;
-            ResponseFromServer(httpWebResponseWrapper.Content);
+            using (MemoryStream ms = new MemoryStream(httpWebResponseWrapper.ContentBytes))
+                ResponseFromServer(ms);
         }
 
         internal static BooleanSwitch ssIntf = new BooleanSwitch(typeof(BinaryOrJsonModifier).Name.ToLowerInvariant(), String.Format("Protokoluje rozhraní {0}", typeof(BinaryOrJsonModifier)), "1");

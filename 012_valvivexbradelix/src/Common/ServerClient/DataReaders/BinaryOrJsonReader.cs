@@ -72,7 +72,8 @@ namespace valvivex.bradelix.Common.ServerClient.DataReaders
             json = new JObject();
             jsonAsString = jsonAsString?.Replace("$", "");
             if(jsonAsString.IsNotNullOrEmpty() && jsonAsString.IsJson()) {
-                json = JObject.Parse(jsonAsString);
+                JToken token = JToken.Parse(jsonAsString);
+                json = token as JObject ?? new JObject(new JProperty("item", token));
             }
         }
 
@@ -188,9 +189,9 @@ namespace valvivex.bradelix.Common.ServerClient.DataReaders
             using (ExceptionWriter ew = new ExceptionWriter(new Exception(exception.Message, new Exception(ResponseContent)))) {
                 ew.OnUserMessageModify += (s, e) => { OnExceptionMessage?.Invoke(s, e); };
                 json = ew.ToJson();
-                // An existing ErrorCode wins; Int32.MinValue is used only when neither this reader
+                // An existing non-zero ErrorCode wins; Int32.MinValue is used only when neither this reader
                 // nor the writer supplies one.
-                ErrorCode = !ErrorCode.HasValue ? (ew.ErrorCode.HasValue ? ew.ErrorCode.Value : Int32.MinValue) : ErrorCode;
+                ErrorCode = (!ErrorCode.HasValue || ErrorCode.Value == 0) ? (ew.ErrorCode.HasValue ? ew.ErrorCode.Value : Int32.MinValue) : ErrorCode;
                 ResponseContent = (json.Root).ToString();
             }
         }
