@@ -215,9 +215,12 @@ namespace valvivex.nia
 
                 IAsyncResult asyncResult = _httpWebRequest.BeginGetResponse(null, null);
 
-                // Returns on timeout too. EndGetResponse below then waits for the response with no
-                // time limit.
-                WaitHandle.WaitAny(new WaitHandle[] { token.WaitHandle, asyncResult.AsyncWaitHandle }, _httpWebRequest.Timeout);
+                // Returns on timeout too; the request is then aborted so EndGetResponse below
+                // ends with a WebException.
+                if (WaitHandle.WaitAny(new WaitHandle[] { token.WaitHandle, asyncResult.AsyncWaitHandle }, _httpWebRequest.Timeout) == WaitHandle.WaitTimeout)
+                {
+                    _httpWebRequest.Abort();
+                }
 
                 token.ThrowIfCancellationRequested();
 
