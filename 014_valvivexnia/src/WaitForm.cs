@@ -187,7 +187,7 @@ namespace valvivex.nia
                 if (ukonceni || !brwIsShow)
                 {
                     timer1.Enabled = false;
-                    if (web != null && !brwIsShow)
+                    if (web != null && !brwIsShow && !IsLogin)
                     {
                         LastErrorMessage = web.ErrorMessage ?? "Uživatel ukončil přihlašovací dialog bez přihlášení.";
                         IsLogin = false;
@@ -196,7 +196,7 @@ namespace valvivex.nia
                     {
                         try
                         {
-                            if (web != null && web.Process != null) web.Process.Kill();
+                            if (web != null && web.Process != null && !web.Process.HasExited) web.Process.Kill();
                         }
                         finally
                         {
@@ -271,6 +271,7 @@ namespace valvivex.nia
             timer1.Enabled = false;
             if (web != null && !web.Process.HasExited)
                 try { web.Process.Kill(); }
+                catch (Exception ex) { Logger.Exception(ex, false); }
                 finally
                 {
                     // Keeps an earlier, more specific error and only fills in the cancel text when
