@@ -87,15 +87,15 @@ namespace valvivex.nia
             // the address.
             if (response == null)
             {
-                // Here webException() is not checked for null, so a non-WebException ends in an
-                // exception.
-                if (webException().InnerException != null)
+                // Here the wrapped exception is read directly, so a non-WebException also yields
+                // a message.
+                if (inner.InnerException != null)
                 {
-                    response = webException().InnerException.Message.ToString().Replace("Nemohlo být vytvořeno žádné připojení, protože cílový počítač je aktivně odmítl", "");
+                    response = inner.InnerException.Message.ToString().Replace("Nemohlo být vytvořeno žádné připojení, protože cílový počítač je aktivně odmítl", "");
                 }
                 else
                 {
-                    response = webException().Message;
+                    response = inner.Message;
                 }
             }
             return response.Trim();
