@@ -30,6 +30,7 @@ namespace valvivex.nia.extended
                     xmlDocument.LoadXml(xmlStream.xml);
                 Stream newStream = new MemoryStream();
                 xmlDocument.Save(newStream);
+                newStream.Position = 0;
 
                 return newStream;
             }
@@ -149,7 +150,7 @@ namespace valvivex.nia.extended
         public override void Write(byte[] buffer, int offset, int count)
         {
             // This method will write bytes into the IStream object.
-            if (count > offset)
+            if (count > 0)
             {
                 if (offset > 0)
                 {
