@@ -136,7 +136,7 @@ namespace valvivex.nia.extended
             // GetTypeFromProgID returns null when MSXML 6 is not registered. CreateInstance then
             // throws, and the general catch handles it.
             Type typD = Type.GetTypeFromProgID("Msxml2.DOMDocument.6.0");
-            XmlDocument doc = new XmlDocument();
+            XmlDocument doc = new XmlDocument() { XmlResolver = null };
             try
             {
                 // Loading reads source to its end, which is why source is replaced below with a
