@@ -179,11 +179,13 @@ namespace valvivex.nia.extended
             XmlNode task = null;
             try
             {
-                // The FirstChild of the match, usually its text node, is returned as found, and
+                // The FirstChild of the match, usually its text node, or the match itself when it
+                // has no children, is returned as found, and
                 // value is not applied. Without a match, a new element named after the last path
                 // step is appended to the root, not to the path's parent: "a/b/c" adds <c>
                 // directly under the root.
-                task = base.DocumentElement.SelectSingleNode(xpath)?.FirstChild;
+                var match = base.DocumentElement.SelectSingleNode(xpath);
+                task = match?.FirstChild ?? match;
                 if (task == null)
                 {
                     if (value != null)
