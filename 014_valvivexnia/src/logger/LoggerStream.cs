@@ -285,6 +285,8 @@ namespace valvivex.nia.logger
                                            compressCurrentFile ? FileMode.Create : FileMode.Open,
                                            FileAccess.ReadWrite,
                                            FileShare.ReadWrite);
+                    DataWritten = inner.Length;
+                    inner.Seek(0, SeekOrigin.End);
                     FileFullPath = CurrentLogPath;
                     CanOpen = inner.CanWrite;
                 }
