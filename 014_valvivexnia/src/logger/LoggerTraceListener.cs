@@ -12,10 +12,13 @@ namespace valvivex.nia.logger
         /// for all of them.
         /// </summary>
         public static LoggerStream circularStream;
+        private static int listenerCount;
+        private bool disposed;
         public string DefaultTraceFile { get; private set; } = "{0}.log";
 
         public LoggerTraceListener(string file)
         {
+            System.Threading.Interlocked.Increment(ref listenerCount);
             circularStream = new LoggerStream(file);
             // Startup reopens today's file without archiving or truncating it.
             circularStream.SwitchFiles(compressCurrentFile: false);
@@ -23,6 +26,7 @@ namespace valvivex.nia.logger
 
         public LoggerTraceListener()
         {
+            System.Threading.Interlocked.Increment(ref listenerCount);
             if (!Logger.LoggerOff)
             {
                 circularStream = new LoggerStream(string.Format(DefaultTraceFile, System.Reflection.Assembly.GetExecutingAssembly().GetName().Name.ToString().Replace(".", "_")));
@@ -108,7 +112,9 @@ namespace valvivex.nia.logger
 
         public void Dispose()
         {
-            if (circularStream != null)
+            if (disposed) return;
+            disposed = true;
+            if (System.Threading.Interlocked.Decrement(ref listenerCount) == 0 && circularStream != null)
                 circularStream.Dispose();
         }
     }
