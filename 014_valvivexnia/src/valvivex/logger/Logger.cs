@@ -618,6 +618,7 @@ namespace valvivex.nia.logger {
 
             try {
                 response.GetResponseStream().CopyTo(ms);
+                ms.Position = 0;
             }
             finally {
                 AddParams("<--Response.Stream.Size", ms.Length.ToString());
