@@ -62,6 +62,9 @@ namespace valvivex.isin
         public int TestServiceStr(string xmlUser, out string xmlOutput)
         {
             Logger.MethodAndTrace(new LoggerParams("xmlUser", xmlUser));
+            int response;
+            try
+            {
             XmlDocument xmlUserDoc = new XmlDocument();
             xmlUserDoc.LoadXml(xmlUser);
             //insensitive pro xml, malá písmena
@@ -79,9 +82,19 @@ namespace valvivex.isin
                 return 404;
             }
 
-            // Not wrapped in try, unlike StatusStr. Service exceptions, and malformed xmlUser at
-            // LoadXml, propagate to the caller.
-            int response = SendToServices.SendToService("module-alive", "", RequestMethod.POST, ResponseType.JSON, xmlUser, null, out xmlOutput);
+            // Wrapped in try, as in StatusStr. Service exceptions, and malformed xmlUser at
+            // LoadXml, come back as error XML plus an error code.
+            response = SendToServices.SendToService("module-alive", "", RequestMethod.POST, ResponseType.JSON, xmlUser, null, out xmlOutput);
+            }
+            catch (Exception e)
+            {
+                Logger.Exception(e,false);
+                using (var errWrite = new ExceptionWriter(e))
+                {
+                    xmlOutput = errWrite.ToXmlAsString();
+                    response = errWrite.ErrorCode;
+                }
+            }
             Logger.ResultAndTrace(new LoggerParams("xmlOutput", xmlOutput), new LoggerParams("return", response.ToString()));
             return response;
         }
