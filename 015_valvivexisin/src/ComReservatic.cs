@@ -221,6 +221,7 @@ namespace valvivex.isin
                 {
                     throw;
                 }
+                ret = -1;
             }
             finally
             {
