@@ -351,14 +351,14 @@ namespace valvivex.isin
         [ComVisible(true)]
         public int ZmenStavVakcinaceStr(string xmlUser, string xmlData, out string xmlOutput) => Isin.Vakcinace.ZmenStavVakcinaceStr(xmlUser, xmlData, out xmlOutput);
         /// <summary>
-        /// The Xml and Str variants of this pair call different Isin.Vakcinace methods. Check both
+        /// The Xml and Str variants of this pair call the matching Isin.Vakcinace methods. Check both
         /// targets when changing either.
         /// </summary>
         [ComVisible(true)]
         public int NacistOckovaciPrukazPdfXml(IStream xmlUser, IStream xmlData, IStream xmlOutput) => Isin.Vakcinace.NacistOckovaciPrukazPdfXml(xmlUser, xmlData, xmlOutput);
 
         [ComVisible(true)]
-        public int NacistOckovaciPrukazPdfStr(string xmlUser, string xmlData, out string xmlOutput) => Isin.Vakcinace.NacistVakcinaceCertifikatPdfStr(xmlUser, xmlData, out xmlOutput);
+        public int NacistOckovaciPrukazPdfStr(string xmlUser, string xmlData, out string xmlOutput) => Isin.Vakcinace.NacistOckovaciPrukazPdfStr(xmlUser, xmlData, out xmlOutput);
 
         [ComVisible(true)]
         public int NacistVakcinaceCertifikatPdfXml(IStream xmlUser, IStream xmlData, IStream xmlOutput) => Isin.Vakcinace.NacistVakcinaceCertifikatPdfXml(xmlUser, xmlData, xmlOutput);
