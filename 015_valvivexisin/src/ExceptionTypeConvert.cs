@@ -72,17 +72,17 @@ namespace valvivex.isin
                 // number.
                 ErrorCode = -2;
             }
-            else if (Exc is ArgumentException)
-            {
-                result = "ArgumentException";
-                ErrorCode = -3;
-            }
             else if (Exc is ArgumentNullException)
             {
                 result = "ArgumentNullException";
                 ErrorCode = -4;
             }
-            else if (Exc is JsonException)
+            else if (Exc is ArgumentException)
+            {
+                result = "ArgumentException";
+                ErrorCode = -3;
+            }
+            else if (Exc is JsonException && !(Exc is JsonSerializationException) && !(Exc is JsonWriterException) && !(Exc is JsonSchemaException))
             {
                 result = "JsonException";
                 ErrorCode = -5;
