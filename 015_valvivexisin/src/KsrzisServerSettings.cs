@@ -71,7 +71,7 @@ namespace valvivex.isin
             WaitFormDetailMessage = "Probíhá komunikace se servery eregws.ksrzis.cz";
             UseApiKey = false;
             UseSslCertificate = false;
-            serverCertPolicy.BypassCertificateValidation = ServerID == 3 || ServerID == -3;
+            serverCertPolicy.BypassCertificateValidation = false;
         }
 
         public KsrzisServerSettings(XmlDocument userXml)
