@@ -130,8 +130,8 @@ namespace valvivex.isin.NRPZS
 		/// <inheritdoc/>
 		public new void Dispose()
 		{
-			// XmlUser is cleared before the base disposal; it is assumed to be non-null here.
-			XmlUser.RemoveAll();
+			// XmlUser is cleared before the base disposal; it may be null here.
+			XmlUser?.RemoveAll();
 			XmlUser = null;
 			base.Dispose();
 		}
