@@ -67,7 +67,7 @@ namespace valvivex.isin
             {
                 int DafaultDelay = 2500;
                 // Overrides the default wait-dialog delay of 2500 ms with waitForm/delayMilisec.
-                if (xml.DocumentElement.SelectSingleNode("waitForm/delayMilisec") != null && int.TryParse(xml.DocumentElement.SelectSingleNode("waitForm/delayMilisec").InnerText, out int delay))
+                if (xml?.DocumentElement?.SelectSingleNode("waitForm/delayMilisec") != null && int.TryParse(xml.DocumentElement.SelectSingleNode("waitForm/delayMilisec").InnerText, out int delay))
                 {
                     DafaultDelay = delay;
                 }
@@ -84,7 +84,7 @@ namespace valvivex.isin
             {
                 int mOwner = 0;
                 // Handle 0 is passed through when dlgOwner is missing or not a number.
-                if (xml.DocumentElement.SelectSingleNode("dlgOwner") != null && int.TryParse(xml.DocumentElement.SelectSingleNode("dlgOwner").InnerText, out int m_Owner))
+                if (xml?.DocumentElement?.SelectSingleNode("dlgOwner") != null && int.TryParse(xml.DocumentElement.SelectSingleNode("dlgOwner").InnerText, out int m_Owner))
                 {
                     mOwner = m_Owner;
                 }
