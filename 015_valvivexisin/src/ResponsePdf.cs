@@ -49,9 +49,9 @@ namespace valvivex.isin
                 return;
             }
             Disposing = true;
-            // json is only assigned by Save or ExceptionToResult; Dispose relies on one of them
-            // having run.
-            json.RemoveAll();
+            // json is only assigned by Save or ExceptionToResult; it may still be null if neither
+            // of them has run.
+            json?.RemoveAll();
             json = null;
             file = null;
         }
