@@ -132,8 +132,8 @@ namespace valvivex.isin
         }
 
         /// <summary>
-        /// With ShowErrorRequested set, an exception is only stored and logged, and res is returned
-        /// as it stood: 0 if the failure came before any error code was set.
+        /// With ShowErrorRequested set, an exception is stored, logged and passed to ExceptionWriter,
+        /// and its error code is returned unless an error code was already set.
         /// </summary>
         public static int SendToServiceInternal(
                             string serviceRoot,
@@ -228,6 +228,14 @@ namespace valvivex.isin
             catch (Exception ex) when (ComMainStarter.ShowErrorRequested)
             {
                 LastException = ex;
+
+                using (ExceptionWriter err = new ExceptionWriter(ex))
+                {
+                    if (res == 0)
+                    {
+                        res = err.ErrorCode;
+                    }
+                }
             }
             catch (Exception ex) when (!ComMainStarter.ShowErrorRequested)
             {
