@@ -226,10 +226,15 @@ namespace valvivex.isin
                 IAsyncResult asyncResult = webRequest.BeginGetResponse(null, null);
 
                 WaitHandle[] waits = new WaitHandle[] { token.WaitHandle, asyncResult.AsyncWaitHandle };
+                if (token.IsCancellationRequested)
+                    webRequest.Abort();
                 token.ThrowIfCancellationRequested();
                 // WaitAny returns WaitHandle.WaitTimeout (258) on timeout, which is greater than
                 // 2, the array length, so this branch catches a timeout.
-                if (WaitHandle.WaitAny(waits, webRequest.Timeout) > waits.Length)
+                int waitIndex = WaitHandle.WaitAny(waits, webRequest.Timeout);
+                if (waitIndex != 1 || token.IsCancellationRequested)
+                    webRequest.Abort();
+                if (waitIndex > waits.Length)
                 {
                     var wTime = TimeSpan.FromMilliseconds(webRequest.Timeout);
                     // Times under a minute show seconds, otherwise minutes and seconds, e.g. 90000
