@@ -112,9 +112,9 @@ namespace valvivex.isin.Tools.dll
         }
         public static System.Xml.XmlDocument ToXmlDocument(this string xmlString)
         {
-            // Only input that Helper.IsJson accepts goes on to be parsed as XML. Any other text
-            // returns null, and LoadXml throws if the text is not well-formed XML.
-            if (Helper.IsNullOrEmpty(xmlString) || !Helper.IsJson(xmlString))
+            // Input that Helper.IsJson accepts returns null. Any other text is parsed as XML,
+            // and LoadXml throws if the text is not well-formed XML.
+            if (Helper.IsNullOrEmpty(xmlString) || Helper.IsJson(xmlString))
             {
                 return null;
             }
