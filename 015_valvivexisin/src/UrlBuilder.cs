@@ -19,9 +19,10 @@ namespace valvivex.isin
             if (valvivex.isin.Tools.Helper.IsNullOrEmpty(baseUrlValue))
             {
                 if (!required) return;
-                // A missing required segment is only logged; execution continues and appends an
-                // empty segment, e.g. "base/".
-                Logger.Exception(new ArgumentNullException(xmlElementName, "PathVariable není uveden nebo je prázdný."));
+                // A missing required segment is logged and the call fails.
+                var ex = new ArgumentNullException(xmlElementName, "PathVariable není uveden nebo je prázdný.");
+                Logger.Exception(ex);
+                throw ex;
             }
 
             // Path segments can only be added before any query parameter.
