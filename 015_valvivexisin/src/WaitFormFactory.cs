@@ -20,6 +20,7 @@ namespace valvivex.isin
         private IWin32Window owner { get; set; } = new ParentWin32Window(0);
         private IServerSettings serverSetting { get; set; } = null;
         private WaitFrm waitForm { get; set; } = null;
+        private volatile bool closeRequested;
 
         public CancellationTokenSource tokenSource { get; set; } = new CancellationTokenSource();
 
@@ -35,6 +36,15 @@ namespace valvivex.isin
             {
                 this.waitForm = new WaitFrm(serverSettings.WaitFormCaption, serverSettings.WaitFormDetailMessage, serverSettings.AisType);
                 this.waitForm.btnCancel.Click += CancelButtonClick;
+                this.waitForm.Shown += WaitFormShown;
+            }
+        }
+
+        private void WaitFormShown(object sender, EventArgs e)
+        {
+            if (closeRequested)
+            {
+                CloseForm();
             }
         }
 
@@ -91,6 +101,7 @@ namespace valvivex.isin
         {
             if (waitForm != null)
             {
+                closeRequested = true;
                 if (waitForm.InvokeRequired)
                 {
                     // To disable ObjectDisposedException
@@ -100,7 +111,7 @@ namespace valvivex.isin
                         waitForm.Invoke(new Action(CloseForm));
                     }
                 }
-                else
+                else if (waitForm.IsHandleCreated)
                 {
                     CloseForm();
                 }
