@@ -291,7 +291,7 @@ namespace valvivex.isin
           dynamic body = JsonConvert.DeserializeObject( WebResponseText );
           webResponseBody = body;
           // The body's errorMessage is used first, then error, then the raw text, as the message.
-          result.LastErrorMessage = body.errorMessage ?? (body.error ?? WebResponseText);
+          result.LastErrorMessage = TokenText( body.errorMessage ) ?? (TokenText( body.error ) ?? WebResponseText);
           return (body);
         }
         catch
@@ -306,6 +306,10 @@ namespace valvivex.isin
     public void WriteHeaderToLog()
     {
       result.WriteHeaderToLog();
+    }
+    private static string TokenText( JToken token )
+    {
+      return token == null || token.Type == JTokenType.Null ? null : token.ToString();
     }
     private string ExceptionType()
     {
