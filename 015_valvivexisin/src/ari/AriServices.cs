@@ -367,9 +367,9 @@ namespace valvivex.isin.ari
                 {
                     try
                     {
-                        // The "message" member is looked for both as a CLR property and as an
-                        // ExpandoObject key, so either shape of error object is accepted.
-                        bool hasMessage = (error as System.Dynamic.ExpandoObject == null && error.GetType().GetProperty("message") != null) || error as System.Dynamic.ExpandoObject != null && ((IDictionary<String, object>)error).ContainsKey("message");
+                        // The "message" member is looked for as a CLR property, an ExpandoObject
+                        // key or a JObject key, so any of these shapes of error object is accepted.
+                        bool hasMessage = (error as System.Dynamic.ExpandoObject == null && error.GetType().GetProperty("message") != null) || error as System.Dynamic.ExpandoObject != null && ((IDictionary<String, object>)error).ContainsKey("message") || error is JObject && ((JObject)error)["message"] != null;
                         // Messages are concatenated with no separator. An error without a message
                         // adds the exception text instead, so two such errors repeat it twice.
                         errMessage += hasMessage ? error.message : e.Message;
