@@ -114,12 +114,11 @@ namespace valvivex.isin.dto
                             xDoc.Root.Add(xNemoc.Root);
                         }
                     }
-                    // ico and nazev are added as siblings after an empty subjekt element, not
-                    // inside it.
-                    xDoc.Root.Add(new XElement("subjekt"),
+                    // ico and nazev are added inside the subjekt element.
+                    xDoc.Root.Add(new XElement("subjekt",
                     new XElement("ico", Subjekt.Ico),
                     new XElement("nazev", Subjekt.Nazev)
-                    );
+                    ));
                     Helper.AddElement(xDoc, "poznamka", Poznamka);
                     Helper.AddElement(xDoc, "poradiDavky", PoradiDavky?.ToString());
                     // Expirace is never filled by LoadFromXml, so this element is normally absent.
@@ -141,7 +140,7 @@ namespace valvivex.isin.dto
         }
         public void Dispose()
         {
-            Nemoci.Clear();
+            Nemoci?.Clear();
             Subjekt = null;
         }
 
