@@ -1,3 +1,4 @@
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
@@ -18,12 +19,16 @@ namespace valvivex.isin.isin
     public class Ciselniky : IDisposable
     {
         /// <summary>
-        /// A private property is skipped by XmlSerializer, so this attribute has no effect there
-        /// and the items are neither written nor read by the methods below. JObject.FromObject also
+        /// A private property is skipped by XmlSerializer, so this attribute has no effect there;
+        /// the items are written and read through the public Result property below. JObject.FromObject also
         /// reads public members only.
         /// </summary>
         [XmlElement("result")]
         private CiselnikyResult root { get; set; } = new CiselnikyResult();
+
+        [XmlElement("result")]
+        [JsonProperty("result")]
+        public CiselnikyResult Result { get { return this.root; } set { this.root = value; } }
 
         public void Dispose()
         {
@@ -75,7 +80,7 @@ namespace valvivex.isin.isin
     }
 
     [XmlRoot(ElementName = "item")]
-    class CiselnikyItem
+    public class CiselnikyItem
     {
         [XmlElement(ElementName = "kod")]
         public string Kod { get; set; }
@@ -84,7 +89,7 @@ namespace valvivex.isin.isin
     }
 
     [XmlRoot(ElementName = "result")]
-    class CiselnikyResult : IDisposable
+    public class CiselnikyResult : IDisposable
     {
         [XmlElement(ElementName = "item")]
         public List<CiselnikyItem> item { get; set; } = new List<CiselnikyItem>();
