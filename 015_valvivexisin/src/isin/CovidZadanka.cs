@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Xml;
@@ -164,7 +165,7 @@ namespace valvivex.isin.isin
             [JsonIgnore]
             private double? _nejvyssiNamerenaTeplota { get; set; }
             /// <summary>
-            /// Text that double.TryParse, with the current culture, cannot read becomes null
+            /// Text that double.TryParse, with neither the invariant nor the current culture, can read becomes null
             /// instead of throwing, so a bad temperature disappears silently. Writing back uses the
             /// same culture, so "37.5" may come out as "37,5".
             /// </summary>
@@ -181,7 +182,7 @@ namespace valvivex.isin.isin
                     if (!string.IsNullOrEmpty(value))
                     {
                         double tempValue;
-                        if (double.TryParse(value, out tempValue))
+                        if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out tempValue) || double.TryParse(value, out tempValue))
                             _nejvyssiNamerenaTeplota = tempValue;
                         else
                             _nejvyssiNamerenaTeplota = null;
