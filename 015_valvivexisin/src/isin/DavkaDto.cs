@@ -150,6 +150,7 @@ namespace valvivex.isin.isin
 					UznatJinouZemi = uznatJinouZemi.GetValueOrDefault();
 					UznanaZemeKod = xml.SelectSingleNullValue("uznanaZemeKod");
 					PolovicniDavka = xml.SelectSingleBool("polovicniDavka", null);
+					BezObjednani = xml.SelectSingleBool("bezObjednani", null);
 					// Sets the field directly; the getter still turns "" into null.
 					_zdravotniPojistovnaKod = xml.SelectSingleNullValue("zdravotniPojistovnaKod");
 					// Reuses a worker set earlier, whose fields are all overwritten below, with
