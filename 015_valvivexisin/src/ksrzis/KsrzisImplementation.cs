@@ -263,11 +263,17 @@ namespace valvivex.isin.ksrzis
             catch (Exception ex)
             {
                 Logger.Exception(ex, !(ex is OperationCanceledException), new LoggerParams("xml", xmlSettings?.OuterXml), new LoggerParams("json", mcJson?.ToString()));
-                // Failures are rethrown unless error display was requested; in that case 0 is
-                // returned.
+                // Failures are rethrown unless error display was requested; in that case the
+                // error XML and its code are returned.
                 if (!ComMainStarter.ShowErrorRequested)
                 {
                     throw;
+                }
+
+                using (var writer = new ExceptionWriter(ex))
+                {
+                    xmlOutput = writer.ToXmlAsString();
+                    errorCode = writer.ErrorCode;
                 }
             }
             finally
