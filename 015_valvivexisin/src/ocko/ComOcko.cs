@@ -274,7 +274,7 @@ namespace valvivex.isin.ocko
                     }
                     else if (typeof(T) == typeof(IStream))
                     {
-                        exceptionWriter.ToXml()?.ToIStream((IStream)(object)xmlOutput);
+                        xmlOutput = exceptionWriter.ToXmlAsString();
                     }
                 }
             }
@@ -285,15 +285,23 @@ namespace valvivex.isin.ocko
             return res;
         }
 
+        [ComVisible(false)]
+        private static int ZapisChybuDoStreamu(int res, string chyba, IStream xmlOutput)
+        {
+            // Writes the error XML returned by PostHlaseni into the caller's output stream.
+            if (chyba != null) new Xml(chyba).ToIStream(xmlOutput);
+            return res;
+        }
+
         [ComVisible(true)]
         public int VyhledatPacientaDleIdXml(IStream xmlUser, IStream xmlData, IStream xmlOutput)
         {
 	        // Stream variant: the Xml wrapper reads xmlUser and xmlData when it is built, and the
 	        // result goes into xmlOutput through the second delegate.
-	        return PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
+	        return ZapisChybuDoStreamu(PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
 		        (service, res) => { res( service.VyhledatDleId() ); },
 		        (service, outputStream) => { service.ToIStream(xmlOutput); },
-		        out _ );
+		        out string chyba ), chyba, xmlOutput);
         }
 
         [ComVisible(true)]
@@ -315,10 +323,10 @@ namespace valvivex.isin.ocko
         [ComVisible(true)]
         public int VyhledatDleJmenoPrijmeniRcXml(IStream xmlUser, IStream xmlData, IStream xmlOutput)
         {
-	        return PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
+	        return ZapisChybuDoStreamu(PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
 		        (service, res) => { res( service.VyhledatDleJmenoPrijmeniRc() ); },
 		        (service, outputStream) => { service.ToIStream(xmlOutput); },
-		        out _ );
+		        out string chyba ), chyba, xmlOutput);
         }
 
         [ComVisible(true)]
@@ -337,10 +345,10 @@ namespace valvivex.isin.ocko
 		[ComVisible(true)]
 		public int VyhledatDleJmenoPrijmeniDatumNarozeniXml(IStream xmlUser, IStream xmlData, IStream xmlOutput)
 		{
-			return PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
+			return ZapisChybuDoStreamu(PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
 				(service, res) => { res( service.VyhledatDleJmenoPrijmeniDatumNarozeni() ); },
 				(service, outputStream) => { service.ToIStream(xmlOutput); },
-				out _ );
+				out string chyba ), chyba, xmlOutput);
 		}
 
 		[ComVisible(true)]
@@ -359,10 +367,10 @@ namespace valvivex.isin.ocko
 		[ComVisible(true)]
 		public int VyhledatCizinceDleCislaPojistenceXml(IStream xmlUser, IStream xmlData, IStream xmlOutput)
 		{
-			return PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
+			return ZapisChybuDoStreamu(PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
 				(service, res) => { res( service.VyhledatCizinceDleCislaPojistence() ); },
 				(service, outputStream) => { service.ToIStream(xmlOutput); },
-				out _ );
+				out string chyba ), chyba, xmlOutput);
 		}
 
 		[ComVisible(true)]
@@ -381,10 +389,10 @@ namespace valvivex.isin.ocko
 		[ComVisible(true)]
 		public int VyhledatDleCislaObcanskehoPrukazuXml(IStream xmlUser, IStream xmlData, IStream xmlOutput)
 		{
-			return PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
+			return ZapisChybuDoStreamu(PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
 				(service, res) => { res(  service.VyhledatDleCislaObcanskehoPrukazu() ); },
 				(service, outputStream) => { service.ToIStream(xmlOutput); },
-				out _ );
+				out string chyba ), chyba, xmlOutput);
 		}
 
 		[ComVisible(true)]
@@ -404,10 +412,10 @@ namespace valvivex.isin.ocko
 		[ComVisible(true)]
 		public int VyhledatDleCislaPasuXml(IStream xmlUser, IStream xmlData, IStream xmlOutput)
 		{
-			return PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
+			return ZapisChybuDoStreamu(PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
 				( service, res ) => { res( service.VyhledatDleCislaPasu() ); },
 				(service, outputStream) => { service.ToIStream(xmlOutput); },
-				out _ );
+				out string chyba ), chyba, xmlOutput);
 		}
 
 		[ComVisible(true)]
@@ -425,10 +433,10 @@ namespace valvivex.isin.ocko
 		[ComVisible(true)]
 		public int VytvorPacientaCizinceXml(IStream xmlUser, IStream xmlData, IStream xmlOutput)
 		{
-			return PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
+			return ZapisChybuDoStreamu(PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
 				(service, res) => { res( service.VytvorPacientaCizince() ); },
 				(service, outputStream) => { service.ToIStream(xmlOutput); },
-				out _ );
+				out string chyba ), chyba, xmlOutput);
 		}
 
 		[ComVisible(true)]
@@ -446,10 +454,10 @@ namespace valvivex.isin.ocko
 		[ComVisible(true)]
 		public int VytvorNovorozenceXml(IStream xmlUser, IStream xmlData, IStream xmlOutput)
 		{
-			return PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
+			return ZapisChybuDoStreamu(PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
 				(service, res) => { res( service.VytvorNovorozence() ); },
 				(service, outputStream) => { service.ToIStream(xmlOutput); },
-				out _ );
+				out string chyba ), chyba, xmlOutput);
 		}
 
 		[ComVisible(true)]
@@ -467,10 +475,10 @@ namespace valvivex.isin.ocko
 		[ComVisible(true)]
 		public int AktualizovatPacientaZROBXml(IStream xmlUser, IStream xmlData, IStream xmlOutput)
 		{
-			return PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
+			return ZapisChybuDoStreamu(PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
 				(service, res) => { res( service.AktualizovatPacientaZROB() ); },
 				(service, outputStream) => { service.ToIStream(xmlOutput); },
-				out _ );
+				out string chyba ), chyba, xmlOutput);
 		}
 
 		[ComVisible(true)]
@@ -488,10 +496,10 @@ namespace valvivex.isin.ocko
 		[ComVisible(true)]
 		public int MapovaniIdXml(IStream xmlUser, IStream xmlData, IStream xmlOutput)
 		{
-			return PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
+			return ZapisChybuDoStreamu(PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
 				(service, res) => { res( service.MapovaniId() ); },
 				(service, outputStream) => { service.ToIStream(xmlOutput); },
-				out _ );
+				out string chyba ), chyba, xmlOutput);
 		}
 
 		[ComVisible(true)]
