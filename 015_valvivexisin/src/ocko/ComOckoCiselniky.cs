@@ -536,7 +536,7 @@ namespace valvivex.isin.ocko
         /// <param name="xmlData">Data pro filtrování dotazu (např. zdroj, keyValue) - prázdné jsou z uživatelského nastavení.</param>
         /// <param name="xmlOutput">Výstupní stream.</param>
         /// <returns><see cref="ReturnStatus"/></returns>
-        [ComVisible(false)]
+        [ComVisible(true)]
         public int SouvislostStr(string xmlUser, string xmlData, out string xmlOutput)
         {
             Logger.MethodAndTrace();
