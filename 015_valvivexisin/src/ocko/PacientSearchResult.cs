@@ -66,8 +66,8 @@ namespace valvivex.isin.ocko
 				return output;
 			}
 
-			// This is 4041, not 404, so a plain 404 falls through to the unexpected-status branch.
-			if (Result.HttpResultCode == (404 * 10 + 1))
+			// The register's not-found reply comes as 4040 (with a body) or 4041 (without one).
+			if (Result.HttpResultCode == 4040 || Result.HttpResultCode == (404 * 10 + 1))
 			{
 				return ErrorToXml("NENALEZEN", "Pacient nebyl podle zadaných kritérií nalezen.");
 			}
@@ -77,9 +77,8 @@ namespace valvivex.isin.ocko
 				return ErrorToXml("NENALEZEN", "Zadané kritéria nejsou validní.");
 			}
 
-			// inner is still null if nothing was loaded, and this line then throws instead of
-			// returning.
-			return ErrorToXml("NENALEZEN", $"Server ÚZISu vrátil neočekáváný stav {Result.HttpResultCode}.\nData: " + inner.ToString());
+			// inner is still null if nothing was loaded, and the data part is then left empty.
+			return ErrorToXml("NENALEZEN", $"Server ÚZISu vrátil neočekáváný stav {Result.HttpResultCode}.\nData: " + inner?.ToString());
 		}
 
 		private Xml ErrorToXml(string vysledek, string message)
