@@ -123,12 +123,11 @@ namespace valvivex.isin.ocko
 			catch (Exception exception)
 			{
 				Logger.Exception(exception, true);
-
+				return false;
 			}
 
 			Logger.Result();
-			// Always returns true, even after an exception. Callers learn of a failure only
-			// through the log.
+			// Returns false when parsing throws; the exception details are written to the log.
 			return true;
 		}
 	}
