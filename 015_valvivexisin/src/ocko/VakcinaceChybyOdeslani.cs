@@ -63,7 +63,7 @@ namespace valvivex.isin.ocko
 				{
 					ChybaOdeslani chyba = new ChybaOdeslani();
 					chyba.LoadFromXml(node);
-					Result.IsEmpty = Result.IsEmpty;
+					Result.IsEmpty = false;
 
 
 					SeznamChyb.Add(chyba);
