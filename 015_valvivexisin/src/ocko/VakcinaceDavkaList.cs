@@ -60,10 +60,10 @@ namespace valvivex.isin.ocko
 				{
 					VakcinaceDavkaView pacient = new VakcinaceDavkaView();
 					pacient.LoadFromString(node.OuterXml);
-					// This is OR, unlike the AND in PacientView, so one empty dose marks the whole
-					// list empty. Result.Clear also resets it to true first, so after any load it
-					// stays true.
-					Result.IsEmpty = Result.IsEmpty || pacient.Result.IsEmpty;
+					// This is AND, as in PacientView, so the list is empty only when every dose is
+					// empty. Result.Clear resets it to true first, so a reply with no items
+					// stays empty.
+					Result.IsEmpty = Result.IsEmpty && pacient.Result.IsEmpty;
 
 
 					VakcinaceList.Add(pacient);
