@@ -109,7 +109,7 @@ namespace valvivex.isin.ockovani.modules.hlaseni
         {
           xmlTmp.CreateOrEditSingleValue("vysledek", "Error: Odpověd ze serveru ÚZISu neobsahuje očekávané údaje.");
         }
-        if (Result.HttpResultCode == 400)
+        else if (Result.HttpResultCode == 400)
         {
           xmlTmp.CreateSingleValue("vysledek", "Vzdálený server vrátil chybu: (400) Chybný požadavek.");
           if (Result.HttpErrorMessage.IsNotNullOrEmpty())
