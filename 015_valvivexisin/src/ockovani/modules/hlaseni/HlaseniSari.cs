@@ -27,21 +27,21 @@ namespace valvivex.isin.ockovani.modules.hlaseni
         }
 
         /// <summary>
-        /// Pacient and AktualniStavHospitalizace start out null, so Clear throws unless both are
-        /// set first. CisloEpizody, DatumNarozeni and PrubehHospitalizace keep their values.
+        /// Pacient and AktualniStavHospitalizace start out null; Clear skips them while they are
+        /// unset. CisloEpizody, DatumNarozeni and PrubehHospitalizace keep their values.
         /// DatumHlaseni is reset to the local time now.
         /// </summary>
         public void Clear()
         {
             CisloHlaseni = null;
             PacientRID = null;
-            Pacient.Clear();
+            Pacient?.Clear();
             Poskytovatel.Clear();
             DatumHlaseni = DateTime.Now;
             DatumStanoveniDiagnozy = null;
             DatumHospitalizace = null;
             KodDiagnozy = "";
-            AktualniStavHospitalizace.Clear();
+            AktualniStavHospitalizace?.Clear();
             UkonceniHospitalizace = null;
             DatumUkonceniHospitalizace = null;
             KodZpusobuUkonceniHospitalizace = null;
