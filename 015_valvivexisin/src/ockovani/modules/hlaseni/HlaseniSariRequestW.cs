@@ -102,7 +102,7 @@ namespace valvivex.isin.ockovani.modules.hlaseni
 			using (var sw = new StringWriter())
 			using (XmlWriter writer = XmlWriter.Create(sw))
 			{
-				ser.Serialize(writer, this);
+				ser.Serialize(writer, Data);
 				result = sw.ToString();
 			}
 			return new Xml(result);;
