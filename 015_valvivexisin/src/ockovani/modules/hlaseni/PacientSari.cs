@@ -21,6 +21,9 @@ namespace valvivex.isin.ockovani.modules.hlaseni
             AktualniKontakty = null;
             KodPovolani = null;
             IcoZamestnavatele = null;
+            AktualniBydliste = null;
+            Kolektiv = null;
+            Souvislost = null;
         }
         private string _rid = string.Empty;
         [XmlElement(ElementName = "pacientrid")]
