@@ -189,8 +189,8 @@ namespace valvivex.isin.ockovani.modules.hlaseni
     {
       if (Disposing) return;
       Disposing = true;
-      // Throws if Povolani is null, so the list has to be set before Dispose.
-      Povolani.Clear();
+      // Povolani may be null when the report has no occupation codes.
+      Povolani?.Clear();
       Povolani = null;
       AktualniBydliste = null;
       InformaceOIzolaci = null;
