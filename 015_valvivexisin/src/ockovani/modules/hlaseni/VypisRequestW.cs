@@ -48,8 +48,8 @@ namespace valvivex.isin.ockovani.modules.hlaseni
 
 		public VypisRequestW(Xml data) : this()
 		{
-			// Loaded when there is no data XML or it deserializes.
-			HlaseniLoaded = data == null || LoadFromXml(data);
+			// Loaded when the data XML is present and it deserializes.
+			HlaseniLoaded = data != null && LoadFromXml(data);
 		}
 
 		#region IDisposable Support
