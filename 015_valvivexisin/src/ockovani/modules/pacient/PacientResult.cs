@@ -64,17 +64,26 @@ namespace valvivex.isin.ockovani.modules.pacient
 		public Xml SaveToXml(string root = "result")
 		{
 			// Code 0 means no HTTP error was recorded, and the patient is serialized. Otherwise
-			// the raw HTTP body is returned as-is, or, when the body is null, the error message
-			// under "vysledek".
+			// the raw HTTP body is returned as-is, or, when the body is null, empty or not XML, the
+			// error message under "vysledek".
 			if (Result.HttpResultCode == 0)
 			{
 				return Pacient.SaveToXml(root);
 			}
 			else
 			{
-				if (Result.HttpResult != null)
+				if (!string.IsNullOrEmpty(Result.HttpResult))
 				{
-					return new Xml(Result.HttpResult);
+					try
+					{
+						return new Xml(Result.HttpResult);
+					}
+					catch (System.Exception)
+					{
+						var result = new Xml($"<{root} />");
+						result.CreateOrEditSingleValue("vysledek", Result.ErrorMessage);
+						return result;
+					}
 				}
 				else
 				{
