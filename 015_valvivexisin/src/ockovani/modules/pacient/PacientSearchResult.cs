@@ -92,7 +92,7 @@ namespace valvivex.isin.ockovani.modules.pacient
 			else
 			{
 				// 4041 and 400 get fixed messages. Any other nonzero code includes the item XML
-				// and needs inner to be set.
+				// when inner is set.
 				if (Result.HttpResultCode == 4041)
 				{
 					return ErrorToXml("NENALEZEN", $"Pacient nebyl podle zadaných kritérií nalezen.");
@@ -101,7 +101,7 @@ namespace valvivex.isin.ockovani.modules.pacient
 				{
 					return ErrorToXml("NENALEZEN", $"Zadané kritéria nejsou validní.");
 				}
-				return ErrorToXml("NENALEZEN", $"Server ÚZISu vrátil neočekáváný stav {Result.HttpResultCode}.\nData: " + inner.ToString());
+				return ErrorToXml("NENALEZEN", $"Server ÚZISu vrátil neočekáváný stav {Result.HttpResultCode}.\nData: " + inner?.ToString());
 			}
 		}
 
