@@ -117,9 +117,9 @@ namespace valvivex.isin.ockovani.modules.pacient
 					Result.LastErrorMessage = ex.Message;
 					result = exceptionWriter.ToXml();
 				}
-				// On failure this returns null, not the exception XML, and the message stays in
-				// Result.LastErrorMessage. Callers that use InsertXml receive that null.
-				return null;
+				// On failure this returns the exception XML, and the message stays in
+				// Result.LastErrorMessage. Callers that use InsertXml receive that exception XML.
+				return result;
 			}
 			Logger.Result();
 			return result;
