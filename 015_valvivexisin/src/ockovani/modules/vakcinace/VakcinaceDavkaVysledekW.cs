@@ -59,16 +59,18 @@ namespace valvivex.isin.ockovani.modules.vakcinace
 	            VysledekZprava = SelectValue("vysledekZprava");
                 // The whole document is handed to the nested dose, which reads its fields from the
                 // root or from its first "item".
-                Vakcinace.LoadFromXml(new Xml(xml.DocumentElement?.OuterXml));
+                Vakcinace.LoadFromString(xml.DocumentElement?.OuterXml);
                 // The result counts as empty when the two summary fields are missing or the dose
                 // itself came back empty.
                 Result.IsEmpty = Result.IsEmpty || Vakcinace.Result.IsEmpty;
             }
             catch (Exception ex)
             {
-                // Errors are only logged and the method still returns true, so callers cannot tell
+                // Errors are logged and the method returns false, so callers can tell
                 // a failed parse from a good one.
                 Logger.Exception(ex, true);
+                Logger.Result();
+                return false;
             }
 
             Logger.Result();
