@@ -117,8 +117,8 @@ namespace valvivex.isin.registry.iscl
 			try
 			{
 				// Passes a copy of xmlUser so the added timeout does not change the caller's
-				// document; the method argument is ignored and GET is always used.
-				err = GetCiselnik(services, new Xml(xmlUser), RequestMethod.GET);
+				// document; the method argument is passed on.
+				err = GetCiselnik(services, new Xml(xmlUser), method);
 				// XmlOutput may hold error XML from the private overload, and err then carries
 				// that error's code.
 				XmlOutput.ToIStream(xmlOutput);
@@ -150,8 +150,8 @@ namespace valvivex.isin.registry.iscl
 			int err = 0;
 			try
 			{
-				// Always uses GET whatever method is passed, and works on a copy of xmlUser.
-				err = GetCiselnik(services, new Xml(xmlUser), RequestMethod.GET);
+				// Passes the given method on, and works on a copy of xmlUser.
+				err = GetCiselnik(services, new Xml(xmlUser), method);
 				xmlOutput = XmlOutput.ToString();
 			}
 			catch (Exception e) when (ComMainStarter.ShowErrorRequested)
