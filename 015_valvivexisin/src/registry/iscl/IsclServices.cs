@@ -106,9 +106,10 @@ namespace valvivex.isin.registry.iscl
 
 			try
 			{
-				// The result of LoadFromXml is not checked, so a failed load still sends whatever
-				// ToJson produces from the previous or null data.
-				provider.LoadFromXml(xmlData);
+				// The result of LoadFromXml is checked, so a failed load stops the call before
+				// any request is sent.
+				if (!provider.LoadFromXml(xmlData))
+					throw new InvalidOperationException("Načtení dat z XML se nezdařilo.");
 
 				lRet = this.GetData(services, provider, new Xml((System.Xml.XmlDocument)xmlUser), method);
 
@@ -153,7 +154,8 @@ namespace valvivex.isin.registry.iscl
 
 			try
 			{
-				provider.LoadFromXml(xmlData);
+				if (!provider.LoadFromXml(xmlData))
+					throw new InvalidOperationException("Načtení dat z XML se nezdařilo.");
 
 				lRet = this.GetData(services, provider, new Xml((System.Xml.XmlDocument)xmlUser), method);
 
