@@ -51,33 +51,33 @@ namespace valvivex.isin.registry.iscl
 		/// </summary>
 		[XmlIgnore]
 		[JsonProperty(PropertyName = "pacientRid", NullValueHandling = NullValueHandling.Ignore)]
-		public string PacientRid => Pacient.PacientRid;
+		public string PacientRid => Pacient?.PacientRid;
 		/// <summary>
 		/// Křestní jméno pacienta
 		/// </summary>
 		[XmlIgnore]
 		[JsonProperty(PropertyName = "jmeno", NullValueHandling = NullValueHandling.Ignore)]
-		public string Jmeno => Pacient.Jmeno;
+		public string Jmeno => Pacient?.Jmeno;
 
 		/// <summary>
 		/// Příjmení pacienta
 		/// </summary>
 		[XmlIgnore]
 		[JsonProperty(PropertyName = "prijmeni", NullValueHandling = NullValueHandling.Ignore)]
-		public string Prijmeni => Pacient.Prijmeni;
+		public string Prijmeni => Pacient?.Prijmeni;
 
 		/// <summary>
 		/// Datum narození pacienta
 		/// </summary>
 		[XmlIgnore]
 		[JsonProperty(PropertyName = "datumNarozeni", NullValueHandling = NullValueHandling.Include)]
-		public DateTime DatumNarozeni => Pacient.DatumNarozeni;
+		public DateTime DatumNarozeni => Pacient?.DatumNarozeni ?? default(DateTime);
 		/// <summary>
 		/// Číslo pojištěnce
 		/// </summary>
 		[XmlIgnore]
 		[JsonProperty(PropertyName = "cisloPojistence", NullValueHandling = NullValueHandling.Ignore)]
-		public string CisloPojistence => Pacient.CisloPojistence;
+		public string CisloPojistence => Pacient?.CisloPojistence;
 		/// <summary>
 		/// Poskytovatel - ordinace
 		/// </summary>
