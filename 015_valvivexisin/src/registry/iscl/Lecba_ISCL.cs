@@ -132,7 +132,7 @@ namespace valvivex.isin.registry.iscl
 		/// Datum ukončení lecby
 		/// </summary>
 		[XmlElement(ElementName = "datumukonceni", IsNullable = true)]
-		[JsonProperty(PropertyName = "datumukonceni", NullValueHandling = NullValueHandling.Ignore)]
+		[JsonProperty(PropertyName = "datumUkonceni", NullValueHandling = NullValueHandling.Ignore)]
 		public DateTime? DatumUkonceni { get; set; }
 		/// <summary>
 		/// Důvod ukončení léčby
