@@ -82,9 +82,9 @@ namespace valvivex.isin.registry.iscl
 		[JsonIgnore]
 		public string MnozstviField
 		{
-			// Uses the current culture, unlike CenaField, so 1.5 becomes "1,5" under a
-			// comma-decimal culture.
-			get => Mnozstvi.HasValue ? Mnozstvi.Value.ToString() : null;
+			// Uses the invariant culture, like CenaField, so 1.5 becomes "1.5" under any
+			// culture.
+			get => Mnozstvi.HasValue ? Mnozstvi.Value.ToString(CultureInfo.InvariantCulture) : null;
 			set => Mnozstvi = value.ToDouble();
 		}
 
