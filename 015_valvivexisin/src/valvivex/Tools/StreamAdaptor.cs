@@ -45,6 +45,7 @@ namespace valvivex.Tools
                 }
                 System.IO.Stream result = new System.IO.MemoryStream();
                 xdoc.Save(result);
+                result.Position = 0;
                 return result;
             }
             return new StreamAdaptor(stream);
@@ -84,7 +85,8 @@ namespace valvivex.Tools
             }
             int result = 0;
 #pragma warning disable S1854 // Unused assignments should be removed
-            IntPtr pRead = new IntPtr(0);
+            IntPtr pRead = Marshal.AllocHGlobal(sizeof(int));
+            Marshal.WriteInt32(pRead, 0);
 #pragma warning restore S1854 // Unused assignments should be removed
             // The whole buffer is cleared first because the byte count can be taken from the
             // position of the first zero byte below.
@@ -92,7 +94,7 @@ namespace valvivex.Tools
             try
             {
                 inner.Read(buffer, count, pRead);
-                result = pRead.ToInt32();
+                result = Marshal.ReadInt32(pRead);
                 // No count came back from the COM call. The length is the index of the first zero
                 // byte, so 100 bytes read into a cleared 4096-byte buffer gives 100.
                 if (result == 0)
@@ -110,6 +112,10 @@ namespace valvivex.Tools
                 // Errors are logged and not rethrown. The caller gets whatever count was set
                 // before the failure.
                 isin.logger.Logger.Exception(ex, false);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(pRead);
             }
             return result;
         }
@@ -144,9 +150,9 @@ namespace valvivex.Tools
         public override void Write(byte[] buffer, int offset, int count)
         {
             // HOTFIX #48085, Bug #0029535, #66831
-            if (count > offset)
+            if (count > 0)
             {
-                // Only reached when count exceeds offset, so an empty write does nothing. COM
+                // Only reached when count is positive, so an empty write does nothing. COM
                 // Write takes no offset, which means a non-zero offset is handled by copying count
                 // bytes from offset into a new array.
                 if (offset > 0)
