@@ -112,6 +112,7 @@ namespace valvivex.Tools
             catch (Exception ex)
             {
                 Logger.Exception(ex, false);
+                xmlDoc = null;
             }
             return xmlDoc;
         }
