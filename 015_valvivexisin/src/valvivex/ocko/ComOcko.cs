@@ -705,9 +705,9 @@ namespace valvivex.ocko
                 // parses the same root as this object and not a sub-node. A null DocumentElement
                 // passes null to the Xml constructor, and whatever that throws is caught below.
                 Vakcinace.LoadFromXml(new Xml(xml.DocumentElement?.OuterXml));
-                // The result counts as empty if either the top-level fields or the nested dose
-                // view found nothing, so this OR runs after the AND fold above has finished.
-                this.Result.IsEmpty = this.Result.IsEmpty || this.Vakcinace.Result.IsEmpty;
+                // The result counts as empty only if both the top-level fields and the nested dose
+                // view found nothing; this runs after the AND fold above has finished.
+                this.Result.IsEmpty = this.Result.IsEmpty && this.Vakcinace.Result.IsEmpty;
             }
             catch (Exception ex)
             {
