@@ -28,7 +28,7 @@ namespace valvivex.servercore
                 s += String.Format("{0}|", i);
             // Exception lines ignore the switch and are always written; the exception text comes
             // before the extra arguments.
-            System.Diagnostics.Trace.WriteLine(String.Format("[{0}][{1}][{2}]|*{3}|EXCEPTION|{5}|{4}", assemblyName, assemblyVersion, ssIntf.DisplayName, ident, System.DateTime.Now.ToString("s"), exc, s));
+            System.Diagnostics.Trace.WriteLine(String.Format("[{0}][{1}][{2}]|*{3}|EXCEPTION|{5}|{4}|{6}", assemblyName, assemblyVersion, ssIntf.DisplayName, ident, System.DateTime.Now.ToString("s"), exc, s));
         }
     }
 }
