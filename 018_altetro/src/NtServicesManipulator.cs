@@ -55,7 +55,7 @@ namespace altetro
                 foreach (var serviceName in SERVERVICE_NAMES_USING_DATABASE)
                 {
                     // Each task returns its exception instead of throwing, so Task.WaitAll never
-                    // sees a faulted task; per-service failures only reach the log.
+                    // sees a faulted task; per-service failures are collected after the wait and rethrown.
                     var task = Task.Factory.StartNew<Exception>((state) =>
                     {
                         Exception result = null;
@@ -142,6 +142,14 @@ namespace altetro
                 if (!Task.WaitAll(tasksArray, TIMEOUTMILLISECONDS, cancellationToken))
                 {
                     throw new System.ServiceProcess.TimeoutException("Start služeb nebyl dokončen v očekávaném časovém limitu.");
+                }
+                // Mono has no service control (NotImplementedException): no service is found to stop.
+                var failures = tasksArray.Select(t => t.Result).Where(e => e != null && !(e is NotImplementedException)).ToList();
+                if (failures.Count > 0)
+                {
+                    // The services that did stop are started again, as the caller does after a restore.
+                    StartServices();
+                    throw new AggregateException(failures);
                 }
 
 
