@@ -72,11 +72,11 @@ namespace altetro
             // restore recreates the database under its original name.
             if (string.IsNullOrWhiteSpace(targetDatabaseName))
             {
-                this.targetDatabaseName = dbName;
+                this.targetDatabaseName = dbName.ToLowerInvariant();
             }
             else
             {
-                this.targetDatabaseName = targetDatabaseName;
+                this.targetDatabaseName = targetDatabaseName.ToLowerInvariant();
             }
 
             this.manifestDoc = manifestDoc;
@@ -92,9 +92,8 @@ namespace altetro
             ProcessStartInfo startInfo = process.StartInfo;
             startInfo.FileName = this.directoryHelper.GetPostgresBinPath("pg_restore.exe");
             startInfo.EnvironmentVariables["PGPASSWORD"] = new ixberen.ValvivexServerConfig2().GetPostgresSuperUserPassword();
-            // The name is passed to pg_restore unquoted and as given, while Init creates it
-            // lower-cased and quoted; the two only meet when the target name is already lower
-            // case. The later --dbname overrides the earlier -d postgres.
+            // The name is passed to pg_restore unquoted; it is held lower-cased, matching the
+            // database Init creates. The later --dbname overrides the earlier -d postgres.
             startInfo.Arguments = string.Format(
                                           "--exit-on-error --format=directory --host=127.0.0.1 --port={0} --verbose --username=valvivex --no-password -d postgres --dbname={2} \"{1}\"",
                                           this.pgPort,
