@@ -329,6 +329,19 @@ namespace altetro
             {
                 conn.Open();
 
+                using (var cmd = conn.CreateCommand())
+                {
+                    var cmdText = String.Format(
+                    @"SELECT pg_terminate_backend({0}) FROM pg_stat_activity WHERE {0} <> pg_backend_pid() AND datname=@dbName",
+                    conn.PostgreSqlVersion >= new Version("9.2") ? "pid" : "procpid"
+                );
+                    this.trace.TraceEvent(TraceEventType.Information, 0, "terminate connections ...|{0}|{1}", cmdText, conn.PostgreSqlVersion);
+
+                    cmd.CommandText = cmdText;
+                    cmd.Parameters.AddWithValue("dbName", dbNameNew);
+                    cmd.ExecuteNonQuery();
+                }
+
 
                 using (var cmd = conn.CreateCommand())
                 {
