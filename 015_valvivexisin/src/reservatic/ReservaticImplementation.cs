@@ -395,11 +395,13 @@ namespace valvivex.isin.reservatic
             {
                 Logger.Exception(ex, !(ex is OperationCanceledException), new LoggerParams("json", jsonData?.ToString()));
                 // The exception is swallowed only when ShowErrorRequested is set; the method then
-                // returns 0 even though the call failed.
+                // returns -1.
                 if (!ComMainStarter.ShowErrorRequested)
                 {
                     throw;
                 }
+
+                errorCode = -1;
             }
             finally
             {
