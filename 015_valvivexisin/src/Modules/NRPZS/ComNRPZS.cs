@@ -155,10 +155,11 @@ namespace valvivex.isin.Modules.NRPZS
 				// attached for diagnosis.
 				logger.Logger.Exception(e, !(e is OperationCanceledException), new LoggerParams[] { new LoggerParams(nameof(xml), xml?.OuterXml),
 																					new LoggerParams("json", jd1?.ToString()) });
-				// With ShowErrorRequested set the exception is swallowed and the method returns 0
+				// With ShowErrorRequested set the exception is swallowed and the method returns -1
 				// with an empty or partial output.
 				if (!ComMainStarter.ShowErrorRequested)
 					throw;
+				lRet = -1;
 			}
 			finally
 			{
