@@ -96,7 +96,7 @@ namespace valvivex.isin
 
         public new void Dispose()
         {
-            XmlUser.RemoveAll();
+            XmlUser?.RemoveAll();
             XmlUser = null;
             base.Dispose();
         }
