@@ -231,9 +231,14 @@ namespace VALVIVEX.Tools.ADEL
                 // Timeout value bounds the wait because the asynchronous call does not apply
                 // rq.Timeout itself.
                 if (WaitHandle.WaitAny(new WaitHandle[] { token.WaitHandle, asyncResult.AsyncWaitHandle }, requestCore.Timeout) == WaitHandle.WaitTimeout)
+                {
+                    rq.Abort();
                     throw new TimeoutException("Server neodpověděl v časovém limitu.", new Exception($"Server '{valvivexServerUrl}' neposlal odpověď v nastaveném časovém limitu {rq.Timeout} ms."));
-                // Reached when the token handle fired, turning the cancel into
-                // OperationCanceledException.
+                }
+                // Reached when the token handle fired: the request is aborted and the cancel
+                // turned into OperationCanceledException.
+                if (token.IsCancellationRequested)
+                    rq.Abort();
                 token.ThrowIfCancellationRequested();
                 resp = rq.EndGetResponse(asyncResult);
             }
