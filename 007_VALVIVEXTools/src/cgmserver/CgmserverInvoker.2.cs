@@ -348,9 +348,10 @@ namespace VALVIVEX.Tools.cgmserver
                 // This waits for whichever comes first: cancellation or the response. The timeout
                 // applies even when the core set none, using HttpWebRequest's default.
                 var index = WaitHandle.WaitAny(new[] { this.tokenSource.Token.WaitHandle, ret.AsyncWaitHandle }, webRequest.Timeout);
-                // The pending request is left running when the timeout exception is thrown.
+                // The pending request is aborted before the timeout exception is thrown.
                 if (index == WaitHandle.WaitTimeout)
                 {
+                    webRequest.Abort();
                     var message = $"Server '{baseUrl}' neposlal odpověď v nastaveném časovém limitu {webRequest.Timeout} ms.";
                     var innerException = new TimeoutException(message);
                     var exception = new WebException("Server neodpověděl v časovém limitu.", innerException, WebExceptionStatus.Timeout, null);
@@ -361,6 +362,7 @@ namespace VALVIVEX.Tools.cgmserver
                 // propagates instead of reading the response.
                 if (this.tokenSource.IsCancellationRequested)
                 {
+                    webRequest.Abort();
                     this.tokenSource.Token.ThrowIfCancellationRequested();
                 }
 
