@@ -265,7 +265,7 @@ namespace valvivex.clickbox
           dynamic body = JsonConvert.DeserializeObject( WebResponseText );
           webResponseBody = body;
           // The body's errorMessage is used first, then error, then the raw text, as the message.
-          result.LastErrorMessage = body.errorMessage ?? (body.error ?? WebResponseText);
+          result.LastErrorMessage = TokenText( body.errorMessage ) ?? (TokenText( body.error ) ?? WebResponseText);
           return (body);
         }
         catch
@@ -280,6 +280,10 @@ namespace valvivex.clickbox
     public void WriteHeaderToLog()
     {
       result.WriteHeaderToLog();
+    }
+    private static string TokenText( JToken token )
+    {
+      return token == null || token.Type == JTokenType.Null ? null : token.ToString();
     }
     private string ExceptionType()
     {
