@@ -94,7 +94,7 @@ namespace valvivex.clickbox
                             // errorMessage, then with error, then with the raw text. A body that
                             // is not JSON, or whose members cannot be read, leaves the property
                             // null.
-                            result.LastErrorMessage = _webResponseBody.errorMessage ?? _webResponseBody.error ?? data;
+                            result.LastErrorMessage = (string)_webResponseBody.errorMessage ?? (string)_webResponseBody.error ?? data;
                             return _webResponseBody;
                         }
                         catch
