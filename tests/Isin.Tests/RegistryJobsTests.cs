@@ -48,6 +48,14 @@ namespace Isin.Tests
         }
 
         [Fact]
+        public void IsinVaccinationCardPdfIsTheCardOfThePatient()
+        {
+            Assert.Equal(0, S.VytvorNeboZmenVakcinaciStr(User, "<data><pacientId>P1</pacientId><typOckovaniKod>COVID</typOckovaniKod><indikace>P</indikace></data>", out _));
+            Assert.Equal(0, S.NacistOckovaciPrukazPdfStr(User, "<data><pacientId>P1</pacientId></data>", out var pdf));
+            Assert.Contains("NacistOckovaciPrukazPdf", File.ReadAllText(Doc(pdf).SelectSingleNode("//file").InnerText));
+        }
+
+        [Fact]
         public void IsinCodeListsWorkersAndStatusAnswer()
         {
             Assert.Equal(0, S.NactiOckovaciLatkyStr(User, out var vaccines));
