@@ -31,6 +31,19 @@ namespace Isin.Tests
         }
 
         [Fact]
+        public void MalformedUserXmlComesBackAsAnErrorCode()
+        {
+            Assert.Equal(-17, S.StatusStr("<user>", out _));
+        }
+
+        [Fact]
+        public void DoseDeleteWithoutAnIdIsRefusedBeforeSending()
+        {
+            Assert.Equal(-4, S.SmazatDavkuStr(User, "<data><id></id></data>", out var output));
+            Assert.Equal("ArgumentNullException", Doc(output).SelectSingleNode("/result/exception")?.InnerText);
+        }
+
+        [Fact]
         public void RegistryRefusalComesBackAsItsHttpCode()
         {
             Assert.Equal(400, S.Ocko.Vakcinace.VytvoritNeboZmenitDavkuStr(User, "<data><cisloPacienta>P1</cisloPacienta></data>", out var output));
