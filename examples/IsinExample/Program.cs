@@ -88,7 +88,7 @@ namespace IsinExample
             Show("ISIN dose", s.VytvorNeboZmenDavkuStr(User, $"<data><vakcinaceId>{vakcinaceId}</vakcinaceId><ockovaciLatkaKod>TE01</ockovaciLatkaKod><datumVakcinace>2026-12-01</datumVakcinace><sarze>AB123</sarze><aplikacniCestaKod>IM</aplikacniCestaKod></data>", out o), o);
             Show("ISIN vaccinations of P2", s.NacistVakcinacePacientaStr(User, "<data><pacientId>P2</pacientId></data>", out o), o);
             Show("ISIN vaccination certificate PDF", s.NacistVakcinaceCertifikatPdfStr(User, $"<data><vakcinaceId>{vakcinaceId}</vakcinaceId></data>", out o), o);
-            Show("ISIN dose delete without an id (not found)", s.SmazatDavkuStr(User, "<data><id></id></data>", out o), o);
+            Show("ISIN dose delete without an id (refused before sending)", s.SmazatDavkuStr(User, "<data><id></id></data>", out o), o);
 
             // COVID tests and medicine requests.
             Show("COVID test request 1", s.Isin.CovidTesty.ZapsatZadankuStr(User, "<data><testovanyJmeno>Jan</testovanyJmeno><testovanyPrijmeni>Novák</testovanyPrijmeni><testovanyCisloPojistence>8001011234</testovanyCisloPojistence><typyTestu>PCR</typyTestu><ordinaceIcp>11111111</ordinaceIcp></data>", out o), o);
