@@ -512,8 +512,12 @@ namespace valvivex.isin.logger
         {
             // The level counts frames from this method. 0 is GetSourceMethod and 1 is the Logger
             // method that called it, so 2 is that method's caller. A public overload that forwards
-            // to another overload adds a frame and shifts what level 2 points to.
-            return MethodBase.GetMethodFromHandle(new StackTrace().GetFrame(level).GetMethod().MethodHandle);
+            // to another overload of the same name adds a frame, which is skipped here.
+            StackTrace stackTrace = new StackTrace();
+            while (stackTrace.GetFrame(level).GetMethod().DeclaringType == typeof(Logger)
+                && stackTrace.GetFrame(level).GetMethod().Name == stackTrace.GetFrame(level - 1).GetMethod().Name)
+                level++;
+            return stackTrace.GetFrame(level).GetMethod();
         }
 
         private static string ModulName()
@@ -597,8 +601,7 @@ namespace valvivex.isin.logger
             var log = $"[{Assembly.GetExecutingAssembly().GetName().Name.ToString()} {Assembly.GetExecutingAssembly().GetName().Version.ToString()}]|{DateTime.Now.ToString("yyyyMMdd hh:mm:ss.ffff")}|Hint|";
 
             // Level 2 is the caller of this overload. When a call comes through the BooleanSwitch
-            // or message-only overloads, the method found is the forwarding overload in Logger
-            // instead.
+            // or message-only overloads, GetSourceMethod skips the forwarding overload in Logger.
             MethodBase methodBasis = GetSourceMethod(2);
 
             log = log + methodBasis.DeclaringType.Name + "." + methodBasis.Name.Replace(".", "");
