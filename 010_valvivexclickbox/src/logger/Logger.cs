@@ -580,7 +580,7 @@ namespace valvivex.clickbox.logger
         {
             // level counts frames above this method. The default 2 gives the caller of the public
             // logger method that called GetSourceMethod directly.
-            return MethodBase.GetMethodFromHandle(new StackTrace().GetFrame(level).GetMethod().MethodHandle);
+            return new StackTrace().GetFrame(level).GetMethod();
         }
         /// <summary>
         /// Metoda
