@@ -127,6 +127,7 @@ namespace valvivex.isin.dto
                     uznatJinouZemi = xml.SelectSingleBool("uznatJinouZemi", false).GetValueOrDefault();
                     uznanaZemeKod = xml.SelectSingleNullValue("uznanaZemeKod");
                     polovicniDavka = xml.SelectSingleBool("polovicniDavka");
+                    bezObjednani = xml.SelectSingleBool("bezObjednani");
                     // Keeps an existing worker object when Load runs again and overwrites its
                     // fields.
                     if (pracovnik == null)
