@@ -60,7 +60,7 @@ namespace valvivex.isin.ocko {
             Xml xmlData,
             Action<VakcinaceServices, Action<int>> zavolejMetodu,
             Action<VakcinaceServices, T> zpracujVystup,
-            out string xmlOutput ) {
+            out string xmlOutput, IStream vystup = null ) {
             // protokolujeme volani metody
             Logger.MethodAndTrace( ssIntf );
             // Stays 0 unless the operation reports a code; a zero after a failure lets the error
@@ -109,9 +109,8 @@ namespace valvivex.isin.ocko {
                         xmlOutput = writer.ToXmlAsString();
                     }
                     else if (typeof(T) == typeof(IStream)) {
-                        // In the stream branch xmlOutput is always null at this point, so the cast
-                        // yields a null stream target.
-                        writer.ToXml()?.ToIStream( (IStream)(object)xmlOutput );
+                        // The stream branch writes into the caller's stream, handed in as vystup.
+                        writer.ToXml()?.ToIStream( vystup );
                     }
                 }
 
@@ -140,7 +139,7 @@ namespace valvivex.isin.ocko {
                 (service, outputStream) => {
                     service.ToIStream( xmlOutput );
                 },
-                out _ );
+                out _, xmlOutput );
         }
 
         [ComVisible( true )]
@@ -178,7 +177,7 @@ namespace valvivex.isin.ocko {
                 (service, outputStream) => {
                     service.ToIStream( xmlOutput );
                 },
-                out _ );
+                out _, xmlOutput );
         }
 
         [ComVisible( true )]
@@ -212,7 +211,7 @@ namespace valvivex.isin.ocko {
                 (service, outputStream) => {
                     service.ToIStream( xmlOutput );
                 },
-                out _ );
+                out _, xmlOutput );
         }
 
         [ComVisible( true )]
@@ -246,7 +245,7 @@ namespace valvivex.isin.ocko {
                 (service, outputStream) => {
                     service.ToIStream( xmlOutput );
                 },
-                out _ );
+                out _, xmlOutput );
         }
 
         [ComVisible( true )]
@@ -280,7 +279,7 @@ namespace valvivex.isin.ocko {
                 (service, outputStream) => {
                     service.ToIStream( xmlOutput );
                 },
-                out _ );
+                out _, xmlOutput );
         }
 
         [ComVisible( true )]
@@ -314,7 +313,7 @@ namespace valvivex.isin.ocko {
                 (service, outputStream) => {
                     service.ToIStream( xmlOutput );
                 },
-                out _ );
+                out _, xmlOutput );
         }
 
         [ComVisible( true )]
@@ -349,7 +348,7 @@ namespace valvivex.isin.ocko {
                 (service, outputStream) => {
                     service.ToIStream( xmlOutput );
                 },
-                out _ );
+                out _, xmlOutput );
         }
 
         [ComVisible( true )]
