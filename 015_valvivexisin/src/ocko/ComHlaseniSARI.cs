@@ -46,7 +46,7 @@ namespace valvivex.isin.ocko
         int PostHlaseni<T>(Xml xmlUser,
                            Xml xmlData,
                            Action<ockovani.modules.hlaseni.SariServices, Action<int>> zavolejMetodu,
-                           Action<ockovani.modules.hlaseni.SariServices, T> zpracujVystup, out string xmlOutput)
+                           Action<ockovani.modules.hlaseni.SariServices, T> zpracujVystup, out string xmlOutput, IStream vystup = null)
         {
             Logger.MethodAndTrace(ssIntf);
             int res = 0;
@@ -96,7 +96,7 @@ namespace valvivex.isin.ocko
                     else if (typeof(T) == typeof(IStream))
                     {
                         var xmlErr = exWriter.ToXml();
-                        xmlErr?.ToIStream((IStream)(object)xmlOutput);
+                        xmlErr?.ToIStream(vystup);
                     }
                 }
             }
@@ -115,7 +115,7 @@ namespace valvivex.isin.ocko
                   new Xml(xmlData),
                   (service, res) => res(service.VytvoritVstupniHlaseni()),
                   (service, outputStream) => service.ToIStream(xmlOutput),
-                  out _);
+                  out _, xmlOutput);
         }
 
        [ComVisible(true)]
@@ -137,7 +137,7 @@ namespace valvivex.isin.ocko
                   new Xml(xmlData),
                   (service, res) => res(service.ZmenitVstupniHlaseni()),
                   (service, outputStream) => service.ToIStream(xmlOutput),
-                  out _);
+                  out _, xmlOutput);
         }
 
        [ComVisible(true)]
@@ -157,7 +157,7 @@ namespace valvivex.isin.ocko
                   new Xml(xmlData),
                   (service, res) => res(service.SmazatVstupniHlaseni()),
                   (service, outputStream) => service.ToIStream(xmlOutput),
-                  out _);
+                  out _, xmlOutput);
         }
 
        [ComVisible(true)]
@@ -177,7 +177,7 @@ namespace valvivex.isin.ocko
                   new Xml(xmlData),
                   (service, res) => res(service.VytvoritPrubezneHlaseni()),
                   (service, outputStream) => service.ToIStream(xmlOutput),
-                  out _);
+                  out _, xmlOutput);
         }
 
        [ComVisible(true)]
@@ -197,7 +197,7 @@ namespace valvivex.isin.ocko
                   new Xml(xmlData),
                   (service, res) => res(service.ZmenitPrubezneHlaseni()),
                   (service, outputStream) => service.ToIStream(xmlOutput),
-                  out _);
+                  out _, xmlOutput);
         }
 
        [ComVisible(true)]
@@ -217,7 +217,7 @@ namespace valvivex.isin.ocko
                   new Xml(xmlData),
                   (service, res) => res(service.SmazatPrubezneHlaseni()),
                   (service, outputStream) => service.ToIStream(xmlOutput),
-                  out _);
+                  out _, xmlOutput);
         }
 
        [ComVisible(true)]
@@ -239,7 +239,7 @@ namespace valvivex.isin.ocko
                   new Xml(xmlData),
                   (service, res) => res(service.VytvoritUkonceniHlaseni()),
                   (service, outputStream) => service.ToIStream(xmlOutput),
-                  out _);
+                  out _, xmlOutput);
         }
 
        [ComVisible(true)]
@@ -259,7 +259,7 @@ namespace valvivex.isin.ocko
                   new Xml(xmlData),
                   (service, res) => res(service.ZmenitUkonceniHlaseni()),
                   (service, outputStream) => service.ToIStream(xmlOutput),
-                  out _);
+                  out _, xmlOutput);
         }
 
        [ComVisible(true)]
@@ -279,7 +279,7 @@ namespace valvivex.isin.ocko
                   new Xml(xmlData),
                   (service, res) => res(service.SmazatUkonceniHlaseni()),
                   (service, outputStream) => service.ToIStream(xmlOutput),
-                  out _);
+                  out _, xmlOutput);
         }
 
        [ComVisible(true)]
@@ -299,7 +299,7 @@ namespace valvivex.isin.ocko
                   new Xml(xmlData),
                   (service, res) => res(service.AktualniVypis()),
                   (service, outputStream) => service.ToIStream(xmlOutput),
-                  out _);
+                  out _, xmlOutput);
         }
 
         /// <summary>
