@@ -48,7 +48,8 @@ namespace valvivex.isin.ocko
             , Xml xmlData
             , Action<HlaseniServices, Action<int>> zavolejMetodu
             , Action<HlaseniServices, T> zpracujVystup
-            , out string xmlOutput)
+            , out string xmlOutput
+            , IStream vystup = null)
         {
             // Shared body for every report operation. The caller supplies the service call, and
             // the caller's choice of T picks text or stream output.
@@ -96,8 +97,7 @@ namespace valvivex.isin.ocko
                     }
                     else if (typeof(T) == typeof(IStream))
                     {
-                        var stream = (object)xmlOutput as IStream;
-                        writer.ToXml()?.ToIStream(stream);
+                        writer.ToXml()?.ToIStream(vystup);
                     }
                 }
             }
@@ -119,7 +119,7 @@ namespace valvivex.isin.ocko
             return PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
                 (service, res) => { res(service.VytvoritHlaseni()); },
                 (service, outputStream) => { service.ToIStream(xmlOutput); },
-                out _);
+                out _, xmlOutput);
         }
 
         /// <summary>
@@ -154,7 +154,7 @@ namespace valvivex.isin.ocko
             return PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
                 (service, res) => { res(service.ZmenitHlaseni()); },
                 (service, outputStream) => { service.ToIStream(xmlOutput); },
-                out _);
+                out _, xmlOutput);
         }
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace valvivex.isin.ocko
             return PostHlaseni<IStream>(new Xml(xmlUser), new Xml(xmlData),
                 (service, res) => { res(service.SmazatHlaseni()); },
                 (service, outputStream) => { service.ToIStream(xmlOutput); },
-                out _);
+                out _, xmlOutput);
         }
 
         /// <summary>
