@@ -178,9 +178,14 @@ namespace valvivex.isin.ComStarters
                     new LoggerParams("json", json != null ? json.ToString() : null)
                     );
                 // When ShowErrorRequested is false the exception propagates to the COM caller;
-                // otherwise it is logged and 0 is returned with an empty output.
+                // otherwise the error XML and its code are returned.
                 if (!MainComStarter.ShowErrorRequested)
                     throw;
+                using (var writer = new ExceptionWriter(ex))
+                {
+                    xmlOutput = writer.ToXmlAsString();
+                    ret = writer.ErrorCode;
+                }
             }
             finally
             {
