@@ -56,6 +56,13 @@ namespace Isin.Tests
         }
 
         [Fact]
+        public void IsinDoseKeepsItsWalkInFlag()
+        {
+            Assert.Equal(0, S.VytvorNeboZmenDavkuStr(User, "<data><vakcinaceId>V9</vakcinaceId><ockovaciLatkaKod>TE01</ockovaciLatkaKod><datumVakcinace>2026-12-03</datumVakcinace><sarze>WALKIN</sarze><bezObjednani>true</bezObjednani></data>", out _));
+            Assert.True((bool?)Assert.Single(f.Registry.Records("vakcinace", "davka"), r => (string)r["sarze"] == "WALKIN")["bezObjednani"]);
+        }
+
+        [Fact]
         public void IsinCodeListsWorkersAndStatusAnswer()
         {
             Assert.Equal(0, S.NactiOckovaciLatkyStr(User, out var vaccines));

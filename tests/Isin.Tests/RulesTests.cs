@@ -69,6 +69,15 @@ namespace Isin.Tests
         }
 
         [Fact]
+        public void OckoStreamFormWritesItsErrorIntoTheHostStream()
+        {
+            // An empty data stream fails before sending; the error document goes to the host's stream.
+            var output = new IsinExample.HostStream();
+            Assert.NotEqual(0, S.Ocko.Pacienti.VyhledatPacientaDleIdXml(new IsinExample.HostStream(User), new IsinExample.HostStream(), output));
+            Assert.NotNull(Doc(output.ToString()).SelectSingleNode("/result/exception"));
+        }
+
+        [Fact]
         public void UnknownPatientIsAnsweredAsNotFoundNotAsAnError()
         {
             // The registry's 404 is turned into a PacientNebylNalezen result with code 0.
