@@ -61,8 +61,8 @@ namespace valvivex.isin.registry.iscl
 				Formatting = Newtonsoft.Json.Formatting.Indented,
 				NullValueHandling = NullValueHandling.Ignore
 			};
-			// Serializes to text and parses it back to get a JObject; accessing the flattened
-			// patient properties throws if Pacient is null.
+			// Serializes to text and parses it back to get a JObject; with no Pacient the flattened
+			// patient properties are left out, and the birth date is the default date.
 			return JObject.Parse(jdLinq.SerializeObject(Data, set));
 		}
 		/// <summary>
