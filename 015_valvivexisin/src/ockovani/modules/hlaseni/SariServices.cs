@@ -56,8 +56,8 @@ namespace valvivex.isin.ockovani.modules.hlaseni
 		{
 			Logger.Method(ssIntf);
 			this.xmlUser = xmlUser;
-			// A null data document leaves xmlData unset; the request wrappers then treat the input
-			// as loaded with no data.
+			// A null data document leaves xmlData unset; the report wrappers then treat the input
+			// as loaded with no data, the listing wrapper as not loaded.
 			if (xmlData != null) this.xmlData = xmlData;
 		}
 
