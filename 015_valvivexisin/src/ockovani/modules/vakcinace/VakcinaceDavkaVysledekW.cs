@@ -60,9 +60,9 @@ namespace valvivex.isin.ockovani.modules.vakcinace
                 // The whole document is handed to the nested dose, which reads its fields from the
                 // root or from its first "item".
                 Vakcinace.LoadFromString(xml.DocumentElement?.OuterXml);
-                // The result counts as empty when the two summary fields are missing or the dose
-                // itself came back empty.
-                Result.IsEmpty = Result.IsEmpty || Vakcinace.Result.IsEmpty;
+                // The result counts as empty only when the two summary fields are missing and the
+                // dose itself came back empty.
+                Result.IsEmpty = Result.IsEmpty && Vakcinace.Result.IsEmpty;
             }
             catch (Exception ex)
             {
