@@ -146,9 +146,10 @@ namespace valvivex.isin.ockovani.modules.pacient
 			}
 			catch (Exception ex)
 			{
-				// Parse errors are logged and swallowed, so this always returns true even when
-				// loading failed partway through.
+				// Parse errors are logged and false is returned, so callers can tell a failed
+				// load from a good one.
 				Logger.Exception(ex, true);
+				return false;
 			}
 			Logger.Result();
 			return true;
