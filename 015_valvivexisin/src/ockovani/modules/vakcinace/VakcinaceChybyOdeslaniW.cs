@@ -53,9 +53,8 @@ namespace valvivex.isin.ockovani.modules.vakcinace
 				{
 					var ockoChyba = new ChybaOdeslani();
 					ockoChyba.LoadFromXml(node);
-					// This assignment leaves IsEmpty unchanged, so loading errors never changes
-					// the empty flag.
-					Result.IsEmpty = Result.IsEmpty;
+					// A loaded error item makes the result non-empty.
+					Result.IsEmpty = false;
 					SeznamChyb.Add(ockoChyba);
 				}
 			}
