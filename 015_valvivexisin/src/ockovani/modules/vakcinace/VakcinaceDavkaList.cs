@@ -55,9 +55,8 @@ namespace valvivex.isin.ockovani.modules.vakcinace
 					// Each item is passed by its outer XML, which VakcinaceDavkaW.LoadFromString
 					// accepts with or without an "item" wrapper.
 					davka.LoadFromString(node.OuterXml);
-					// The list counts as empty once any single dose came back empty; one empty
-					// dose flags the whole list.
-					Result.IsEmpty = Result.IsEmpty || davka.Result.IsEmpty;
+					// The list counts as empty only while every dose came back empty.
+					Result.IsEmpty = Result.IsEmpty && davka.Result.IsEmpty;
 					VakcinaceList.Add(davka);
 				}
 			}
