@@ -91,9 +91,9 @@ namespace valvivex.isin.ockovani.modules.pacient
 			}
 			else
 			{
-				// 4041 and 400 get fixed messages. Any other nonzero code includes the item XML
-				// when inner is set.
-				if (Result.HttpResultCode == 4041)
+				// 4040 (the registry's 404 with a body), 4041 and 400 get fixed messages. Any other
+				// nonzero code includes the item XML when inner is set.
+				if (Result.HttpResultCode == 4040 || Result.HttpResultCode == 4041)
 				{
 					return ErrorToXml("NENALEZEN", $"Pacient nebyl podle zadaných kritérií nalezen.");
 				}
