@@ -170,8 +170,8 @@ namespace valvivex.isin.ockovani.modules.hlaseni
           Result.LastErrorMessage = ex.Message;
           xmlTmp = eWriter.ToXml();
         }
-        // On failure null is returned, not the exception XML built above.
-        return null;
+        // On failure the exception XML built above is returned.
+        return xmlTmp;
       }
       logger.Result(ssIntf);
       return xmlTmp;
