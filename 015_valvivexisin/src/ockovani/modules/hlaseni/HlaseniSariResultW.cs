@@ -180,9 +180,8 @@ namespace valvivex.isin.ockovani.modules.hlaseni
 					result =  ex.ToXml();
 				}
 
-				// With error display requested, null is returned and the error XML built above is
-				// discarded.
-				if (ComMainStarter.ShowErrorRequested) return null;
+				// With error display requested, the error XML built above is returned.
+				if (ComMainStarter.ShowErrorRequested) return result;
 				throw;
 			}
 			Logger.Result(ssIntf);
