@@ -173,6 +173,15 @@ namespace Isin.Tests
             Assert.Equal(2, Doc(medicines).SelectNodes("/result/item").Count);
         }
 
+        [Fact]
+        public void IsclTreatmentsOfAPeriodAreListedWithTheirEndDate()
+        {
+            Assert.Equal(0, S.ISCL.LecbaNovaStr(User, "<data><pacient><pacientrid>3003</pacientrid></pacient><diagnoza>C34</diagnoza><datumzahajeni>2026-10-01</datumzahajeni><datumukonceni>2026-10-20</datumukonceni></data>", out _));
+            // No patient asks for every treatment of the period.
+            Assert.Equal(0, S.ISCL.LecbaInfoStr(User, "<data><datumzacatek>2026-10-01</datumzacatek></data>", out var info));
+            Assert.StartsWith("2026-10-20", Doc(info).SelectSingleNode("//item[diagnoza='C34']/datumUkonceni")?.InnerText);
+        }
+
         const string UserThroughVendor = "<user><serverid>3</serverid><pcz>000</pcz><timeout>20</timeout></user>";
 
         [Fact]

@@ -87,6 +87,13 @@ namespace Isin.Tests
         }
 
         [Fact]
+        public void OckoUnknownPatientIdIsAnsweredAsNotFound()
+        {
+            S.Ocko.Pacienti.VyhledatPacientaDleIdStr(User, "<data><id>P999</id><pcz>000</pcz></data>", out var output);
+            Assert.Equal("Pacient nebyl podle zadaných kritérií nalezen.", Doc(output).SelectSingleNode("/result/message")?.InnerText);
+        }
+
+        [Fact]
         public void PageSizeOfTownsIsKeptBetweenOneAndAThousand()
         {
             Assert.Equal(0, S.Ocko.Ciselniky.MestoPscStr(User, "<data><maxPocetZaznamu>2</maxPocetZaznamu></data>", out var two));
