@@ -68,7 +68,7 @@ namespace altetro
 
             // Unlike the create operation there is no fallback to dbName here, so a null or empty
             // target name produces an invalid identifier or rollback name.
-            this.targetDatabaseName = targetDatabaseName;
+            this.targetDatabaseName = targetDatabaseName?.ToLowerInvariant();
             // The rollback name is "x" + target + "_" + 32 hex digits, e.g. target "abc" gives
             // "xabc_" followed by the GUID. PostgreSQL truncates identifiers to 63 bytes, so a
             // long target name can cut off part of the GUID.
@@ -268,8 +268,8 @@ namespace altetro
                     commandText,
                     con.PostgreSqlVersion);
                 npgsqlCommand.CommandText = commandText;
-                // The name is compared as given, not lower-cased like the quoted identifiers, so
-                // sessions on a mixed-case target name would not match.
+                // The name is held lower-cased, like the quoted identifiers, so sessions on a
+                // mixed-case target name match too.
                 npgsqlCommand.Parameters.AddWithValue("@dbName", (object)this.targetDatabaseName ?? DBNull.Value);
                 npgsqlCommand.ExecuteNonQuery();
             }
