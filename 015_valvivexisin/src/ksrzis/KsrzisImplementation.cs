@@ -136,9 +136,8 @@ namespace valvivex.isin.ksrzis
 
         public void Dispose()
         {
-            // Throws when XmlUser is null; unlike the Reservatic settings there is no null check
-            // here.
-            this.XmlUser.RemoveAll();
+            // XmlUser may be null here, as in the Reservatic settings.
+            this.XmlUser?.RemoveAll();
             this.XmlUser = null;
             base.Dispose();
         }
