@@ -701,22 +701,22 @@ namespace valvivex.ocko
                 this.Vysledek = SelectValue("vysledek");
                 this.VysledekZprava = SelectValue("vysledekZprava");
 
-                // The nested view is loaded from a fresh copy of the whole document element, so it
-                // parses the same root as this object and not a sub-node. A null DocumentElement
-                // passes null to the Xml constructor, and whatever that throws is caught below.
-                Vakcinace.LoadFromXml(new Xml(xml.DocumentElement?.OuterXml));
+                // The nested view reads its fields from the whole document element or from its
+                // first "item". Whatever a null DocumentElement throws is caught below.
+                Vakcinace.LoadFromString(xml.DocumentElement?.OuterXml);
                 // The result counts as empty only if both the top-level fields and the nested dose
                 // view found nothing; this runs after the AND fold above has finished.
                 this.Result.IsEmpty = this.Result.IsEmpty && this.Vakcinace.Result.IsEmpty;
             }
             catch (Exception ex)
             {
+                // Errors are logged and the method returns false, so callers can tell a failed
+                // parse from a good one.
                 Logger.Exception(ex, true);
+                Logger.Result();
+                return false;
             }
             Logger.Result();
-            // Always returns true, even when parsing threw. Callers cannot use the return value to
-            // detect bad input, so Result.IsEmpty or the logged exception has to be checked
-            // instead.
             return true;
         }
 
