@@ -90,7 +90,9 @@ namespace valvivex.isin.isin
 		public int TestServiceStr(string xmlUser, out string xmlOutput)
 		{
 			Logger.MethodAndTrace(new LoggerParams("xmlUser", xmlUser));
-
+			int ret;
+			try
+			{
 			var loginData = new XmlDocument();
 			loginData.LoadXml(xmlUser);
 			// Tag names are lowered so the lowercase "serverid" lookup below matches whatever
@@ -115,8 +117,18 @@ namespace valvivex.isin.isin
 
 			ResponseType responseType = ResponseType.JSON;
 			// POSTs to "module-alive" with an empty service name. The return code and xmlOutput
-			// come straight from SendToService.
-			int ret = SendToServices.SendToService("module-alive", "", RequestMethod.POST, responseType, xmlUser, null, out xmlOutput);
+			// come straight from SendToService; an exception, as in StatusStr, comes back as error XML.
+			ret = SendToServices.SendToService("module-alive", "", RequestMethod.POST, responseType, xmlUser, null, out xmlOutput);
+			}
+			catch (Exception ex)
+			{
+				Logger.Exception(ex, false);
+				using (ExceptionWriter exceptionWriter = new ExceptionWriter(ex))
+				{
+					xmlOutput = exceptionWriter.ToXmlAsString();
+					ret = exceptionWriter.ErrorCode;
+				}
+			}
 			Logger.ResultAndTrace(new LoggerParams("xmlOutput", xmlOutput), new LoggerParams("return", ret.ToString()));
 			return ret;
 		}
