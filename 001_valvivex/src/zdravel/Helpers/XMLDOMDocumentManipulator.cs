@@ -66,7 +66,9 @@ namespace valvivex.zdravel.Helpers
         {
             // The runtime type of a COM object is only a wrapper, so this call is resolved late
             // through IDispatch. MSXML's load accepts a byte array and parses it as the document.
-            this.outputXmlObjectType.InvokeMember("load", System.Reflection.BindingFlags.InvokeMethod, null, this.outputXmlObject, new object[] { data });
+            object loaded = this.outputXmlObjectType.InvokeMember("load", System.Reflection.BindingFlags.InvokeMethod, null, this.outputXmlObject, new object[] { data });
+            if (loaded is bool && !(bool)loaded)
+                throw new InvalidOperationException("The data could not be loaded into the XML DOM document.");
         }
     }
 }
