@@ -352,7 +352,9 @@ namespace VALVIVEX.Tools.Converters
         public void SaveToXMLDOMDocument(Byte[] data)
         {
             // Late-bound call to the COM load method, which takes the byte array as its source.
-            this.outputXmlObjectType.InvokeMember("load", System.Reflection.BindingFlags.InvokeMethod, null, this.outputXmlObject, new object[] { data });
+            object loaded = this.outputXmlObjectType.InvokeMember("load", System.Reflection.BindingFlags.InvokeMethod, null, this.outputXmlObject, new object[] { data });
+            if (loaded is bool && !(bool)loaded)
+                throw new InvalidOperationException("The data could not be loaded into the XML DOM document.");
         }
         #endregion
     }
