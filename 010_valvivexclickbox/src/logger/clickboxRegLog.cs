@@ -267,10 +267,13 @@ namespace valvivex.clickbox.logger
                 {
                     // The current file is reopened with OpenOrCreate and not truncated; it is
                     // created when it does not exist yet, for example after the date changes. At start
-                    // the writes go on at its end.
+                    // the writes go on at its end, and its length counts toward the quota.
                     inner = new System.IO.FileStream(CurrentLogPath, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite);
                     if (!compressCurrentFile)
+                    {
                         inner.Seek(0, System.IO.SeekOrigin.End);
+                        DataWritten = inner.Length;
+                    }
                     FileFullPath = CurrentLogPath;
                     CanOpen = inner.CanWrite;
                 }
