@@ -99,6 +99,15 @@ namespace NiaZdravel.Tests
         }
 
         [Fact]
+        public void InsertUpdateChild_OnAnEmptyElement_FillsIt()
+        {
+            // As the wait form sets the poll timeout in a user XML that has an empty Timeout.
+            var user = new valvivex.nia.extended.Xml("<user><Timeout /></user>");
+            user.InsertUpdateChild("Timeout", 1400);
+            Assert.Equal("<user><Timeout>1400</Timeout></user>", user.OuterXml);
+        }
+
+        [Fact]
         public void VendorServer_WithoutTheCertificate_IsNotCalled()
         {
             nia.StatusStr(NiaExample.Program.User("00"), out var output);
