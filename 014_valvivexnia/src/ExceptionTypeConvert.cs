@@ -79,17 +79,17 @@ namespace valvivex.nia
                 // This also covers the ApplicationException thrown by the CertStore lookups.
                 ErrorCode = -2;
             }
-            else if (this.exc is System.ArgumentException)
-            {
-                result = "ArgumentException";
-                ErrorCode = -3;
-            }
             else if (this.exc is System.ArgumentNullException)
             {
                 result = "ArgumentNullException";
                 ErrorCode = -4;
             }
-            else if (this.exc is Newtonsoft.Json.JsonException)
+            else if (this.exc is System.ArgumentException)
+            {
+                result = "ArgumentException";
+                ErrorCode = -3;
+            }
+            else if (this.exc is Newtonsoft.Json.JsonException && !(this.exc is Newtonsoft.Json.JsonSerializationException) && !(this.exc is Newtonsoft.Json.JsonWriterException) && !(this.exc is Newtonsoft.Json.Schema.JsonSchemaException))
             {
                 result = "JsonException";
                 ErrorCode = -5;
