@@ -79,7 +79,8 @@ namespace valvivex.nia.extended
                     "offset");
 
             int result = 0;
-            IntPtr bytesRead = new IntPtr(0);
+            IntPtr bytesRead = Marshal.AllocHGlobal(sizeof(int));
+            Marshal.WriteInt32(bytesRead, 0);
 
             // Initialize the buffer.
             Array.Clear(buffer, 0, buffer.Length);
@@ -87,10 +88,10 @@ namespace valvivex.nia.extended
             try
             {
                 inner.Read(buffer, count, bytesRead);
-                result = bytesRead.ToInt32();
-                // bytesRead is a null pointer, so the stream reports no count. The length is taken
-                // as the index of the first zero byte, or as the whole buffer, which is why the
-                // buffer is cleared first. At end of stream nothing is written and 0 is returned.
+                result = Marshal.ReadInt32(bytesRead);
+                // Where the stream reports no count, the length is taken as the index of the first
+                // zero byte, or as the whole buffer, which is why the buffer is cleared first. At
+                // end of stream nothing is written and 0 is returned.
                 if (result == 0)
                 {
                     result = Array.IndexOf(buffer, (byte)0);
@@ -104,6 +105,10 @@ namespace valvivex.nia.extended
             catch (Exception e)
             {
                 Logger.Exception(e, true);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(bytesRead);
             }
 
             return result;
