@@ -48,6 +48,21 @@ namespace Isin.Tests
         }
 
         [Fact]
+        public void IsinVaccinationCardPdfIsTheCardOfThePatient()
+        {
+            Assert.Equal(0, S.VytvorNeboZmenVakcinaciStr(User, "<data><pacientId>P1</pacientId><typOckovaniKod>COVID</typOckovaniKod><indikace>P</indikace></data>", out _));
+            Assert.Equal(0, S.NacistOckovaciPrukazPdfStr(User, "<data><pacientId>P1</pacientId></data>", out var pdf));
+            Assert.Contains("NacistOckovaciPrukazPdf", File.ReadAllText(Doc(pdf).SelectSingleNode("//file").InnerText));
+        }
+
+        [Fact]
+        public void IsinDoseKeepsItsWalkInFlag()
+        {
+            Assert.Equal(0, S.VytvorNeboZmenDavkuStr(User, "<data><vakcinaceId>V9</vakcinaceId><ockovaciLatkaKod>TE01</ockovaciLatkaKod><datumVakcinace>2026-12-03</datumVakcinace><sarze>WALKIN</sarze><bezObjednani>true</bezObjednani></data>", out _));
+            Assert.True((bool?)Assert.Single(f.Registry.Records("vakcinace", "davka"), r => (string)r["sarze"] == "WALKIN")["bezObjednani"]);
+        }
+
+        [Fact]
         public void IsinCodeListsWorkersAndStatusAnswer()
         {
             Assert.Equal(0, S.NactiOckovaciLatkyStr(User, out var vaccines));
@@ -156,6 +171,15 @@ namespace Isin.Tests
             Assert.Null(Doc(info).SelectSingleNode("//item[pacient/pacientRid!='3001']"));
             Assert.Equal(0, S.ISCL.Ciselnik.LecivaStr(User, out var medicines));
             Assert.Equal(2, Doc(medicines).SelectNodes("/result/item").Count);
+        }
+
+        [Fact]
+        public void IsclTreatmentsOfAPeriodAreListedWithTheirEndDate()
+        {
+            Assert.Equal(0, S.ISCL.LecbaNovaStr(User, "<data><pacient><pacientrid>3003</pacientrid></pacient><diagnoza>C34</diagnoza><datumzahajeni>2026-10-01</datumzahajeni><datumukonceni>2026-10-20</datumukonceni></data>", out _));
+            // No patient asks for every treatment of the period.
+            Assert.Equal(0, S.ISCL.LecbaInfoStr(User, "<data><datumzacatek>2026-10-01</datumzacatek></data>", out var info));
+            Assert.StartsWith("2026-10-20", Doc(info).SelectSingleNode("//item[diagnoza='C34']/datumUkonceni")?.InnerText);
         }
 
         const string UserThroughVendor = "<user><serverid>3</serverid><pcz>000</pcz><timeout>20</timeout></user>";

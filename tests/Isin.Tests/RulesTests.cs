@@ -31,6 +31,19 @@ namespace Isin.Tests
         }
 
         [Fact]
+        public void MalformedUserXmlComesBackAsAnErrorCode()
+        {
+            Assert.Equal(-17, S.StatusStr("<user>", out _));
+        }
+
+        [Fact]
+        public void DoseDeleteWithoutAnIdIsRefusedBeforeSending()
+        {
+            Assert.Equal(-4, S.SmazatDavkuStr(User, "<data><id></id></data>", out var output));
+            Assert.Equal("ArgumentNullException", Doc(output).SelectSingleNode("/result/exception")?.InnerText);
+        }
+
+        [Fact]
         public void RegistryRefusalComesBackAsItsHttpCode()
         {
             Assert.Equal(400, S.Ocko.Vakcinace.VytvoritNeboZmenitDavkuStr(User, "<data><cisloPacienta>P1</cisloPacienta></data>", out var output));
@@ -56,12 +69,28 @@ namespace Isin.Tests
         }
 
         [Fact]
+        public void OckoStreamFormWritesItsErrorIntoTheHostStream()
+        {
+            // An empty data stream fails before sending; the error document goes to the host's stream.
+            var output = new IsinExample.HostStream();
+            Assert.NotEqual(0, S.Ocko.Pacienti.VyhledatPacientaDleIdXml(new IsinExample.HostStream(User), new IsinExample.HostStream(), output));
+            Assert.NotNull(Doc(output.ToString()).SelectSingleNode("/result/exception"));
+        }
+
+        [Fact]
         public void UnknownPatientIsAnsweredAsNotFoundNotAsAnError()
         {
             // The registry's 404 is turned into a PacientNebylNalezen result with code 0.
             var code = S.VyhledatPacientaDleIdStr(User, "<data><id>P999</id></data>", out var output);
             Assert.Equal(0, code);
             Assert.Equal("PacientNebylNalezen", Doc(output).SelectSingleNode("//vysledek")?.InnerText);
+        }
+
+        [Fact]
+        public void OckoUnknownPatientIdIsAnsweredAsNotFound()
+        {
+            S.Ocko.Pacienti.VyhledatPacientaDleIdStr(User, "<data><id>P999</id><pcz>000</pcz></data>", out var output);
+            Assert.Equal("Pacient nebyl podle zadaných kritérií nalezen.", Doc(output).SelectSingleNode("/result/message")?.InnerText);
         }
 
         [Fact]

@@ -109,7 +109,7 @@ namespace valvivex.isin.ockovani.modules.hlaseni
         {
           xmlTmp.CreateOrEditSingleValue("vysledek", "Error: Odpověd ze serveru ÚZISu neobsahuje očekávané údaje.");
         }
-        if (Result.HttpResultCode == 400)
+        else if (Result.HttpResultCode == 400)
         {
           xmlTmp.CreateSingleValue("vysledek", "Vzdálený server vrátil chybu: (400) Chybný požadavek.");
           if (Result.HttpErrorMessage.IsNotNullOrEmpty())
@@ -170,8 +170,8 @@ namespace valvivex.isin.ockovani.modules.hlaseni
           Result.LastErrorMessage = ex.Message;
           xmlTmp = eWriter.ToXml();
         }
-        // On failure null is returned, not the exception XML built above.
-        return null;
+        // On failure the exception XML built above is returned.
+        return xmlTmp;
       }
       logger.Result(ssIntf);
       return xmlTmp;
