@@ -25,7 +25,7 @@ namespace conftool
       
       try
       {
-        result = NetShareAdd(null, (int)nLevel, ref fiShare, (ushort)size);
+        result = NetShareAdd(null, (int)nLevel, ref fiShare, size);
         if (result != (int)NetError.NERR_Success)
           throw new ApplicationException(
             "Selhalo vytvoreni sdilene slozky " + shareName + " s chybou ",

@@ -251,20 +251,20 @@ namespace shareconfigurator
             case "remotesupport":
               if (nakedParameter.Count < 2) throw new ArgumentException("setshare vyzaduje dalsi dva povinne parametry cestu k teamvieweru, ktery je treba spustit a carkou oddeleny seznam pid, ktery je treba kill");
 
-              string teamVieverPath = nakedParameter[1];
+              string teamViewerPath = nakedParameter[1];
               int[] killPidArray = new int[] { };
               if (nakedParameter.Count > 2)
               {
                 string killPidArrayStr = nakedParameter[2];
                 if (killPidArrayStr.ToLower().Contains("findprocesses"))
                 {
-                  Process[] tvProceses = Process.GetProcessesByName("TeamViewer");
+                  Process[] teamViewerProcesses = Process.GetProcessesByName("TeamViewer");
                   List<int> pidList = new List<int>();
-                  foreach (Process p in tvProceses)
+                  foreach (Process p in teamViewerProcesses)
                     pidList.Add(p.Id);
 
-                  Process[] tvProceses2 = Process.GetProcessesByName("TeamViewer_Service");
-                  foreach (Process p in tvProceses2)
+                  Process[] teamViewerServiceProcesses = Process.GetProcessesByName("TeamViewer_Service");
+                  foreach (Process p in teamViewerServiceProcesses)
                     pidList.Add(p.Id);
 
                   killPidArray = new int[pidList.Count];
@@ -277,7 +277,7 @@ namespace shareconfigurator
                   killPidArray = Array.ConvertAll<string, int>(killPidArrayStrArr, Convert.ToInt32);
                 }
               }
-              StartRemoteSupport(teamVieverPath, killPidArray);
+              StartRemoteSupport(teamViewerPath, killPidArray);
               break;
             case "misdir":
               SetSolnenixRights();
@@ -303,8 +303,8 @@ namespace shareconfigurator
           }
         else
         {
-          string inputFileName = Path.GetFileNameWithoutExtension(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath).ToLower();
-          switch (inputFileName)
+          string exeName = Path.GetFileNameWithoutExtension(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath).ToLower();
+          switch (exeName)
             {
               case "uacfix":
                 try{
@@ -358,7 +358,7 @@ namespace shareconfigurator
 
     }
 
-    private static void StartRemoteSupport(string teamVieverPath, int[] killPidArray)
+    private static void StartRemoteSupport(string teamViewerPath, int[] killPidArray)
     {
       try
       {
@@ -396,13 +396,13 @@ namespace shareconfigurator
             Trace.WriteLine(ex.ToString());
           }
 
-        ProcessStartInfo pi = new ProcessStartInfo(teamVieverPath);
+        ProcessStartInfo pi = new ProcessStartInfo(teamViewerPath);
         pi.UseShellExecute = true;
         Process.Start(pi);
       }
       catch (Exception ex)
       {
-        Trace.WriteLine(string.Format("exe:{0} pids:{1} ex:{2}", teamVieverPath, Convert.ToString(killPidArray), ex.ToString()));
+        Trace.WriteLine(string.Format("exe:{0} pids:{1} ex:{2}", teamViewerPath, Convert.ToString(killPidArray), ex.ToString()));
         throw;
       }
     }
