@@ -82,7 +82,7 @@ namespace progressbarServerupdates
             this.detailButton.TabIndex = 5;
             this.detailButton.Text = "detail";
             this.detailButton.UseVisualStyleBackColor = true;
-            this.detailButton.Click += new System.EventHandler(this.button1_Click);
+            this.detailButton.Click += new System.EventHandler(this.detailButton_Click);
             // 
             // progresLabel
             // 
@@ -144,7 +144,7 @@ namespace progressbarServerupdates
             this.ok.TabIndex = 11;
             this.ok.Text = "ok";
             this.ok.UseVisualStyleBackColor = true;
-            this.ok.Click += new System.EventHandler(this.button1_Click_1);
+            this.ok.Click += new System.EventHandler(this.ok_Click);
             // 
             // continuebtn
             // 
@@ -177,7 +177,7 @@ namespace progressbarServerupdates
             this.button1.Text = "ok";
             this.button1.UseVisualStyleBackColor = true;
             this.button1.Visible = false;
-            this.button1.Click += new System.EventHandler(this.button1_Click_2);
+            this.button1.Click += new System.EventHandler(this.button1_Click);
             // 
             // Form1
             // 

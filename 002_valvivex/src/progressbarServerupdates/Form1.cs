@@ -71,7 +71,7 @@ namespace progressbarServerupdates
         /// Toggling is ignored once a failure has disabled detailButton. The failure view then
         /// keeps the log shown.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void detailButton_Click(object sender, EventArgs e)
         {
             if (this.detailButton.Enabled)
             {
@@ -83,14 +83,14 @@ namespace progressbarServerupdates
         /// <summary>
         /// The designer sets ok.DialogResult to Cancel; this handler sets OK before closing.
         /// </summary>
-        private void button1_Click_1(object sender, EventArgs e)
+        private void ok_Click(object sender, EventArgs e)
         {
             this.DialogResult = DialogResult.OK;
             this.destroy();
             this.Close();
         }
 
-        private void button1_Click_2(object sender, EventArgs e)
+        private void button1_Click(object sender, EventArgs e)
         {
             this.DialogResult = DialogResult.OK;
             this.destroy();
@@ -168,17 +168,17 @@ namespace progressbarServerupdates
             int done = 0;
  
             XmlDocument doc = new XmlDocument();
-            XmlElement facel;
+            XmlElement statusel;
             XmlElement actionel;
             XmlElement failel;
-            XmlElement progressbardel;
+            XmlElement progressbar2el;
             XmlElement progressbar1el;
             XmlElement okel;
             XmlElement continueel;
             XmlElement installstateEl;
 
 
-            this.prepareProgressXml(done, doc, out facel, out actionel, out failel, out progressbardel, out progressbar1el, out okel, out continueel, out installstateEl);
+            this.prepareProgressXml(done, doc, out statusel, out actionel, out failel, out progressbar2el, out progressbar1el, out okel, out continueel, out installstateEl);
 
             foreach (XmlNode node in updatesToInstall)
             {
@@ -292,9 +292,9 @@ namespace progressbarServerupdates
                     // status text and the progress bar value.
                     done++;
 
-                    facel.SelectSingleNode("text()").Value = string.Format("Hotovo {0} z {1}", done.ToString(), this.updatesToInstall.Count);
+                    statusel.SelectSingleNode("text()").Value = string.Format("Hotovo {0} z {1}", done.ToString(), this.updatesToInstall.Count);
 
-                    progressbardel.SetAttribute("value", done.ToString());
+                    progressbar2el.SetAttribute("value", done.ToString());
                     progressbar1el.SetAttribute("MarqueeAnimationSpeed", "0");
 
                     m_oWorker.ReportProgress(5, doc.DocumentElement);
@@ -365,15 +365,15 @@ namespace progressbarServerupdates
                     this.label1.Text = string.Format("Instalace serverových balíčků Vám bude opět nabídnuta při \r\n dalším spuštění programu.");
                 }
 
-                XmlElement progressbardEl = (XmlElement)installInfoEl.SelectSingleNode("progressbar2");
+                XmlElement progressbar2El = (XmlElement)installInfoEl.SelectSingleNode("progressbar2");
 
                 // The progressbar2 element is always present, because prepareProgressXml appends
                 // it. int.Parse throws if the attribute is not a number.
-                this.progressBar2.Maximum = int.Parse(progressbardEl.GetAttribute("max"));
+                this.progressBar2.Maximum = int.Parse(progressbar2El.GetAttribute("max"));
 
-                if (!String.IsNullOrEmpty(progressbardEl.GetAttribute("value")))
+                if (!String.IsNullOrEmpty(progressbar2El.GetAttribute("value")))
                 {
-                    this.progressBar2.Value = Int32.Parse(progressbardEl.GetAttribute("value"));
+                    this.progressBar2.Value = Int32.Parse(progressbar2El.GetAttribute("value"));
                 }
 
                 XmlNode progressLabelEl = installInfoEl.SelectSingleNode("progressLabel/text()");
