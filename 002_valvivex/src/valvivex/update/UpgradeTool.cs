@@ -38,14 +38,14 @@ namespace valvivex.update
         public static void getPackageViewInfo(XmlElement updateInfoElement, StringBuilder builder, bool serverUpdates)
         {
             XmlNodeList hotfixInfos = updateInfoElement.SelectNodes("hotfixInfo");
-            List<XmlNode> dinosaurii = new List<XmlNode>();
+            List<XmlNode> hotfixNodes = new List<XmlNode>();
             foreach (XmlNode node in hotfixInfos)
             {
-                dinosaurii.Add(node);
+                hotfixNodes.Add(node);
             }
 
-            dinosaurii.Sort(CompareDinosByLength);
-            foreach (XmlElement hotfixInfo in dinosaurii)
+            hotfixNodes.Sort(CompareHotfixInfosBySaveDateAndOrder);
+            foreach (XmlElement hotfixInfo in hotfixNodes)
             {
                 string name = hotfixInfo.GetAttribute("name");
 
@@ -76,27 +76,27 @@ namespace valvivex.update
         }
 
         // Balicky ruznych produktu radi sestupne podle data ulozeni, balicky stejneho produktu podle poradi.
-        private static int CompareDinosByLength(XmlNode x, XmlNode y)
+        private static int CompareHotfixInfosBySaveDateAndOrder(XmlNode x, XmlNode y)
         {
             XmlElement xel = (XmlElement)x;
             XmlElement yel = (XmlElement)y;
             string pc1 = xel.GetAttribute("productCode");
             string pc2 = yel.GetAttribute("productCode");
-            int der = 0;
+            int comparison = 0;
             if (pc1 != pc2)
             {
                 string saveDate1 = xel.GetAttribute("lastSaveDateString");
                 string saveDate2 = yel.GetAttribute("lastSaveDateString");
-                der = saveDate2.CompareTo(saveDate1);
+                comparison = saveDate2.CompareTo(saveDate1);
             }
             else
             {
                 string order1 = xel.GetAttribute("order");
                 string order2 = yel.GetAttribute("order");
-                der = order1.CompareTo(order2);
+                comparison = order1.CompareTo(order2);
             }
 
-            return der;
+            return comparison;
         }
 
 
@@ -178,7 +178,7 @@ namespace valvivex.update
 
         private int compareIInstallInfoByDateAndName(IInstallInfo x, IInstallInfo y)
         {
-            int der = 0;
+            int comparison = 0;
             DateTime xdate = DateTime.ParseExact(x.LastSaveDateString, "yyyyMMddHHmmss", null);
             DateTime ydate = DateTime.ParseExact(y.LastSaveDateString, "yyyyMMddHHmmss", null);
 
@@ -186,27 +186,27 @@ namespace valvivex.update
             {
                 if (xdate.CompareTo(ydate) != 0)
                 {
-                    der = xdate.CompareTo(ydate);
+                    comparison = xdate.CompareTo(ydate);
                 }
                 else
                 {
-                    der = 0;
+                    comparison = 0;
                 }
             }
             else if (x.Name.ToLower() == "brevir")
             {
-                der = 1;
+                comparison = 1;
             }
             else if (y.Name.ToLower() == "brevir")
             {
-                der = -1;
+                comparison = -1;
             }
             else
             {
-                der = 0;
+                comparison = 0;
             }
 
-            return der;
+            return comparison;
         }
 
         public bool GetUpdatesFromApplicationServer(string productCode, string deployXmlPath, string dialogupPath, string serverversion, string logFileName, string msiParameters, string restartApplication, string uilevel, string nettype, string reportfilePath, bool downgrade)
@@ -256,8 +256,8 @@ namespace valvivex.update
                         nettype == null ? "" : nettype
                     ));
                 ApplicablePackages ap = new ApplicablePackages();
-                ICollection<IInstallInfo> updatchekcePackages = ap.GetApplicablePackages(productCode, deployXmlPath, dialogupPath, null, null, serverversion, null, nettype, downgrade);
-                XmlElement updateInfoElement = CreateXmlDocumentWithUpdatePackages(updatchekcePackages);
+                ICollection<IInstallInfo> applicablePackages = ap.GetApplicablePackages(productCode, deployXmlPath, dialogupPath, null, null, serverversion, null, nettype, downgrade);
+                XmlElement updateInfoElement = CreateXmlDocumentWithUpdatePackages(applicablePackages);
 
                 if(hfx2Install != null)
                 {
