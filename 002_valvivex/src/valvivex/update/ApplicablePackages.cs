@@ -40,7 +40,7 @@ namespace valvivex.update
             ICollection<IInstallInfo> appPackages = null;
             // Revision to package; the presence of a key is what tells a later round that a
             // package is already taken.
-            Dictionary<string, IInstallInfo> instPath2instinfo = new Dictionary<string, IInstallInfo>();
+            Dictionary<string, IInstallInfo> packagesByRevision = new Dictionary<string, IInstallInfo>();
 
             //inicializace pohodlnosti z kopirovanim
             Dictionary<string, IInstalledInfoEx> watchInstPackages = instPackages;
@@ -55,7 +55,7 @@ namespace valvivex.update
             if (fullInstallPackage != null)
             {
                 InstalledInfo.makeVirtualInstalledInfos(watchInstPackages, new List<IInstallInfo> { fullInstallPackage });
-                instPath2instinfo.Add(fullInstallPackage.Revision, fullInstallPackage);
+                packagesByRevision.Add(fullInstallPackage.Revision, fullInstallPackage);
                 serverversion = fullInstallPackage.ServerVersion;
             }
 
@@ -76,7 +76,7 @@ namespace valvivex.update
                     if (VersionComparer.compareVersion(instPackage.ServerVersion, serverversion) > 0)
                         serverversion = instPackage.ServerVersion;
 
-                    if (!instPath2instinfo.ContainsKey(instPackage.Revision))
+                    if (!packagesByRevision.ContainsKey(instPackage.Revision))
                     {
                         //ziskani lastsavedate
                         DateTime instalationDateCompare = new DateTime();
@@ -125,7 +125,7 @@ namespace valvivex.update
                         // collection given by the caller now carries the filtered changes.
                         instPackage.ChangesInnerXml = newchangesInnerXml;
 
-                        instPath2instinfo.Add(instPackage.Revision, instPackage);
+                        packagesByRevision.Add(instPackage.Revision, instPackage);
                         // A new revision forces another round, because its virtual install may
                         // unlock further hotfixes.
                         iterate = true;
@@ -136,7 +136,7 @@ namespace valvivex.update
 
             //vypis zprav
             Trace.WriteLine("vysledne balicky");
-            foreach (IInstallInfo pack in instPath2instinfo.Values)
+            foreach (IInstallInfo pack in packagesByRevision.Values)
             {
                 // A package rejected in one round can still be chosen in a later one; it is
                 // removed here so it is not reported both ways.
@@ -155,7 +155,7 @@ namespace valvivex.update
                 Trace.WriteLine(string.Format("minproductstring {3} lastsavedate {4} revize{2} location {1} {0}", pack.Value, rejectPack.Location, rejectPack.Revision, rejectPack.InstallType.ToString().ToLower() == "i" ? "" : rejectPack.MinProductDateString, rejectPack.LastSaveDateString));
             }
 
-            ICollection<IInstallInfo> lastInstallList = instPath2instinfo.Values;
+            ICollection<IInstallInfo> lastInstallList = packagesByRevision.Values;
             Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|-FindAllApplicablePackages|{1}|{2}", ssIntf.DisplayName,
                 DateTime.Now.ToString("o"), lastInstallList == null ? "" : lastInstallList.Count.ToString()
             ));
@@ -172,7 +172,7 @@ namespace valvivex.update
         {
             //inicializace k vraceni updatu
             ICollection<IInstallInfo> appPackages = null;
-            Dictionary<string, IInstallInfo> instPath2instinfo = new Dictionary<string, IInstallInfo>();
+            Dictionary<string, IInstallInfo> packagesByRevision = new Dictionary<string, IInstallInfo>();
             
             //inicializace pohodlnosti z kopirovanim                   
             Dictionary<string, IInstalledInfoEx> watchInstPackages = instPackages;
@@ -206,7 +206,7 @@ namespace valvivex.update
                     if (VersionComparer.compareVersion(instPackage.ServerVersion, serverversion) > 0)
                         serverversion = instPackage.ServerVersion;
 
-                    if (!instPath2instinfo.ContainsKey(instPackage.Revision))
+                    if (!packagesByRevision.ContainsKey(instPackage.Revision))
                     {
                         //ziskani lastsavedate
                         DateTime instalationDateCompare = new DateTime();
@@ -247,7 +247,7 @@ namespace valvivex.update
                         instPackage.ChangesInnerXml = newchangesInnerXml;
 
 
-                        instPath2instinfo.Add(instPackage.Revision, instPackage);
+                        packagesByRevision.Add(instPackage.Revision, instPackage);
                         iterate = true;
 
                     }
@@ -259,7 +259,7 @@ namespace valvivex.update
             Trace.WriteLine("vysledne balicky");
             // Chosen packages are removed from the rejects, as they may have been rejected in an
             // earlier round.
-            foreach (IInstallInfo pack in instPath2instinfo.Values)
+            foreach (IInstallInfo pack in packagesByRevision.Values)
             {
                 if (rejectPackages.ContainsKey(pack))
                     rejectPackages.Remove(pack);
@@ -275,7 +275,7 @@ namespace valvivex.update
                 Trace.WriteLine(string.Format("minproductstring {3} lastsavedate {4} revize{2} location {1} {0}", pack.Value, rejectPack.Location, rejectPack.Revision, rejectPack.InstallType.ToString().ToLower() == "i" ? "" : rejectPack.MinProductDateString, rejectPack.LastSaveDateString));
             }
 
-            ICollection<IInstallInfo> lastInstallList = instPath2instinfo.Values;
+            ICollection<IInstallInfo> lastInstallList = packagesByRevision.Values;
             Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|-FindAllApplicablePackages|{1}|{2}", ssIntf.DisplayName,
                 DateTime.Now.ToString("o"), lastInstallList == null ? "" : lastInstallList.Count.ToString()
             ));
@@ -333,10 +333,10 @@ namespace valvivex.update
                 Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|starting BrevirHack|{1}",
                 ssIntf.DisplayName, DateTime.Now.ToString("o")
                 ));
-                BrevirHackCache oBrvirHack  = new BrevirHackCache();
-                if(oBrvirHack.IsMiscentral(productCode, dialogupPath))
+                BrevirHackCache brevirHack  = new BrevirHackCache();
+                if(brevirHack.IsMiscentral(productCode, dialogupPath))
                 {
-                     oBrvirHack.HackBrevir(productCode, ref availablePackages);
+                     brevirHack.HackBrevir(productCode, ref availablePackages);
                 }
                 
                 Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|done BrevirHack|{1}",
@@ -407,11 +407,11 @@ namespace valvivex.update
                 Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|starting BrevirHack|{1}",
                 ssIntf.DisplayName, DateTime.Now.ToString("o")
                 ));
-                BrevirHackCache oBrvirHack = new BrevirHackCache();
-                if (oBrvirHack.IsMiscentral(productCode, dialogupPath))
+                BrevirHackCache brevirHack = new BrevirHackCache();
+                if (brevirHack.IsMiscentral(productCode, dialogupPath))
                 {
                     // availablePackages is passed by ref and may be replaced.
-                    oBrvirHack.HackBrevir(productCode, ref availablePackages);
+                    brevirHack.HackBrevir(productCode, ref availablePackages);
                 }
 
                 Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|done BrevirHack|{1}",

@@ -55,12 +55,12 @@ namespace valvivex.update
         {
             ProductCode = productCode;
             XmlDocument xmlDocument = new XmlDocument();
-            string max = string.Format("<deploy><product productCode=\"{0}\"><s td=\"{4}\" ls=\"{1}\" rv=\"{2}\" pc=\"{0}\" hn=\"\" pv=\"{3}\" id=\"19.7.2010\" it=\"14:44:45\"><c></c></s></product></deploy>",
+            string defaultDeployXml = string.Format("<deploy><product productCode=\"{0}\"><s td=\"{4}\" ls=\"{1}\" rv=\"{2}\" pc=\"{0}\" hn=\"\" pv=\"{3}\" id=\"19.7.2010\" it=\"14:44:45\"><c></c></s></product></deploy>",
                 productCode, DefaultLastSaveDateString, DefaultRevision, DefaultVersion, DefaulPath);
             // A missing path, an empty path or a file that does not exist all fall back to the
             // built-in default document.
             if (deployXmlPath == null || (!File.Exists(deployXmlPath)) || deployXmlPath == "")
-                xmlDocument.LoadXml(max);
+                xmlDocument.LoadXml(defaultDeployXml);
             else
             {
                 try
@@ -70,7 +70,7 @@ namespace valvivex.update
                 catch (XmlException ex)
                 {
                     Trace.WriteLine(string.Format("Nepodařilo se načíst deploy {0} kvuli chybě {1}", deployXmlPath, ex.ToString()));
-                    xmlDocument.LoadXml(max);
+                    xmlDocument.LoadXml(defaultDeployXml);
                 }
             }
 
