@@ -177,16 +177,16 @@ namespace valvivex.update
             var logMatches = Regex.Matches(inputString.ToLower(), @"\[([0-9]+):([0-9]+):([0-9]+):([0-9]*)\]: doing action: ([a-z]+)");
             foreach (Match match in logMatches)
             {
-                DateTime d1 = new DateTime();
-                d1 = d1.AddHours(int.Parse(match.Groups[1].Value));
-                d1 = d1.AddMinutes(int.Parse(match.Groups[2].Value));
-                d1 = d1.AddSeconds(int.Parse(match.Groups[3].Value));
-                d1 = d1.AddMilliseconds(int.Parse(match.Groups[4].Value));
+                DateTime actionTime = new DateTime();
+                actionTime = actionTime.AddHours(int.Parse(match.Groups[1].Value));
+                actionTime = actionTime.AddMinutes(int.Parse(match.Groups[2].Value));
+                actionTime = actionTime.AddSeconds(int.Parse(match.Groups[3].Value));
+                actionTime = actionTime.AddMilliseconds(int.Parse(match.Groups[4].Value));
 
-                if (lastAction.CompareTo(d1) < 0)
+                if (lastAction.CompareTo(actionTime) < 0)
                 {
                     recentActionName = match.Groups[5].Value;
-                    lastAction = d1;
+                    lastAction = actionTime;
                 }
             }
 

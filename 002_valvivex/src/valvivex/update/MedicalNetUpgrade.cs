@@ -54,27 +54,27 @@ namespace valvivex.update
             XmlElement hotfixXml = serverUpdates.GetServerUpdates();
 
             string deployPath = getCgmclientDeployPath();
-            XmlDocument xmlDoc2 = new XmlDocument();
-            xmlDoc2.AppendChild(xmlDoc2.ImportNode(webXml, true));
+            XmlDocument webXmlDocument = new XmlDocument();
+            webXmlDocument.AppendChild(webXmlDocument.ImportNode(webXml, true));
             UpgradeTool upgradeTool = new UpgradeTool();
             // The deploy path decides where the currently installed client version is read from
             // when applicable build packages are chosen.
-            XmlElement buildXml = upgradeTool.GetXmlDocumentOfApplicablePackages(Constants.CGMCLIENT_PRODUCTCODE, deployPath, xmlDoc2, null,"1", null, false);
+            XmlElement buildXml = upgradeTool.GetXmlDocumentOfApplicablePackages(Constants.CGMCLIENT_PRODUCTCODE, deployPath, webXmlDocument, null,"1", null, false);
 
             // The element is always returned, even when it has no children because neither a
             // hotfix nor a build was found.
-            XmlElement upgradeXml = xmlDoc2.CreateElement("updateProductInfo");
+            XmlElement upgradeXml = webXmlDocument.CreateElement("updateProductInfo");
             if (hotfixXml != null || buildXml != null)
             {
                 if (hotfixXml != null)
                 {
                     // Nodes from the ServerUpdates and UpgradeTool results must be imported into
-                    // xmlDoc2 before they can be appended to an element owned by that document.
-                    upgradeXml.AppendChild(xmlDoc2.ImportNode(hotfixXml, true));
+                    // webXmlDocument before they can be appended to an element owned by that document.
+                    upgradeXml.AppendChild(webXmlDocument.ImportNode(hotfixXml, true));
                 }
                 if (buildXml != null)
                 {
-                    upgradeXml.AppendChild(xmlDoc2.ImportNode(buildXml, true));
+                    upgradeXml.AppendChild(webXmlDocument.ImportNode(buildXml, true));
                 }
             }
 
