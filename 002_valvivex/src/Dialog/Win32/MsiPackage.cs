@@ -326,7 +326,7 @@ namespace Dialog.Win32	{
 			int valueLength = 1024; // first size for the struct
 			StringBuilder valueRaw = new StringBuilder(valueLength + 1);
 			int iRes = Msi.MsiRecordGetString(record, index, valueRaw, ref valueLength);
-			if (iRes == 234)	{ //234
+			if (iRes == Msi.ERROR_MORE_DATA)	{ //234
 				//more data, try to read again !
 				valueRaw.Capacity = valueLength + 1;
 				valueLength = valueRaw.Capacity;
