@@ -20,7 +20,7 @@ namespace SynchroniseUpdates
     {
         private BitsManager manager;
 
-        private BooleanSwitch BitsJobCreatorwitch = new BooleanSwitch("BitsJobCreatorwitch", "vytvareni bitsjob", "1");
+        private BooleanSwitch BitsJobCreatorSwitch = new BooleanSwitch("BitsJobCreatorwitch", "vytvareni bitsjob", "1");
 
         /// <summary>
         /// Vytvori tridu pro vytvareni bitsjob
@@ -47,8 +47,8 @@ namespace SynchroniseUpdates
                 // twice.
                 if (!BitsJobHelper.ExistJob(Path.GetFileName(localFileName), this.manager))
                 {
-                    Trace.WriteLineIf(BitsJobCreatorwitch.Enabled, 
-                        String.Format("{0}|{1}|+CreateBitsJob remoteFileName {2} localFileName {3}",BitsJobCreatorwitch.DisplayName,DateTime.Now.ToString("s"),remoteFileName, localFileName));
+                    Trace.WriteLineIf(BitsJobCreatorSwitch.Enabled, 
+                        String.Format("{0}|{1}|+CreateBitsJob remoteFileName {2} localFileName {3}",BitsJobCreatorSwitch.DisplayName,DateTime.Now.ToString("s"),remoteFileName, localFileName));
                     BitsJob job = this.manager.CreateJob(Path.GetFileName(localFileName), JobType.Download);
                     job.AddFile(remoteFileName, localFileName);
                     // A BITS job is created suspended and transfers nothing until Resume is
@@ -196,7 +196,7 @@ namespace SynchroniseUpdates
     /// </summary>
     public class GarbagePackageCollector : IDisposable
     {
-        private BooleanSwitch xmlCreatorUpdateDocumentCSwitch = new BooleanSwitch("GarbagePackageCollectorSwitch", "odstranuje nepotrebne soubory z mxx adresare", "1");
+        private BooleanSwitch garbagePackageCollectorSwitch = new BooleanSwitch("GarbagePackageCollectorSwitch", "odstranuje nepotrebne soubory z mxx adresare", "1");
         private bool disposed;
         private string mxxDirPath;
         private string dbidCgmupDir;
@@ -252,27 +252,27 @@ namespace SynchroniseUpdates
 
             try
             {
-                Trace.WriteLineIf(xmlCreatorUpdateDocumentCSwitch.Enabled,
-                    string.Format("{0}|+RemoveUnNeedBitsJobs {1}", xmlCreatorUpdateDocumentCSwitch.DisplayName, DateTime.Now.ToString("s")));
+                Trace.WriteLineIf(garbagePackageCollectorSwitch.Enabled,
+                    string.Format("{0}|+RemoveUnNeedBitsJobs {1}", garbagePackageCollectorSwitch.DisplayName, DateTime.Now.ToString("s")));
                 List<string> cgmupfiles;
                 getNeededValvivexFiles(out cgmupfiles);
-                BitsManager mananger = new BitsManager();
-                mananger.EnumJobs(JobOwner.CurrentUser);
+                BitsManager manager = new BitsManager();
+                manager.EnumJobs(JobOwner.CurrentUser);
                 // The needed list holds names of the form name.folder.ext, so a job name must
                 // match that form exactly to be kept.
-                foreach (BitsJob job in mananger.Jobs.Values)
+                foreach (BitsJob job in manager.Jobs.Values)
                 {
                     // Only jobs whose name contains .mxx are considered, so BITS jobs of other
                     // kinds under the same user are never cancelled here.
                     if (!cgmupfiles.Contains(job.DisplayName) && job.DisplayName.ToLower().Contains(".mxx"))
                     {
-                        Trace.WriteLineIf(xmlCreatorUpdateDocumentCSwitch.Enabled,
-                                string.Format("{0}|rusim bitsjob {1}", xmlCreatorUpdateDocumentCSwitch.DisplayName, job.DisplayName));
+                        Trace.WriteLineIf(garbagePackageCollectorSwitch.Enabled,
+                                string.Format("{0}|rusim bitsjob {1}", garbagePackageCollectorSwitch.DisplayName, job.DisplayName));
                         job.Cancel();
                     }
                 }
-                Trace.WriteLineIf(xmlCreatorUpdateDocumentCSwitch.Enabled,
-                   string.Format("{0}|-RemoveUnNeedBitsJobs{1}", xmlCreatorUpdateDocumentCSwitch.DisplayName,DateTime.Now.ToString("s")));
+                Trace.WriteLineIf(garbagePackageCollectorSwitch.Enabled,
+                   string.Format("{0}|-RemoveUnNeedBitsJobs{1}", garbagePackageCollectorSwitch.DisplayName,DateTime.Now.ToString("s")));
             }
             catch (Exception e)
             {
@@ -289,21 +289,21 @@ namespace SynchroniseUpdates
         {
             try
             {
-                Trace.WriteLineIf(xmlCreatorUpdateDocumentCSwitch.Enabled,
-                    string.Format("{0}|+RemoveUnNeededFiles {1}", xmlCreatorUpdateDocumentCSwitch.DisplayName, DateTime.Now.ToString("s")));
+                Trace.WriteLineIf(garbagePackageCollectorSwitch.Enabled,
+                    string.Format("{0}|+RemoveUnNeededFiles {1}", garbagePackageCollectorSwitch.DisplayName, DateTime.Now.ToString("s")));
 
                 ICollection<string> unneededfiles = getUnneededFiles();
                 foreach (string file in unneededfiles)
                 {
-                    Trace.WriteLineIf(xmlCreatorUpdateDocumentCSwitch.Enabled,
-                    string.Format("{0}|odstranuji soubor{1}", xmlCreatorUpdateDocumentCSwitch.DisplayName, file));
+                    Trace.WriteLineIf(garbagePackageCollectorSwitch.Enabled,
+                    string.Format("{0}|odstranuji soubor{1}", garbagePackageCollectorSwitch.DisplayName, file));
                     // Clearing the attributes first lets File.Delete remove read-only files, which
                     // would otherwise throw.
                     File.SetAttributes(file, FileAttributes.Normal);
                     File.Delete(file);
                 }
-                Trace.WriteLineIf(xmlCreatorUpdateDocumentCSwitch.Enabled,
-                    string.Format("{0}|-RemoveUnNeededFiles{1}", xmlCreatorUpdateDocumentCSwitch.DisplayName, DateTime.Now.ToString("s")));
+                Trace.WriteLineIf(garbagePackageCollectorSwitch.Enabled,
+                    string.Format("{0}|-RemoveUnNeededFiles{1}", garbagePackageCollectorSwitch.DisplayName, DateTime.Now.ToString("s")));
             }
             catch (Exception e)
             {
@@ -481,7 +481,7 @@ namespace SynchroniseUpdates
             //zkusame prejit do klientskeho adresare a nalist tam mxx balicky
             var clientDirPackageNames = Directory.GetFiles(Path.Combine(this.mxxDirPath, "client"), "*mxx", SearchOption.AllDirectories);
 
-            string[] allkownfiles = new string[localPackageNames.Length + clientDirPackageNames.Length];
+            string[] allKnownFiles = new string[localPackageNames.Length + clientDirPackageNames.Length];
             string clientdirpath = Path.Combine(this.mxxDirPath, "client");
 
             Trace.WriteLine(String.Format("{1} clientDirPackageNames dir path {0}", clientdirpath,DateTime.Now.ToString("s")));
@@ -489,7 +489,7 @@ namespace SynchroniseUpdates
             int index = 0;
             foreach (string filepath in localPackageNames)
             {
-                allkownfiles[index] = Path.GetFileName(filepath);
+                allKnownFiles[index] = Path.GetFileName(filepath);
                 Trace.WriteLine(String.Format("filepath {0}", filepath));
                 index++;
             }
@@ -497,7 +497,7 @@ namespace SynchroniseUpdates
             foreach (string filepath in clientDirPackageNames)
             {
                 Trace.WriteLine(String.Format("filepath client {0}", filepath));
-                allkownfiles[index] = Path.GetFileName(filepath);
+                allKnownFiles[index] = Path.GetFileName(filepath);
                 index++;
             }
 
@@ -525,7 +525,7 @@ namespace SynchroniseUpdates
                     XmlElement element = (XmlElement)node;
                 // Matching ignores case. A location that yields an empty segment list leaves
                 // filename null, and that entry is then marked LocalServer=false.
-                if (Array.Exists(allkownfiles, (s) => { return String.Compare(filename, s, true) == 0; }))
+                if (Array.Exists(allKnownFiles, (s) => { return String.Compare(filename, s, true) == 0; }))
                 {
                     Trace.WriteLine(String.Format("Uprava localserver na true {0}", filename));
                     //info o lokalnim serveru vyhodime
@@ -696,7 +696,7 @@ namespace SynchroniseUpdates
                 BitsJobManager.ResumeJobs(this.manager);
 
                 // pokud v tomto bode stahuju soubor a spustim bits, pak se vytvori job uploadu a null package type na mem poli privede k pádu na index out of bound jelikoz pocita s tim ze ty tam (a to jsou v tomto bode provadeni udelany tedy existuji v bits downloadu)
-                BitsJobCreator cc = new BitsJobCreator(this.manager);
+                BitsJobCreator jobCreator = new BitsJobCreator(this.manager);
 
 
                 Dictionary<string, string> fileUrls;
@@ -711,7 +711,7 @@ namespace SynchroniseUpdates
                     {
                         Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|.fileurl|{1}", ssIntf.DisplayName, aFile));
                         string finalFile = Path.Combine(this.packageDirPath, aFile.Key);
-                        cc.CreateBitsJob(aFile.Value, finalFile);
+                        jobCreator.CreateBitsJob(aFile.Value, finalFile);
                         Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|CreateBitsJob|{1}|{2}",
                             ssIntf.DisplayName, aFile.Value, finalFile));
                     }
@@ -789,7 +789,7 @@ namespace SynchroniseUpdates
                 }
                 Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|.localPackageNames|{1}", ssIntf.DisplayName, string.Join(",", localPackageNames)));
 
-                string filename2;
+                string localFileName;
                 XmlDocument cgmupDocument = new XmlDocument();
                 cgmupDocument.XmlResolver = null;
 
@@ -806,19 +806,19 @@ namespace SynchroniseUpdates
                         string[] urlfragments = fileUrl.Split(new char[] { '/' });
                         // Same name.folder.ext mapping as in the cleanup step, so downloaded names
                         // match what cleanup keeps. A location without '/' throws.
-                        filename2 = Path.GetFileNameWithoutExtension(urlfragments[urlfragments.Length - 1]) + "." + urlfragments[urlfragments.Length - 2] + Path.GetExtension(urlfragments[urlfragments.Length - 1]);
+                        localFileName = Path.GetFileNameWithoutExtension(urlfragments[urlfragments.Length - 1]) + "." + urlfragments[urlfragments.Length - 2] + Path.GetExtension(urlfragments[urlfragments.Length - 1]);
                         
-                        if (!Array.Exists(localPackageNames, (s) => { return String.Compare(filename2, s, true) == 0; }))
+                        if (!Array.Exists(localPackageNames, (s) => { return String.Compare(localFileName, s, true) == 0; }))
                         {
-                            Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|setting fileUrls|{1}|{2}", ssIntf.DisplayName, filename2, fileUrl));
+                            Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|setting fileUrls|{1}|{2}", ssIntf.DisplayName, localFileName, fileUrl));
                             // Indexing rather than Add means that when several manifests list the
                             // same package, the last URL read wins and no duplicate-key error is
                             // raised.
-                            fileUrls[filename2] = fileUrl;
+                            fileUrls[localFileName] = fileUrl;
                         }
                         else
                         {
-                            Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|NOT setting fileUrls|{1}|{2}", ssIntf.DisplayName, filename2, fileUrl));
+                            Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|NOT setting fileUrls|{1}|{2}", ssIntf.DisplayName, localFileName, fileUrl));
                         }
                     }
                 }
