@@ -48,12 +48,11 @@ namespace valvivex.serverupdatelib
                 string installpath = System.Configuration.ConfigurationManager.AppSettings["ValvivexServerRootDir"];
                 if (string.IsNullOrEmpty(installpath))
                 {
-                    // The buffer holds 4096 characters; buflen2 passes that capacity to the MSI call.
+                    // The buffer holds 4096 characters; bufferLength passes that capacity to the MSI call.
                     StringBuilder sb = new StringBuilder(4096);
-                    string setupProcomponentGuidstr2 = "{19D6CD19-7273-4CD4-9ABD-F98FC9334287}";
-                    int buflen2 = sb.Capacity;
+                    int bufferLength = sb.Capacity;
 
-                    int setupInstalledResult = Dialog.Win32.Msi.MsiGetComponentPath(cgmserverProductCode, setupProcomponentGuidstr2, sb, ref buflen2);
+                    int setupInstalledResult = Dialog.Win32.Msi.MsiGetComponentPath(cgmserverProductCode, valvivex.constants.Constants.SETUP_COMPONENT_GUID, sb, ref bufferLength);
                     switch (setupInstalledResult)
                     {
 
@@ -66,9 +65,9 @@ namespace valvivex.serverupdatelib
 
                     }
 
-                    string setupMsiPath2 = sb.ToString();
+                    string setupMsiPath = sb.ToString();
 
-                    installpath = Path.GetDirectoryName(setupMsiPath2);
+                    installpath = Path.GetDirectoryName(setupMsiPath);
                 }
                
                  
