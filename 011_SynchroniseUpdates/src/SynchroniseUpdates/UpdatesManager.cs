@@ -50,15 +50,15 @@ namespace SynchroniseUpdates
         public UpdatesManager(valvivex.lib.IValvivexServerConfig2 serverConfig)
         {
             this.serverConfig = serverConfig;
-            valvivex.serverupdatelib.BitsService objBits = new valvivex.serverupdatelib.BitsService();
-            if (!objBits.IsExists())
+            valvivex.serverupdatelib.BitsService bitsService = new valvivex.serverupdatelib.BitsService();
+            if (!bitsService.IsExists())
             {
                 throw new ArgumentException("Neexistuje služba BITS - nutná pro stahování na pozadí");
             }
 
-            if (!objBits.IsRunning())
+            if (!bitsService.IsRunning())
             {
-                objBits.StartBits();
+                bitsService.StartBits();
             }
 
             //vytvorit request to updatehandleru
@@ -91,8 +91,8 @@ namespace SynchroniseUpdates
         public void Dispose()
         {
             Stop();
-            valvivex.serverupdatelib.BitsService objBits = new valvivex.serverupdatelib.BitsService();
-            if (objBits.IsExists() && objBits.IsRunning())
+            valvivex.serverupdatelib.BitsService bitsService = new valvivex.serverupdatelib.BitsService();
+            if (bitsService.IsExists() && bitsService.IsRunning())
             {
                 jobsManager.Dispose();
             }
@@ -144,8 +144,8 @@ namespace SynchroniseUpdates
             this.dbidCgmupDir = null;
             this.mxxDirPath = null;
             this.updatesDocumentDir = null;
-            valvivex.serverupdatelib.BitsService objBits = new valvivex.serverupdatelib.BitsService();
-            if (objBits.IsExists() && objBits.IsRunning())
+            valvivex.serverupdatelib.BitsService bitsService = new valvivex.serverupdatelib.BitsService();
+            if (bitsService.IsExists() && bitsService.IsRunning())
             {
                 BitsJobManager.CanceledErrorJobs(this.jobsManager);
             }
@@ -172,9 +172,9 @@ namespace SynchroniseUpdates
                 if (!string.IsNullOrEmpty(this.mxxDirPath))
                 {
 
-                    using (var c = new SynchroniseUpdates(this.mxxDirPath, filePaths, this.jobsManager, serverConfig, dbidCgmupDir, mednetSupport.CanApplyUpgrade()))
+                    using (var synchroniser = new SynchroniseUpdates(this.mxxDirPath, filePaths, this.jobsManager, serverConfig, dbidCgmupDir, mednetSupport.CanApplyUpgrade()))
                     {
-                        c.Synchronize();
+                        synchroniser.Synchronize();
                     }
                 }
                 System.Diagnostics.Trace.WriteLineIf(ssIntf.Enabled, "Konec SynchronizeUpdates {0}", DateTime.Now.ToString());

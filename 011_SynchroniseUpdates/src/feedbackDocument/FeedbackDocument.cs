@@ -46,8 +46,8 @@ namespace feedbackDocument
 
                 // The query string is decoded in the reverse order of
                 // convertXmlDocumentToQueryString: URL decode, then Base64, then BZip2.
-                string buf2 = HttpUtility.UrlDecode(querystring);
-                byte[] compresseddata = Convert.FromBase64String(buf2);
+                string base64Data = HttpUtility.UrlDecode(querystring);
+                byte[] compresseddata = Convert.FromBase64String(base64Data);
                 using (MemoryStream ms = new MemoryStream(compresseddata))
                 using (BZip2InputStream uc = new BZip2InputStream(ms))
                 {
@@ -188,9 +188,9 @@ namespace feedbackDocument
             if (productnode == null)
                 throw new ArgumentException("productnode");
 
-            foreach (XmlNode ipace in productnode.SelectNodes("s"))
+            foreach (XmlNode sNode in productnode.SelectNodes("s"))
             {
-                InstalledInfo ipi = InstalledInfo.LoadFromDeployXmlElement((XmlElement)ipace);
+                InstalledInfo ipi = InstalledInfo.LoadFromDeployXmlElement((XmlElement)sNode);
                 hfinfos.Add(ipi);
             }
         }

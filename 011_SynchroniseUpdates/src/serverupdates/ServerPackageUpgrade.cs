@@ -290,8 +290,8 @@ namespace serverupdates
             }
             foreach (XmlNode hotfixNode in buf.DocumentElement.SelectNodes("updateInfo/hotfixInfo"))
             {
-                XmlElement el2 = (XmlElement)hotfixNode;
-                string msipath = el2.GetAttribute("location");
+                XmlElement hotfixInfoEl = (XmlElement)hotfixNode;
+                string msipath = hotfixInfoEl.GetAttribute("location");
                 // Locations are joined with '|' and the final separator is trimmed below, so a b
                 // gives "a|b".
                 locations += msipath + "|";

@@ -77,9 +77,7 @@ namespace valvivex.serverupdatelib
                     XmlElement element = (XmlElement)doc.SelectSingleNode(xpath);
                     if (element != null)
                     {
-                        XmlElement locationElement = (XmlElement)element;
-                        string size2 = locationElement.GetAttribute("size");
-                        long.TryParse(size2, out size);
+                        long.TryParse(element.GetAttribute("size"), out size);
                         break;
                     }
                 }
