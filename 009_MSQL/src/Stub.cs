@@ -10,7 +10,7 @@ namespace MSQL {
     // Zástupné rozhraní pro remoting
     public class Stub: IRemotingContract {
         /// <summary>
-        /// Target database and type that bdbn maps incoming names onto. Mapping is active only when
+        /// Target database and type that mapDbName maps incoming names onto. Mapping is active only when
         /// both are non-null.
         /// </summary>
         private String database;
@@ -18,7 +18,7 @@ namespace MSQL {
         private ISqlServer server;
 	
         /// <summary>
-        /// Without a database or type, bdbn returns every name unchanged.
+        /// Without a database or type, mapDbName returns every name unchanged.
         /// </summary>
         public Stub(ISqlServer server): this(server, null, null) {
         }
@@ -46,15 +46,15 @@ namespace MSQL {
 	    // ISqlServer
 	    
 	    case "ISqlServer.Mount":
-		server.Mount(bdbn((string) v2));
+		server.Mount(mapDbName((string) v2));
 		break;
 		
 	    case "ISqlServer.Touch":
-		server.Mount(bdbn((string) v2));
+		server.Mount(mapDbName((string) v2));
 		break;
 		
 	    case "ISqlServer.Unmount":
-		server.Unmount(bdbn((string) v2));
+		server.Unmount(mapDbName((string) v2));
 		break;
 		
 	    // ISqlContract
@@ -64,12 +64,12 @@ namespace MSQL {
                 // Writing it back into v5 returns any change the server makes to the caller
                 // through the ref parameter.
                 values = (object[]) v5;
-                ret = ((ISqlContract) server).PrevFirst(bdbn((string) v2), (string) v3, (string[]) v4, ref values);
+                ret = server.PrevFirst(mapDbName((string) v2), (string) v3, (string[]) v4, ref values);
                 v5 = values;
                 break;
 
             case "ISqlServer.Exist":
-                ret = ((ISqlContract) server).Exist(bdbn((string) v2), (string) v3, (string[]) v4, (object[]) v5);
+                ret = server.Exist(mapDbName((string) v2), (string) v3, (string[]) v4, (object[]) v5);
                 break;
 
             case "ISqlServer.NextVFirst":
@@ -77,139 +77,139 @@ namespace MSQL {
 		// string array.
 		if (v7 == null)	{
 		    // v6 must be a boxed Int64; a boxed Int32 fails the unboxing cast.
-		    ret = (object [,]) ((ISqlContract) server).NextVFirst(bdbn((string) v2), (string) v3, (string[]) v4, (object[]) v5, (Int64) v6);
+		    ret = server.NextVFirst(mapDbName((string) v2), (string) v3, (string[]) v4, (object[]) v5, (Int64) v6);
                     break;
 		}
-		ret = (object [,]) ((ISqlContract) server).NextVFirst(bdbn((string) v2), (string) v3, (string[]) v4, (object[]) v5, (Int64) v6, (string[]) v7);
+		ret = server.NextVFirst(mapDbName((string) v2), (string) v3, (string[]) v4, (object[]) v5, (Int64) v6, (string[]) v7);
                 break;
 
  	    case "ISqlServer.NextV":
 		if (v7 == null)	{
-                    ret = (object [,]) ((ISqlContract) server).NextV(bdbn((string) v2), (string) v3, (string[]) v4, (object[]) v5, (Int64) v6);
+                    ret = server.NextV(mapDbName((string) v2), (string) v3, (string[]) v4, (object[]) v5, (Int64) v6);
                     break;
 	        }
                     
-		ret = (object [,]) ((ISqlContract) server).NextV(bdbn((string) v2), (string) v3, (string[]) v4, (object[]) v5, (Int64) v6, (string[]) v7);
+		ret = server.NextV(mapDbName((string) v2), (string) v3, (string[]) v4, (object[]) v5, (Int64) v6, (string[]) v7);
                 break;
 		
  	    case "ISqlServer.PrevVFirst":
 		if (v7 == null) {
-                    ret = (object [,]) ((ISqlContract) server).PrevVFirst(bdbn((string) v2), (string) v3, (string[]) v4, (object[]) v5, (Int64) v6);
+                    ret = server.PrevVFirst(mapDbName((string) v2), (string) v3, (string[]) v4, (object[]) v5, (Int64) v6);
                     break;
 		}
-		ret = (object [,]) ((ISqlContract) server).PrevVFirst(bdbn((string) v2), (string) v3, (string[]) v4, (object[]) v5, (Int64) v6, (string[]) v7);
+		ret = server.PrevVFirst(mapDbName((string) v2), (string) v3, (string[]) v4, (object[]) v5, (Int64) v6, (string[]) v7);
                 break;
             
 	    case "ISqlServer.PrevV":
 		if (v7 == null)	{
-                    ret = (object [,]) ((ISqlContract) server).PrevV(bdbn((string) v2), (string) v3, (string[]) v4, (object[]) v5, (Int64) v6);
+                    ret = server.PrevV(mapDbName((string) v2), (string) v3, (string[]) v4, (object[]) v5, (Int64) v6);
                     break;
 		}
-		ret = (object [,]) ((ISqlContract) server).PrevV(bdbn((string) v2), (string) v3, (string[]) v4, (object[]) v5, (Int64) v6, (string[]) v7);
+		ret = server.PrevV(mapDbName((string) v2), (string) v3, (string[]) v4, (object[]) v5, (Int64) v6, (string[]) v7);
                 break;
 		
 	    case "ISqlServer.Prev":
                 values = (object[]) v5;
-                ret = ((ISqlContract) server).Prev(bdbn((string) v2), (string) v3, (string[]) v4, ref values);
+                ret = server.Prev(mapDbName((string) v2), (string) v3, (string[]) v4, ref values);
                 v5 = values;
                 break;
             
 	    case "ISqlServer.Get":
                 values = (object[]) v5;
-                ret = ((ISqlContract) server).Get(bdbn((string) v2), (string) v3, (string[]) v4, ref values);
+                ret = server.Get(mapDbName((string) v2), (string) v3, (string[]) v4, ref values);
                 v5 = values;
                 break;
             
 	    case "ISqlServer.NextFirst":
                 values = (object[]) v5;
-                ret = ((ISqlContract) server).NextFirst(bdbn((string) v2), (string) v3, (string[]) v4, ref values);
+                ret = server.NextFirst(mapDbName((string) v2), (string) v3, (string[]) v4, ref values);
                 v5 = values;
                 break;
             
 	    case "ISqlServer.Delete":
-                ((ISqlContract) server).Delete(bdbn((string) v2), (string) v3, (string[]) v4, (object[]) v5);
+                server.Delete(mapDbName((string) v2), (string) v3, (string[]) v4, (object[]) v5);
                 // Void calls still reset ret so the caller always receives null for them.
                 ret = null;
                 break;
             
 	    case "ISqlServer.DeleteAll":
-                ((ISqlContract) server).DeleteAll(bdbn((string) v2), (string) v3, (string[]) v4, (object[]) v5);
+                server.DeleteAll(mapDbName((string) v2), (string) v3, (string[]) v4, (object[]) v5);
                 ret = null;
                 break;
             
 	   case "ISqlServer.Query":
-                ret = (object [,]) ((ISqlContract) server).Query(bdbn((string) v2), (string) v3, (string[]) v4, (object[]) v5);
+                ret = server.Query(mapDbName((string) v2), (string) v3, (string[]) v4, (object[]) v5);
                 break;
             
 	    case "ISqlServer.Set":
-                ((ISqlContract) server).Set(bdbn((string) v2), (string) v3, (string[]) v4, (object[]) v5);
+                server.Set(mapDbName((string) v2), (string) v3, (string[]) v4, (object[]) v5);
                 ret = null;
                 break;
 
 	    case "ISqlServer.Update":
-                ((ISqlContract) server).Update(bdbn((string) v2), (string) v3, (string[]) v4, (object[]) v5);
+                server.Update(mapDbName((string) v2), (string) v3, (string[]) v4, (object[]) v5);
                 ret = null;
                 break;
             
 	    case "ISqlServer.Insert":
-                ((ISqlContract) server).Insert(bdbn((string) v2), (string) v3, (string[]) v4, (object[]) v5);
+                server.Insert(mapDbName((string) v2), (string) v3, (string[]) v4, (object[]) v5);
                 ret = null;
                 break;
             
 	    case "ISqlServer.Next":
                 values = (object[]) v5;
-                ret = ((ISqlContract) server).Next(bdbn((string) v2), (string) v3, (string[]) v4, ref values);
+                ret = server.Next(mapDbName((string) v2), (string) v3, (string[]) v4, ref values);
                 v5 = values;
                 break;
             
 	    case "ISqlServer.ExistAny":
-                ret = ((ISqlContract) server).ExistAny(bdbn((string) v2), (string) v3, (string[]) v4, (object[]) v5);
+                ret = server.ExistAny(mapDbName((string) v2), (string) v3, (string[]) v4, (object[]) v5);
                 break;
             
 	    case "ISqlServer.GetUserVersion":
-                ret = ((ISqlContract) server).GetUserVersion(bdbn((string) v2));
+                ret = server.GetUserVersion(mapDbName((string) v2));
                 break;
             
 	    case "ISqlServer.GetColumnNames":
-                ret = ((ISqlContract) server).GetColumnNames(bdbn((string) v2), (string) v3);
+                ret = server.GetColumnNames(mapDbName((string) v2), (string) v3);
                 break;
             
 	    case "ISqlServer.GetTableNames":
-                ret = ((ISqlContract) server).GetTableNames(bdbn((string) v2));
+                ret = server.GetTableNames(mapDbName((string) v2));
                 break;
             
 	    case "ISqlServer.AlterTable":
-                ((ISqlContract) server).AlterTable(bdbn((string) v2), (string) v3, (string) v4);
+                server.AlterTable(mapDbName((string) v2), (string) v3, (string) v4);
                 ret = null;
                 break;
             
 	    case "ISqlServer.CreateDatabase":
-                server.CreateDatabase(bdbn((string) v2), (string) v3);
+                server.CreateDatabase(mapDbName((string) v2), (string) v3);
                 ret = null;
                 break;
             
 	    case "ISqlServer.CreateTable":
-		((ISqlContract)server).CreateTable(bdbn((string) v2), (string) v3, (string) v4);
+		server.CreateTable(mapDbName((string) v2), (string) v3, (string) v4);
                 ret = null;
                 break;
 
 	    case "ISqlServer.DropDatabase":
-                server.DropDatabase(bdbn((string) v2));
+                server.DropDatabase(mapDbName((string) v2));
                 ret = null;
                 break;
             
 	    case "ISqlServer.DropTable":
-                ((ISqlContract) server).DropTable(bdbn((string) v2), (string) v3);
+                server.DropTable(mapDbName((string) v2), (string) v3);
                 ret = null;
                 break;
             
 	    case "ISqlServer.InsertRaw":
-                ((ISqlContract) server).Insert(bdbn((string) v2), (string) v3, (string[]) v4, (object[]) v5);
+                server.Insert(mapDbName((string) v2), (string) v3, (string[]) v4, (object[]) v5);
                 ret = null;
                 break;
             
 	    case "ISqlServer.EnforceConstraints":
-                ((ISqlContract) server).EnforceConstraints(bdbn((string) v2), (string) v3);
+                server.EnforceConstraints(mapDbName((string) v2), (string) v3);
                 ret = null;
                 break;
             
@@ -234,14 +234,14 @@ namespace MSQL {
 	/// "shop.main" with database "db1" and dbType "pg" gives "db1.shop.pg". Names with any other
 	/// number of dots pass through unchanged. A null name throws here only when mapping is active.
 	/// </summary>
-	private string bdbn(string originalDbName)
+	private string mapDbName(string originalDbName)
 	{
 		if ((database != null) && (dbType != null))
 		{
 		    // Split keeps empty parts, so "a." still counts as two parts and maps to
 		    // "database.a.dbType".
-		    string[] napovedaArr = originalDbName.Split(new char[] { '.' });
-		    if (napovedaArr.Length == 2) return String.Format("{0}.{1}.{2}", database, napovedaArr[0], dbType);
+		    string[] nameParts = originalDbName.Split(new char[] { '.' });
+		    if (nameParts.Length == 2) return String.Format("{0}.{1}.{2}", database, nameParts[0], dbType);
 		}
 		
 		return originalDbName;
