@@ -186,7 +186,7 @@ namespace MSQL {
       string ext = Path.GetExtension(moniker).ToLower(CultureInfo.InvariantCulture);
       switch (ext) {
         case ".db3":
-          this.Mount(moniker, true, (string)null);
+          this.Mount(moniker, true, null);
           this.Unmount(moniker, true);
           break;
         default:
@@ -364,7 +364,7 @@ namespace MSQL {
     /// Opens an existing database with no parameters; each call must be paired with one Unmount.
     /// </summary>
     public void Mount(string moniker) {
-      Mount(moniker, false, (string)null);
+      Mount(moniker, false, null);
     }
 
     public void Mount(string moniker, bool createNew, string parameters) {
