@@ -388,8 +388,7 @@ namespace MSQL
 
         public override string ToString()
         {
-            var s = String.Format("{0}|{1}|{2}", this.connectionTypeName, this.providerFileName, this.connectionString);
-            return s;
+            return String.Format("{0}|{1}|{2}", this.connectionTypeName, this.providerFileName, this.connectionString);
         }
     }
 }

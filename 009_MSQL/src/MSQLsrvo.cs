@@ -246,8 +246,7 @@ namespace MSQL {
                 // missing from the parent table, one row per missing key.
                 SqlGen.MissingPublicKeys(oSql, parentTableName, oSubTableName, oIndexColumnNames);
                 using(var oCmd= con.CreateCommand()) {
-                    string oCommand= oSql.ToString();
-                    oCmd.CommandText= oCommand;
+                    oCmd.CommandText= oSql.ToString();
                     // The reader stays open while insert runs on the same connection. The provider
                     // must allow a command while a reader is active.
                     using(var oReader= oCmd.ExecuteReader(CommandBehavior.SingleResult)) {
@@ -281,9 +280,8 @@ namespace MSQL {
         public
         bool Exist(string tableName, string[] colNames, object[] values) {
             string[] oIndexColumnNames= db.Schema.GetIndexColumnNames(tableName);
-            bool res= exist(tableName, colNames, values, null, 
+            return exist(tableName, colNames, values, null, 
                             oIndexColumnNames, con);
-            return res;
         } //Exist
         
         /// <summary>
@@ -332,8 +330,7 @@ namespace MSQL {
             var oResult= new object[ixColumnNames.Length];
             var oTable= new SqlColumnList(ixColumnNames,oResult);
                               
-            bool res= Sql.ExecuteRow(con, trans, oSqlStatement, oSqlP, oTable);
-            return res;
+            return Sql.ExecuteRow(con, trans, oSqlStatement, oSqlP, oTable);
         } // exist
         
         /// <summary>
@@ -701,8 +698,7 @@ namespace MSQL {
             } else { // if no value provided by the user, return null
                 paramValue= null;
             }
-            SqlP result= new SqlP("@"+oColumnName,columnDataType,paramValue);
-            return result;
+            return new SqlP("@"+oColumnName,columnDataType,paramValue);
         }
 
         /// <summary>
@@ -733,8 +729,7 @@ namespace MSQL {
                 } else { // if no value provided by the user, return null
                     paramValue= null;
                 }
-                SqlP result= new SqlP("@"+indexColumnName,columnDataType,paramValue);
-                yield return result;
+                yield return new SqlP("@"+indexColumnName,columnDataType,paramValue);
             }
         } //generateParams
 
@@ -930,8 +925,7 @@ namespace MSQL {
 
         public
         override string ToString() {
-            string result= String.Format("{0}|{1}|{2}",TableName,ColumnName,DataType);
-            return result;
+            return String.Format("{0}|{1}|{2}",TableName,ColumnName,DataType);
         } // ToString
 
         #endregion // Object overrides

@@ -178,8 +178,7 @@ namespace MSQL
         public bool ExistsTable(string tableName)
         {
             TableNode tableNode;
-            bool result = tableList.TryGetValue(tableName, out tableNode);
-            return result;
+            return tableList.TryGetValue(tableName, out tableNode);
         }
 
         /// <summary>
@@ -208,8 +207,7 @@ namespace MSQL
             {
                 throw new ArgumentException(string.Format("Nenalezeny sloupec {0}", columnName), "columnName");
             }
-            DbType result = columnInfo.DataType;
-            return result;
+            return columnInfo.DataType;
         }
 
         public ICollection<string> GetColumnNames(string tableName)
@@ -219,16 +217,13 @@ namespace MSQL
             {
                 throw new ArgumentException(string.Format("Nenalezena tabulka {0}", tableName), "tableName");
             }
-            ICollection<string> result = tableNode.Table.Columns.Keys;
-            return result;
+            return tableNode.Table.Columns.Keys;
         }
 
         public Type GetColumnType(string tableName, string columnName)
         {
-            Type result;
             DbType dbType = GetColumnDataType(tableName, columnName);
-            result = DbType2Type(dbType);
-            return result;
+            return DbType2Type(dbType);
         }
 
         public string[] GetIndexColumnNames(string tableName)
@@ -238,8 +233,7 @@ namespace MSQL
             {
                 throw new ArgumentException(string.Format("Nenalezena tabulka {0}", tableName), "tableName");
             }
-            string[] result = tableNode.Table.IndexColumnNames;
-            return result;
+            return tableNode.Table.IndexColumnNames;
         }
 
         public bool GetIsColumnName(string tableName, string columnName)
@@ -249,8 +243,7 @@ namespace MSQL
             {
                 throw new ArgumentException(string.Format("Nenalezena tabulka {0}", tableName), "tableName");
             }
-            bool result = tableNode.Table.Columns.ContainsKey(columnName.ToLowerInvariant());
-            return result;
+            return tableNode.Table.Columns.ContainsKey(columnName.ToLowerInvariant());
         }
 
         /// <summary>
@@ -284,8 +277,7 @@ namespace MSQL
             {
                 stack.Push(item);
             }
-            string[] result = stack.ToArray();
-            return result;
+            return stack.ToArray();
         }
 
         /// <summary>
@@ -373,8 +365,7 @@ namespace MSQL
             ICollection<string> columnNames = GetColumnNames(tableName);
             string[] columnNameArray = new string[columnNames.Count];
             columnNames.CopyTo(columnNameArray, 0);
-            SchemaReader.SchemaQuery schemaQuery = new SchemaReader.SchemaQuery(columns, index, superIndex, variantIndex, columnNameArray);
-            return schemaQuery;
+            return new SchemaReader.SchemaQuery(columns, index, superIndex, variantIndex, columnNameArray);
         }
 
         /// <summary>
@@ -533,8 +524,7 @@ namespace MSQL
             {
                 throw new ArgumentException(string.Format("Nenalezena tabulka {0}", tableName), "tableName");
             }
-            bool result = Array.IndexOf<string>(tableNode.Table.IndexColumnNames, columnName.ToLowerInvariant()) != -1;
-            return result;
+            return Array.IndexOf<string>(tableNode.Table.IndexColumnNames, columnName.ToLowerInvariant()) != -1;
         }
 
         private bool getIsValueColumnName(string tableName, string columnName)
@@ -573,8 +563,7 @@ namespace MSQL
             {
                 throw new ArgumentException(string.Format("Nenalezena tabulka {0}", tableName), "tableName");
             }
-            string parent = tableNode.ParentTable;
-            return parent;
+            return tableNode.ParentTable;
         }
 
         /// <summary>

@@ -33,8 +33,7 @@ namespace MSQL
         public override DbType ProviderTypeToDbType(object providerType)
         {
             var typecode = (int)providerType;
-            var dbType = (DbType)typecode;
-            return dbType;
+            return (DbType)typecode;
         }
 
         /// <summary>

@@ -133,9 +133,8 @@ namespace MSQL
 			{
 				// Arguments are swapped, so a longer x sorts before y: for x of length 8 and y of
 				// length 4 the result is -1.
-				int result = y.Length.CompareTo(x.Length);
 				
-				return result;
+				return y.Length.CompareTo(x.Length);
 			}
 
 			#endregion

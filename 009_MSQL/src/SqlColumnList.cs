@@ -103,8 +103,7 @@ namespace MSQL
 		public bool Contains(string name) {
 			int result = System.Array.BinarySearch(sortedpositions, name, this.columnNamesComparer);
 			
-			bool ret = result >= 0;
-			return ret;
+			return result >= 0;
 		}
 
 		/// <summary>
@@ -130,9 +129,8 @@ namespace MSQL
 				string right;
 				if (y is string) { right = (string)y; } else { int idx = (int)y; right = columnNames[idx]; }
 
-				int result = innerComparer.Compare(left, right);
 				
-				return result;
+				return innerComparer.Compare(left, right);
 			}
 
 			#endregion

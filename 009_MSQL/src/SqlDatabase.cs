@@ -1019,8 +1019,7 @@ return retval;
       }
       else
         paramValue = null;
-      var param = new SqlP("@" + indexColumnName, columnDataType, paramValue);
-      return param;
+      return new SqlP("@" + indexColumnName, columnDataType, paramValue);
     }
 
     /// <summary>
@@ -1044,8 +1043,7 @@ return retval;
         }
         else
           paramValue = null;
-        var param = new SqlP("@" + indexColumnName, columnDataType, paramValue);
-        yield return param;
+        yield return new SqlP("@" + indexColumnName, columnDataType, paramValue);
       }
     }
 

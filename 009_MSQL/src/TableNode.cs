@@ -69,9 +69,8 @@ namespace MSQL
 				}
 				
 				// Fields are separated by |; a null ParentTable gives an empty last field.
-				string ret=string.Format("TABLENODE:{0}|{1}|{2}|{3}|{4}", 
+				return string.Format("TABLENODE:{0}|{1}|{2}|{3}|{4}", 
 					Table.TableName, cols.ToString(), string.Join(",", Table.IndexColumnNames), string.Join(",",ChildTables), ParentTable);
-				return ret;
 		}
 
 		#endregion
