@@ -250,7 +250,7 @@ namespace MSQL
             {
                 #region .sqlite 32/64 bit
                 case ".db3":
-                    string sqliteDirectory = System.IO.Path.Combine(baseDir, moniker);
+                    string sqliteFilePath = System.IO.Path.Combine(baseDir, moniker);
                     this.connectionTypeName = "System.Data.SQLite.SQLiteConnection";
                     // On runtime 4 and later the same dll name is used for both bitnesses. Only
                     // older runtimes pick the x64 file.
@@ -272,14 +272,14 @@ namespace MSQL
                     }
                     // With createNew, FailIfMissing=False lets SQLite create the file; otherwise a
                     // missing file fails to open.
-                    var connDS = new string[] {
+                    var connectionStringParts = new string[] {
                         "FailIfMissing=", 
                         createNew?"False":"True",
                         ";Enlist=N;Pooling=True;Version=3;Data Source=",
-                        sqliteDirectory,
+                        sqliteFilePath,
                         ";Synchronous=Off"
                     };
-                    this.connectionString = string.Concat(connDS);
+                    this.connectionString = string.Concat(connectionStringParts);
                     this.dbHelper = new SchemaReaderHelperSqlite();
                     break;
                 #endregion
@@ -294,17 +294,17 @@ namespace MSQL
                     var pgPort = this.valvivexServerConfig.ResolvePostgressPort();
 
                     // Cil Postgres
-                    string[] sa = moniker.ToLowerInvariant().Split(new char[] { '.' });
+                    string[] monikerParts = moniker.ToLowerInvariant().Split(new char[] { '.' });
                     // After reversal, index 0 is the extension and index 1 is the schema. For
                     // example "db.clinic.pg" gives schema "clinic" and database "db". "clinic.pg"
                     // gives database null, which then falls back below.
-                    Array.Reverse(sa);
+                    Array.Reverse(monikerParts);
                     string schemaName = null;
                     string databaseName = null;
-                    if (sa.Length > 1)
-                        schemaName = sa[1];
-                    if (sa.Length > 2)
-                        databaseName = sa[2];
+                    if (monikerParts.Length > 1)
+                        schemaName = monikerParts[1];
+                    if (monikerParts.Length > 2)
+                        databaseName = monikerParts[2];
                     if (databaseName == null && baseDir != null)
                     {
                         // A baseDir of "ais" followed by a GUID is used as the database name.

@@ -502,16 +502,16 @@ namespace MSQL {
                 oSqlP[oSqlIndex++]= sqlP;
             }
             oSqlP[oSqlIndex++]= new SqlP("@limit",DbType.Int64,count);
-            var result= new Queue<object[]>();
+            var oRows= new Queue<object[]>();
             var oEnumerableRows= Sql.ExecuteTable(con, null, 
                                                  oSqlStatement, 
                                                  oSqlP);
-            // All rows are buffered first because the size of the result array must be known
+            // All rows are buffered first because the size of the oRows array must be known
             // before it is allocated.
-            foreach(object[] oRow in oEnumerableRows) result.Enqueue(oRow);
-            oResult= new object[result.Count,colNames.Length];
+            foreach(object[] oRow in oEnumerableRows) oRows.Enqueue(oRow);
+            oResult= new object[oRows.Count,colNames.Length];
             int k= 0;
-            foreach(var oRow in result) {
+            foreach(var oRow in oRows) {
                 foreach(var sqlColumn in oSqlQueries.ParentColumns) {
                     // Parent and filter columns are not selected; they are filled from the
                     // caller's input, since the WHERE clause makes them equal for every row.
@@ -560,19 +560,19 @@ namespace MSQL {
                 // Each parameter is written as name or name:DbType, for example "@id:Int32".
                 // Without a type it is sent as String. The type name is matched ignoring case, and
                 // an unknown name makes Enum.Parse throw.
-                string[] n= p.Split(new [] {':'});
-                string name= n[0];
+                string[] nameAndType= p.Split(new [] {':'});
+                string name= nameAndType[0];
                 DbType dbType;
-                if(n.Length>1) {
-                    var tn= n[1];
-                    dbType= (DbType)Enum.Parse(typeof(DbType),tn,true);
+                if(nameAndType.Length>1) {
+                    var typeName= nameAndType[1];
+                    dbType= (DbType)Enum.Parse(typeof(DbType),typeName,true);
                 } else {
                     dbType= DbType.String;
                 }
-                var tp= SchemaReader.DbType2Type(dbType);
+                var clrType= SchemaReader.DbType2Type(dbType);
                 // paramValues must have at least as many items as sqlParams; each value is
                 // converted to the .NET type matching its DbType.
-                var val= SchemaReader.ChangeType(paramValues[i],tp);
+                var val= SchemaReader.ChangeType(paramValues[i],clrType);
                 sqlP[i]= new SqlP(name, dbType, val);
             }
             int cols= 0;

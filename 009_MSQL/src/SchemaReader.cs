@@ -466,9 +466,9 @@ namespace MSQL
                         result = Assembly.LoadWithPartialName("Npgsql, PublicKeyToken=5d8b90d52f46fda7");
                         Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|assembly1.loaded|{1}|{2}", ssIntf.DisplayName, DateTime.Now.ToString("o"), result));
                     }
-                    catch (Exception ex2)
+                    catch (Exception ex)
                     {
-                        ValvivexContainer.LogException(ex2, "Selhalo načtení Npgsql.dll", new StackTrace(true), null);
+                        ValvivexContainer.LogException(ex, "Selhalo načtení Npgsql.dll", new StackTrace(true), null);
                         result = null;
                     }
                     break;
@@ -534,12 +534,12 @@ namespace MSQL
             {
                 throw new ArgumentException(string.Format("Nenalezena tabulka {0}", tableName), "tableName");
             }
-            bool flag = Array.IndexOf<string>(tableNode.Table.IndexColumnNames, columnName.ToLowerInvariant()) == -1;
-            if (flag)
+            bool isValueColumn = Array.IndexOf<string>(tableNode.Table.IndexColumnNames, columnName.ToLowerInvariant()) == -1;
+            if (isValueColumn)
             {
-                flag = tableNode.Table.Columns.ContainsKey(columnName.ToLowerInvariant());
+                isValueColumn = tableNode.Table.Columns.ContainsKey(columnName.ToLowerInvariant());
             }
-            return flag;
+            return isValueColumn;
         }
 
         /// <summary>
@@ -603,14 +603,14 @@ namespace MSQL
                 for (int k = 0; k < columns.Length; k++)
                 {
                     string columnName = columns[k].ToLowerInvariant();
-                    int parentIndex;
-                    if ((parentIndex = Array.IndexOf<string>(superIndexColumnNames, columnName)) != -1)
+                    int keyIndex;
+                    if ((keyIndex = Array.IndexOf<string>(superIndexColumnNames, columnName)) != -1)
                     {
-                        parentIndexes[parentIndex] = k;
+                        parentIndexes[keyIndex] = k;
                     }
-                    else if ((parentIndex = Array.IndexOf<string>(variantIndexColumnNames, columnName)) != -1)
+                    else if ((keyIndex = Array.IndexOf<string>(variantIndexColumnNames, columnName)) != -1)
                     {
-                        variableIndexes[parentIndex] = k;
+                        variableIndexes[keyIndex] = k;
                     }
                     else if (Array.IndexOf<string>(tableColumns, columnName) != -1)
                     {
@@ -637,10 +637,10 @@ namespace MSQL
                 // ["age","-name"] gives parent [0], filter [2], value [1] and order [(1,DESC)].
                 if (index != null)
                 {
-                    foreach (string ex in index)
+                    foreach (string entry in index)
                     {
                         // An empty index entry throws IndexOutOfRangeException here.
-                        char c = ex[0];
+                        char c = entry[0];
                         Direction? direction = null;
                         switch (c)
                         {
@@ -656,29 +656,29 @@ namespace MSQL
                         }
                         if (direction.HasValue)
                         {
-                            string columnName2 = ex.Remove(0, 1).ToLowerInvariant();
+                            string orderColumnName = entry.Remove(0, 1).ToLowerInvariant();
                             // Only the remaining value columns are searched, case-insensitively. A
                             // key column, an unknown column, or a column already taken as a filter
                             // by an earlier entry throws. This is why "+age" after "age" fails.
-                            int pk = valueList.FindIndex(delegate(int x)
+                            int pos = valueList.FindIndex(delegate(int x)
                             {
-                                return string.Compare(columns[x], columnName2, true) == 0;
+                                return string.Compare(columns[x], orderColumnName, true) == 0;
                             });
-                            if (pk != -1)
+                            if (pos != -1)
                             {
-                                orderQueue.Enqueue(new KeyValuePair<int, Direction>(valueList[pk], direction.Value));
+                                orderQueue.Enqueue(new KeyValuePair<int, Direction>(valueList[pos], direction.Value));
                             }
                             else
                             {
-                                throw new ArgumentException(string.Format("V indexu se nesmí objevit primární klíč : sloupec {0}.", columnName2));
+                                throw new ArgumentException(string.Format("V indexu se nesmí objevit primární klíč : sloupec {0}.", orderColumnName));
                             }
                         }
                         else
                         {
-                            string columnName3 = ex.ToLowerInvariant();
+                            string filterColumnName = entry.ToLowerInvariant();
                             int pos = valueList.FindIndex(delegate(int x)
                             {
-                                return string.Compare(columns[x], columnName3, true) == 0;
+                                return string.Compare(columns[x], filterColumnName, true) == 0;
                             });
                             if (pos != -1)
                             {
@@ -689,7 +689,7 @@ namespace MSQL
                             }
                             else
                             {
-                                throw new ArgumentException(string.Format("V indexu se nesmí objevit primární klíč : sloupec {0}.", columnName3));
+                                throw new ArgumentException(string.Format("V indexu se nesmí objevit primární klíč : sloupec {0}.", filterColumnName));
                             }
                         }
                     }

@@ -145,10 +145,10 @@ namespace MSQL {
         sb.AppendFormat("ALTER TABLE {0} ", tableName);
         sb.Append(description);
 
-        var createSql = sb.ToString();
+        var alterSql = sb.ToString();
         var parameters = new SqlP[0];
 
-        Sql.ExecuteNonQuery(con, null, createSql, parameters);
+        Sql.ExecuteNonQuery(con, null, alterSql, parameters);
       }
       // As after CREATE, the schema is reloaded so that later calls know the changed columns.
       schr.LoadSchema();
@@ -161,10 +161,10 @@ namespace MSQL {
         var sb = new StringBuilder();
         sb.AppendFormat("DROP TABLE {0}", tableName);
 
-        var createSql = sb.ToString();
+        var dropSql = sb.ToString();
         var parameters = new SqlP[0];
 
-        Sql.ExecuteNonQuery(con, null, createSql, parameters);
+        Sql.ExecuteNonQuery(con, null, dropSql, parameters);
       }
     }
 
@@ -563,21 +563,21 @@ return retval;
             param[param.Length - 1] = new SqlP("@limit", DbType.Int64, count);
 
             #region Reading
-            var values_ = new Queue<object[]>();
+            var rows = new Queue<object[]>();
             // All rows are buffered first, because the result array needs the row count before it
             // can be allocated.
             foreach (var value in Sql.ExecuteTable(con, null, sql, param)) {
-              values_.Enqueue(value);
+              rows.Enqueue(value);
             }
 
             // Parent and filter columns are not selected, so every row copies them from the input
             // values. Selected columns land at the positions recorded in columnIndexes. For
             // example, with colNames {a,b,c}, a parent and b,c selected, row 0 gets values[0],
             // then b and c from the reader.
-            retval = new object[values_.Count, colNames.Length];
+            retval = new object[rows.Count, colNames.Length];
             {
               var vi = 0;
-              foreach (var valueArray in values_) {
+              foreach (var valueArray in rows) {
                 foreach (int columnIndex in query.ParentColumns) {
                   retval[vi, columnIndex] = values[columnIndex];
                 }
@@ -822,15 +822,15 @@ return retval;
             param[param.Length - 1] = new SqlP("@limit", DbType.Int64, count);
 
             #region reading
-            var values_ = new Queue<object[]>();
+            var rows = new Queue<object[]>();
             foreach (var value in Sql.ExecuteTable(con, null, sql, param)) {
-              values_.Enqueue(value);
+              rows.Enqueue(value);
             }
 
-            retval = new object[values_.Count, colNames.Length];
+            retval = new object[rows.Count, colNames.Length];
             {
               var vi = 0;
-              foreach (var valueArray in values_) {
+              foreach (var valueArray in rows) {
                 foreach (int columnIndex in query.ParentColumns) {
                   retval[vi, columnIndex] = values[columnIndex];
                 }
@@ -916,16 +916,16 @@ return retval;
               param[paramIndex++] = sqlParam;
             }
             param[paramIndex++] = new SqlP("@limit", DbType.Int64, count);
-            #region Readingr
-            var values_ = new Queue<object[]>();
+            #region Reading
+            var rows = new Queue<object[]>();
             foreach (var value in Sql.ExecuteTable(con, null, sql, param)) {
-              values_.Enqueue(value);
+              rows.Enqueue(value);
             }
 
-            retval = new object[values_.Count, colNames.Length];
+            retval = new object[rows.Count, colNames.Length];
             {
               var vi = 0;
-              foreach (var valueArray in values_) {
+              foreach (var valueArray in rows) {
                 foreach (int columnIndex in query.ParentColumns) {
                   retval[vi, columnIndex] = values[columnIndex];
                 }
