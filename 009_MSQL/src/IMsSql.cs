@@ -127,7 +127,7 @@ namespace MSQL
                     + "AND Constraint_Type = 'PRIMARY KEY' AND Col.Table_Name = @table";
                 var tableParam = cmd.CreateParameter();
                 tableParam.ParameterName = "@table";
-                tableParam.Value = (object)tableName ?? string.Empty;
+                tableParam.Value = tableName ?? string.Empty;
                 cmd.Parameters.Add(tableParam);
 
                 using (var reader = cmd.ExecuteReader(CommandBehavior.SingleResult))
@@ -157,7 +157,7 @@ namespace MSQL
                             + "WHERE name='moniker' AND value=@schema AND objtype='TABLE'";
                 var schemaParam = cmd.CreateParameter();
                 schemaParam.ParameterName = "@schema";
-                schemaParam.Value = (object)this.schema ?? string.Empty;
+                schemaParam.Value = this.schema ?? string.Empty;
                 cmd.Parameters.Add(schemaParam);
 
                 System.Diagnostics.Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|sql|{1}|{2}", ssIntf.DisplayName, DateTime.Now.ToString("o"), cmd.CommandText));

@@ -51,7 +51,7 @@ namespace MSQL
         " AND indrelid = pg_class.oid AND pg_attribute.attrelid = pg_class.oid AND pg_attribute.attnum = any(pg_index.indkey) AND indisprimary";
                 var tableParam = cmd.CreateParameter();
                 tableParam.ParameterName = "@table";
-                tableParam.Value = (object)tableName ?? string.Empty;
+                tableParam.Value = tableName ?? string.Empty;
                 cmd.Parameters.Add(tableParam);
 
                 using (var reader = cmd.ExecuteReader(CommandBehavior.SingleResult))
@@ -75,7 +75,7 @@ namespace MSQL
                 cmd.CommandText = "select tablename from pg_tables where schemaname=@schema order by tablename";
                 var schemaParam = cmd.CreateParameter();
                 schemaParam.ParameterName = "@schema";
-                schemaParam.Value = (object)this.schema ?? string.Empty;
+                schemaParam.Value = this.schema ?? string.Empty;
                 cmd.Parameters.Add(schemaParam);
 
                 using (var reader = cmd.ExecuteReader(CommandBehavior.SingleResult))
