@@ -31,9 +31,9 @@ namespace MSQL
                 if ("Npgsql.NpgsqlException".Equals(exType.FullName) || "Npgsql.PostgresException".Equals(exType.FullName))
                     code = ex.GetType().InvokeMember("Code", BindingFlags.GetProperty, null, ex, new object[0]) as string;
             }
-            catch (Exception ex2)
+            catch (Exception lookupEx)
             {
-                Trace.WriteLine(ex2.ToString());
+                Trace.WriteLine(lookupEx.ToString());
             }
             return code;
         }
