@@ -57,10 +57,10 @@ namespace valvivex.lib
 		{
 			// zaregistrovat blackboxtracelistener vyvolanim blackBoxTraceListenerFactory
 
-			ValvivexContainer c = new ValvivexContainer();
+			ValvivexContainer container = new ValvivexContainer();
 			try {
 				// Null-conditional because Resolve returns null when no mapping exists.
-				c.Resolve<IBlackBoxTraceListenerFactory>()?.RegisterTraceListener();
+				container.Resolve<IBlackBoxTraceListenerFactory>()?.RegisterTraceListener();
 			}
 			catch {
 				// ignorovat jakoukoli chybu
@@ -75,13 +75,13 @@ namespace valvivex.lib
 		FailException(Exception ex, string detailMessage = null, StackTrace sourceStack = null, string[] trackLines = null,
 					  object dlgOwner = null)
 		{
-			ValvivexContainer c = new ValvivexContainer();
-			IValvivexExceptionResolver fp = c.Resolve<IValvivexExceptionResolver>();
-			if (fp != null) {
+			ValvivexContainer container = new ValvivexContainer();
+			IValvivexExceptionResolver resolver = container.Resolve<IValvivexExceptionResolver>();
+			if (resolver != null) {
 				try {
 					// The caller's stack is captured here, inside this method, when none was
 					// supplied, so it includes this frame.
-					fp.FailException(ex, detailMessage, sourceStack ?? new StackTrace(true), trackLines, dlgOwner);
+					resolver.FailException(ex, detailMessage, sourceStack ?? new StackTrace(true), trackLines, dlgOwner);
 				}
 				catch {
 					Trace.Fail(ex.ToString(), detailMessage);
@@ -99,8 +99,8 @@ namespace valvivex.lib
 		public static void
 		LogException(Exception ex, string detailMessage = null, StackTrace sourceStack = null, string[] trackLines = null)
 		{
-			ValvivexContainer c = new ValvivexContainer();
-			IValvivexExceptionLogger logger = c.Resolve<IValvivexExceptionLogger>();
+			ValvivexContainer container = new ValvivexContainer();
+			IValvivexExceptionLogger logger = container.Resolve<IValvivexExceptionLogger>();
 			if (logger != null) {
 				try {
 					logger.LogException(ex, detailMessage, sourceStack ?? new StackTrace(true), trackLines);
@@ -166,8 +166,7 @@ namespace valvivex.lib
 		public T     Resolve<T>(string key, object argumentsAsAnonymousType) where T : class
 		{
 			if (this.inner != null) {
-				T x = this.inner.Resolve<T>(key, argumentsAsAnonymousType);
-				return x;
+				return this.inner.Resolve<T>(key, argumentsAsAnonymousType);
 			}
 			else {
 				string assembly = null;
