@@ -11,8 +11,8 @@ namespace ixberen
 {
     public class ValvivexServerConfig : IValvivexServerConfig
     {
-        private const string CGMSERVERROOT_LOCALMACHONE_KEY = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Installer\UserData\S-1-5-18\Products\676C2EF88E274204096617F03E12218E\InstallProperties";
-        private const string CGMSERVERROOT_LOCALMACHONE_NAME = "InstallLocation";
+        private const string CGMSERVERROOT_LOCALMACHINE_KEY = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Installer\UserData\S-1-5-18\Products\676C2EF88E274204096617F03E12218E\InstallProperties";
+        private const string CGMSERVERROOT_LOCALMACHINE_NAME = "InstallLocation";
         
 
         [DllImport("msi", EntryPoint = "MsiGetProductInfo")]
@@ -39,7 +39,7 @@ namespace ixberen
             int size = sb.Capacity;
             // Queries the install location of the product with this code; the registry key
             // constants above are not used here.
-            int code = MsiGetProductInfo(@"{8FE2C676-72E8-4024-9066-710FE32112E8}", CGMSERVERROOT_LOCALMACHONE_NAME, sb, ref size);
+            int code = MsiGetProductInfo(@"{8FE2C676-72E8-4024-9066-710FE32112E8}", CGMSERVERROOT_LOCALMACHINE_NAME, sb, ref size);
 
             // 1605 means the product is not registered, so callers must handle a null folder.
             if (code == ERROR_UNKNOWN_PRODUCT)
@@ -79,8 +79,7 @@ namespace ixberen
                   | (((uint)facility) << 16)
                   | ((uint)code);
 
-            int hresult = (int)uCode;
-            return hresult;
+            return (int)uCode;
         }
 
         /// <summary>
