@@ -31,11 +31,11 @@ namespace ERepositoryBackup
 
             try
             {
-                var ass = Assembly.GetExecutingAssembly();
-                var ad = ass.GetCustomAttributes(typeof(AssemblyDescriptionAttribute), false)[0] as AssemblyDescriptionAttribute;
+                var assembly = Assembly.GetExecutingAssembly();
+                var descriptionAttribute = assembly.GetCustomAttributes(typeof(AssemblyDescriptionAttribute), false)[0] as AssemblyDescriptionAttribute;
                 // The banner is printed before parsing, so it appears even when the arguments are
                 // rejected.
-                PrintLine(ad.Description + ", " + Properties.Resources.VERSION + ' ' + ass.GetName().Version);
+                PrintLine(descriptionAttribute.Description + ", " + Properties.Resources.VERSION + ' ' + assembly.GetName().Version);
                 PrintLine();
 
                 var aisType = default(string);
@@ -293,7 +293,7 @@ namespace ERepositoryBackup
                     }
 
                     PrintLine("Creating and initializing ERepository.Starter...");
-                    var ip = new InitParams
+                    var initParams = new InitParams
                     {
                         AisType = aisType,
                         AisUrl = aisUrl,
@@ -304,9 +304,9 @@ namespace ERepositoryBackup
                     // SetPassword is called only when -P was given; with -WA the password stays
                     // unset.
                     if (password != null)
-                        ip.SetPassword(password);
+                        initParams.SetPassword(password);
                     var starter = new Starter();
-                    starter.Initialize(ip);
+                    starter.Initialize(initParams);
                     // The handler is attached after Initialize, so only messages from the
                     // operation itself are printed, not those from initialization.
                     starter.ProgressMessage += (s, e) => PrintMessage(e);
@@ -436,7 +436,7 @@ namespace ERepositoryBackup
         private static string[] SplitToLines(string text, int maxLen)
         {
             var delimiters = new char[] { ' ', '\t' };
-            var lst = new List<string>();
+            var lines = new List<string>();
             var i = 0;
 
             while (i < text.Length)
@@ -452,25 +452,25 @@ namespace ERepositoryBackup
 
                     if (lastDelimiter < 0) // no delimiters on remaining text
                     {
-                        lst.Add(text.Substring(i, maxLen));
+                        lines.Add(text.Substring(i, maxLen));
                         i += maxLen;
                     }
                     else
                     {
-                        lst.Add(text.Substring(i, lastDelimiter - i));
+                        lines.Add(text.Substring(i, lastDelimiter - i));
                         // Skips the delimiter the line was broken at.
                         i = lastDelimiter + 1;
                     }
                 }
                 else // i.e. remaining text is to be added all at once
                 {
-                    lst.Add(text.Substring(i));
+                    lines.Add(text.Substring(i));
                     // Only moves i past the end so that the loop exits.
                     i += maxLen;
                 }
             }
 
-            return lst.ToArray();
+            return lines.ToArray();
         }
 
         private static void Print(string msg)
