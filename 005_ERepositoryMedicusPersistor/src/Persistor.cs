@@ -321,12 +321,12 @@ namespace ERepositoryMedicusPersistor
             {
               continue;
             }
-            XmlNode nd = item.Doc.SelectSingleNode("aisDb/aisUrl");
-            if (nd == null)
+            XmlNode aisUrlNode = item.Doc.SelectSingleNode("aisDb/aisUrl");
+            if (aisUrlNode == null)
             {
               continue;
             }
-            aisUrl = nd.InnerText.Trim().ToUpper();
+            aisUrl = aisUrlNode.InnerText.Trim().ToUpper();
           }
 
           string prefix = "FIREBIRD://";
@@ -365,7 +365,7 @@ namespace ERepositoryMedicusPersistor
           }
         }
       }
-      return list.ConvertAll(U => new Tenant(MEDICUS_AIS_TYPE, U)).ToArray();
+      return list.ConvertAll(url => new Tenant(MEDICUS_AIS_TYPE, url)).ToArray();
     }
 
     /// <summary>
@@ -420,8 +420,8 @@ namespace ERepositoryMedicusPersistor
         // PatientID and Tag become int? only when they parse. Any other text, or null, is stored
         // as NULL.
         int? patientIdND = int.TryParse(metadata.PatientID, out patientId) ? patientId : (int?)null;
-        int typeId;
-        int? randomId = int.TryParse(metadata.Tag, out typeId) ? typeId : (int?)null;
+        int tagValue;
+        int? randomId = int.TryParse(metadata.Tag, out tagValue) ? tagValue : (int?)null;
         
         // A missing FileName is generated from the visit type and the patient. GetNewFilename then
         // replaces randomId with a value from GET_EDOKUMENT_RAND and discards the one parsed from
@@ -526,9 +526,9 @@ namespace ERepositoryMedicusPersistor
               if (FileExists(t, oldFilePath))
                 FileDelete(t, tmpFilePath);
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-              Trace.WriteLine(ex2.ToString());
+              Trace.WriteLine(ex.ToString());
             }
             // The original exception is rethrown after cleanup. Cleanup errors are only traced, so
             // they do not hide it.
@@ -821,7 +821,7 @@ namespace ERepositoryMedicusPersistor
         return new FileMetadata[0];
       // Every FileID must be an integer, or int.Parse throws before any query. All identifiers
       // must be in eParafa.
-      int[] fileIds = Array.ConvertAll(identifiers, I => int.Parse(I.FileID));
+      int[] fileIds = Array.ConvertAll(identifiers, identifier => int.Parse(identifier.FileID));
       List<int> eparafaIds = new List<int>();
       for (int i = 0; i < identifiers.Length; i++)
       {
@@ -842,7 +842,7 @@ namespace ERepositoryMedicusPersistor
         {
           // The IDs are integers formatted here, and each one is quoted. "1, 2" becomes "IN ('1',
           // '2')".
-          string idsStr = string.Join("', '", eparafaIds.ConvertAll(I => I.ToString()));
+          string idsStr = string.Join("', '", eparafaIds.ConvertAll(id => id.ToString()));
           String eparafaSql = @"
 SELECT * FROM
 (
@@ -1201,14 +1201,14 @@ WHERE RDB$RELATION_NAME = 'VERSION' AND RDB$FIELD_NAME IN ('VERSIONNUM', 'CONFIG
     private static string AppendPathSeparator(string path)
     {
       string res = path;
-      string sep1 = Path.DirectorySeparatorChar.ToString();
-      string sep2 = Path.AltDirectorySeparatorChar.ToString();
-      if (!string.IsNullOrWhiteSpace(path) && !path.EndsWith(sep1) && !path.EndsWith(sep2))
+      string sep = Path.DirectorySeparatorChar.ToString();
+      string altSep = Path.AltDirectorySeparatorChar.ToString();
+      if (!string.IsNullOrWhiteSpace(path) && !path.EndsWith(sep) && !path.EndsWith(altSep))
       {
-        if (path.Contains(sep2))
-          res += sep2;
+        if (path.Contains(altSep))
+          res += altSep;
         else
-          res += sep1;
+          res += sep;
       }
       return res;
     }
@@ -1216,8 +1216,8 @@ WHERE RDB$RELATION_NAME = 'VERSION' AND RDB$FIELD_NAME IN ('VERSIONNUM', 'CONFIG
     private static void AddMetadataEParafa(ATransaction t, long fileId, string visitId, int? patientId, int? randomId, string contentPath, string creator, DateTime? signatureExpiration, FileSignatureState? signatureState)
     {
       string visitType;
-      int visitTypeId;
-      ParseVisitId(visitId, out visitType, out visitTypeId);
+      int visitRecordId;
+      ParseVisitId(visitId, out visitType, out visitRecordId);
 
       const string eParafaFields = @"insert into EDOKUMENT (ID, TYP, CAS, FILENAME, PATH, IDREC, IDPRAC, IDODD, IDPAC, SIGNATURE_INFO, TSA_INFO, RANDOM, VALID_TO, IDUZI) values (@ID, @TYP, @CAS, @FILENAME, @PATH, @IDREC, @IDPRAC, @IDODD, @IDPAC, @SIGNATURE_INFO, @TSA_INFO, @RANDOM, @VALID_TO, (SELECT IDUZI FROM UZIVATEL WHERE ZKRATKA = @UZI))";
       using (FbCommand cmd = t.CreateCommand(eParafaFields))
@@ -1229,7 +1229,7 @@ WHERE RDB$RELATION_NAME = 'VERSION' AND RDB$FIELD_NAME IN ('VERSIONNUM', 'CONFIG
         // PATH includes the repository folder, for example "eParafa\20240101\". CreateMetadata
         // strips that first segment again when reading.
         cmd.Parameters.AddWithValue("@PATH", AppendPathSeparator(Path.GetDirectoryName(contentPath)));
-        cmd.Parameters.AddWithValue("@IDREC", visitTypeId);
+        cmd.Parameters.AddWithValue("@IDREC", visitRecordId);
         cmd.Parameters.AddWithValue("@IDPRAC", DBNull.Value);
         cmd.Parameters.AddWithValue("@IDODD", DBNull.Value);
         cmd.Parameters.AddWithValue("@IDPAC", patientId.HasValue ? (object)patientId.Value : (object)DBNull.Value);
@@ -1331,12 +1331,12 @@ WHERE RDB$RELATION_NAME = 'VERSION' AND RDB$FIELD_NAME IN ('VERSIONNUM', 'CONFIG
           }
         }
       }
-      using (FbCommand cmd2 = t.CreateCommand("select RESULT from GET_EDOKUMENT_RAND(null, @IDPAC)"))
+      using (FbCommand cmdRandom = t.CreateCommand("select RESULT from GET_EDOKUMENT_RAND(null, @IDPAC)"))
       {
-        cmd2.Parameters.AddWithValue("@IDPAC", patientId.HasValue ? (object)patientId.Value : DBNull.Value);
+        cmdRandom.Parameters.AddWithValue("@IDPAC", patientId.HasValue ? (object)patientId.Value : DBNull.Value);
         // GET_EDOKUMENT_RAND supplies the RANDOM value stored with the document. It also forms the
         // last six digits of the file name.
-        randomId = (int?)cmd2.ExecuteScalar();
+        randomId = (int?)cmdRandom.ExecuteScalar();
       }
       // An example result is "20240101_15_RC_Surname_Name_DEK_000123". A missing patient leaves
       // empty fields, so the name is then "20240101______DEK_000123".
@@ -1509,11 +1509,11 @@ SELECT * FROM
       // The split keeps at most two parts, so only the first separator counts. "DEK-42" gives type
       // "DEK" and id 42. A value with no separator, an empty type or a non-integer tail throws
       // ArgumentException.
-      string[] vp = visitId.Split(new[] { VISIT_ID_SEPARATOR }, 2, StringSplitOptions.RemoveEmptyEntries);
-      if (vp.Length == 2)
+      string[] parts = visitId.Split(new[] { VISIT_ID_SEPARATOR }, 2, StringSplitOptions.RemoveEmptyEntries);
+      if (parts.Length == 2)
       {
-        type = vp[0];
-        if (!string.IsNullOrWhiteSpace(type) && int.TryParse(vp[1], out id))
+        type = parts[0];
+        if (!string.IsNullOrWhiteSpace(type) && int.TryParse(parts[1], out id))
         {
           return;
         }
@@ -1809,8 +1809,8 @@ SELECT * FROM
         throw new InvalidOperationException("Cannot restore file with ID '" + metadata.FileID + "' in repository '" + EPARAFA_WAREHOUSE_DIR + "' because of mising Visit ID.");
       }
       string visitType;
-      int visitTypeId;
-      ParseVisitId(metadata.VisitID, out visitType, out visitTypeId);
+      int visitRecordId;
+      ParseVisitId(metadata.VisitID, out visitType, out visitRecordId);
       if (!ExistsVisit(t, metadata.VisitID))
       {
         throw new InvalidOperationException("Cannot restore file with ID '" + metadata.FileID + "' in repository '" + EPARAFA_WAREHOUSE_DIR + "' because visit with ID '" + metadata.VisitID + "' does not exist in database.");
@@ -1835,7 +1835,7 @@ SELECT * FROM
         // PATH is rebuilt with the repository prefix so that it matches rows written by
         // AddMetadataEParafa.
         cmd.Parameters.AddWithValue("@PATH", AppendPathSeparator(Path.Combine(metadata.Repository, Path.GetDirectoryName(metadata.FilePath))));
-        cmd.Parameters.AddWithValue("@IDREC", visitTypeId);
+        cmd.Parameters.AddWithValue("@IDREC", visitRecordId);
         cmd.Parameters.AddWithValue("@IDPRAC", DBNull.Value);
         cmd.Parameters.AddWithValue("@IDODD", DBNull.Value);
         int patientId;
