@@ -1232,13 +1232,13 @@ WHERE RDB$RELATION_NAME = 'VERSION' AND RDB$FIELD_NAME IN ('VERSIONNUM', 'CONFIG
         cmd.Parameters.AddWithValue("@IDREC", visitRecordId);
         cmd.Parameters.AddWithValue("@IDPRAC", DBNull.Value);
         cmd.Parameters.AddWithValue("@IDODD", DBNull.Value);
-        cmd.Parameters.AddWithValue("@IDPAC", patientId.HasValue ? (object)patientId.Value : (object)DBNull.Value);
+        cmd.Parameters.AddWithValue("@IDPAC", patientId.HasValue ? (object)patientId.Value : DBNull.Value);
         AddSignatureStateParams(cmd.Parameters, signatureState);
-        cmd.Parameters.AddWithValue("@RANDOM", randomId.HasValue ? (object)randomId.Value : (object)DBNull.Value);
+        cmd.Parameters.AddWithValue("@RANDOM", randomId.HasValue ? (object)randomId.Value : DBNull.Value);
         cmd.Parameters.Add("@VALID_TO", FbDbType.TimeStamp).Value = DbValue(signatureExpiration);
         // A creator is matched to UZIVATEL.ZKRATKA only if it has at most three characters.
         // Otherwise IDUZI is stored as NULL.
-        cmd.Parameters.AddWithValue("@UZI", !string.IsNullOrWhiteSpace(creator) && creator.Length <= 3 ? (object)creator : (object)DBNull.Value);
+        cmd.Parameters.AddWithValue("@UZI", !string.IsNullOrWhiteSpace(creator) && creator.Length <= 3 ? (object)creator : DBNull.Value);
 
         cmd.ExecuteNonQuery();
       }
@@ -1839,11 +1839,11 @@ SELECT * FROM
         cmd.Parameters.AddWithValue("@IDPRAC", DBNull.Value);
         cmd.Parameters.AddWithValue("@IDODD", DBNull.Value);
         int patientId;
-        cmd.Parameters.AddWithValue("@IDPAC", int.TryParse(metadata.PatientID, out patientId) ? (object)patientId : (object)DBNull.Value);
+        cmd.Parameters.AddWithValue("@IDPAC", int.TryParse(metadata.PatientID, out patientId) ? (object)patientId : DBNull.Value);
         AddSignatureStateParams(cmd.Parameters, metadata.SignatureState);
         cmd.Parameters.AddWithValue("@RANDOM", DBNull.Value);
         cmd.Parameters.Add("@VALID_TO", FbDbType.TimeStamp).Value = DbValue(metadata.SignatureExpiration);
-        cmd.Parameters.AddWithValue("@UZI", !string.IsNullOrWhiteSpace(metadata.Creator) && metadata.Creator.Length <= 3 ? (object)metadata.Creator : (object)DBNull.Value);
+        cmd.Parameters.AddWithValue("@UZI", !string.IsNullOrWhiteSpace(metadata.Creator) && metadata.Creator.Length <= 3 ? (object)metadata.Creator : DBNull.Value);
 
         cmd.ExecuteNonQuery();
       }
