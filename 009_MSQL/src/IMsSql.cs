@@ -127,7 +127,7 @@ namespace MSQL
                     + "AND Constraint_Type = 'PRIMARY KEY' AND Col.Table_Name = @table";
                 var tableParam = cmd.CreateParameter();
                 tableParam.ParameterName = "@table";
-                tableParam.Value = (object)tableName ?? string.Empty;
+                tableParam.Value = tableName ?? string.Empty;
                 cmd.Parameters.Add(tableParam);
 
                 using (var reader = cmd.ExecuteReader(CommandBehavior.SingleResult))
@@ -157,7 +157,7 @@ namespace MSQL
                             + "WHERE name='moniker' AND value=@schema AND objtype='TABLE'";
                 var schemaParam = cmd.CreateParameter();
                 schemaParam.ParameterName = "@schema";
-                schemaParam.Value = (object)this.schema ?? string.Empty;
+                schemaParam.Value = this.schema ?? string.Empty;
                 cmd.Parameters.Add(schemaParam);
 
                 System.Diagnostics.Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|sql|{1}|{2}", ssIntf.DisplayName, DateTime.Now.ToString("o"), cmd.CommandText));
@@ -250,7 +250,7 @@ namespace MSQL
             {
                 #region .sqlite 32/64 bit
                 case ".db3":
-                    string sqliteDirectory = System.IO.Path.Combine(baseDir, moniker);
+                    string sqliteFilePath = System.IO.Path.Combine(baseDir, moniker);
                     this.connectionTypeName = "System.Data.SQLite.SQLiteConnection";
                     // On runtime 4 and later the same dll name is used for both bitnesses. Only
                     // older runtimes pick the x64 file.
@@ -272,14 +272,14 @@ namespace MSQL
                     }
                     // With createNew, FailIfMissing=False lets SQLite create the file; otherwise a
                     // missing file fails to open.
-                    var connDS = new string[] {
+                    var connectionStringParts = new string[] {
                         "FailIfMissing=", 
                         createNew?"False":"True",
                         ";Enlist=N;Pooling=True;Version=3;Data Source=",
-                        sqliteDirectory,
+                        sqliteFilePath,
                         ";Synchronous=Off"
                     };
-                    this.connectionString = string.Concat(connDS);
+                    this.connectionString = string.Concat(connectionStringParts);
                     this.dbHelper = new SchemaReaderHelperSqlite();
                     break;
                 #endregion
@@ -294,17 +294,17 @@ namespace MSQL
                     var pgPort = this.valvivexServerConfig.ResolvePostgressPort();
 
                     // Cil Postgres
-                    string[] sa = moniker.ToLowerInvariant().Split(new char[] { '.' });
+                    string[] monikerParts = moniker.ToLowerInvariant().Split(new char[] { '.' });
                     // After reversal, index 0 is the extension and index 1 is the schema. For
                     // example "db.clinic.pg" gives schema "clinic" and database "db". "clinic.pg"
                     // gives database null, which then falls back below.
-                    Array.Reverse(sa);
+                    Array.Reverse(monikerParts);
                     string schemaName = null;
                     string databaseName = null;
-                    if (sa.Length > 1)
-                        schemaName = sa[1];
-                    if (sa.Length > 2)
-                        databaseName = sa[2];
+                    if (monikerParts.Length > 1)
+                        schemaName = monikerParts[1];
+                    if (monikerParts.Length > 2)
+                        databaseName = monikerParts[2];
                     if (databaseName == null && baseDir != null)
                     {
                         // A baseDir of "ais" followed by a GUID is used as the database name.
@@ -388,8 +388,7 @@ namespace MSQL
 
         public override string ToString()
         {
-            var s = String.Format("{0}|{1}|{2}", this.connectionTypeName, this.providerFileName, this.connectionString);
-            return s;
+            return String.Format("{0}|{1}|{2}", this.connectionTypeName, this.providerFileName, this.connectionString);
         }
     }
 }

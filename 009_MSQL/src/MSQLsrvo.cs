@@ -246,8 +246,7 @@ namespace MSQL {
                 // missing from the parent table, one row per missing key.
                 SqlGen.MissingPublicKeys(oSql, parentTableName, oSubTableName, oIndexColumnNames);
                 using(var oCmd= con.CreateCommand()) {
-                    string oCommand= oSql.ToString();
-                    oCmd.CommandText= oCommand;
+                    oCmd.CommandText= oSql.ToString();
                     // The reader stays open while insert runs on the same connection. The provider
                     // must allow a command while a reader is active.
                     using(var oReader= oCmd.ExecuteReader(CommandBehavior.SingleResult)) {
@@ -281,9 +280,8 @@ namespace MSQL {
         public
         bool Exist(string tableName, string[] colNames, object[] values) {
             string[] oIndexColumnNames= db.Schema.GetIndexColumnNames(tableName);
-            bool res= exist(tableName, colNames, values, null, 
+            return exist(tableName, colNames, values, null, 
                             oIndexColumnNames, con);
-            return res;
         } //Exist
         
         /// <summary>
@@ -332,8 +330,7 @@ namespace MSQL {
             var oResult= new object[ixColumnNames.Length];
             var oTable= new SqlColumnList(ixColumnNames,oResult);
                               
-            bool res= Sql.ExecuteRow(con, trans, oSqlStatement, oSqlP, oTable);
-            return res;
+            return Sql.ExecuteRow(con, trans, oSqlStatement, oSqlP, oTable);
         } // exist
         
         /// <summary>
@@ -505,16 +502,16 @@ namespace MSQL {
                 oSqlP[oSqlIndex++]= sqlP;
             }
             oSqlP[oSqlIndex++]= new SqlP("@limit",DbType.Int64,count);
-            var result= new Queue<object[]>();
+            var oRows= new Queue<object[]>();
             var oEnumerableRows= Sql.ExecuteTable(con, null, 
                                                  oSqlStatement, 
                                                  oSqlP);
-            // All rows are buffered first because the size of the result array must be known
+            // All rows are buffered first because the size of the oRows array must be known
             // before it is allocated.
-            foreach(object[] oRow in oEnumerableRows) result.Enqueue(oRow);
-            oResult= new object[result.Count,colNames.Length];
+            foreach(object[] oRow in oEnumerableRows) oRows.Enqueue(oRow);
+            oResult= new object[oRows.Count,colNames.Length];
             int k= 0;
-            foreach(var oRow in result) {
+            foreach(var oRow in oRows) {
                 foreach(var sqlColumn in oSqlQueries.ParentColumns) {
                     // Parent and filter columns are not selected; they are filled from the
                     // caller's input, since the WHERE clause makes them equal for every row.
@@ -563,19 +560,19 @@ namespace MSQL {
                 // Each parameter is written as name or name:DbType, for example "@id:Int32".
                 // Without a type it is sent as String. The type name is matched ignoring case, and
                 // an unknown name makes Enum.Parse throw.
-                string[] n= p.Split(new [] {':'});
-                string name= n[0];
+                string[] nameAndType= p.Split(new [] {':'});
+                string name= nameAndType[0];
                 DbType dbType;
-                if(n.Length>1) {
-                    var tn= n[1];
-                    dbType= (DbType)Enum.Parse(typeof(DbType),tn,true);
+                if(nameAndType.Length>1) {
+                    var typeName= nameAndType[1];
+                    dbType= (DbType)Enum.Parse(typeof(DbType),typeName,true);
                 } else {
                     dbType= DbType.String;
                 }
-                var tp= SchemaReader.DbType2Type(dbType);
+                var clrType= SchemaReader.DbType2Type(dbType);
                 // paramValues must have at least as many items as sqlParams; each value is
                 // converted to the .NET type matching its DbType.
-                var val= SchemaReader.ChangeType(paramValues[i],tp);
+                var val= SchemaReader.ChangeType(paramValues[i],clrType);
                 sqlP[i]= new SqlP(name, dbType, val);
             }
             int cols= 0;
@@ -701,8 +698,7 @@ namespace MSQL {
             } else { // if no value provided by the user, return null
                 paramValue= null;
             }
-            SqlP result= new SqlP("@"+oColumnName,columnDataType,paramValue);
-            return result;
+            return new SqlP("@"+oColumnName,columnDataType,paramValue);
         }
 
         /// <summary>
@@ -733,8 +729,7 @@ namespace MSQL {
                 } else { // if no value provided by the user, return null
                     paramValue= null;
                 }
-                SqlP result= new SqlP("@"+indexColumnName,columnDataType,paramValue);
-                yield return result;
+                yield return new SqlP("@"+indexColumnName,columnDataType,paramValue);
             }
         } //generateParams
 
@@ -930,8 +925,7 @@ namespace MSQL {
 
         public
         override string ToString() {
-            string result= String.Format("{0}|{1}|{2}",TableName,ColumnName,DataType);
-            return result;
+            return String.Format("{0}|{1}|{2}",TableName,ColumnName,DataType);
         } // ToString
 
         #endregion // Object overrides
