@@ -156,7 +156,7 @@ namespace valvivex.isin.ComStarters
                                 // The response JSON is wrapped under a "result" root; if
                                 // conversion yields null, xmlOutput becomes null rather than
                                 // empty.
-                                xmlOutput = JsonTool.JsonToXmlDoc(dataOut.json, "result")?.OuterXml.ToString();
+                                xmlOutput = JsonTool.JsonToXmlDoc(dataOut.json, "result")?.OuterXml;
                             }
 
                             // The error code is read after the output is converted, so a failed

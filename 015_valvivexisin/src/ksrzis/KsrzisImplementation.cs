@@ -250,7 +250,7 @@ namespace valvivex.isin.ksrzis
                     sender.Send<ResponseJson>(userSettings, requestSettings, out var result);
                     if (result != null)
                     {
-                        xmlOutput = result.json.JsonToXmlDoc("result")?.OuterXml.ToString();
+                        xmlOutput = result.json.JsonToXmlDoc("result")?.OuterXml;
                     }
 
                     if (requestSettings.ErrorCode != 0)

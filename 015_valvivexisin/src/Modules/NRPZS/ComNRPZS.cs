@@ -92,7 +92,7 @@ namespace valvivex.isin.Modules.NRPZS
 		{
 			var lRet = 0;
 			xmlOutput = string.Empty;
-			JObject jd1 = null, jd2 = null;
+			JObject jsonBody = null;
 			XmlDocument xml = null;
 
 			try
@@ -104,14 +104,14 @@ namespace valvivex.isin.Modules.NRPZS
 					xd.LoadXml(xmlData);
 
 					// Pakliže jsou předána data v JSON formě, budou data brána z nich, jinak se poskládají data z XML.
-					jd1 = jsonData != null ? jsonData : JsonTool.XmlToJson(xmlData, true);
+					jsonBody = jsonData != null ? jsonData : JsonTool.XmlToJson(xmlData, true);
 				}
 				else
 				{
 					// Without XML data the request carries only the supplied JSON, or no body when
 					// both are absent.
 					if (jsonData != null)
-						jd1 = jsonData;
+						jsonBody = jsonData;
 				}
 
 				// Načtení parametrů
@@ -119,7 +119,7 @@ namespace valvivex.isin.Modules.NRPZS
 				xml.LoadXml(xmlUser);
 
 				var ais_type = ComMainStarter.Core.AisType;
-				using (var ss = new Senders())
+				using (var sender = new Senders())
 				{
 					using (var serverSettings = new valvivex.isin.NRPZS.NRPZSServerSettings(xml))
 					{
@@ -134,12 +134,12 @@ namespace valvivex.isin.Modules.NRPZS
 							requestSettings.ResponseIsArray = true;
 							requestSettings.ContentType = contentType;
 							requestSettings.RequestMethod = requestMethod;
-							if (jd1 != null)
-								requestSettings.Json = jd1;
+							if (jsonBody != null)
+								requestSettings.Json = jsonBody;
 
-							ss.Send(serverSettings, requestSettings, out ResponseJson rj);
-							if (rj != null)
-								xmlOutput = JsonTool.JsonToXmlDoc(rj.json, "result")?.OuterXml.ToString();
+							sender.Send(serverSettings, requestSettings, out ResponseJson responseJson);
+							if (responseJson != null)
+								xmlOutput = JsonTool.JsonToXmlDoc(responseJson.json, "result")?.OuterXml;
 
 							// Only a non-zero error code from the request overwrites the return
 							// value, which otherwise stays 0.
@@ -154,7 +154,7 @@ namespace valvivex.isin.Modules.NRPZS
 				// Cancellations are logged without the extra flag; the user XML and JSON body are
 				// attached for diagnosis.
 				logger.Logger.Exception(e, !(e is OperationCanceledException), new LoggerParams[] { new LoggerParams(nameof(xml), xml?.OuterXml),
-																					new LoggerParams("json", jd1?.ToString()) });
+																					new LoggerParams("json", jsonBody?.ToString()) });
 				// With ShowErrorRequested set the exception is swallowed and the method returns -1
 				// with an empty or partial output.
 				if (!ComMainStarter.ShowErrorRequested)
@@ -164,10 +164,8 @@ namespace valvivex.isin.Modules.NRPZS
 			finally
 			{
 				// The finally block clears the request data on both success and failure.
-				jd1?.RemoveAll();
-				jd1 = null;
-				jd2?.RemoveAll();
-				jd2 = null;
+				jsonBody?.RemoveAll();
+				jsonBody = null;
 
 				xml?.RemoveAll();
 				xml = null;

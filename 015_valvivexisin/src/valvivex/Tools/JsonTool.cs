@@ -49,13 +49,13 @@ namespace valvivex.Tools
             bool result = true;
             // The out value is "" whenever false is returned.
             value = "";
-            JToken unusedVariable = null;
+            JToken token = null;
             try
             {
-                unusedVariable = SelectSingleToken(json, path);
-                if (unusedVariable != null)
+                token = SelectSingleToken(json, path);
+                if (token != null)
                 {
-                    value = (string)unusedVariable;
+                    value = (string)token;
                 }
                 else
                 {
@@ -68,7 +68,7 @@ namespace valvivex.Tools
             }
             finally
             {
-                unusedVariable = null;
+                token = null;
             }
 
             return result;
@@ -77,15 +77,15 @@ namespace valvivex.Tools
         {
             bool result = true;
             value = DateTime.Parse("1.1.1900");
-            JToken unusedVariable = null;
+            JToken token = null;
             try
             {
-                unusedVariable = SelectSingleToken(json, path);
-                if (unusedVariable != null)
+                token = SelectSingleToken(json, path);
+                if (token != null)
                 {
                     // Dates are parsed with Czech culture, so day comes before month. When parsing
                     // fails the value stays at the default and false is returned.
-                    value = DateTime.Parse(unusedVariable.ToString(), CultureInfo.CreateSpecificCulture("cs-CZ"));
+                    value = DateTime.Parse(token.ToString(), CultureInfo.CreateSpecificCulture("cs-CZ"));
                 }
                 else
                 {
@@ -98,7 +98,7 @@ namespace valvivex.Tools
             }
             finally
             {
-                unusedVariable = null;
+                token = null;
             }
 
             return result;
@@ -197,7 +197,7 @@ namespace valvivex.Tools
         /// <returns>Json do string</returns>
         public static string XmlToJsonStr(this XmlDocument xml)
         {
-            Logger.Method(new LoggerParams("xml", xml?.OuterXml.ToString()));
+            Logger.Method(new LoggerParams("xml", xml?.OuterXml));
             // The root element becomes the top-level key, so <data><a>1</a></data> gives
             // {"data":{"a":"1"}}.
             return JsonConvert.SerializeXmlNode(xml);
@@ -233,7 +233,7 @@ namespace valvivex.Tools
         /// <remarks>Pokud při serializaci dojde k chybě, vrací se JSON s textem zachycené výjimky</remarks>
         public static JObject XmlToJson(this XmlDocument xml)
         {
-            Logger.Method(new LoggerParams("xml", xml?.OuterXml.ToString()));
+            Logger.Method(new LoggerParams("xml", xml?.OuterXml));
 
             try
             {

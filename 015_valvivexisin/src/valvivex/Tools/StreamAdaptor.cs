@@ -121,24 +121,24 @@ namespace valvivex.Tools
         }
         public override long Seek(long offset, System.IO.SeekOrigin origin)
         {
-            int UnusedTypeSeekOrigin;
+            int streamSeek;
             // Maps SeekOrigin to the COM STREAM_SEEK values 0 (set), 1 (current) and 2 (end).
             switch (origin)
             {
                 case System.IO.SeekOrigin.Begin:
-                    UnusedTypeSeekOrigin = 0;
+                    streamSeek = 0;
                     break;
                 case System.IO.SeekOrigin.Current:
-                    UnusedTypeSeekOrigin = 1;
+                    streamSeek = 1;
                     break;
                 case System.IO.SeekOrigin.End:
-                    UnusedTypeSeekOrigin = 2;
+                    streamSeek = 2;
                     break;
                 default:
                     throw new ArgumentException("Neplatný parametr origin", nameof(origin));
             }
             IntPtr retPtr = new IntPtr();
-            inner.Seek(offset, UnusedTypeSeekOrigin, retPtr);
+            inner.Seek(offset, streamSeek, retPtr);
             return retPtr.ToInt64();
         }
 

@@ -77,18 +77,18 @@ namespace valvivex.isin.ockovani.modules.vakcinace
 				}
 				else
 				{
-					using (var aa = new ExceptionWriter(Exception))
+					using (var writer = new ExceptionWriter(Exception))
 					{
-						return aa.ToXmlAsString();
+						return writer.ToXmlAsString();
 					}
 				}
 			}
 			catch (Exception e)
 			{
 				logger.Logger.Exception(e, false);
-				using (var aa = new ExceptionWriter(e))
+				using (var writer = new ExceptionWriter(e))
 				{
-					return aa.ToXmlAsString();
+					return writer.ToXmlAsString();
 				}
 			}
 		}
@@ -109,11 +109,11 @@ namespace valvivex.isin.ockovani.modules.vakcinace
 			catch(Exception e)
 			{
                 logger.Logger.Exception(e, false);
-                using (var aa = new ExceptionWriter(e))
+                using (var writer = new ExceptionWriter(e))
 				{
 					// Vracíme vždy celý validní výstup i v případě chyby
-					aa.ToXml().ToIStream(xmlOutput);
-					return aa.ErrorCode;
+					writer.ToXml().ToIStream(xmlOutput);
+					return writer.ErrorCode;
 				}
 			}
 			return result;
