@@ -85,7 +85,7 @@ namespace valvivex.isin
                     {
                         var xmlEl = (XmlElement)node;
                         // Element values are passed with noStringEmpty false.
-                        UrlBuilder.AppendParam(ref uri, (string)xmlEl.Name, (string)xmlEl.InnerText, noStringEmpty: false);
+                        UrlBuilder.AppendParam(ref uri, xmlEl.Name, xmlEl.InnerText, noStringEmpty: false);
                     }
                 }
             }

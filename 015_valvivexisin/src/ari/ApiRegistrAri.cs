@@ -72,9 +72,9 @@ namespace valvivex.isin.ari
             int result;
             try
             {
-                string xo;
-                result = CiselnikDiagnozStr(xmlUser: valvivex.Tools.StreamConventor.ToString(xmlUser), out xo);
-                valvivex.Tools.StreamConventor.StringToIStream(xmlOutput, xo);
+                string xmlOutputStr;
+                result = CiselnikDiagnozStr(xmlUser: valvivex.Tools.StreamConventor.ToString(xmlUser), out xmlOutputStr);
+                valvivex.Tools.StreamConventor.StringToIStream(xmlOutput, xmlOutputStr);
             }
             catch (Exception e)
             {
@@ -138,9 +138,9 @@ namespace valvivex.isin.ari
             int result;
             try
             {
-                string xo;
-                result = ZalozVysetreniStr(xmlUser: valvivex.Tools.StreamConventor.ToString(xmlUser), xmlData: valvivex.Tools.StreamConventor.ToString(xmlData), out xo);
-                valvivex.Tools.StreamConventor.StringToIStream(xmlOutput, xo);
+                string xmlOutputStr;
+                result = ZalozVysetreniStr(xmlUser: valvivex.Tools.StreamConventor.ToString(xmlUser), xmlData: valvivex.Tools.StreamConventor.ToString(xmlData), out xmlOutputStr);
+                valvivex.Tools.StreamConventor.StringToIStream(xmlOutput, xmlOutputStr);
             }
             catch (Exception e)
             {
@@ -218,9 +218,9 @@ namespace valvivex.isin.ari
             int result;
             try
             {
-                string xo;
-                result = ZmenVysetreniStr(xmlUser: valvivex.Tools.StreamConventor.ToString(xmlUser), xmlData: valvivex.Tools.StreamConventor.ToString(xmlData), out xo);
-                valvivex.Tools.StreamConventor.StringToIStream(xmlOutput, xo);
+                string xmlOutputStr;
+                result = ZmenVysetreniStr(xmlUser: valvivex.Tools.StreamConventor.ToString(xmlUser), xmlData: valvivex.Tools.StreamConventor.ToString(xmlData), out xmlOutputStr);
+                valvivex.Tools.StreamConventor.StringToIStream(xmlOutput, xmlOutputStr);
             }
             catch (Exception e)
             {
@@ -290,9 +290,9 @@ namespace valvivex.isin.ari
             int result;
             try
             {
-                string xo;
-                result = ZrusVysetreniStr(xmlUser: valvivex.Tools.StreamConventor.ToString(xmlUser), xmlData: valvivex.Tools.StreamConventor.ToString(xmlData), out xo);
-                valvivex.Tools.StreamConventor.StringToIStream(xmlOutput, xo);
+                string xmlOutputStr;
+                result = ZrusVysetreniStr(xmlUser: valvivex.Tools.StreamConventor.ToString(xmlUser), xmlData: valvivex.Tools.StreamConventor.ToString(xmlData), out xmlOutputStr);
+                valvivex.Tools.StreamConventor.StringToIStream(xmlOutput, xmlOutputStr);
             }
             catch (Exception e)
             {
@@ -362,9 +362,9 @@ namespace valvivex.isin.ari
             int result;
             try
             {
-                string xo;
-                result = ZobrazVysetreniStr(xmlUser: valvivex.Tools.StreamConventor.ToString(xmlUser), xmlData: valvivex.Tools.StreamConventor.ToString(xmlData), out xo);
-                valvivex.Tools.StreamConventor.StringToIStream(xmlOutput, xo);
+                string xmlOutputStr;
+                result = ZobrazVysetreniStr(xmlUser: valvivex.Tools.StreamConventor.ToString(xmlUser), xmlData: valvivex.Tools.StreamConventor.ToString(xmlData), out xmlOutputStr);
+                valvivex.Tools.StreamConventor.StringToIStream(xmlOutput, xmlOutputStr);
             }
             catch (Exception e)
             {

@@ -129,10 +129,10 @@ namespace valvivex.Tools
             // Returns "" when the path is not found, and null for a JSON null. A path that hits an
             // object or array makes the string cast throw.
             string result = "";
-            var unusedVariable = this.SelectToken(key);
-            if (unusedVariable != null)
+            var token = this.SelectToken(key);
+            if (token != null)
             {
-                result = (string)unusedVariable;
+                result = (string)token;
             }
             return result;
         }

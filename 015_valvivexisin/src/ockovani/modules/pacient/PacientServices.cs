@@ -298,10 +298,9 @@ namespace valvivex.isin.ockovani.modules.pacient
                   
             try
             {
-              // Only a method whose enum value is not 0 sends xmlData as the body; with the GET
-              // default (value 0 assumed by this check) the data travels only in the path and
-              // query built by the caller.
-              ret = SendToServices.SendToService("api/v2/pacienti", services, reqMethod, reqType, xmlUser.ToString(), (int)reqMethod != 0 ? xmlData.ToString() : null, out sendResult);
+              // Only a method other than GET sends xmlData as the body; with the GET default the
+              // data travels only in the path and query built by the caller.
+              ret = SendToServices.SendToService("api/v2/pacienti", services, reqMethod, reqType, xmlUser.ToString(), reqMethod != RequestMethod.GET ? xmlData.ToString() : null, out sendResult);
 
                 // Vysledek is dereferenced without a null check, so every caller must assign a
                 // result wrapper before calling Send, as each Vyhledat and Vytvor method does.
