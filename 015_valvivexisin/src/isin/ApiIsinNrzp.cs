@@ -22,9 +22,7 @@ namespace valvivex.isin.isin
 		{
 			ResponseType responseType = ResponseType.JSON;
 
-			var ret = SendToServices.SendToService("api/v1/nrzp", "NactiPracovniky", RequestMethod.GET, responseType, xmlUser, null, xmlOutput);
-
-			return ret;
+			return SendToServices.SendToService("api/v1/nrzp", "NactiPracovniky", RequestMethod.GET, responseType, xmlUser, null, xmlOutput);
 		}
 
 		/// <summary>
@@ -35,9 +33,7 @@ namespace valvivex.isin.isin
 		{
 			ResponseType responseType = ResponseType.JSON;
 
-			var ret = SendToServices.SendToService("api/v1/nrzp", "NactiPracovniky", RequestMethod.GET, responseType, xmlUser, null, out xmlOutput);
-
-			return ret;
+			return SendToServices.SendToService("api/v1/nrzp", "NactiPracovniky", RequestMethod.GET, responseType, xmlUser, null, out xmlOutput);
 		}
 
 		public int NactiPracovnikaXml(IStream xmlUser, IStream xmlData, IStream xmlOutput)

@@ -973,18 +973,16 @@ namespace valvivex.isin.isin
             Logger.MethodAndTrace(new LoggerParams("xmlUser", xmlUser), new LoggerParams("xmlData", xmlData));
 
 
-            string cisloOP;
+            string bsi;
             int returnValue = 0;
             using (ReaderXml readerXml = new ReaderXml(xmlData))
             {
-                // The value is read from the bsi element even though the local variable is named
-                // cisloOP.
-                cisloOP = readerXml.XmlValue("bsi", "");
+                bsi = readerXml.XmlValue("bsi", "");
             }
             try
             {
                 // An empty bsi value leaves a trailing slash on the route.
-                string Uri = ComMainStarter.AppendUriOnPracovnik("VyhledatDleNiaBsi/" + cisloOP, xmlUser);
+                string Uri = ComMainStarter.AppendUriOnPracovnik("VyhledatDleNiaBsi/" + bsi, xmlUser);
                 // The output of this search is returned without reshaping.
                 returnValue = SendToServices.SendToService("api/v1/pacienti", Uri, RequestMethod.GET, ResponseType.JSON, xmlUser, null, out xmlOutput, null, true);
             }

@@ -47,8 +47,8 @@ namespace valvivex.isin.isin
                         return;
                     // Every piece is trimmed, so "A, B" yields "A" and "B". Empty pieces from ",,"
                     // are kept as empty strings.
-                    var local = value.Split(',');
-                    foreach (var item in local)
+                    var typy = value.Split(',');
+                    foreach (var item in typy)
                         typyTestu.Add(item.Trim());
                 }
             }

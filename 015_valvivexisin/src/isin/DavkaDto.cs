@@ -118,9 +118,9 @@ namespace valvivex.isin.isin
 
 		public static DavkaDto LoadFromXml(string xmlDoc)
 		{
-			var local = new DavkaDto();
-			local.Load(xmlDoc);
-			return local;
+			var davka = new DavkaDto();
+			davka.Load(xmlDoc);
+			return davka;
 		}
 
 		/// <summary>
