@@ -110,11 +110,10 @@ namespace valvivex.isin
                     caption);
 
                 // ulozit data
-                var wrtrout = streamOut;
                 var settings = new XmlWriterSettings();
                 settings.Encoding = new UTF8Encoding(false);
                 // UTF8Encoding(false) writes no byte order mark.
-                using (var outWrtr = XmlWriter.Create(wrtrout, settings))
+                using (var outWrtr = XmlWriter.Create(streamOut, settings))
                 {
                     outWrtr.WriteStartElement("SelectCertificateFromServerStoreResult");
                     // When no certificate was chosen, the result is an empty

@@ -129,7 +129,7 @@ namespace valvivex.isin
         /// <returns></returns>
         public bool ShowWaitForm()
         {
-            bool retv = false;
+            bool show = false;
 
             XmlNode elem = XmlUser?.SelectSingleNode(".//*/waitform");
             if (XmlUser != null && (elem != null))
@@ -138,15 +138,15 @@ namespace valvivex.isin
                 // text is the flag; "1" or "true" in any case means show.
                 if (elem.SelectSingleNode("show") == null && elem.SelectSingleNode("delayMilisec") == null) //stary zpusob
                 {
-                    retv = (new[] { "1", "true" }).Contains(elem.InnerText.ToLower());
+                    show = (new[] { "1", "true" }).Contains(elem.InnerText.ToLower());
                 }
                 else if (elem.SelectSingleNode("show") != null)
                 {
-                    retv = (new[] { "1", "true" }).Contains(elem.SelectSingleNode("show")?.InnerText.ToLower());
+                    show = (new[] { "1", "true" }).Contains(elem.SelectSingleNode("show")?.InnerText.ToLower());
                 }
             }
 
-            return retv;
+            return show;
         }
     }
 }

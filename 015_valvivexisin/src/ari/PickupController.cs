@@ -127,20 +127,20 @@ namespace valvivex.isin.ari
             {
                 try
                 {
-                    var stm = new XDocument(new XElement(pickupMessage.Type));
+                    var doc = new XDocument(new XElement(pickupMessage.Type));
                     if (pickupMessage.Data.IsNotNullOrEmpty() && XmlHelper.IsXml(pickupMessage.Data))
                     {
                         var xmlAsXml = XDocument.Parse(pickupMessage.Data);
                         // problém s exception
                         if (xmlAsXml.XPathSelectElement(".//*/exception") == null)
                         {
-                            stm.Root.Add(xmlAsXml.Root.FirstNode);
+                            doc.Root.Add(xmlAsXml.Root.FirstNode);
                         }
                         else
                         {
 	                        foreach ( var el in xmlAsXml.Root.Elements())
 	                        {
-		                        stm.Root.Add(el);
+		                        doc.Root.Add(el);
 	                        }
                         }
                     }
@@ -149,21 +149,21 @@ namespace valvivex.isin.ari
                         // JSON payloads are turned into XML and nested whole under the type
                         // element.
                         var xmlAsJson = JsonConvert.DeserializeXmlNode(pickupMessage.Data).ToXDocument();
-                        stm.Root.Add(xmlAsJson.Root);
+                        doc.Root.Add(xmlAsJson.Root);
                     }
                     else
                     {
                         // Plain text is wrapped in an exception element when the type is exception
                         // and in a message element otherwise, with an optional detail element
                         // after it.
-                        stm.Root.Add(new XElement(pickupMessage.Type == "exception" ? "exception" : "message", pickupMessage.Data.UnescapeXml()));
+                        doc.Root.Add(new XElement(pickupMessage.Type == "exception" ? "exception" : "message", pickupMessage.Data.UnescapeXml()));
                         if (pickupMessage.Detail.IsNotNullOrEmpty())
                         {
-                            stm.Root.Add(new XElement("detail", pickupMessage.Detail));
+                            doc.Root.Add(new XElement("detail", pickupMessage.Detail));
                         }
                     }
 
-                    result = stm.ToXmlDocument();
+                    result = doc.ToXmlDocument();
                     res = true;
                 }
                 catch (Exception ex)
@@ -171,14 +171,14 @@ namespace valvivex.isin.ari
                     // A conversion failure still returns a response document carrying the
                     // exception text, but the result is false and the message has already left the
                     // list.
-                    var stm = new XDocument(new XElement("response", new XElement("message", ex.Message)));
-                    result = stm.ToXmlDocument();
+                    var doc = new XDocument(new XElement("response", new XElement("message", ex.Message)));
+                    result = doc.ToXmlDocument();
                 }
             }
             else
             {
-                var stm = new XDocument(new XElement("response", new XElement("message", $"UUID ({uuid}) nebylo nalezeno.")));
-                result = stm.ToXmlDocument();
+                var doc = new XDocument(new XElement("response", new XElement("message", $"UUID ({uuid}) nebylo nalezeno.")));
+                result = doc.ToXmlDocument();
             }
 
             result.DocumentElement.SetAttribute("id", uuid);
@@ -250,7 +250,7 @@ namespace valvivex.isin.ari
             // clamped but not used.
             Observable.Range(1, 1)
               .Select(_ => GetWaitingMessages())
-              .Where(semaphore => !String.IsNullOrEmpty(semaphore))
+              .Where(messages => !String.IsNullOrEmpty(messages))
               .Subscribe(_notificationSubject = new Subject<string>());
 
             Logger.ResultAndTrace();
@@ -269,21 +269,21 @@ namespace valvivex.isin.ari
                 return "";
             }
             
-            foreach ( var pm in WaitingList)
+            foreach ( var entry in WaitingList)
             {
                 // Messages older than five minutes are dropped instead of listed; for example one
                 // stamped at 10:00 is removed at the first scan after 10:05.
-                if ( pm.Value.Timestemp.AddMinutes(5) > DateTime.Now )
+                if ( entry.Value.Timestemp.AddMinutes(5) > DateTime.Now )
                 {
                     if ( result == null )
                     {
                         result = new XDocument(new XElement("results"));
                     }
-                    result.Root.Add(new XElement(pm.Value.Type, new XAttribute("id", pm.Key)));
+                    result.Root.Add(new XElement(entry.Value.Type, new XAttribute("id", entry.Key)));
                 }
                 else
                 {
-                    WaitingList.TryRemove(pm.Key, out PickupMessage _);
+                    WaitingList.TryRemove(entry.Key, out PickupMessage _);
                 }
             }
 
@@ -293,22 +293,22 @@ namespace valvivex.isin.ari
         [ComVisible(true)]
         public bool PickupMessageXml(String uuid, IStream outputStream)
         {
-            var rStr = this.PickupMessageStr(uuid, out string result);
+            var picked = this.PickupMessageStr(uuid, out string result);
             // The stream is left untouched when no XML was produced.
             if (result.IsNotNullOrEmpty())
             {
                 StreamConventor.StringToIStream(outputStream, result);
             }
 
-            return rStr;
+            return picked;
         }
 
         [ComVisible(true)]
         public bool PickupMessageStr(String uuid, out string result)
         {
-            var rDoc = this.PickupMessageDoc(uuid, out XmlDocument xmlDoc);
+            var picked = this.PickupMessageDoc(uuid, out XmlDocument xmlDoc);
             result = xmlDoc?.OuterXml;
-            return rDoc;
+            return picked;
         }
     }
 }

@@ -204,8 +204,7 @@ namespace valvivex.isin.ksrzis
         {
             var errorCode = 0;
             xmlOutput = String.Empty;
-            JObject jsonUser = null;
-            JObject mcJson = null;
+            JObject jsonBody = null;
             XmlDocument xmlSettings = null;
 
             try
@@ -219,11 +218,11 @@ namespace valvivex.isin.ksrzis
                     dd.LoadXml(xmlData);
 
                     // A JSON object passed in takes precedence over the XML data.
-                    mcJson = jsonData ?? JsonTool.XmlToJson(xmlData, true);
+                    jsonBody = jsonData ?? JsonTool.XmlToJson(xmlData, true);
                 }
                 else if (jsonData != null)
                 {
-                    mcJson = jsonData;
+                    jsonBody = jsonData;
                 }
 
                 xmlSettings = new XmlDocument();
@@ -242,9 +241,9 @@ namespace valvivex.isin.ksrzis
                     requestSettings.ResponseIsArray = true;
                     requestSettings.ContentType = contentType;
                     requestSettings.RequestMethod = requestMethod;
-                    if (mcJson != null)
+                    if (jsonBody != null)
                     {
-                        requestSettings.Json = mcJson;
+                        requestSettings.Json = jsonBody;
                     }
 
                     sender.Send<ResponseJson>(userSettings, requestSettings, out var result);
@@ -261,7 +260,7 @@ namespace valvivex.isin.ksrzis
             }
             catch (Exception ex)
             {
-                Logger.Exception(ex, !(ex is OperationCanceledException), new LoggerParams("xml", xmlSettings?.OuterXml), new LoggerParams("json", mcJson?.ToString()));
+                Logger.Exception(ex, !(ex is OperationCanceledException), new LoggerParams("xml", xmlSettings?.OuterXml), new LoggerParams("json", jsonBody?.ToString()));
                 // Failures are rethrown unless error display was requested; in that case the
                 // error XML and its code are returned.
                 if (!ComMainStarter.ShowErrorRequested)
@@ -277,10 +276,8 @@ namespace valvivex.isin.ksrzis
             }
             finally
             {
-                mcJson?.RemoveAll();
-                mcJson = null;
-                jsonUser?.RemoveAll();
-                jsonUser = null;
+                jsonBody?.RemoveAll();
+                jsonBody = null;
                 xmlSettings?.RemoveAll();
                 xmlSettings = null;
             }

@@ -468,23 +468,23 @@ namespace valvivex.isin.logger
         /// <returns></returns>
         public static XmlDocument SafeXml(string sourceXml, params string[] pathForHiden)
         {
-            XmlDocument xnAct = new XmlDocument();
+            XmlDocument xmlDoc = new XmlDocument();
             // Without a resolver, loading does not fetch external DTDs or entities referenced by
             // the XML.
-            xnAct.XmlResolver = null;
+            xmlDoc.XmlResolver = null;
             try
             {
                 // A null or empty string yields an empty document with nothing to mask.
                 if (!string.IsNullOrEmpty(sourceXml))
-                    xnAct.LoadXml(sourceXml);
-                return SafeXml(xnAct, pathForHiden);
+                    xmlDoc.LoadXml(sourceXml);
+                return SafeXml(xmlDoc, pathForHiden);
             }
             catch (Exception Err)
             {
                 // On malformed XML, the error is logged without showing or throwing, and an empty
                 // document is returned. The unmasked text is never returned.
                 Logger.Exception(Err, false);
-                return xnAct;
+                return xmlDoc;
             }
         }
 

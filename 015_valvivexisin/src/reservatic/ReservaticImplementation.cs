@@ -348,7 +348,6 @@ namespace valvivex.isin.reservatic
         {
             var errorCode = 0;
             xmlOutput = string.Empty;
-            JObject jsonUser = null;
             // Never assigned, so every request from this class goes out without a body.
             JObject jsonData = null;
             XmlDocument xmlSettings = null;
@@ -406,7 +405,6 @@ namespace valvivex.isin.reservatic
             finally
             {
                 jsonData?.RemoveAll();
-                jsonUser?.RemoveAll();
                 xmlSettings?.RemoveAll();
             }
 
