@@ -10,7 +10,6 @@ using Newtonsoft.Json.Linq;
 
 namespace valvivex.Tools
 {
-    // Hotfix #24800
     [ComVisible(false)]
     [ClassInterface(ClassInterfaceType.None)]
     public class Json : JObject, IDisposable

@@ -16,7 +16,6 @@ using valvivex.isin.Tools.XmlAdaptor;
 
 namespace valvivex.Tools
 {
-    // Hotfix #24800
     [ComVisible(false)]
     [Guid("970A4B0D-D6CF-43AD-B1D2-1AD60565A0F5")]
     [ClassInterface(ClassInterfaceType.None)]

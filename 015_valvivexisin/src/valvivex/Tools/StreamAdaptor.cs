@@ -33,7 +33,7 @@ namespace valvivex.Tools
             }
             // A DOMDocument is re-serialized through XmlDocument into a memory stream and is not
             // wrapped. An empty xml string produces an empty XmlDocument.
-            if (stream is DOMDocument doc) // HOTFIX, Bug #0029535, #68879
+            if (stream is DOMDocument doc)
             {
                 XmlDocument xdoc = new XmlDocument()
                 {
@@ -100,7 +100,7 @@ namespace valvivex.Tools
                 if (result == 0)
                 {
                     result = Array.IndexOf(buffer, (byte)0);
-                    // #48825 ochrana před přetečením pole, pokud nenalezl nulu vrací hodnotu mimo rozsah pole. Prototyp: HttpConnection.Read
+                    // Ochrana před přetečením pole, pokud nenalezl nulu vrací hodnotu mimo rozsah pole. Prototyp: HttpConnection.Read
                     if (result == -1)
                     {
                         result = buffer.Length;
@@ -149,7 +149,6 @@ namespace valvivex.Tools
 
         public override void Write(byte[] buffer, int offset, int count)
         {
-            // HOTFIX #48085, Bug #0029535, #66831
             if (count > 0)
             {
                 // Only reached when count is positive, so an empty write does nothing. COM

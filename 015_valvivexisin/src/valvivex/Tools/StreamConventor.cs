@@ -93,7 +93,7 @@ namespace valvivex.Tools
             // Returns null for a null stream and also for unreadable or malformed data. The error
             // is logged and is not thrown.
             XmlDocument xmlDoc = null;
-            try // HOTFIX(#68001)
+            try
             {
                 if (inStream != null)
                 {
