@@ -55,7 +55,7 @@ namespace valvivex.isin
         }
         public static string GetNameAssembly()
         {
-            return Assembly.GetExecutingAssembly().GetName().Name.ToString();
+            return Assembly.GetExecutingAssembly().GetName().Name;
         }
     }
 }

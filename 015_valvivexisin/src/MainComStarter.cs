@@ -22,7 +22,7 @@ namespace valvivex.isin
     public class MainComStarter : IDisposable
     {
         public static string GetVersion() => Assembly.GetExecutingAssembly().GetName().Version.ToString();
-        public static string GetNameAssembly() => Assembly.GetExecutingAssembly().GetName().Name.ToString();
+        public static string GetNameAssembly() => Assembly.GetExecutingAssembly().GetName().Name;
 
         public PickupController Pickup { get; private set; } = new PickupController();
 

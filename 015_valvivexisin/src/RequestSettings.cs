@@ -26,7 +26,7 @@ namespace valvivex.isin
                 // slash is kept.
                 if (!(xml?.DocumentElement?.SelectSingleNode("removelastslash") is XmlNode node))
                     return false;
-                return node.InnerText.ToString() == "1";
+                return node.InnerText == "1";
             }
         }
 
@@ -142,7 +142,7 @@ namespace valvivex.isin
             // Converts to whole seconds and back, so e.g. 60500 ms becomes 60000; the XML timeout
             // value is taken as seconds.
             int _seconds = defaultTimeoutInMilisec / 1000;
-            if (xml != null && xml.DocumentElement.SelectSingleNode("timeout") != null && int.TryParse(xml.DocumentElement.SelectSingleNode("timeout").InnerText.ToString(), out int result))
+            if (xml != null && xml.DocumentElement.SelectSingleNode("timeout") != null && int.TryParse(xml.DocumentElement.SelectSingleNode("timeout").InnerText, out int result))
             {
                 _seconds = result;
             }

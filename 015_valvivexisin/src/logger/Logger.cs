@@ -598,7 +598,7 @@ namespace valvivex.isin.logger
                 if (!Init())
                     return;
 
-            var log = $"[{Assembly.GetExecutingAssembly().GetName().Name.ToString()} {Assembly.GetExecutingAssembly().GetName().Version.ToString()}]|{DateTime.Now.ToString("yyyyMMdd hh:mm:ss.ffff")}|Hint|";
+            var log = $"[{Assembly.GetExecutingAssembly().GetName().Name} {Assembly.GetExecutingAssembly().GetName().Version.ToString()}]|{DateTime.Now.ToString("yyyyMMdd hh:mm:ss.ffff")}|Hint|";
 
             // Level 2 is the caller of this overload. When a call comes through the BooleanSwitch
             // or message-only overloads, GetSourceMethod skips the forwarding overload in Logger.

@@ -121,7 +121,7 @@ namespace valvivex.isin.logger
 
             // Base name comes from the executing assembly with dots replaced, e.g. "A.B" gives
             // "A_B.log" and day files "A_B_20240101*.log".
-            string fileLog = $"{Assembly.GetExecutingAssembly().GetName().Name.ToString().Replace(".", "_")}.log";
+            string fileLog = $"{Assembly.GetExecutingAssembly().GetName().Name.Replace(".", "_")}.log";
             const string fileMask = "{0}_{1}*";
             // Day 0 (today) is skipped; yesterday back to LogDeleteAfterDay days are archived.
             // With 0 or less the loop does not run.
