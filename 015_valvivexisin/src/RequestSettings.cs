@@ -65,13 +65,13 @@ namespace valvivex.isin
         {
             get
             {
-                int DafaultDelay = 2500;
+                int waitFormDelay = 2500;
                 // Overrides the default wait-dialog delay of 2500 ms with waitForm/delayMilisec.
                 if (xml?.DocumentElement?.SelectSingleNode("waitForm/delayMilisec") != null && int.TryParse(xml.DocumentElement.SelectSingleNode("waitForm/delayMilisec").InnerText, out int delay))
                 {
-                    DafaultDelay = delay;
+                    waitFormDelay = delay;
                 }
-                return DafaultDelay;
+                return waitFormDelay;
             }
         }
 

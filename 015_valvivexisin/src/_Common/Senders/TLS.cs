@@ -11,12 +11,6 @@ namespace valvivex.isin._Common.Senders
 	public static class TLS
 	{
 		/// <summary>
-		/// SecurityProtocolType has no named Tls13 member on this framework target, so the raw flag
-		/// value is cast here.
-		/// </summary>
-		private const SecurityProtocolType Tls13 = (SecurityProtocolType)12288;
-
-		/// <summary>
 		/// v aplikaci (třeba v DatesenderTestApp.cs) v metodě Main na začátku nastavuji: TLS.NastavTLS();
 		/// </summary>
 		public static void NastavTLS()
@@ -27,7 +21,7 @@ namespace valvivex.isin._Common.Senders
 			if (valvivex.isin.Tools.ConfigurationHelper.LoadBool("Tls10", false)) ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls;
 			if (valvivex.isin.Tools.ConfigurationHelper.LoadBool("Tls11", false)) ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls11; //01/19
 			if (valvivex.isin.Tools.ConfigurationHelper.LoadBool("Tls12", true)) ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls12; //SecureCommunication secure URI - 02/19
-			if (valvivex.isin.Tools.ConfigurationHelper.LoadBool("Tls13", false)) ServicePointManager.SecurityProtocol |= Tls13; //Tls 1.3 - nejnovejsi - 01/20
+			if (valvivex.isin.Tools.ConfigurationHelper.LoadBool("Tls13", false)) ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls13; //Tls 1.3 - nejnovejsi - 01/20
 		}
 	}
 }
