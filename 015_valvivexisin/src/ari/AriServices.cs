@@ -66,8 +66,8 @@ namespace valvivex.isin.ari
                 // Any parse or transport exception becomes an error XML and an error code, so this
                 // method returns a code rather than throwing.
                 var data = Vysetreni.FromXml(xmlData);
-                var ns = "Vysetreni";
-                res = SendToServices.SendToService("Registr/ARI/api/v1", ns, RequestMethod.POST, ResponseType.JSON, xmlUser, null, out xmlOutput, data.ToJson());
+                var serviceName = "Vysetreni";
+                res = SendToServices.SendToService("Registr/ARI/api/v1", serviceName, RequestMethod.POST, ResponseType.JSON, xmlUser, null, out xmlOutput, data.ToJson());
             }
             catch (Exception ex)
             {
@@ -186,8 +186,8 @@ namespace valvivex.isin.ari
                     idVysetreni = reader.XmlValue("idVysetreni", "");
                 }
                 var data = Vysetreni.FromXml(xmlData);
-                var ns = "Vysetreni/" + idVysetreni;
-                res = SendToServices.SendToService("Registr/ARI/api/v1", ns, RequestMethod.PUT, ResponseType.JSON, xmlUser, null, out xmlOutput, data.ToJson());
+                var serviceName = "Vysetreni/" + idVysetreni;
+                res = SendToServices.SendToService("Registr/ARI/api/v1", serviceName, RequestMethod.PUT, ResponseType.JSON, xmlUser, null, out xmlOutput, data.ToJson());
             }
             catch (Exception ex)
             {
@@ -279,9 +279,9 @@ namespace valvivex.isin.ari
 
                 // Missing values become empty path segments. For example, id 5 with no icp or pcz
                 // gives "Vysetreni/5/icp//pcz/".
-                var ns = "Vysetreni/" + idVysetreni + "/icp/" + icp + "/pcz/" + pcz ;
+                var serviceName = "Vysetreni/" + idVysetreni + "/icp/" + icp + "/pcz/" + pcz ;
                 // DELETE sends no body, so all identifying data must travel in the path.
-                res = SendToServices.SendToService("Registr/ARI/api/v1", ns, RequestMethod.DELETE, ResponseType.JSON, xmlUser, null, out xmlOutput, null);
+                res = SendToServices.SendToService("Registr/ARI/api/v1", serviceName, RequestMethod.DELETE, ResponseType.JSON, xmlUser, null, out xmlOutput, null);
             }
             catch (Exception ex)
             {

@@ -98,7 +98,7 @@ namespace valvivex.isin.registry.iscl
 				// Tag names are lower-cased before deserializing because the XmlSerializer
 				// mappings use lower-case element names; mixed-case input would otherwise leave
 				// fields unset.
-				using (var sr = new StringReader(XmlHelper.TagNameToLower((System.Xml.XmlDocument)xmlData).OuterXml))
+				using (var sr = new StringReader(XmlHelper.TagNameToLower(xmlData).OuterXml))
 				{
 					this.Data = (Podani_ISCL)xs.Deserialize(sr);
 

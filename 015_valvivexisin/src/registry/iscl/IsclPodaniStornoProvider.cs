@@ -92,7 +92,7 @@ namespace valvivex.isin.registry.iscl
 
 				// Same lower-casing as for submissions so that PodaniStorno_ISCL mappings match
 				// regardless of input tag case.
-				using (var sr = new StringReader(XmlHelper.TagNameToLower((System.Xml.XmlDocument)xmlData).OuterXml))
+				using (var sr = new StringReader(XmlHelper.TagNameToLower(xmlData).OuterXml))
 				{
 					this.Data = (PodaniStorno_ISCL)xs.Deserialize(sr);
 

@@ -111,7 +111,7 @@ namespace valvivex.isin.registry.iscl
 				if (!provider.LoadFromXml(xmlData))
 					throw new InvalidOperationException("Načtení dat z XML se nezdařilo.");
 
-				lRet = this.GetData(services, provider, new Xml((System.Xml.XmlDocument)xmlUser), method);
+				lRet = this.GetData(services, provider, new Xml(xmlUser), method);
 
 				// Writes the server answer into the caller's COM stream; on error with
 				// ShowErrorRequested the error XML is written there instead.
@@ -157,7 +157,7 @@ namespace valvivex.isin.registry.iscl
 				if (!provider.LoadFromXml(xmlData))
 					throw new InvalidOperationException("Načtení dat z XML se nezdařilo.");
 
-				lRet = this.GetData(services, provider, new Xml((System.Xml.XmlDocument)xmlUser), method);
+				lRet = this.GetData(services, provider, new Xml(xmlUser), method);
 
 				// The out parameter must be assigned on every non-throwing path, which is why the
 				// error branch sets it before returning.
