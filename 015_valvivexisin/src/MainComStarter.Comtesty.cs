@@ -135,7 +135,7 @@ namespace valvivex.isin
             try
             {
                 uri = mod.AppendUriOnPracovnik(uri, xmlUser);
-                response = (Int32)SendToServices.SendToService("api/v1/covidtesty", uri, RequestMethod.GET, ResponseType.JSON, xmlUser, null, out xmlOutput);
+                response = SendToServices.SendToService("api/v1/covidtesty", uri, RequestMethod.GET, ResponseType.JSON, xmlUser, null, out xmlOutput);
             }
             catch (Exception e)
             {
@@ -177,7 +177,7 @@ namespace valvivex.isin
             try
             {
                 uri = mod.AppendUriOnPracovnik(uri, xmlUser);
-                response = (Int32)SendToServices.SendToService("api/v1/covidtesty", uri, RequestMethod.GET, ResponseType.JSON, xmlUser, null, out xmlOutput);
+                response = SendToServices.SendToService("api/v1/covidtesty", uri, RequestMethod.GET, ResponseType.JSON, xmlUser, null, out xmlOutput);
             }
             catch (Exception e)
             {
@@ -219,7 +219,7 @@ namespace valvivex.isin
             try
             {
                 uri = mod.AppendUriOnPracovnik(uri, xmlUser);
-                response = (Int32)SendToServices.SendToService("api/v1/covidtesty", uri, RequestMethod.GET, ResponseType.JSON, xmlUser, null, out xmlOutput);
+                response = SendToServices.SendToService("api/v1/covidtesty", uri, RequestMethod.GET, ResponseType.JSON, xmlUser, null, out xmlOutput);
             }
             catch (Exception e)
             {
@@ -265,7 +265,7 @@ namespace valvivex.isin
                 uri = mod.AppendUriOnPracovnik(uri, xmlUser);
                 // PDF response type. The certificate comes back through xmlOutput like the JSON
                 // calls.
-                response = (Int32)SendToServices.SendToService("api/v1/covidtesty", uri, RequestMethod.GET, ResponseType.PDF, xmlUser, null, out xmlOutput);
+                response = SendToServices.SendToService("api/v1/covidtesty", uri, RequestMethod.GET, ResponseType.PDF, xmlUser, null, out xmlOutput);
             }
             catch (Exception e)
             {
@@ -306,7 +306,7 @@ namespace valvivex.isin
             try
             {
                 uri = mod.AppendUriOnPracovnik(uri, xmlUser);
-                response = (Int32)SendToServices.SendToService("api/v1/covidtesty", uri, RequestMethod.GET, ResponseType.PDF, xmlUser, null, out xmlOutput);
+                response = SendToServices.SendToService("api/v1/covidtesty", uri, RequestMethod.GET, ResponseType.PDF, xmlUser, null, out xmlOutput);
             }
             catch (Exception e)
             {

@@ -168,7 +168,7 @@ namespace valvivex.isin
             {
                 // With DataIsJArray the payload is the array stored as text under the "Code" token
                 // of Json.
-                JArray array = JArray.Parse(((JToken)Json.SelectToken("Code")).ToString());
+                JArray array = JArray.Parse(Json.SelectToken("Code").ToString());
                 data = valvivex.Tools.JsonTool.ConvertJsonToData(array);
                 array.Clear();
             }

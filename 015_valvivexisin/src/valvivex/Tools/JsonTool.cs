@@ -216,7 +216,7 @@ namespace valvivex.Tools
             if (removeRoot)
             {
                 // The root element must be named data. Then <data><a>1</a></data> gives {"a":"1"}.
-                result = JObject.Parse(((JToken)XmlToJson(xmlDoc)).SelectToken("data").ToString());
+                result = JObject.Parse(XmlToJson(xmlDoc).SelectToken("data").ToString());
             }
             else
             {
