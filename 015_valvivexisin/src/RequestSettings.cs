@@ -26,7 +26,7 @@ namespace valvivex.isin
                 // slash is kept.
                 if (!(xml?.DocumentElement?.SelectSingleNode("removelastslash") is XmlNode node))
                     return false;
-                return node.InnerText.ToString() == "1";
+                return node.InnerText == "1";
             }
         }
 
@@ -65,13 +65,13 @@ namespace valvivex.isin
         {
             get
             {
-                int DafaultDelay = 2500;
+                int waitFormDelay = 2500;
                 // Overrides the default wait-dialog delay of 2500 ms with waitForm/delayMilisec.
                 if (xml?.DocumentElement?.SelectSingleNode("waitForm/delayMilisec") != null && int.TryParse(xml.DocumentElement.SelectSingleNode("waitForm/delayMilisec").InnerText, out int delay))
                 {
-                    DafaultDelay = delay;
+                    waitFormDelay = delay;
                 }
-                return DafaultDelay;
+                return waitFormDelay;
             }
         }
 
@@ -142,7 +142,7 @@ namespace valvivex.isin
             // Converts to whole seconds and back, so e.g. 60500 ms becomes 60000; the XML timeout
             // value is taken as seconds.
             int _seconds = defaultTimeoutInMilisec / 1000;
-            if (xml != null && xml.DocumentElement.SelectSingleNode("timeout") != null && int.TryParse(xml.DocumentElement.SelectSingleNode("timeout").InnerText.ToString(), out int result))
+            if (xml != null && xml.DocumentElement.SelectSingleNode("timeout") != null && int.TryParse(xml.DocumentElement.SelectSingleNode("timeout").InnerText, out int result))
             {
                 _seconds = result;
             }
@@ -168,7 +168,7 @@ namespace valvivex.isin
             {
                 // With DataIsJArray the payload is the array stored as text under the "Code" token
                 // of Json.
-                JArray array = JArray.Parse(((JToken)Json.SelectToken("Code")).ToString());
+                JArray array = JArray.Parse(Json.SelectToken("Code").ToString());
                 data = valvivex.Tools.JsonTool.ConvertJsonToData(array);
                 array.Clear();
             }

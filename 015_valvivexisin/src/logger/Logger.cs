@@ -468,23 +468,23 @@ namespace valvivex.isin.logger
         /// <returns></returns>
         public static XmlDocument SafeXml(string sourceXml, params string[] pathForHiden)
         {
-            XmlDocument xnAct = new XmlDocument();
+            XmlDocument xmlDoc = new XmlDocument();
             // Without a resolver, loading does not fetch external DTDs or entities referenced by
             // the XML.
-            xnAct.XmlResolver = null;
+            xmlDoc.XmlResolver = null;
             try
             {
                 // A null or empty string yields an empty document with nothing to mask.
                 if (!string.IsNullOrEmpty(sourceXml))
-                    xnAct.LoadXml(sourceXml);
-                return SafeXml(xnAct, pathForHiden);
+                    xmlDoc.LoadXml(sourceXml);
+                return SafeXml(xmlDoc, pathForHiden);
             }
             catch (Exception Err)
             {
                 // On malformed XML, the error is logged without showing or throwing, and an empty
                 // document is returned. The unmasked text is never returned.
                 Logger.Exception(Err, false);
-                return xnAct;
+                return xmlDoc;
             }
         }
 
@@ -598,7 +598,7 @@ namespace valvivex.isin.logger
                 if (!Init())
                     return;
 
-            var log = $"[{Assembly.GetExecutingAssembly().GetName().Name.ToString()} {Assembly.GetExecutingAssembly().GetName().Version.ToString()}]|{DateTime.Now.ToString("yyyyMMdd hh:mm:ss.ffff")}|Hint|";
+            var log = $"[{Assembly.GetExecutingAssembly().GetName().Name} {Assembly.GetExecutingAssembly().GetName().Version.ToString()}]|{DateTime.Now.ToString("yyyyMMdd hh:mm:ss.ffff")}|Hint|";
 
             // Level 2 is the caller of this overload. When a call comes through the BooleanSwitch
             // or message-only overloads, GetSourceMethod skips the forwarding overload in Logger.

@@ -33,7 +33,7 @@ namespace valvivex.Tools
             }
             // A DOMDocument is re-serialized through XmlDocument into a memory stream and is not
             // wrapped. An empty xml string produces an empty XmlDocument.
-            if (stream is DOMDocument doc) // HOTFIX, Bug #0029535, #68879
+            if (stream is DOMDocument doc)
             {
                 XmlDocument xdoc = new XmlDocument()
                 {
@@ -100,7 +100,7 @@ namespace valvivex.Tools
                 if (result == 0)
                 {
                     result = Array.IndexOf(buffer, (byte)0);
-                    // #48825 ochrana před přetečením pole, pokud nenalezl nulu vrací hodnotu mimo rozsah pole. Prototyp: HttpConnection.Read
+                    // Ochrana před přetečením pole, pokud nenalezl nulu vrací hodnotu mimo rozsah pole. Prototyp: HttpConnection.Read
                     if (result == -1)
                     {
                         result = buffer.Length;
@@ -121,24 +121,24 @@ namespace valvivex.Tools
         }
         public override long Seek(long offset, System.IO.SeekOrigin origin)
         {
-            int UnusedTypeSeekOrigin;
+            int streamSeek;
             // Maps SeekOrigin to the COM STREAM_SEEK values 0 (set), 1 (current) and 2 (end).
             switch (origin)
             {
                 case System.IO.SeekOrigin.Begin:
-                    UnusedTypeSeekOrigin = 0;
+                    streamSeek = 0;
                     break;
                 case System.IO.SeekOrigin.Current:
-                    UnusedTypeSeekOrigin = 1;
+                    streamSeek = 1;
                     break;
                 case System.IO.SeekOrigin.End:
-                    UnusedTypeSeekOrigin = 2;
+                    streamSeek = 2;
                     break;
                 default:
                     throw new ArgumentException("Neplatný parametr origin", nameof(origin));
             }
             IntPtr retPtr = new IntPtr();
-            inner.Seek(offset, UnusedTypeSeekOrigin, retPtr);
+            inner.Seek(offset, streamSeek, retPtr);
             return retPtr.ToInt64();
         }
 
@@ -149,7 +149,6 @@ namespace valvivex.Tools
 
         public override void Write(byte[] buffer, int offset, int count)
         {
-            // HOTFIX #48085, Bug #0029535, #66831
             if (count > 0)
             {
                 // Only reached when count is positive, so an empty write does nothing. COM
