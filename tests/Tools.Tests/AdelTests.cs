@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tools.Tests
 {
-    // J1: ADEL ads through AdelComStarter.
+    // ADEL ads through AdelComStarter.
     public class AdelTests : IClassFixture<AdelTests.CustomAdelServer>
     {
         /// <summary>The custom ADEL server (id 0) on a free port, with two campaigns; the requests name it in their config.</summary>

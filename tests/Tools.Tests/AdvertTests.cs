@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tools.Tests
 {
-    // J1: the advert store's version and download through AdelComStarter, for the ADEL of the vendor's
+    // The advert store's version and download through AdelComStarter, for the ADEL of the vendor's
     // server (id 3) whose distributor is the vendor-server stand-in.
     [Collection("vendor")]
     public class AdvertTests

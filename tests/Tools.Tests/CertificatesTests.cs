@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Tools.Tests
 {
-    // J4: certificates: tools, the repositories the factory creates (local, and the server's through the
+    // Certificates: tools, the repositories the factory creates (local, and the server's through the
     // vendor-server stand-in), the personal store, and the UI's choice.
     [Collection("vendor")]
     public class CertificatesTests

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tools.Tests
 {
-    // J2 downloads through DistributorComStarter and J3 the server invoker, against the vendor-server stand-in.
+    // Downloads through DistributorComStarter and the server invoker, against the vendor-server stand-in.
     [Collection("vendor")]
     public class DistributorTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tools.Tests
 {
-    // J7: error reports: the exception writer the container creates (JSON and XML forms), and the
+    // Error reports: the exception writer the container creates (JSON and XML forms), and the
     // report that the container's logger sends to the recipient the settings name (DialogMisUrl).
     [Collection("vendor")]
     public class ErrorReportTests

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tools.Tests
 {
-    // J6: the GDPR processing-agreement client over WCF against the agreements stand-in.
+    // The GDPR processing-agreement client over WCF against the agreements stand-in.
     public class GdprTests : IDisposable
     {
         private readonly string data = Path.Combine(Path.GetTempPath(), "gdpr-" + Guid.NewGuid().ToString("N"));

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tools.Tests
 {
-    // J5: secrets through the classes the container creates (SecretManager, AlcatrazTools) and CredentialPackage.
+    // Secrets through the classes the container creates (SecretManager, AlcatrazTools) and CredentialPackage.
     public class SecretsTests
     {
         [Fact]

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tools.Tests
 {
-    // J9: the services valvivex.lib's container creates from VALVIVEX.Tools by name.
+    // The services valvivex.lib's container creates from VALVIVEX.Tools by name.
     public class ServicesTests
     {
         private static readonly ValvivexContainer Container = new ValvivexContainer();

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tools.Tests
 {
-    // J8: the terminal channel over TCP (length-prefixed messages to the tunnel, requests of the
+    // The terminal channel over TCP (length-prefixed messages to the tunnel, requests of the
     // terminal on the listener) and the RDP terminal protocol's framing.
     public class TerminalTests
     {
