@@ -132,9 +132,9 @@ namespace VALVIVEX.Tools.Certificates
 
                 // Each wrapper holds the certificate object the store returned; those stay usable
                 // after the store is closed.
-                foreach (var xxx in store.Certificates)
+                foreach (var certificate in store.Certificates)
                 {
-                    collection.Add(new Certificate(xxx));
+                    collection.Add(new Certificate(certificate));
                 }
             }
             finally

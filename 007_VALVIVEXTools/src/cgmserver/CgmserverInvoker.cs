@@ -110,9 +110,7 @@ namespace VALVIVEX.Tools.cgmserver
         {
             string fullUrl = contextPath + function;
 
-            var result = InvokeWebRequest(hwnd, fullUrl, requestMethod == valvivex.lib.cgmserver.HttpMethod.Default ? "POST" : this.requestMethod.ToString(), data);
-
-            return result;
+            return InvokeWebRequest(hwnd, fullUrl, requestMethod == valvivex.lib.cgmserver.HttpMethod.Default ? "POST" : this.requestMethod.ToString(), data);
         }
 
         /// <summary>
@@ -233,8 +231,8 @@ namespace VALVIVEX.Tools.cgmserver
 
                 if (cc3Set?.Headers != null || cc3?.Headers != null)
                 {
-                    var x = cc3Set?.Headers ?? cc3?.Headers;
-                    foreach (var header in x)
+                    var headers = cc3Set?.Headers ?? cc3?.Headers;
+                    foreach (var header in headers)
                     {
                         // Custom headers are escaped like the standard ones, so their values
                         // arrive percent-encoded.
@@ -249,11 +247,11 @@ namespace VALVIVEX.Tools.cgmserver
                 // This timeout also bounds the wait for the response below.
                 webRequest.Timeout = cex4.Timeout;
             }
-            var rq = core as valvivex.lib.cgmserver.ICgmserverInvokerCore2;
-            if (rq != null)
+            var core2 = core as valvivex.lib.cgmserver.ICgmserverInvokerCore2;
+            if (core2 != null)
             {
-                HeadersAddSafe(webRequest, @"X-VALVIVEX-AISTYPE", rq.AisType, false);
-                HeadersAddSafe(webRequest, @"X-VALVIVEX-AISURL", rq.AisUrl, false);
+                HeadersAddSafe(webRequest, @"X-VALVIVEX-AISTYPE", core2.AisType, false);
+                HeadersAddSafe(webRequest, @"X-VALVIVEX-AISURL", core2.AisUrl, false);
             }
             else
             {
@@ -343,19 +341,18 @@ namespace VALVIVEX.Tools.cgmserver
             WebResponse webResponse;
             try
             {
-                var ret = webRequest.BeginGetResponse(null, null);
+                var asyncResult = webRequest.BeginGetResponse(null, null);
 
                 // This waits for whichever comes first: cancellation or the response. The timeout
                 // applies even when the core set none, using HttpWebRequest's default.
-                var index = WaitHandle.WaitAny(new[] { this.tokenSource.Token.WaitHandle, ret.AsyncWaitHandle }, webRequest.Timeout);
+                var index = WaitHandle.WaitAny(new[] { this.tokenSource.Token.WaitHandle, asyncResult.AsyncWaitHandle }, webRequest.Timeout);
                 // The pending request is aborted before the timeout exception is thrown.
                 if (index == WaitHandle.WaitTimeout)
                 {
                     webRequest.Abort();
                     var message = $"Server '{baseUrl}' neposlal odpověď v nastaveném časovém limitu {webRequest.Timeout} ms.";
                     var innerException = new TimeoutException(message);
-                    var exception = new WebException("Server neodpověděl v časovém limitu.", innerException, WebExceptionStatus.Timeout, null);
-                    throw exception;
+                    throw new WebException("Server neodpověděl v časovém limitu.", innerException, WebExceptionStatus.Timeout, null);
                 }
 
                 // WaitAny returned because of cancellation, so an OperationCanceledException
@@ -366,7 +363,7 @@ namespace VALVIVEX.Tools.cgmserver
                     this.tokenSource.Token.ThrowIfCancellationRequested();
                 }
 
-                webResponse = webRequest.EndGetResponse(ret);
+                webResponse = webRequest.EndGetResponse(asyncResult);
             }
             catch (WebException exception)
             {
@@ -387,10 +384,10 @@ namespace VALVIVEX.Tools.cgmserver
                         {
                             stream.CopyTo(ms);
                             string responseBody = (new UTF8Encoding(false)).GetString(ms.ToArray());
-                            var exx = core as valvivex.lib.cgmserver.ICgmserverInvokerExtendedCore3;
-                            if (exx != null)
+                            var cex3 = core as valvivex.lib.cgmserver.ICgmserverInvokerExtendedCore3;
+                            if (cex3 != null)
                             {
-                                exx.WebExceptionResponseBody = responseBody;
+                                cex3.WebExceptionResponseBody = responseBody;
                             }
                             Trace.WriteLine($"ERR MSG");
                             Trace.WriteLine(responseBody);
@@ -447,11 +444,11 @@ namespace VALVIVEX.Tools.cgmserver
         }
 
 
-        private void LogExceptionInTask(System.Threading.Tasks.Task task, string indentification)
+        private void LogExceptionInTask(System.Threading.Tasks.Task task, string identification)
         {
             if (task.Exception != null)
             {
-                Trace.WriteLine($"[{ssIntf.DisplayName}]|*InvokeWebPost.{indentification}|{DateTime.Now.ToString("o")}|Exception|{task.Exception.Message}");
+                Trace.WriteLine($"[{ssIntf.DisplayName}]|*InvokeWebPost.{identification}|{DateTime.Now.ToString("o")}|Exception|{task.Exception.Message}");
             }
         }
 
