@@ -50,7 +50,7 @@ namespace VALVIVEX.Tools.ADEL
                 // The fraction is the days since that anniversary divided by 365. It can be
                 // negative when the anniversary lies after today. For example, 10 years and 73
                 // days gives 10 + 0.2 = 10.2.
-                double substage = (double)((DateTime.Now.Date - dateTime).TotalDays / 365);
+                double substage = (DateTime.Now.Date - dateTime).TotalDays / 365;
                 double age = oldAge + substage;
 
                 // Age is created lazily, so an Age already set or deserialized is overwritten in

@@ -110,7 +110,7 @@ namespace VALVIVEX.Tools.Alcatraz
             if (_keys == null) throw new InvalidOperationException("No keys were set nor generated. Call SetKeyPair or GenerateKeyPair first.");
             // Encryption needs only the public key, but the pair check still requires a full pair
             // to be loaded.
-            return Helper.PemEncryptData(_keys.Public, data, (byte[])null, (byte[])null);
+            return Helper.PemEncryptData(_keys.Public, data, null, null);
         }
 
         public byte[] DecryptData(string encryptedData)

@@ -87,7 +87,7 @@ namespace VALVIVEX.Tools.Exceptions
             }
         }
 
-        [DefaultValue((object)HelpNavigator.AssociateIndex)]
+        [DefaultValue(HelpNavigator.AssociateIndex)]
         public HelpNavigator HelpCommand
         {
             get
@@ -123,8 +123,8 @@ namespace VALVIVEX.Tools.Exceptions
                 throw new ArgumentNullException("info");
             }
             base.GetObjectData(info, context);
-            info.AddValue("HelpCommand", (object)this.HelpCommand, typeof(HelpNavigator));
-            info.AddValue("HelpParam", (object)this.HelpParam, typeof(string));
+            info.AddValue("HelpCommand", this.HelpCommand, typeof(HelpNavigator));
+            info.AddValue("HelpParam", this.HelpParam, typeof(string));
         }
     }
 

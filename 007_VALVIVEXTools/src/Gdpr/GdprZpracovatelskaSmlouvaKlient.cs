@@ -197,7 +197,7 @@ namespace VALVIVEX.Tools.Gdpr
             // not exceed MaxReceivedMessageSize under buffered transfer.
             simpleBinding.MaxReceivedMessageSize = 500 * 1000000;
             simpleBinding.MaxBufferSize = 500 * 1000000;
-            simpleBinding.MaxBufferPoolSize = (long)524288L;
+            simpleBinding.MaxBufferPoolSize = 524288L;
 
             // Every reader quota is lifted so large templates and customer blobs deserialize
             // without quota faults.

@@ -83,7 +83,7 @@ namespace VALVIVEX.Tools.Helpers
                 Array.Copy(this._data, this._position, buffer, 0, k);
 
                 UInt32 cbRead = (uint)k;
-                this._position += (long)cbRead;
+                this._position += cbRead;
 
                 return cbRead;
             }
