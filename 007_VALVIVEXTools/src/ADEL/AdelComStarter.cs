@@ -362,11 +362,11 @@ namespace VALVIVEX.Tools.ADEL
             WriteLog("+DownloadAdvertDbWinXml", "");
             this.ResetLastError();
 
-            bool succesResult;
+            bool success;
             try
             {
-                succesResult = this.Distributor.DownloadAdvertWinXml(inputStream, outputData);
-                if (succesResult)
+                success = this.Distributor.DownloadAdvertWinXml(inputStream, outputData);
+                if (success)
                 {
                     // This assignment only replaces the local parameter. The caller's stream holds
                     // whatever Distributor.DownloadAdvertWinXml wrote.
@@ -384,11 +384,11 @@ namespace VALVIVEX.Tools.ADEL
                     notifier.ToIStream(outputData);
                 }
 
-                succesResult = false;
+                success = false;
             }
 
-            WriteLog("-DownloadAdvertDbWinXml", succesResult.ToString());
-            return succesResult;
+            WriteLog("-DownloadAdvertDbWinXml", success.ToString());
+            return success;
         }
 
         /// <summary>Provadí stažení nových reklamních dat s asynchronní zpětnou vazbou na Windows (asynchronní volání)</summary>
@@ -400,10 +400,10 @@ namespace VALVIVEX.Tools.ADEL
             WriteLog("+DownloadAdvertDbWinStr", "");
             this.ResetLastError();
 
-            bool succesResult;
+            bool success;
             try
             {
-                succesResult = this.Distributor.DownloadAdvertWinStr(inputStream, out outputData);
+                success = this.Distributor.DownloadAdvertWinStr(inputStream, out outputData);
             }
             catch (Exception ex)
             {
@@ -416,11 +416,11 @@ namespace VALVIVEX.Tools.ADEL
                     outputData = notifier.ToString();
                 }
 
-                succesResult = false;
+                success = false;
             }
 
-            WriteLog("-DownloadAdvertDbWinStr", succesResult.ToString());
-            return succesResult;
+            WriteLog("-DownloadAdvertDbWinStr", success.ToString());
+            return success;
         }
 
         /// <summary>Metoda pro naslouchání aktivit na DirectoryDistributor</summary>

@@ -76,12 +76,12 @@ namespace VALVIVEX.Tools.ADEL
 			{
 				// An "adelUri" app setting overrides the JSON server name and port; a value that
 				// is not a valid URI throws here.
-				string rc = ConfigurationManager.AppSettings["adelUri"];
-				if (rc == null)
+				string adelUri = ConfigurationManager.AppSettings["adelUri"];
+				if (adelUri == null)
 					return json?["config"]?["servername"]?.ToString() ?? "localhost";
 				else
 				{
-					Uri u = new Uri(rc);
+					Uri u = new Uri(adelUri);
 					return u.Host;
 				}
 			}
@@ -100,9 +100,9 @@ namespace VALVIVEX.Tools.ADEL
 		{
 			get 
 			{
-				string rc = ConfigurationManager.AppSettings["adelUri"];
+				string adelUri = ConfigurationManager.AppSettings["adelUri"];
 				// Without "adelUri" and without config.serverport the port falls back to "12343".
-				return rc == null ? (json?["config"]?["serverport"]?.ToString() ?? "12343") : (new Uri(rc)).Port.ToString();
+				return adelUri == null ? (json?["config"]?["serverport"]?.ToString() ?? "12343") : (new Uri(adelUri)).Port.ToString();
 			}
 			set { _serverPort = value; }
 		}

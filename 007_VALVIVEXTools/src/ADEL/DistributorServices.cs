@@ -359,16 +359,16 @@ namespace VALVIVEX.Tools.ADEL
 
                 // DEV Stažení souboru z /CISFVY/cache (ADVERT.db3/ADVERT.json; CisfvyCacheJsonKeys)
                 //
-                using (var gc = new AdelServerManager(input))
+                using (var core = new AdelServerManager(input))
                 {
-                    if (gc.Contract == null)
-                        throw new ApplicationException(string.Format("Aktuální verzi souboru nelze stáhnout. Požadovaný server ({0}) nebyl identifikován.", gc.ServerId), new Exception(string.Format("Byl požadován server s identifikátorem '{0}'.", gc.ServerId)));
+                    if (core.Contract == null)
+                        throw new ApplicationException(string.Format("Aktuální verzi souboru nelze stáhnout. Požadovaný server ({0}) nebyl identifikován.", core.ServerId), new Exception(string.Format("Byl požadován server s identifikátorem '{0}'.", core.ServerId)));
 
                     // Tag names are lowered first, so <Data><FromCache> matches as well. A missing
                     // fromcache tag counts as true, which means a Valvivex server is asked for
                     // "ADVERT.cached" unless the caller explicitly sends false.
                     bool? fromCache = (inputData.TagNameToLower().SelectSingleNode("data/fromcache")?.InnerText)?.ToBool();
-                    contractCode = gc.Contract.UsedValvivexServer && fromCache.GetValueOrDefault(true) ?
+                    contractCode = core.Contract.UsedValvivexServer && fromCache.GetValueOrDefault(true) ?
                         contractCode + ".cached" :
                         contractCode;
                 }

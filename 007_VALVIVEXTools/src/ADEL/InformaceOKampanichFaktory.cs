@@ -183,13 +183,13 @@ namespace VALVIVEX.Tools.ADEL
                 // a real status.
                 Response.Add(new Newtonsoft.Json.Linq.JProperty("errorCode", e.ErrorCode ?? (e.Exception.Message.Contains("Server neodpověděl v časovém limitu.") ? 408 : int.MinValue)));
 
-                var reponse = new Newtonsoft.Json.Linq.JObject(new Newtonsoft.Json.Linq.JProperty("response", Response));
+                var envelope = new Newtonsoft.Json.Linq.JObject(new Newtonsoft.Json.Linq.JProperty("response", Response));
 
                 starter.AppendWaitList(e.Uuid.ToString(), new PickupMessage()
                 {
                     UUID = e.Uuid.ToString(),
                     Type = "exception",
-                    Data = reponse.ToString(),
+                    Data = envelope.ToString(),
                     RawException = e.Exception,
                 });
                 starter.WriteLog("InformaceOKampanichFaktory.Invoke.Service_OnError", e.Body);

@@ -138,9 +138,9 @@ namespace VALVIVEX.Tools.ADEL
                 // status code, the same rule as in the campaign handler.
                 Response.Add(new Newtonsoft.Json.Linq.JProperty("errorCode", e.ErrorCode ?? (e.Exception.Message.Contains("Server neodpověděl v časovém limitu.") ? 408 : int.MinValue)));
 
-                var reponse = new Newtonsoft.Json.Linq.JObject(new Newtonsoft.Json.Linq.JProperty("response", Response));
+                var envelope = new Newtonsoft.Json.Linq.JObject(new Newtonsoft.Json.Linq.JProperty("response", Response));
 
-                var exception2 = new Exception(e.Exception.Message, new Exception(responseContent, new Exception(reponse.ToString())));
+                var exception2 = new Exception(e.Exception.Message, new Exception(responseContent, new Exception(envelope.ToString())));
                 if (!starter.ProcessException("!InformaceOKliknuti_OnRequestFailed", exception2))
                 {
                     throw exception2;

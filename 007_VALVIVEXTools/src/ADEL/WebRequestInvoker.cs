@@ -187,8 +187,8 @@ namespace VALVIVEX.Tools.ADEL
 
             // Přidat uživatelem definované hodnoty
             if (requestCore.Headers.Count > 0)
-                foreach (var d in requestCore.Headers)
-                    HeadersAddSafe(rq, d.Key, d.Value);
+                foreach (var header in requestCore.Headers)
+                    HeadersAddSafe(rq, header.Key, header.Value);
 
             // Přihlašovací data
             if (requestCore.Authorization.AutentificateMethod != AutentificateMethod.NONE) {

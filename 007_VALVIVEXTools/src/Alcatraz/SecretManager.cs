@@ -151,8 +151,8 @@ namespace VALVIVEX.Tools.Alcatraz
         ErrorCodes ISecretManager.GetLastErrorCode()
         {
             if (_lastException == null) return ErrorCodes.S_OK;
-            var cgmex = _lastException as AlcatrazException;
-            if (cgmex != null) return cgmex.ErrorCode;
+            var alcatrazException = _lastException as AlcatrazException;
+            if (alcatrazException != null) return alcatrazException.ErrorCode;
             return ErrorCodes.UnknownError;
         }
 

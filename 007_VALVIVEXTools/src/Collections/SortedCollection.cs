@@ -181,7 +181,7 @@ namespace VALVIVEX.Tools.Collections
             object yval = prop.GetValue(y);
             if (xval == null)
             {
-                return (yval == null) ? 00 : -1;
+                return (yval == null) ? 0 : -1;
             }
             if (yval == null)
             {

@@ -371,22 +371,22 @@ namespace VALVIVEX.Tools.Converters {
             // Clearing the buffer first lets the fallback below treat the first zero byte as the
             // end of the data read.
             System.Array.Clear(buffer, 0, buffer.Length);
-            int rebytes;
+            int bytesRead;
             try {
                 this.inner.Read(buffer, count, readbytes);
-                rebytes = System.Runtime.InteropServices.Marshal.ReadInt32(readbytes);
+                bytesRead = System.Runtime.InteropServices.Marshal.ReadInt32(readbytes);
             } finally {
                 System.Runtime.InteropServices.Marshal.FreeHGlobal(readbytes);
             }
             // With no count reported, the length is the index of the first zero byte, or the whole
             // buffer if there is none. For example, "abc" read into an 8-byte buffer gives 3.
-            if (rebytes == 0) {
-                rebytes = System.Array.IndexOf(buffer, (byte)0);
-                if (rebytes == -1) {
-                    rebytes = buffer.Length;
+            if (bytesRead == 0) {
+                bytesRead = System.Array.IndexOf(buffer, (byte)0);
+                if (bytesRead == -1) {
+                    bytesRead = buffer.Length;
                 }
             }
-            return rebytes;
+            return bytesRead;
         }
 
         public override long Seek(long offset, System.IO.SeekOrigin origin) {

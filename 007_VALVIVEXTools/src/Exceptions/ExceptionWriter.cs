@@ -289,16 +289,16 @@ namespace VALVIVEX.Tools.Exceptions
                         case WebException wx:
                             {
                                 this.Content = wx.Response?.ResponseUri?.OriginalString;
-                                string sm = this.Content ?? wx.Message;
+                                string text = this.Content ?? wx.Message;
 
                                 // Without a response the code is inferred from known phrases:
                                 // SSL/TLS gives 526, gateway errors 502 or 504, and the timeout
                                 // text 408.
                                 if (wx.Response != null) ErrorCode = (int)((HttpWebResponse)wx.Response).StatusCode;
-                                else if (sm.Contains("SSL/TLS")) ErrorCode = 526;
-                                else if (sm.Contains("Bad Gateway")) ErrorCode = 502;
-                                else if (sm.Contains("Gateway Timeout")) ErrorCode = 504;
-                                else if (sm.Contains("Platnost operace vypršela.")) ErrorCode = 408;
+                                else if (text.Contains("SSL/TLS")) ErrorCode = 526;
+                                else if (text.Contains("Bad Gateway")) ErrorCode = 502;
+                                else if (text.Contains("Gateway Timeout")) ErrorCode = 504;
+                                else if (text.Contains("Platnost operace vypršela.")) ErrorCode = 408;
                             }
                             break;
                     }

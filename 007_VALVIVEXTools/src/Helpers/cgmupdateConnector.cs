@@ -64,9 +64,9 @@ namespace VALVIVEX.Tools.Helpers
             xml.Load(deployxmlpath);
             // productcode is inserted into the XPath as is; a code containing a double quote would
             // break the expression.
-            var neco = $"/deploy/product[@productCode=\"{productcode}\"]/s[@hn]";
+            var xpath = $"/deploy/product[@productCode=\"{productcode}\"]/s[@hn]";
 
-            var nodes = xml.SelectNodes(neco);
+            var nodes = xml.SelectNodes(xpath);
 
             SortedDictionary<string, string> infos = new SortedDictionary<string, string>();
 
