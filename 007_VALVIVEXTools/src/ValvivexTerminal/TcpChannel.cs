@@ -252,16 +252,16 @@ namespace VALVIVEX.Tools.ValvivexTerminal
 
             if (!String.IsNullOrEmpty(portStr))
             {
-                int _port;
+                int parsedPort;
                 // \d+ allows only digits, but a very long number fails TryParse and is reported as
                 // not a valid port.
-                if (int.TryParse(portStr, System.Globalization.NumberStyles.AllowLeadingWhite | System.Globalization.NumberStyles.AllowTrailingWhite, System.Globalization.CultureInfo.InvariantCulture, out _port))
+                if (int.TryParse(portStr, System.Globalization.NumberStyles.AllowLeadingWhite | System.Globalization.NumberStyles.AllowTrailingWhite, System.Globalization.CultureInfo.InvariantCulture, out parsedPort))
                 {
-                    if (_port < 0 || _port > 65535)
+                    if (parsedPort < 0 || parsedPort > 65535)
                     {
-                        return string.Format(Resources.EP_INVALID_FORMAT_OF_ADDRESS_0, endpoint) + " " + string.Format(Resources.EP_PORT_0_IS_OUT_OF_ALLOWED_SCOPE, _port);
+                        return string.Format(Resources.EP_INVALID_FORMAT_OF_ADDRESS_0, endpoint) + " " + string.Format(Resources.EP_PORT_0_IS_OUT_OF_ALLOWED_SCOPE, parsedPort);
                     }
-                    port = _port;
+                    port = parsedPort;
                 }
                 else
                 {
@@ -281,8 +281,8 @@ namespace VALVIVEX.Tools.ValvivexTerminal
                 {
                     string endpointErrorReason;
                     string host;
-                    int? _port;
-                    endpointErrorReason = ValidateEndpoint(endpoint, out host, out _port);
+                    int? endpointPort;
+                    endpointErrorReason = ValidateEndpoint(endpoint, out host, out endpointPort);
                     if (!String.IsNullOrWhiteSpace(endpointErrorReason))
                     {
                         throw new UserException(Resources.EP_OPITUNNEL_CONNECTION_FAILED + " " + endpointErrorReason);
@@ -291,7 +291,7 @@ namespace VALVIVEX.Tools.ValvivexTerminal
                     try
                     {
                         _opitunnelAddress = Dns.GetHostAddresses(host);
-                        _opitunnelPort = (int)(_port ?? DEFAULT_OPITUNNEL_PORT);
+                        _opitunnelPort = endpointPort ?? DEFAULT_OPITUNNEL_PORT;
                     }
                     catch (SocketException e)
                     {
