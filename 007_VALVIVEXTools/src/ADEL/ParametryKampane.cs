@@ -201,8 +201,7 @@ namespace VALVIVEX.Tools.ADEL
                 // DTDs are prohibited and no resolver is set, so the XML cannot pull in external
                 // entities.
                 obj = (ParametryKampaneRequest)ser.Deserialize(XmlReader.Create(new System.IO.StringReader(input), new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null }));
-                var result = Newtonsoft.Json.Linq.JObject.Parse(Newtonsoft.Json.JsonConvert.SerializeObject(obj, Newtonsoft.Json.Formatting.Indented, new JsonSerializerSettings { DateFormatHandling = DateFormatHandling.IsoDateFormat, NullValueHandling = NullValueHandling.Ignore }));
-                return result;
+                return Newtonsoft.Json.Linq.JObject.Parse(Newtonsoft.Json.JsonConvert.SerializeObject(obj, Newtonsoft.Json.Formatting.Indented, new JsonSerializerSettings { DateFormatHandling = DateFormatHandling.IsoDateFormat, NullValueHandling = NullValueHandling.Ignore }));
             }
             catch (Exception ex) {
                 // obj is null whenever an exception leaves the method.

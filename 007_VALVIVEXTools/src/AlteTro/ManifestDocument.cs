@@ -12,14 +12,12 @@ namespace altetro
         public static Guid DbName2DbId(string dbName)
         {
             string s = dbName.Remove(0, PREFIX.Length);
-            Guid dbid = new Guid(s);
-            return dbid;
+            return new Guid(s);
         }
 
         public static string GenerateDbName(Guid dbid)
         {
-            string result = PREFIX + dbid.ToString("N").ToLowerInvariant();
-            return result;
+            return PREFIX + dbid.ToString("N").ToLowerInvariant();
         }
 
         public static string GetAisType(System.Xml.XmlDocument doc)

@@ -20,8 +20,7 @@ namespace VALVIVEX.Tools.Helpers
                 productcode = GetProductCodeByProductName2("PCDOKTOR");
             // deploy.xml is expected beside the host executable, not beside this library.
             string path = Path.Combine(Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName), "deploy.xml");
-            var s = getInfoFromDeployxml(productcode, path);
-            return s;
+            return getInfoFromDeployxml(productcode, path);
         }
         public string GetProductCodeByProductName(string productName)
         {
