@@ -269,8 +269,8 @@ namespace VALVIVEX.Tools.ADEL
                         IDistributorContract dwl = null;
                         if (allow)
                         {
-                            var xmltmp = input.DocumentElement.SelectSingleNode("config").ToXmlDocument() ?? input;
-                            using (var getversion = new DistributorServerManager(xmltmp))
+                            var distributorConfig = input.DocumentElement.SelectSingleNode("config").ToXmlDocument() ?? input;
+                            using (var getversion = new DistributorServerManager(distributorConfig))
                             {
                                 dwl = getversion.AllocationServer();
                                 if (dwl == null)
@@ -541,7 +541,7 @@ namespace VALVIVEX.Tools.ADEL
 
                 string[] seeklst = Directory.GetFiles(guidItem.WorkingDir, "*.db3", System.IO.SearchOption.AllDirectories);
                 string pathtofile = null;
-                bool tmpSuccess = false;
+                bool success = false;
 
                 // Only the first .db3 found in the working directory is used; the loop always ends
                 // after one pass.
@@ -563,7 +563,7 @@ namespace VALVIVEX.Tools.ADEL
                     // agrees with AdvertFileName only if those two helper names share a base.
                     pathtofile = Path.ChangeExtension(dbPath, ".db3");
                     new FileInfo(dbPath).MoveTo(pathtofile);
-                    tmpSuccess = true;
+                    success = true;
 
                     dbPath = Path.Combine(guidItem.Path, dh.AdvertInfoName);
                     dh.SafeDeleteFile(dbPath);
@@ -579,7 +579,7 @@ namespace VALVIVEX.Tools.ADEL
                     { "path", pathtofile },
                     { "version", guidItem.Version },
                     { "size", size.ToString() },
-                    { "success", tmpSuccess.ToString().ToLower() }
+                    { "success", success.ToString().ToLower() }
                 };
 
                 if (!guidItem.Silent)
@@ -767,22 +767,22 @@ namespace VALVIVEX.Tools.ADEL
         public XmlDocument ToXml()
         {
             // Koncový formát
-            var tmpDoc = new System.Xml.Linq.XDocument(
+            var doc = new System.Xml.Linq.XDocument(
                 new System.Xml.Linq.XElement("result")
             );
 
             try
             {
-                tmpDoc.Root.Add(new System.Xml.Linq.XElement("error", Exception.Message));
+                doc.Root.Add(new System.Xml.Linq.XElement("error", Exception.Message));
                 if (Exception.InnerException != null)
-                    tmpDoc.Root.Add(new System.Xml.Linq.XElement("detail", Exception.InnerException.Message));
+                    doc.Root.Add(new System.Xml.Linq.XElement("detail", Exception.InnerException.Message));
             }
             catch (Exception exc)
             {
                 System.Diagnostics.Trace.WriteLine($"[valvivex.tools.adel.ExceptionWriter]|{DateTime.Now:o}|ToXml|{exc.Message}");
             }
 
-            return tmpDoc.ToXmlDocument(false);
+            return doc.ToXmlDocument(false);
         }
         /// <summary>
         /// Převede informace o výjimce do formátu XML
