@@ -20,8 +20,7 @@ namespace VALVIVEX.Tools.Helpers
                 productcode = GetProductCodeByProductName2("PCDOKTOR");
             // deploy.xml is expected beside the host executable, not beside this library.
             string path = Path.Combine(Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName), "deploy.xml");
-            var s = getInfoFromDeployxml(productcode, path);
-            return s;
+            return getInfoFromDeployxml(productcode, path);
         }
         public string GetProductCodeByProductName(string productName)
         {
@@ -64,9 +63,9 @@ namespace VALVIVEX.Tools.Helpers
             xml.Load(deployxmlpath);
             // productcode is inserted into the XPath as is; a code containing a double quote would
             // break the expression.
-            var neco = $"/deploy/product[@productCode=\"{productcode}\"]/s[@hn]";
+            var xpath = $"/deploy/product[@productCode=\"{productcode}\"]/s[@hn]";
 
-            var nodes = xml.SelectNodes(neco);
+            var nodes = xml.SelectNodes(xpath);
 
             SortedDictionary<string, string> infos = new SortedDictionary<string, string>();
 
