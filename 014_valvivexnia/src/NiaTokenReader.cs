@@ -94,7 +94,7 @@ namespace valvivex.nia
             }
             else if (jsonToken.StartsWith("{") || (jsonToken.StartsWith("[") && jsonToken.EndsWith("}") || jsonToken.EndsWith("]")))
             {
-                source = (JObject)JObject.Parse(jsonToken);
+                source = JObject.Parse(jsonToken);
             }
             else
             {

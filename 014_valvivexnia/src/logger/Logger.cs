@@ -68,14 +68,14 @@ namespace valvivex.nia.logger {
 
             string methodName = "MethodLogger";
 
-            if (methodBase != (MethodBase)null) {
+            if (methodBase != null) {
                 methodName = getMethodName(methodBase);
             }
 
             string methodParams = "";
             // GetParameters is called for every parameter. The trailing comma is left off by
             // comparing Position with the last index.
-            if (methodBase != (MethodBase)null && methodBase.GetParameters().Count() > 0) {
+            if (methodBase != null && methodBase.GetParameters().Count() > 0) {
                 foreach (var paramInfo in methodBase.GetParameters()) {
                     if (paramInfo.IsOut) methodParams += "out ";
                     // IsRetval marks a return-value parameter, not a by-ref one, so "ref " is not
@@ -186,7 +186,7 @@ namespace valvivex.nia.logger {
                                                                        Assembly.GetExecutingAssembly().GetName().Version.ToString(),
                                                                        DateTime.Now.ToString("yyyyMMdd hh:mm:ss.ffff"),
                                                                        "Info");
-            if (methodBase != (MethodBase)null) {
+            if (methodBase != null) {
                 methodTypeName += getMethodName(methodBase);
             }
 
@@ -197,7 +197,7 @@ namespace valvivex.nia.logger {
                     inParams = new LoggerParams[] { new LoggerParams("Message", message) }.Concat(inParams).ToArray();
                 }
 
-                if (methodBase != (MethodBase)null) {
+                if (methodBase != null) {
                     LogWrite(LoggerSettings.Settings.LoggedInfo, "Info", exc: null, methodBase: methodBase, param: inParams);
                     return;
                 }
@@ -379,7 +379,7 @@ namespace valvivex.nia.logger {
         }
 
         private static string getMethodName(MethodBase methodBase) {
-            if (methodBase != (MethodBase)null) {
+            if (methodBase != null) {
                 // Dots are removed from the method name, so ".ctor" is logged as "ctor".
                 return methodBase.DeclaringType.Name + "." + methodBase.Name.Replace(".", "");
             }
