@@ -300,9 +300,7 @@ namespace valvivex.nia.logger {
             // Frame 0 is this method and frame 1 is the public Logger entry point, so the default
             // level 2 is that entry point's caller. Calling this through one more private helper
             // would shift the result by one frame.
-            MethodBase methodBase = new StackTrace().GetFrame(level).GetMethod();
-
-            return methodBase;
+            return new StackTrace().GetFrame(level).GetMethod();
         }
 
         public static DateTime Method() {

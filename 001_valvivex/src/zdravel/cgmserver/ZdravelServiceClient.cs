@@ -34,22 +34,19 @@ namespace valvivex.zdravel.cgmserver {
             // The handle stored at construction is always used, so all calls from one client are
             // tied to the same window.
             var jObject = Invoke(hwnd, CHECK_FUNC_NAME, input);
-            var result = new CheckResponseWrapper(jObject);
-            return result;
+            return new CheckResponseWrapper(jObject);
         }
 
         public GateResponseWrapper Gate(GateRequestBuilder registerRequestBuilder) {
             var input = registerRequestBuilder.getObject();
             var jObject = Invoke(hwnd, GATE_FUNC_NAME, input);
-            var result = new GateResponseWrapper(jObject);
-            return result;
+            return new GateResponseWrapper(jObject);
         }
 
         public ViewResponseWrapper View(ViewRequestBuilder registerRequestBuilder) {
             var input = registerRequestBuilder.getObject();
             var jObject = Invoke(hwnd, VIEW_FUNC_NAME, input);
-            var result = new ViewResponseWrapper(jObject);
-            return result;
+            return new ViewResponseWrapper(jObject);
         }
 
         //use this method to invoke any functions of the cgmserver, if not implemented in the other methods
@@ -61,8 +58,7 @@ namespace valvivex.zdravel.cgmserver {
             // The invoker reply must be a single JSON object; text that is not a JSON object makes
             // JObject.Parse throw, and that exception reaches the Check, Gate or View caller
             // unwrapped.
-            var jObject = JObject.Parse(text);
-            return jObject;
+            return JObject.Parse(text);
         }
 
         /// <summary>
