@@ -103,7 +103,7 @@ namespace valvivex.nia.extended
         /// <returns></returns>
         public new string ToString()
         {
-            return base.OuterXml?.ToString();
+            return base.OuterXml;
         }
 
         /// <summary>
