@@ -130,7 +130,7 @@ namespace valvivex.eRecept
         /// </summary>
         public Guid AisDbId { get { return this.initializeXml == null ? default(Guid) : this.initializeXml.AisDbid; } }
 
-        private int _userId = -1;
+        private int _userId = LoginInfoConstants.USERNOTLOGGED;
 
         /// <summary>
         /// Jméno počítače která nahlásila RIS
