@@ -108,9 +108,9 @@ namespace valvivex.zdravel
             {
                 // Listeners are compared with Contains, so a second instance adds another listener
                 // unless BlackBoxTraceListener defines equality.
-                var backBox = new BlackBoxTraceListener("blacklist");
-                if (!Trace.Listeners.Contains(backBox))
-                    Trace.Listeners.Add(backBox);
+                var blackBox = new BlackBoxTraceListener("blacklist");
+                if (!Trace.Listeners.Contains(blackBox))
+                    Trace.Listeners.Add(blackBox);
 
                 core = new ModulCore(Globals.GetVersion());
             }

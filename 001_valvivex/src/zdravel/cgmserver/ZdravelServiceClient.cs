@@ -29,22 +29,22 @@ namespace valvivex.zdravel.cgmserver {
             cgmserverInvoker = new CgmserverInvoker(hwnd, (ICgmserverInvokerCore)core);
         }
 
-        public CheckResponseWrapper Check(CheckRequestBuilder registerRequestBuilder) {
-            var input = registerRequestBuilder.getObject();
+        public CheckResponseWrapper Check(CheckRequestBuilder requestBuilder) {
+            var input = requestBuilder.getObject();
             // The handle stored at construction is always used, so all calls from one client are
             // tied to the same window.
             var jObject = Invoke(hwnd, CHECK_FUNC_NAME, input);
             return new CheckResponseWrapper(jObject);
         }
 
-        public GateResponseWrapper Gate(GateRequestBuilder registerRequestBuilder) {
-            var input = registerRequestBuilder.getObject();
+        public GateResponseWrapper Gate(GateRequestBuilder requestBuilder) {
+            var input = requestBuilder.getObject();
             var jObject = Invoke(hwnd, GATE_FUNC_NAME, input);
             return new GateResponseWrapper(jObject);
         }
 
-        public ViewResponseWrapper View(ViewRequestBuilder registerRequestBuilder) {
-            var input = registerRequestBuilder.getObject();
+        public ViewResponseWrapper View(ViewRequestBuilder requestBuilder) {
+            var input = requestBuilder.getObject();
             var jObject = Invoke(hwnd, VIEW_FUNC_NAME, input);
             return new ViewResponseWrapper(jObject);
         }

@@ -25,11 +25,11 @@ namespace valvivex.zdravel.cgmserver.JsonAdaptors.ZdravelGate {
 		     attachmentArr = new JArray();
 		     this.obj["attachement"] = attachmentArr;
 	    }
-	    JObject attachemObj = new JObject();
+	    JObject attachmentObj = new JObject();
 	    // Convert.ToBase64String throws on null data.
-	    attachemObj["base64Data"] = Convert.ToBase64String(data);
-	    attachemObj["fileName"] = fileName;
-	    attachmentArr.Add(attachemObj);
+	    attachmentObj["base64Data"] = Convert.ToBase64String(data);
+	    attachmentObj["fileName"] = fileName;
+	    attachmentArr.Add(attachmentObj);
 	  }
 
     //Získání vygenerovaného dokumentu
