@@ -188,10 +188,10 @@ namespace valvivex.nia
 
         public static string XmlToJsonStr(string xml)
         {
-            XmlDocument intf = new XmlDocument();
-            intf.LoadXml(xml);
+            XmlDocument document = new XmlDocument();
+            document.LoadXml(xml);
 
-            return XmlToJsonStr(intf);
+            return XmlToJsonStr(document);
         }
 
         public static string XmlToJsonStr(XmlDocument xml)

@@ -209,17 +209,17 @@ namespace valvivex.nia
                 DateTime.Now.ToString("o"),
                 userId));
 
-            int _userId;
+            int id;
 
             if (string.IsNullOrWhiteSpace(userId))
             {
-                _userId = LoginInfoConstants.USERNOTLOGGED;
+                id = LoginInfoConstants.USERNOTLOGGED;
             }
             else
             {
-                var _userIdString = userId;
+                var userIdText = userId;
 
-                var _authUserId_local = String.Empty;
+                var authUserId = String.Empty;
 
                 char delimiter = '|';
                 if (userId.Contains(delimiter.ToString()))
@@ -227,11 +227,11 @@ namespace valvivex.nia
                     // GraphicalUID moze obsahovat zname separatory a odpovedi by se tim rozbily.
                     // Proto je nutne provest odsekanou casti.
                     var splitedString = userId.Split(new[] { delimiter }, 2);
-                    _userIdString = splitedString[0];
-                    _authUserId_local = splitedString[1];
+                    userIdText = splitedString[0];
+                    authUserId = splitedString[1];
                 }
 
-                if (!int.TryParse(_userIdString, out _userId))
+                if (!int.TryParse(userIdText, out id))
                 {
                     // Throws before any field changes, so the previous login stays in effect.
                     throw new ArgumentException("Očekáváno číslo uživatele.", "userId");
@@ -239,16 +239,16 @@ namespace valvivex.nia
 
                 // When there is no delimiter this sets the auth id to empty, which the fallback
                 // below then replaces with the numeric id.
-                _authUserId = _authUserId_local;
+                _authUserId = authUserId;
             }
 
-            this._userId = _userId;
+            this._userId = id;
 
             // On logout _authUserId is not reset, so a previous auth id survives and only an empty
             // one becomes "-1".
             if (string.IsNullOrWhiteSpace(_authUserId))
             {
-                _authUserId = _userId.ToString();
+                _authUserId = id.ToString();
             }
 
             Trace.WriteLineIf(ssIntf.Enabled, String.Format("[{0}]|-Login|{1}|{2}",

@@ -15,8 +15,8 @@ namespace valvivex.nia
         /// </summary>
         public static IWebProxy IsProxy(WebRequest webRequest)
         {
-            string n = ConfigurationManager.AppSettings["proxy"];
-            if (string.IsNullOrWhiteSpace(n) || "0".Equals(n))
+            string proxySetting = ConfigurationManager.AppSettings["proxy"];
+            if (string.IsNullOrWhiteSpace(proxySetting) || "0".Equals(proxySetting))
             {
                 if (webRequest != null)
                 {

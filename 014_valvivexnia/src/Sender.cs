@@ -82,10 +82,10 @@ namespace valvivex.nia
                 }
                 else
                 {
-                    InvalidOperationException xie;
-                    xie = new InvalidOperationException("[valvivex.nia]|Neocekavany typ callbecku: " + callback.GetType().ToString());
-                    Logger.Exception(xie, false);
-                    throw xie;
+                    InvalidOperationException ex;
+                    ex = new InvalidOperationException("[valvivex.nia]|Neocekavany typ callbecku: " + callback.GetType().ToString());
+                    Logger.Exception(ex, false);
+                    throw ex;
                 }
             }
             Logger.Result();

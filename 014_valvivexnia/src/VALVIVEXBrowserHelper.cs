@@ -25,9 +25,9 @@ namespace valvivex.nia
         private string GenerujConfig(string parentForm, string url)
         {
             Logger.Method();
-            XDocument oXNew = new XDocument(new XElement("browser_param"));
+            XDocument document = new XDocument(new XElement("browser_param"));
 
-            oXNew.Root.Add(new XElement("form",
+            document.Root.Add(new XElement("form",
                 new XElement("moduleName", "sukl_nia"),
                 string.IsNullOrEmpty(parentForm) ? null : new XElement("parent", parentForm),
                 new XElement("caption", "Přihlášení pomocí Národní identity"),
@@ -44,7 +44,7 @@ namespace valvivex.nia
                 ));
 
             // home and navigate carry the same URL, so the window opens on it either way.
-            oXNew.Root.Add(new XElement("browser",
+            document.Root.Add(new XElement("browser",
                 new XElement("home", url),  //Defaultní URL nastavené hned po zobrazení okna (pokud není navigate)
                 new XElement("navigate", new XElement("url", url)),
                 new XElement("addressBar",
@@ -60,9 +60,9 @@ namespace valvivex.nia
                 ));
 
             Logger.Result(
-                new LoggerParams("xml", oXNew.Root.ToString())
+                new LoggerParams("xml", document.Root.ToString())
                 );
-            return oXNew.Root.ToString();
+            return document.Root.ToString();
         }
 
 

@@ -125,21 +125,21 @@ namespace valvivex.nia
                 if (response.StatusCode == 200)
                 {
                     
-                    var ar = APIResponse.FromJson(response.Message);
+                    var apiResponse = APIResponse.FromJson(response.Message);
 
-                    if (ar != null)
+                    if (apiResponse != null)
                     {
-                        switch (ar.Stav)
+                        switch (apiResponse.Stav)
                         {
                             // Probiha is the only state that keeps polling; Expired and any
                             // unknown state fall to the failure branch and close.
                             case APIResponse.Stavy.Probiha: //je to v pořádku
-                                lblAbout.Text = ar.popisStavu ?? string.Empty;
+                                lblAbout.Text = apiResponse.popisStavu ?? string.Empty;
                                 ukonceni = false;
                                 break;
 
                             case APIResponse.Stavy.OK://OK
-                                lblAbout.Text = ar.popisStavu ?? string.Empty;
+                                lblAbout.Text = apiResponse.popisStavu ?? string.Empty;
                                 IsLogin = true;
                                 timer1.Enabled = false;
                                 // The timer is stopped before fetching the token so a slow token
@@ -152,7 +152,7 @@ namespace valvivex.nia
                             case APIResponse.Stavy.Expired: //něco se pokazilo
                             default:
                                 IsLogin = false;
-                                LastErrorMessage = ar.popisChyby;
+                                LastErrorMessage = apiResponse.popisChyby;
                                 StatusCode = response.StatusCode;
                                 break;
                         }

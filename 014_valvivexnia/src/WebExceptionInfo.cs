@@ -76,10 +76,10 @@ namespace valvivex.nia
             string response = null;
             if (webException() != null && webException().Response != null)
             {
-                string r = webException().Response?.ResponseUri.OriginalString;
-                int p = r.LastIndexOf("?");
-                if (p > 0) r = r.Substring(0, p);
-                response = r;
+                string uri = webException().Response?.ResponseUri.OriginalString;
+                int queryStart = uri.LastIndexOf("?");
+                if (queryStart > 0) uri = uri.Substring(0, queryStart);
+                response = uri;
             }
 
             // Without a response URI, the inner exception message with the localized
@@ -122,16 +122,16 @@ namespace valvivex.nia
             {
                 try
                 {
-                    HttpWebResponse r = (HttpWebResponse)webException().Response; //null kvuli web ktery je nedorazi.
-                    if (r != null)
+                    HttpWebResponse response = (HttpWebResponse)webException().Response; //null kvuli web ktery je nedorazi.
+                    if (response != null)
                     {
-                        ErrorCode = (int)r.StatusCode;
+                        ErrorCode = (int)response.StatusCode;
                     }
                     else
                     {
                         ErrorCode = TryGetErrorCode();
                     }
-                    r = null;
+                    response = null;
                 }
                 catch
                 {

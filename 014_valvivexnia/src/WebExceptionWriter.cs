@@ -14,7 +14,7 @@ namespace valvivex.nia
     [ClassInterface(ClassInterfaceType.None)]
     internal class WebExceptionWriter : Exception, IExceptionWriter, IDisposable
     {
-        private WebExceptionInfo result;
+        private WebExceptionInfo exceptionInfo;
 
         /// <summary>
         /// The API method that was called.
@@ -28,12 +28,12 @@ namespace valvivex.nia
         /// <summary>
         /// 600 when nothing better is known.
         /// </summary>
-        public int ErrorCode => result == null ? 600 : result.ErrorCode;
+        public int ErrorCode => exceptionInfo == null ? 600 : exceptionInfo.ErrorCode;
 
         public WebExceptionWriter(Exception exc, string uri) : base(exc.Message, exc)
         {
             this.uri = uri;
-            result = new WebExceptionInfo(exc);
+            exceptionInfo = new WebExceptionInfo(exc);
             WebResponse response = (exc as WebException)?.Response;
             if (response == null) return;
             try
@@ -52,7 +52,7 @@ namespace valvivex.nia
 
         public void WriteHeaderToLog()
         {
-            result.WriteHeaderToLog();
+            exceptionInfo.WriteHeaderToLog();
         }
 
         public JObject ToJson()
@@ -70,7 +70,7 @@ namespace valvivex.nia
 
         public void Dispose()
         {
-            result?.Dispose();
+            exceptionInfo?.Dispose();
         }
     }
 }

@@ -96,18 +96,18 @@ namespace valvivex.nia.extended
                 {
                     // jinak muzu namespace dat slozit s XML
                     // musim si je nacist do streamu a muzu zacit cist
-                    using (StreamAdaptor adapta = new StreamAdaptor(inStream))
+                    using (StreamAdaptor adaptor = new StreamAdaptor(inStream))
                     {
-                        StreamReader sr = new StreamReader(adapta);
+                        StreamReader sr = new StreamReader(adaptor);
                         if (LoggerSettings.Settings.LoggedInfo)
                         {
-                            string ld = sr.ReadToEnd();
+                            string body = sr.ReadToEnd();
                             // ReadToEnd consumes the stream, so the IStream is rewound before the
                             // XmlReader reads it again. The StreamReader is used only for logging.
-                            adapta.Seek(0, SeekOrigin.Begin);
-                            Logger.Info(new LoggerParams("stream.body", ld));
+                            adaptor.Seek(0, SeekOrigin.Begin);
+                            Logger.Info(new LoggerParams("stream.body", body));
                         }
-                        using (XmlReader xr = XmlReader.Create(adapta))
+                        using (XmlReader xr = XmlReader.Create(adaptor))
                         {
                             xml = new XmlDocument() { XmlResolver = null };
                             xml.Load(xr);

@@ -176,7 +176,7 @@ namespace valvivex.nia.extended
         /// <returns></returns>
         public XmlNode InsertChild(string xpath, object value)
         {
-            XmlNode task = null;
+            XmlNode node = null;
             try
             {
                 // The FirstChild of the match, usually its text node, or the match itself when it
@@ -185,8 +185,8 @@ namespace valvivex.nia.extended
                 // step is appended to the root, not to the path's parent: "a/b/c" adds <c>
                 // directly under the root.
                 var match = base.DocumentElement.SelectSingleNode(xpath);
-                task = match?.FirstChild ?? match;
-                if (task == null)
+                node = match?.FirstChild ?? match;
+                if (node == null)
                 {
                     if (value != null)
                     {
@@ -196,14 +196,14 @@ namespace valvivex.nia.extended
                         // whole xpath is the name.
                         if (index < 0) index = 0;
                         string nodeName = xpath.Substring(index, xpath.Length - index);
-                        task = this.CreateElement(nodeName);
-                        task.InnerText = value.ToString();
-                        this.DocumentElement.AppendChild(task);
+                        node = this.CreateElement(nodeName);
+                        node.InnerText = value.ToString();
+                        this.DocumentElement.AppendChild(node);
                     }
                 }
             }
             catch { return null; }
-            return task;
+            return node;
         }
 
         /// <summary>
@@ -245,20 +245,20 @@ namespace valvivex.nia.extended
         /// <returns>XmlNode potomek dokumentu Xml, nebo null v předání pokud data nevložena</returns>
         public XmlNode InsertUpdateChild(string xpath, object value)
         {
-            XmlNode task = null;
+            XmlNode node = null;
             try
             {
-                task = base.DocumentElement.SelectSingleNode(xpath)?.FirstChild;
-                if (task == null)
+                node = base.DocumentElement.SelectSingleNode(xpath)?.FirstChild;
+                if (node == null)
                 {
-                    task = this.InsertChild(xpath, value);
+                    node = this.InsertChild(xpath, value);
                 }
                 // A null value throws here and the catch returns null, so nothing is inserted or
                 // changed.
-                task.InnerText = value.ToString();
+                node.InnerText = value.ToString();
             }
             catch { return null; }
-            return task;
+            return node;
         }
 
         /// <summary>

@@ -636,14 +636,14 @@ namespace valvivex.nia.logger {
 
         private static string UsedMemory()
         {
-            Process proc1 = Process.GetCurrentProcess();
+            Process process = Process.GetCurrentProcess();
 
             // The "#,0," format divides by 1000. For example, 2,500,000 bytes is shown as "2,500
             // K". The first call reports the whole current value as the change.
-            string message = string.Format("Current: {0}, Change: {1}", string.Format("{0:#,0, K}", proc1.PrivateMemorySize64), string.Format("{0:#,0, K}", proc1.PrivateMemorySize64 - lastUsingMemoryValue));
-            lastUsingMemoryValue = proc1.PrivateMemorySize64;
+            string message = string.Format("Current: {0}, Change: {1}", string.Format("{0:#,0, K}", process.PrivateMemorySize64), string.Format("{0:#,0, K}", process.PrivateMemorySize64 - lastUsingMemoryValue));
+            lastUsingMemoryValue = process.PrivateMemorySize64;
 
-            proc1 = null;
+            process = null;
 
             return message;
         }
