@@ -68,14 +68,14 @@ namespace valvivex.nia.logger {
 
             string methodName = "MethodLogger";
 
-            if (methodBase != (MethodBase)null) {
+            if (methodBase != null) {
                 methodName = getMethodName(methodBase);
             }
 
             string methodParams = "";
             // GetParameters is called for every parameter. The trailing comma is left off by
             // comparing Position with the last index.
-            if (methodBase != (MethodBase)null && methodBase.GetParameters().Count() > 0) {
+            if (methodBase != null && methodBase.GetParameters().Count() > 0) {
                 foreach (var paramInfo in methodBase.GetParameters()) {
                     if (paramInfo.IsOut) methodParams += "out ";
                     // IsRetval marks a return-value parameter, not a by-ref one, so "ref " is not
@@ -186,7 +186,7 @@ namespace valvivex.nia.logger {
                                                                        Assembly.GetExecutingAssembly().GetName().Version.ToString(),
                                                                        DateTime.Now.ToString("yyyyMMdd hh:mm:ss.ffff"),
                                                                        "Info");
-            if (methodBase != (MethodBase)null) {
+            if (methodBase != null) {
                 methodTypeName += getMethodName(methodBase);
             }
 
@@ -197,7 +197,7 @@ namespace valvivex.nia.logger {
                     inParams = new LoggerParams[] { new LoggerParams("Message", message) }.Concat(inParams).ToArray();
                 }
 
-                if (methodBase != (MethodBase)null) {
+                if (methodBase != null) {
                     LogWrite(LoggerSettings.Settings.LoggedInfo, "Info", exc: null, methodBase: methodBase, param: inParams);
                     return;
                 }
@@ -300,9 +300,7 @@ namespace valvivex.nia.logger {
             // Frame 0 is this method and frame 1 is the public Logger entry point, so the default
             // level 2 is that entry point's caller. Calling this through one more private helper
             // would shift the result by one frame.
-            MethodBase methodBase = new StackTrace().GetFrame(level).GetMethod();
-
-            return methodBase;
+            return new StackTrace().GetFrame(level).GetMethod();
         }
 
         public static DateTime Method() {
@@ -379,7 +377,7 @@ namespace valvivex.nia.logger {
         }
 
         private static string getMethodName(MethodBase methodBase) {
-            if (methodBase != (MethodBase)null) {
+            if (methodBase != null) {
                 // Dots are removed from the method name, so ".ctor" is logged as "ctor".
                 return methodBase.DeclaringType.Name + "." + methodBase.Name.Replace(".", "");
             }
@@ -638,14 +636,14 @@ namespace valvivex.nia.logger {
 
         private static string UsedMemory()
         {
-            Process proc1 = Process.GetCurrentProcess();
+            Process process = Process.GetCurrentProcess();
 
             // The "#,0," format divides by 1000. For example, 2,500,000 bytes is shown as "2,500
             // K". The first call reports the whole current value as the change.
-            string message = string.Format("Current: {0}, Change: {1}", string.Format("{0:#,0, K}", proc1.PrivateMemorySize64), string.Format("{0:#,0, K}", proc1.PrivateMemorySize64 - lastUsingMemoryValue));
-            lastUsingMemoryValue = proc1.PrivateMemorySize64;
+            string message = string.Format("Current: {0}, Change: {1}", string.Format("{0:#,0, K}", process.PrivateMemorySize64), string.Format("{0:#,0, K}", process.PrivateMemorySize64 - lastUsingMemoryValue));
+            lastUsingMemoryValue = process.PrivateMemorySize64;
 
-            proc1 = null;
+            process = null;
 
             return message;
         }
