@@ -13,12 +13,10 @@ namespace valvivex.bradelix.ELP
     {
         [XmlElement("harmonizovanykod")]
         [JsonProperty("harmonizovanyKod", NullValueHandling = NullValueHandling.Ignore)]
-        // #10523
         public DTO_Common_PolozkaCiselniku HarmonizovanyKod { get; set; }
 
         [XmlElement("skupinaro")]
         [JsonProperty("skupinaRo", NullValueHandling = NullValueHandling.Ignore)]
-        // #10523
         public List<DTO_Common_PolozkaCiselniku> SkupinaRoList { get; set; }
 
         /// <summary>
@@ -34,7 +32,6 @@ namespace valvivex.bradelix.ELP
 
         [XmlElement("upresnenitext")]
         [JsonProperty("upresneniText", NullValueHandling = NullValueHandling.Ignore)]
-        // #10523
         public string UpresneniText
         {
             // The getter passes the stored text through ToJsonValue(true), so what is read may

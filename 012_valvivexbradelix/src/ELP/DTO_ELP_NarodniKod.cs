@@ -12,19 +12,16 @@ namespace valvivex.bradelix.ELP
     {
         [XmlElement("narodnikod")]
         [JsonProperty("narodniKod", NullValueHandling = NullValueHandling.Ignore)]
-        // #10523
         public DTO_Common_PolozkaCiselniku NarodniKod { get; set; }
 
         [XmlElement("skupinaro")]
         [JsonProperty("skupinaRo", NullValueHandling = NullValueHandling.Ignore)]
-        // #10523
         public DTO_Common_PolozkaCiselniku SkupinaRO { get; set; }
 
         private string _upresneniText;
 
         [XmlElement("upresnenitext")]
         [JsonProperty("upresneniText", NullValueHandling = NullValueHandling.Ignore)]
-        // #10523
         public string UpresneniText
         {
             // Reads go through ToJsonValue(true), while the setter stores the raw value.

@@ -15,7 +15,6 @@ namespace valvivex.bradelix.ELP
         private string _nazev;
         [XmlAttribute("nazev")]
         [JsonProperty("nazev", NullValueHandling = NullValueHandling.Ignore)]
-        // #10523
         public string Nazev
         {
             get => _nazev.ToJsonValue(true);
@@ -51,22 +50,18 @@ namespace valvivex.bradelix.ELP
 
         [XmlIgnore]
         [JsonProperty("mimeType", NullValueHandling = NullValueHandling.Ignore)]
-        // #10523
         public string MimeType => _souborInfo?.Mine;
 
         [XmlIgnore]
         [JsonProperty("dataBase64", NullValueHandling = NullValueHandling.Ignore)]
-        // #10523
         public string ContentAsBase64 => _souborInfo?.ContentBase64;
 
         [XmlIgnore]
         [JsonProperty("velikostB", NullValueHandling = NullValueHandling.Ignore)]
-        // #10523
         public long? Size => _souborInfo?.LongSize;
 
         [XmlIgnore]
         [JsonProperty("HashSha256", NullValueHandling = NullValueHandling.Ignore)]
-        // #10523
         public string Hash => _souborInfo?.Hash;
     }
 }

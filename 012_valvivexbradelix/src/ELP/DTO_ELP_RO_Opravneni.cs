@@ -19,14 +19,12 @@ namespace valvivex.bradelix.ELP
         /// </summary>
         [XmlElement("ico")]
         [JsonProperty("ico", NullValueHandling = NullValueHandling.Ignore)]
-        // #10523
         public string ICO { get => _ico.ToJsonValue(true); set => _ico = value; }
 
         private string _krzpId;
 
         [XmlElement("krzpid")]
         [JsonProperty("krzpId", NullValueHandling = NullValueHandling.Ignore)]
-        // #10523
         public string KrzpId { get => _krzpId.ToJsonValue(true); set => _krzpId = value; }
     }
 }

@@ -14,27 +14,23 @@ namespace valvivex.bradelix.ELP
         private string _rid;
         [XmlElement("rid")]
         [JsonProperty("rid", NullValueHandling = NullValueHandling.Include)]
-        // #10523
         public string RID { get => _rid.ToJsonValue(true); set => _rid = value; }
 
         private string _krzpid;
         [XmlElement("krzpid")]
         [JsonProperty("krzpId", NullValueHandling = NullValueHandling.Include)]
-        // #10523
         public string KrzpId { get => _krzpid.ToJsonValue(true); set => _krzpid = value; }
 
         [XmlElement("typakce")]
         [JsonProperty("typAkce", NullValueHandling = NullValueHandling.Include)]
-        // #10523
         public DTO_Common_PolozkaCiselniku TypAkce { get; set; }
 
         [XmlElement("odbornost")]
         [JsonProperty("odbornostLekare", NullValueHandling = NullValueHandling.Ignore)]
-        // #10523
         public DTO_Common_PolozkaCiselniku Odbornost { get; set; }
 
         /*
-         * #10057: Doplnění údajů ŘO o  
+         * Doplnění údajů ŘO o  
             Stav posudku: stav_posudku
             Druh prohlídky, na který se posudek vztahuje: druh_prohlidky, 
             Typ posudku: druh_posudku
@@ -43,20 +39,16 @@ namespace valvivex.bradelix.ELP
 
         [XmlElement("stavposudku")]
         [JsonProperty("stavPosudku", NullValueHandling = NullValueHandling.Include)]
-        // #10523
         public DTO_Common_PolozkaCiselniku StavPosudku { get; set; }
 
         [XmlElement("druhprohlidky")]
         [JsonProperty("druhProhlidky", NullValueHandling = NullValueHandling.Include)]
-        // #10523
         public DTO_Common_PolozkaCiselniku DruhProhlidky { get; set; }
 
         [XmlElement("druhposudku")]
         [JsonProperty("druhPosudku", NullValueHandling = NullValueHandling.Include)]
-        // #10523
         public DTO_Common_PolozkaCiselniku DruhPosudku { get; set; }
 
-        // 10177
         [XmlIgnore]
         [JsonIgnore]
         public DateTime? DatumVystaveni { get; set; }
@@ -66,7 +58,6 @@ namespace valvivex.bradelix.ELP
         /// </summary>
         [XmlElement("datumvystaveni")]
         [JsonProperty("datumVystaveni", NullValueHandling = NullValueHandling.Include)]
-        // #10523
         public string DatumVystaveniAsString
         {
             get => DatumVystaveni?.ToString("yyyy-MM-dd");
@@ -76,7 +67,6 @@ namespace valvivex.bradelix.ELP
         }
 
 
-        // 10177
         [XmlIgnore]
         [JsonIgnore]
         public DateTime? PlatnostDo { get; set; }
@@ -87,7 +77,6 @@ namespace valvivex.bradelix.ELP
         /// </summary>
         [XmlElement("platnostdo")]
         [JsonProperty("platnostDo", NullValueHandling = NullValueHandling.Ignore)]
-        // #10523
         public string PlatnostOdAsString
         {
             get => PlatnostDo?.ToString("yyyy-MM-dd");
@@ -97,7 +86,6 @@ namespace valvivex.bradelix.ELP
         private string _opakovanyPosudekId;
         [XmlElement("opakovanyposudekid")]
         [JsonProperty("opakovanyPosudekId", NullValueHandling = NullValueHandling.Ignore)]
-        // #10523
         public string OpakovanyPosudekId { get => _opakovanyPosudekId.ToJsonValue(true); set => _opakovanyPosudekId = value; }
 
         /// <summary>
@@ -105,7 +93,6 @@ namespace valvivex.bradelix.ELP
         /// </summary>
         [XmlElement("zpusobilosti")]
         [JsonProperty("zpusobilosti", NullValueHandling = NullValueHandling.Include)]
-        // #10523
         public List<DTO_ELP_RidicskeOpravneni_Zpusobilosti> Zpusobilosti { get; set; }
 
 

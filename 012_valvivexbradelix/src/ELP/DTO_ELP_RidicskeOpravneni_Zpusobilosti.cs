@@ -14,7 +14,6 @@ namespace valvivex.bradelix.ELP
         /// </summary>
         [XmlElement("skupinazadatelridic")]
         [JsonProperty("skupinaZadateleRidic", NullValueHandling = NullValueHandling.Ignore)]
-        // #10523
         public DTO_Common_PolozkaCiselniku SkupinaZadatelRidic { get; set; }
 
         /// <summary>
@@ -22,22 +21,18 @@ namespace valvivex.bradelix.ELP
         /// </summary>
         [XmlElement("skupinyridicskehoopravneni")]
         [JsonProperty("skupinyRidicskehoOpravneni", NullValueHandling = NullValueHandling.Ignore)]
-        // #10523
         public List<DTO_ELP_RidicskeSkupiny> RidicskeSkupinyList { get; set; }
 
         [XmlElement("vysledek")]
         [JsonProperty("vysledek", NullValueHandling = NullValueHandling.Ignore)]
-        // #10523
         public DTO_Common_PolozkaCiselniku Vysledek { get; set; }
 
         [XmlElement("harmonizovanekody")]
         [JsonProperty("harmonizovaneKody", NullValueHandling = NullValueHandling.Ignore)]
-        // #10523
         public List<DTO_ELP_HarmonizovanyKod> HarmonizovaneKodyList { get; set; }
 
         [XmlElement("narodnikody")]
         [JsonProperty("narodniKody", NullValueHandling = NullValueHandling.Ignore)]
-        // #10523
         public List<DTO_ELP_NarodniKod> NarodniKodyList { get; set; }
     }
 }

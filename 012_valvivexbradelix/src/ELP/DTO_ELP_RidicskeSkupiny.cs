@@ -11,7 +11,6 @@ namespace valvivex.bradelix.ELP
     {
         [XmlElement("skupina")]
         [JsonProperty("skupinaRo")]
-        // #10523
         public DTO_Common_PolozkaCiselniku SkupinaRo { get; set; }
     }
 }
