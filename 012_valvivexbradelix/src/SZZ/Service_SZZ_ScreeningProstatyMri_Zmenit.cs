@@ -27,11 +27,11 @@ namespace valvivex.bradelix.SZZ
             {
                 ZadostData = DeserializeXml<DTO_SZZ_ScreeningProstatyMri_Zmenit>(xml);
             }
-            catch (XmlException xx)
+            catch (XmlException ex)
             {
                 // XmlException is listed first because the general catch below would otherwise
                 // take it.
-                LastException = xx;
+                LastException = ex;
                 return false;
             }
             catch (Exception ex)

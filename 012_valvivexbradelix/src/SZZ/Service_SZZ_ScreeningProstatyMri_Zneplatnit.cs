@@ -27,10 +27,10 @@ namespace valvivex.bradelix.SZZ
             {
                 ZadostData = DeserializeXml<DTO_SZZ_ScreeningProstatyMri_ZmenaStavu>(xml);
             }
-            catch (XmlException xx)
+            catch (XmlException ex)
             {
                 // Listed before the general catch so XML faults are caught here first.
-                LastException = xx;
+                LastException = ex;
                 return false;
             }
             catch (Exception ex)

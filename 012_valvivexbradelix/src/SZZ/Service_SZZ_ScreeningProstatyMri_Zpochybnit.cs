@@ -27,11 +27,11 @@ namespace valvivex.bradelix.SZZ
             {
                 ZadostData = DeserializeXml<DTO_SZZ_ScreeningProstatyMri_ZmenaStavu>(xml);
             }
-            catch (XmlException xx)
+            catch (XmlException ex)
             {
                 // This catch must stay above the Exception catch, which would otherwise handle XML
                 // errors too.
-                LastException = xx;
+                LastException = ex;
                 return false;
             }
             catch (Exception ex)

@@ -27,10 +27,10 @@ namespace valvivex.bradelix.SZZ
             {
                 ZadostData = DeserializeXml<DTO_SZZ_ScreeningProstatyPsa_ZmenaStavu>(xml);
             }
-            catch (XmlException xx)
+            catch (XmlException ex)
             {
                 // XML parse errors are caught here before the general catch.
-                LastException = xx;
+                LastException = ex;
                 return false;
             }
             catch (Exception ex)

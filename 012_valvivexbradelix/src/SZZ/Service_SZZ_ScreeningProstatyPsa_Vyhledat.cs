@@ -37,10 +37,10 @@ namespace valvivex.bradelix.SZZ
             {
                 ZadostData = DeserializeXml<DTO_SZZ_ScreeningProstatyPsa_Vyhledat>(xml);
             }
-            catch (XmlException xx)
+            catch (XmlException ex)
             {
                 // Kept ahead of the general catch so XML faults land here.
-                LastException = xx;
+                LastException = ex;
                 return false;
             }
             catch (Exception ex)

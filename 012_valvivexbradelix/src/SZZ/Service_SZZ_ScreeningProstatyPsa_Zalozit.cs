@@ -26,10 +26,10 @@ namespace valvivex.bradelix.SZZ
             {
                 ZadostData = DeserializeXml<DTO_SZZ_ScreeningProstatyPsa_Zalozit>(xml);
             }
-            catch (XmlException xx)
+            catch (XmlException ex)
             {
                 // Must precede the general catch so XML faults are handled here.
-                LastException = xx;
+                LastException = ex;
                 return false;
             }
             catch (Exception ex)

@@ -26,10 +26,10 @@ namespace valvivex.bradelix.SZZ
             {
                 ZadostData = DeserializeXml<DTO_SZZ_ScreeningProstatyPsa_Zmenit>(xml);
             }
-            catch (XmlException xx)
+            catch (XmlException ex)
             {
                 // Ordered before the general catch so XML errors are taken here.
-                LastException = xx;
+                LastException = ex;
                 return false;
             }
             catch (Exception ex)

@@ -37,10 +37,10 @@ namespace valvivex.bradelix.SZZ
             {
                 ZadostData = DeserializeXml<DTO_SZZ_ScreeningPrsuBiopsie_Vyhledat>(xml);
             }
-            catch (XmlException xx)
+            catch (XmlException ex)
             {
                 // XML faults are caught here before the general catch.
-                LastException = xx;
+                LastException = ex;
                 return false;
             }
             catch (Exception ex)

@@ -26,10 +26,10 @@ namespace valvivex.bradelix.SZZ
             {
                 ZadostData = DeserializeXml<DTO_SZZ_ScreeningPrsuBiopsie_Zalozit>(xml);
             }
-            catch (XmlException xx)
+            catch (XmlException ex)
             {
                 // Placed before the general catch so XML errors are handled here.
-                LastException = xx;
+                LastException = ex;
                 return false;
             }
             catch (Exception ex)

@@ -27,10 +27,10 @@ namespace valvivex.bradelix.SZZ
             {
                 ZadostData = DeserializeXml<DTO_SZZ_ScreeningPrsuBiopsie_ZmenaStavu>(xml);
             }
-            catch (XmlException xx)
+            catch (XmlException ex)
             {
                 // Kept above the general catch so XML errors land here.
-                LastException = xx;
+                LastException = ex;
                 return false;
             }
             catch (Exception ex)

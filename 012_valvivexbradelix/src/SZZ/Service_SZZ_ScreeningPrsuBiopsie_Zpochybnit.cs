@@ -27,10 +27,10 @@ namespace valvivex.bradelix.SZZ
             {
                 ZadostData = DeserializeXml<DTO_SZZ_ScreeningPrsuBiopsie_ZmenaStavu>(xml);
             }
-            catch (XmlException xx)
+            catch (XmlException ex)
             {
                 // Listed first so the general catch does not take XML errors.
-                LastException = xx;
+                LastException = ex;
                 return false;
             }
             catch (Exception ex)

@@ -27,10 +27,10 @@ namespace valvivex.bradelix.SZZ
             {
                 ZadostData = DeserializeXml<DTO_SZZ_ScreeningPrsuMamografie_ZmenaStavu>(xml);
             }
-            catch (XmlException xx)
+            catch (XmlException ex)
             {
                 // Must stay above the general catch to receive XML faults.
-                LastException = xx;
+                LastException = ex;
                 return false;
             }
             catch (Exception ex)
