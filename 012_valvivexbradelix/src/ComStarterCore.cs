@@ -156,15 +156,13 @@ namespace valvivex.bradelix
         public static string GetVersion()
         {
             var a = Assembly.GetExecutingAssembly();
-            var v = a.GetName().Version.ToString();
-            return v;
+            return a.GetName().Version.ToString();
         }
         [ComVisibleAttribute(true)]
         public static string GetNameAssembly()
         {
             var a = Assembly.GetExecutingAssembly();
-            var v = a.GetName().Name.ToString();
-            return v;
+            return a.GetName().Name;
         }
     }
 }

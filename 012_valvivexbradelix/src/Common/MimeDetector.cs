@@ -14,8 +14,7 @@ namespace valvivex.bradelix.Common
         {
             // The MemoryStream wraps the array without copying it, and the detector reads from a
             // temporary file.
-            var fileHeader = GetFileType(new MemoryStream(bytes), detector);
-            return fileHeader;
+            return GetFileType(new MemoryStream(bytes), detector);
         }
 
         /// <summary>
@@ -48,8 +47,7 @@ namespace valvivex.bradelix.Common
         {
             // Only the first MaxHeaderSize bytes are read to match a signature.
             var headerSize = detector.MaxHeaderSize;
-            var fileHeader = detector.GetFileType(() => detector.ReadFileHeader(file, headerSize), file.FullName);
-            return fileHeader;
+            return detector.GetFileType(() => detector.ReadFileHeader(file, headerSize), file.FullName);
         }
 
         /// <summary>

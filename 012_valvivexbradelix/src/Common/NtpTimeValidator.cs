@@ -176,8 +176,7 @@ namespace valvivex.bradelix.Common
       // The fraction is scaled from units of 1/2^32 s to ms; for example 0x80000000 gives 500 ms.
       var milliseconds = intPart * 1000 + fractPart * 1000 / 0x100000000L;
 
-      var networkDateTime = (new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc)).AddMilliseconds((long)milliseconds).ToLocalTime();
-      return networkDateTime;
+      return (new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc)).AddMilliseconds((long)milliseconds).ToLocalTime();
     }
 
 

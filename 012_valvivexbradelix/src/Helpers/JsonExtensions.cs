@@ -186,8 +186,7 @@ namespace valvivex.bradelix.Helpers
 			// A "$" right before a quoted key becomes "_" and "$." prefixes are removed; then
 			// array indexes like "[3]" that are not a JSON array become "_".
 			var rawString = System.Text.RegularExpressions.Regex.Replace(value, @"\$(?=\w*"":)", "_").Replace("$.", "");
-			var result = System.Text.RegularExpressions.Regex.Replace(rawString, @"(?<![\s:,\[])\[\d+\]", "_");
-			return result;
+			return System.Text.RegularExpressions.Regex.Replace(rawString, @"(?<![\s:,\[])\[\d+\]", "_");
 		}
 
 	}

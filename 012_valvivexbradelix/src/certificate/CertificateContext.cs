@@ -335,8 +335,7 @@ namespace valvivex.bradelix.certificate
 
             var pubKey = new RsaKeyParameters(false, modules, exp);
             var spki = SubjectPublicKeyInfoFactory.CreateSubjectPublicKeyInfo(pubKey);
-            byte[] bytes = spki.ToAsn1Object().GetDerEncoded();
-            return bytes;
+            return spki.ToAsn1Object().GetDerEncoded();
         }
     }
 }

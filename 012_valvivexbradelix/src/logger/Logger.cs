@@ -1342,8 +1342,7 @@ namespace valvivex.bradelix.logger
 			// LoggerSettings is disposed, and the first call with allowWrite true runs Init
 			// lazily. Init returns false when LoggerOff is set, so with logging switched off this
 			// method always answers false and no settings are loaded.
-			bool canWrite = (!LoggerSettings.Disposed && allowWrite && (logger != null || Init())) ? true : false;
-			return canWrite;
+			return !LoggerSettings.Disposed && allowWrite && (logger != null || Init());
 		}
 
 		/// <summary> 
@@ -1370,8 +1369,7 @@ namespace valvivex.bradelix.logger
 			}
 			catch
 			{
-				var method = MethodBase.GetCurrentMethod();
-				return method;
+				return MethodBase.GetCurrentMethod();
 			}
 		}
 

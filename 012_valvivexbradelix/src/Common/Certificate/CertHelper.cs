@@ -135,15 +135,13 @@ namespace valvivex.bradelix.Common.Certificate
             // not make them negative.
             var sk = new RsaKeyParameters(false, new BigInteger(1, rsaParams.Modulus), new BigInteger(1, rsaParams.Exponent));
             var pubkey = SubjectPublicKeyInfoFactory.CreateSubjectPublicKeyInfo(sk);
-            var keyDER = pubkey.ToAsn1Object().GetDerEncoded();
-            return keyDER;
+            return pubkey.ToAsn1Object().GetDerEncoded();
         }
 
         string Base64UrlEncode(byte[] input)
         {
             // Base64url without padding: a 32-byte hash gives 43 characters.
-            string base64 = Convert.ToBase64String(input).TrimEnd('=').Replace('+', '-').Replace('/', '_');
-            return base64;
+            return Convert.ToBase64String(input).TrimEnd('=').Replace('+', '-').Replace('/', '_');
         }
 
 
