@@ -92,23 +92,23 @@ namespace valvivex.bradelix.ServerClient
         public HttpWebResponseWrapper(WebResponse webResponse)
         {
             // Throws InvalidCastException for any WebResponse that is not an HttpWebResponse.
-            var webResponse2 = (HttpWebResponse)webResponse;
-            ContentLength = webResponse2.ContentLength;
-            ContentType = webResponse2.ContentType;
-            ResponseUri = webResponse2.ResponseUri;
-            Headers = webResponse2.Headers;
-            SupportsHeaders = webResponse2.SupportsHeaders;
-            IsFromCache = webResponse2.IsFromCache;
-            IsMutuallyAuthenticated = MutuallyAuthenticated(webResponse2);
-            StatusCode = webResponse2.StatusCode;
-            Server = webResponse2.Server;
-            ProtocolVersion = webResponse2.ProtocolVersion;
-            CharacterSet = webResponse2.CharacterSet;
-            ContentEncoding = webResponse2.ContentEncoding;
-            Cookies = webResponse2.Cookies;
-            LastModified = webResponse2.LastModified;
-            Method = webResponse2.Method;
-            StatusDescripion = webResponse2.StatusDescription;
+            var httpResponse = (HttpWebResponse)webResponse;
+            ContentLength = httpResponse.ContentLength;
+            ContentType = httpResponse.ContentType;
+            ResponseUri = httpResponse.ResponseUri;
+            Headers = httpResponse.Headers;
+            SupportsHeaders = httpResponse.SupportsHeaders;
+            IsFromCache = httpResponse.IsFromCache;
+            IsMutuallyAuthenticated = MutuallyAuthenticated(httpResponse);
+            StatusCode = httpResponse.StatusCode;
+            Server = httpResponse.Server;
+            ProtocolVersion = httpResponse.ProtocolVersion;
+            CharacterSet = httpResponse.CharacterSet;
+            ContentEncoding = httpResponse.ContentEncoding;
+            Cookies = httpResponse.Cookies;
+            LastModified = httpResponse.LastModified;
+            Method = httpResponse.Method;
+            StatusDescripion = httpResponse.StatusDescription;
             // Must run last: it consumes the network stream and fills ContentBytes.
             WebResponse = webResponse;
         }
@@ -124,23 +124,23 @@ namespace valvivex.bradelix.ServerClient
         {
             // Requires the exception to carry an HTTP response; a timeout or DNS failure has none,
             // and this then fails.
-            var webResponse2 = (HttpWebResponse)webException.Response;
-            ContentLength = webResponse2.ContentLength;
-            ContentType = webResponse2.ContentType;
-            ResponseUri = webResponse2.ResponseUri;
-            Headers = webResponse2.Headers;
-            SupportsHeaders = webResponse2.SupportsHeaders;
-            IsFromCache = webResponse2.IsFromCache;
-            IsMutuallyAuthenticated = MutuallyAuthenticated(webResponse2);
-            StatusCode = webResponse2.StatusCode;
-            Server = webResponse2.Server;
-            ProtocolVersion = webResponse2.ProtocolVersion;
-            CharacterSet = webResponse2.CharacterSet;
-            ContentEncoding = webResponse2.ContentEncoding;
-            Cookies = webResponse2.Cookies;
-            LastModified = webResponse2.LastModified;
-            Method = webResponse2.Method;
-            StatusDescripion = webResponse2.StatusDescription;
+            var httpResponse = (HttpWebResponse)webException.Response;
+            ContentLength = httpResponse.ContentLength;
+            ContentType = httpResponse.ContentType;
+            ResponseUri = httpResponse.ResponseUri;
+            Headers = httpResponse.Headers;
+            SupportsHeaders = httpResponse.SupportsHeaders;
+            IsFromCache = httpResponse.IsFromCache;
+            IsMutuallyAuthenticated = MutuallyAuthenticated(httpResponse);
+            StatusCode = httpResponse.StatusCode;
+            Server = httpResponse.Server;
+            ProtocolVersion = httpResponse.ProtocolVersion;
+            CharacterSet = httpResponse.CharacterSet;
+            ContentEncoding = httpResponse.ContentEncoding;
+            Cookies = httpResponse.Cookies;
+            LastModified = httpResponse.LastModified;
+            Method = httpResponse.Method;
+            StatusDescripion = httpResponse.StatusDescription;
             string responseFromServer = null;
             // Decoded as text and re-encoded as UTF-8, so binary or non-UTF-8 bodies are not kept
             // byte for byte.
