@@ -108,7 +108,7 @@ namespace valvivex.bradelix.certificate
             }
 
             X509Store store = null;
-            X509Store store2 = null;
+            X509Store rootStore = null;
             try
             {
                 store = new X509Store(StoreName.CertificateAuthority, StoreLocation.CurrentUser);
@@ -143,12 +143,12 @@ namespace valvivex.bradelix.certificate
                 // match.
                 if (cert == null)
                 {
-                    store2 = new X509Store(StoreName.Root, StoreLocation.CurrentUser);
-                    store2.Open(OpenFlags.OpenExistingOnly);
+                    rootStore = new X509Store(StoreName.Root, StoreLocation.CurrentUser);
+                    rootStore.Open(OpenFlags.OpenExistingOnly);
 
                     if (string.IsNullOrEmpty(certificateInfo.HashString))
                     {
-                        foreach (X509Certificate2 CertificateItem in store2.Certificates)
+                        foreach (X509Certificate2 CertificateItem in rootStore.Certificates)
                         {
                             if (CertificateItem.Issuer == certificateInfo.Issuer && CertificateItem.SerialNumber.ToUpper() == certificateInfo.SerialNumber.ToUpper())
                             {
@@ -159,7 +159,7 @@ namespace valvivex.bradelix.certificate
                     }
                     else
                     {
-                        foreach (X509Certificate2 CertificateItem in store2.Certificates)
+                        foreach (X509Certificate2 CertificateItem in rootStore.Certificates)
                         {
                             if (CertificateItem.GetCertHashString().ToUpper() == certificateInfo.HashString.ToUpper())
                             {
@@ -180,8 +180,8 @@ namespace valvivex.bradelix.certificate
             {
                 if (store != null)
                     store.Close();
-                if (store2 != null)
-                    store2.Close();
+                if (rootStore != null)
+                    rootStore.Close();
             }
         }
 
