@@ -62,13 +62,13 @@ namespace valvivex.bradelix.ELP
         {
             // Only ObsahStr logs the handle together with the request text, through
             // PickupController.ssIntf.
-            string guid80 = Modules.ServiceManager.StartServiceAsync(
+            string guid = Modules.ServiceManager.StartServiceAsync(
                 ModulesEnum.ELP,
                 Modules.ServicesEnum.ELP_CISELNIK_OBSAH,
                 config, pozadavek).ToString();
             Logger.Result(PickupController.ssIntf,
-                new LoggerParams("guid", guid80), new LoggerParams("pozadavek", pozadavek));
-            return guid80;
+                new LoggerParams("guid", guid), new LoggerParams("pozadavek", pozadavek));
+            return guid;
         }
     }
 }

@@ -36,9 +36,9 @@ namespace valvivex.bradelix.KRZP
                 base.LastException = exception;
                 return false;
             }
-            catch (Exception exception2)
+            catch (Exception ex)
             {
-                base.LastException = exception2;
+                base.LastException = ex;
                 return false;
             }
             // Reached only when deserialization succeeded or the input was null.
