@@ -63,7 +63,7 @@ namespace valvivex.bradelix.logger
         {
             if (Logger.LoggerOff) { return; };
 
-            string filePath = string.Format(DefaultTraceFile, Assembly.GetExecutingAssembly().GetName().Name.ToString().Replace(".", "_"));
+            string filePath = string.Format(DefaultTraceFile, Assembly.GetExecutingAssembly().GetName().Name.Replace(".", "_"));
 
             bool isNewFile = !System.IO.File.Exists(LoggerStream.GetTodayLogPath(filePath));
 

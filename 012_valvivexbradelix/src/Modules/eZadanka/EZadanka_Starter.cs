@@ -24,7 +24,7 @@ namespace valvivex.bradelix.Modules.eZadanka
         public int UlozZadankuXml(IStream config, IStream pozadavek, IStream response)
         {
 
-            ContractConfig ctrc = new ContractConfig(config);
+            ContractConfig configInfo = new ContractConfig(config);
             return 0;
         }
 
@@ -35,7 +35,7 @@ namespace valvivex.bradelix.Modules.eZadanka
         [ComVisible(true)]
         public int UlozZadankuStr(string config, string pozadavek, out string response)
         {
-            ContractConfig ctrc = new ContractConfig(config);            
+            ContractConfig configInfo = new ContractConfig(config);            
             response = string.Empty;
             return 0;
         }
