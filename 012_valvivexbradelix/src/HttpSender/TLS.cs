@@ -9,12 +9,6 @@ namespace valvivex.bradelix.HttpSender
     [ComVisible(false)]
     internal static class TLS
     {
-        /// <summary>
-        /// 12288 is the numeric SecurityProtocolType value for TLS 1.3, which has no named member
-        /// on this framework.
-        /// </summary>
-        private const SecurityProtocolType Tls13 = (SecurityProtocolType)12288;
-
         public static void NastavTLS()
         {
             try
@@ -34,7 +28,7 @@ namespace valvivex.bradelix.HttpSender
                 }
                 if (ConfigurationHelper.ReadBool("Tls13", true))
                 {
-                    ServicePointManager.SecurityProtocol |= Tls13;
+                    ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls13;
                 }
             }
             catch (NotSupportedException e)

@@ -35,9 +35,7 @@ namespace valvivex.bradelix.ServerClient
                 // inline Tls13 hodnota = 12288 (viz dokumentace)
                 if (ConfigurationHelper.ReadBool("Tls13", true))
                 {
-                    // The cast is needed because this framework target's enum has no named member
-                    // for this value.
-                    ServicePointManager.SecurityProtocol |= (SecurityProtocolType)12288;
+                    ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls13;
                 }
             }
             catch (System.NotSupportedException ex)
