@@ -32,7 +32,7 @@ namespace valvivex.bradelix.SZZ
         public int SeznamXml(IStream config, IStream response)
         {
             // Listing code lists takes no request body, so null is passed in the request slot.
-            return (int)ServiceManager.StartService(ModulesEnum.SZZ, ServicesEnum.SZZ_CISELNIKY_SEZNAM, config, null, response);
+            return ServiceManager.StartService(ModulesEnum.SZZ, ServicesEnum.SZZ_CISELNIKY_SEZNAM, config, null, response);
         }
 
         [ComVisible(true)]
@@ -40,7 +40,7 @@ namespace valvivex.bradelix.SZZ
         {
             // The response comes back through the out string, and the return value is only the
             // service code.
-            return (int)ServiceManager.StartService(ModulesEnum.SZZ, ServicesEnum.SZZ_CISELNIKY_SEZNAM, config, null, out response);
+            return ServiceManager.StartService(ModulesEnum.SZZ, ServicesEnum.SZZ_CISELNIKY_SEZNAM, config, null, out response);
         }
 
         [ComVisible(true)]
@@ -48,26 +48,26 @@ namespace valvivex.bradelix.SZZ
         {
             // Content of one code list needs the request that names it, unlike listing and
             // reindexing.
-            return (int)ServiceManager.StartService(ModulesEnum.SZZ, ServicesEnum.SZZ_CISELNIK_OBSAH, config, pozadavek, response);
+            return ServiceManager.StartService(ModulesEnum.SZZ, ServicesEnum.SZZ_CISELNIK_OBSAH, config, pozadavek, response);
         }
 
         [ComVisible(true)]
         public int ObsahStr(string config, string pozadavek, out string response)
         {
-            return (int)ServiceManager.StartService(ModulesEnum.SZZ, ServicesEnum.SZZ_CISELNIK_OBSAH, config, pozadavek, out response);
+            return ServiceManager.StartService(ModulesEnum.SZZ, ServicesEnum.SZZ_CISELNIK_OBSAH, config, pozadavek, out response);
         }
 
         [ComVisible(true)]
         public int ReindexXml(IStream config, IStream response)
         {
             // Reindex takes only the configuration and no request.
-            return (int)ServiceManager.StartService(ModulesEnum.SZZ, ServicesEnum.SZZ_CISELNIK_REINDEX, config, null, response);
+            return ServiceManager.StartService(ModulesEnum.SZZ, ServicesEnum.SZZ_CISELNIK_REINDEX, config, null, response);
         }
 
         [ComVisible(true)]
         public int ReindexStr(string config, out string response)
         {
-            return (int)ServiceManager.StartService(ModulesEnum.SZZ, ServicesEnum.SZZ_CISELNIK_REINDEX, config, null, out response);
+            return ServiceManager.StartService(ModulesEnum.SZZ, ServicesEnum.SZZ_CISELNIK_REINDEX, config, null, out response);
         }
     }
 
