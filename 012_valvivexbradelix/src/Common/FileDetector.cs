@@ -38,7 +38,7 @@ namespace valvivex.bradelix.Common
 			Size = obsahSouboru.Length;
 			ContentBase64 = Convert.ToBase64String(obsahSouboru);
 			Hash = CalculateHash(obsahSouboru);
-			FileHeader = FileDectorExternsion.GetFileType(obsahSouboru, this);
+			FileHeader = FileDetectorExtensions.GetFileType(obsahSouboru, this);
 		}
 
 		public FileDetector() { }

@@ -8,7 +8,7 @@ using valvivex.bradelix.logger;
 
 namespace valvivex.bradelix.Common
 {
-    internal static class FileDectorExternsion
+    internal static class FileDetectorExtensions
     {
         public static FileHeader GetFileType(this byte[] bytes, FileDetector detector)
         {

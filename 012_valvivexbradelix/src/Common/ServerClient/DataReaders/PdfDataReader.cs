@@ -32,7 +32,7 @@ namespace valvivex.bradelix.Common.ServerClient.DataReaders
                 return result;
             try
             {
-                FileHeader fh =  FileDectorExternsion.GetFileType(data, new FileDetector());
+                FileHeader fh =  FileDetectorExtensions.GetFileType(data, new FileDetector());
 
                 // The target is %TEMP%\VALVIVEX\BRADELIX; the directory is created only when a PDF
                 // arrives. The files are not deleted here.
