@@ -171,7 +171,7 @@ namespace altetro
             process.EnableRaisingEvents = true;
             process.Exited += (sender, e) => exitedEvent.Set();
             // Wakes on whichever comes first: the cancellation token or the process exit.
-            int signalIndex = WaitHandle.WaitAny(new WaitHandle[] { cancellationToken.WaitHandle, exitedEvent });
+            WaitHandle.WaitAny(new WaitHandle[] { cancellationToken.WaitHandle, exitedEvent });
 
             // Pokud coby byl zrušen ... zabijeme proces
             //
@@ -350,8 +350,8 @@ namespace altetro
 
             // The global trace listeners are also attached, so progress appears wherever the
             // application already logs.
-            foreach (var liner in Trace.Listeners)
-                trace.Listeners.Add((TraceListener)liner);
+            foreach (var listener in Trace.Listeners)
+                trace.Listeners.Add((TraceListener)listener);
 
             var taskFactory = new TaskFactory(cts.Token);
             // LongRunning gives the job its own thread. If the token is cancelled before the task
@@ -373,14 +373,14 @@ namespace altetro
             // plan and touches no services.
             if (config.Function == OperationConfig.BasicFunctionType.Manifest)
             {
-                var m = new ManifestDocument(config.ArchivePath);
-                Trace.WriteLine(m.Doc.OuterXml);
+                var manifest = new ManifestDocument(config.ArchivePath);
+                Trace.WriteLine(manifest.Doc.OuterXml);
                 return;
             }
 
             IEnumerable<IOperation> plan = prepareOperationPlan(trace, config);
 
-            NtServicesManipulator m_srvManp = new NtServicesManipulator(trace,cancellationToken);
+            NtServicesManipulator servicesManipulator = new NtServicesManipulator(trace,cancellationToken);
 
             Exception unhandEx = null;
 
@@ -388,7 +388,7 @@ namespace altetro
             // For a restore, the services are stopped before any step is initialised.
             if (config.Function == OperationConfig.BasicFunctionType.Restore)
             {
-                m_srvManp.StopServices();
+                servicesManipulator.StopServices();
             }
 
             try
@@ -408,7 +408,7 @@ namespace altetro
             {
                 if (config.Function == OperationConfig.BasicFunctionType.Restore)
                 {
-                    m_srvManp.StartServices();
+                    servicesManipulator.StartServices();
                 }
             }
 
@@ -432,7 +432,7 @@ namespace altetro
             {
                 if (config.Function == OperationConfig.BasicFunctionType.Restore)
                 {
-                    m_srvManp.StartServices();
+                    servicesManipulator.StartServices();
                 }
             }
 
@@ -441,12 +441,12 @@ namespace altetro
             if (unhandEx == null)
             {
                 trace.TraceEvent(TraceEventType.Information, 0, "Execute #5");
-                foreach (var opera in plan)
+                foreach (var step in plan)
                 {
                     trace.TraceEvent(TraceEventType.Information, 0, "Execute #6");
                     try
                     {
-                        opera.Commit();
+                        step.Commit();
                     }
                     catch (Exception e)
                     {
@@ -463,12 +463,12 @@ namespace altetro
             if (unhandEx != null)
             {
                 trace.TraceEvent(TraceEventType.Information, 0, "Execute #8");
-                foreach (var opera in plan)
+                foreach (var step in plan)
                 {
                     trace.TraceEvent(TraceEventType.Information, 0, "Execute #9");
                     try
                     {
-                        opera.Rollback();
+                        step.Rollback();
                     }
                     catch (Exception e)
                     {
@@ -562,7 +562,7 @@ namespace altetro
                 outputListener.Flush();
                 var stringWriter = (StringWriter)outputListener.Writer;
                 
-                if ((object)stringWriter != null)
+                if (stringWriter != null)
                 {
                     progress = stringWriter.ToString();
 
@@ -672,20 +672,20 @@ namespace altetro
         private static void Init7Zip()
         {
             string codeBase = Assembly.GetExecutingAssembly().CodeBase;
-            Uri uBase = new Uri(codeBase);
-            string fullPath = uBase.LocalPath;
-            string fDir = Path.GetDirectoryName(fullPath);
-            string fName;
+            Uri codeBaseUri = new Uri(codeBase);
+            string fullPath = codeBaseUri.LocalPath;
+            string directory = Path.GetDirectoryName(fullPath);
+            string libraryName;
             if (IntPtr.Size == 8)
             {
-                fName = "7z64.dll";
+                libraryName = "7z64.dll";
             }
             else
             {
-                fName = "7z.dll";
+                libraryName = "7z.dll";
             }
-            string full7z64Name = Path.Combine(fDir, fName);
-            SevenZipCompressor.SetLibraryPath(full7z64Name);
+            string libraryPath = Path.Combine(directory, libraryName);
+            SevenZipCompressor.SetLibraryPath(libraryPath);
         }
 
         /// <summary>
@@ -725,10 +725,10 @@ namespace altetro
         private static void restore(TraceSource trace, OperationConfig config,
             IDatabaseCollection databaseInfos, Queue<IOperation> ops)
         {
-            var tmpGen = new TempRestoreDirectoryFiller(config, trace);
-            ops.Enqueue(tmpGen);
+            var tempRestoreDirectoryFiller = new TempRestoreDirectoryFiller(config, trace);
+            ops.Enqueue(tempRestoreDirectoryFiller);
 
-            var restorer = new RestorerOperation(tmpGen.Config,
+            var restorer = new RestorerOperation(tempRestoreDirectoryFiller.Config,
                 trace, databaseInfos);
             ops.Enqueue(restorer);
         }
@@ -762,7 +762,7 @@ namespace altetro
 
         private string g2ServerUrl;
 
-        public OperationConfig(string arhivePath, IValvivexServerConfig serverConfig,
+        public OperationConfig(string archivePath, IValvivexServerConfig serverConfig,
             BackupType backupType, Guid? dbid, BasicFunctionType function,
             bool? overWriteTargetFile, bool? dateInArchiveName, bool deleteSourceArchive,string g2ServerUrl)
             : this(serverConfig)
@@ -775,7 +775,7 @@ namespace altetro
                 throw new ArgumentException("Není předán ServerConfig",
                     "ServerConfig");
 
-            this.archivePath = arhivePath;
+            this.archivePath = archivePath;
             this.backupType = backupType;
             this.dbid = dbid;
             this.function = function;
@@ -820,8 +820,7 @@ namespace altetro
         {
             get
             {
-                var retVal = Path.Combine(serverConfig.ResolveValvivexServerRootDir(), @"data\core");
-                return retVal;
+                return Path.Combine(serverConfig.ResolveValvivexServerRootDir(), @"data\core");
             }
         }
 
@@ -834,8 +833,7 @@ namespace altetro
         {
             get
             {
-                var retVal = Path.Combine(serverConfig.ResolveValvivexServerRootDir(), "deploy.xml");
-                return retVal;
+                return Path.Combine(serverConfig.ResolveValvivexServerRootDir(), "deploy.xml");
             }
         }
 
@@ -885,8 +883,7 @@ namespace altetro
         {
             get
             {
-                var retVal = this.ArchivePath + ".part";
-                return retVal;
+                return this.ArchivePath + ".part";
             }
         }
 
@@ -894,8 +891,7 @@ namespace altetro
         {
             get
             {
-                var retVal = Path.Combine(serverConfig.ResolveValvivexServerRootDir(), @"data\updates\ais");
-                return retVal;
+                return Path.Combine(serverConfig.ResolveValvivexServerRootDir(), @"data\updates\ais");
             }
         }
 
@@ -907,7 +903,7 @@ namespace altetro
         /// </summary>
         static public OperationConfig ParseCommandLineArgs(string[] args)
         {
-            Guid? dbName = null;
+            Guid? dbid = null;
 
             string archivePath = null;
 
@@ -921,7 +917,7 @@ namespace altetro
 
             bool? dateInArchiveName = null;
 
-            string arg2 = null;
+            string g2ServerUrl = null;
 
             foreach (var arg in args)
             {
@@ -976,7 +972,7 @@ namespace altetro
                             throw new Program.ProgramArgumentException(string.Format(@"Byl zadán špatně zaformátovaný identifikátor G2 serveru ""{0}"". Je očekávána url adresa.", arg));
                         }
                         
-                        arg2 = arg;
+                        g2ServerUrl = arg;
                         
                         break;
 
@@ -993,7 +989,7 @@ namespace altetro
 
                         if (isguid)
                         {
-                            dbName = dbGuid;
+                            dbid = dbGuid;
                         }
                         else
                         {
@@ -1023,25 +1019,23 @@ namespace altetro
                     backupType = manifestType;
                 }
 
-                if (!dbName.HasValue)
+                if (!dbid.HasValue)
                 {
-                    dbName = manifest.ManifestDbId;
+                    dbid = manifest.ManifestDbId;
                 }
 
-                if (string.IsNullOrWhiteSpace(arg2))
+                if (string.IsNullOrWhiteSpace(g2ServerUrl))
                 {
-                    arg2 = manifest.ManifestServerUrl;
+                    g2ServerUrl = manifest.ManifestServerUrl;
                 }
             }
             
             var serverConfig = new ValvivexServerConfig();
 
             // Falls back to Full when no backup type was given and none came from the manifest.
-            var retval = new OperationConfig(archivePath, serverConfig,
+            return new OperationConfig(archivePath, serverConfig,
                backupType.HasValue ? backupType.Value : BackupType.Full,
-               dbName, function, overWriteTargetFile, dateInArchiveName, false, arg2);
-
-            return retval;
+               dbid, function, overWriteTargetFile, dateInArchiveName, false, g2ServerUrl);
         }
 
         public string ResolveValvivexServerRootDir()
