@@ -36,10 +36,9 @@ namespace altetro
             {
                 // Deferred query: the filter is evaluated again on every enumeration, against the
                 // current user choice.
-                var result = from dbName in inner.DbNames
+                return from dbName in inner.DbNames
                              where matchDbNameDbIdPredicate(dbName)
                              select dbName;
-                return result;
             }
         }
 
@@ -61,11 +60,9 @@ namespace altetro
 
         public override string ToString()
         {
-            var s2 = DbNames.Select(dbName => GetManifestForDbName(dbName)).Select(w => w == null ? String.Empty : String.Format("{0}|{1}|{2}", w.DbName, w.AisType, w.AisUrl)).ToArray();
+            var entries = DbNames.Select(dbName => GetManifestForDbName(dbName)).Select(w => w == null ? String.Empty : String.Format("{0}|{1}|{2}", w.DbName, w.AisType, w.AisUrl)).ToArray();
 
-            var result = string.Join("^", s2);
-
-            return result;
+            return string.Join("^", entries);
         }
 
         /// <summary>
@@ -145,9 +142,9 @@ namespace altetro
 
                     // Computed on every access from the possibly substituted document; null when
                     // there is no non-empty aisUrl, and new Uri throws on a malformed value.
-                    var doc2 = valvivex.servermanager.LdapToolbox.NormalizeAisUrl(Doc);
+                    var normalizedDoc = valvivex.servermanager.LdapToolbox.NormalizeAisUrl(Doc);
 
-                    var nodeAisUrl = doc2.SelectSingleNode("/aisDb/aisUrl/text()");
+                    var nodeAisUrl = normalizedDoc.SelectSingleNode("/aisDb/aisUrl/text()");
                     if (nodeAisUrl != null && !String.IsNullOrEmpty(nodeAisUrl.Value))
                     {
                         result = new Uri(nodeAisUrl.Value);

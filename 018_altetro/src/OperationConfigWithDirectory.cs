@@ -97,8 +97,7 @@ namespace altetro
         {
             get
             {
-                var manifestPath = Path.Combine(this.TemporaryBackupRootDir, "manifest");
-                return manifestPath;
+                return Path.Combine(this.TemporaryBackupRootDir, "manifest");
             }
         }
 

@@ -47,10 +47,9 @@ namespace altetro
         {
             // Entries are joined with "^"; a null manifest becomes an empty segment, so two
             // databases "a" and "b" give "a^b".
-            var s1 = DbNames.Select(dbName => GetManifestForDbName(dbName) == null ? String.Empty : GetManifestForDbName(dbName).ToString()).ToArray();
+            var entries = DbNames.Select(dbName => GetManifestForDbName(dbName) == null ? String.Empty : GetManifestForDbName(dbName).ToString()).ToArray();
 
-            var result = string.Join("^", s1);
-            return result;
+            return string.Join("^", entries);
 
         }
 
