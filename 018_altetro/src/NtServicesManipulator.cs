@@ -20,7 +20,7 @@ namespace altetro
         /// These names are processed in parallel; a name not installed on the machine is logged and
         /// skipped.
         /// </summary>
-        private String[] SERVERVICE_NAMES_USING_DATABASE = new String[]{
+        private String[] SERVICE_NAMES_USING_DATABASE = new String[]{
             "valvivex.brevir-1",
             "valvivex.ebooking-1",
             "valvivex.ecommunication-1",
@@ -52,7 +52,7 @@ namespace altetro
             {
                 Queue<Task<Exception>> tasks = new Queue<Task<Exception>>();
 
-                foreach (var serviceName in SERVERVICE_NAMES_USING_DATABASE)
+                foreach (var serviceName in SERVICE_NAMES_USING_DATABASE)
                 {
                     // Each task returns its exception instead of throwing, so Task.WaitAll never
                     // sees a faulted task; per-service failures are collected after the wait and rethrown.
@@ -170,7 +170,7 @@ namespace altetro
             {
                 Queue<Task<Exception>> tasks = new Queue<Task<Exception>>();
 
-                foreach (var serviceName in SERVERVICE_NAMES_USING_DATABASE)
+                foreach (var serviceName in SERVICE_NAMES_USING_DATABASE)
                 {
                     var task = Task.Factory.StartNew<Exception>((state) =>
                     {
