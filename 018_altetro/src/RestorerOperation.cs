@@ -33,7 +33,7 @@ namespace altetro
                     "Server=127.0.0.1;Port={2};Database=postgres;User ID={0};Password={1};Encoding=UTF8;CommandTimeout=180;Pooling=True;MaxPoolSize=2",
                     "valvivex",
                     new ixberen.ValvivexServerConfig2().GetPostgresSuperUserPassword(),
-                    ((IPostgresDbBackupConfig)oa).ResolvePostgressPort());
+                    oa.ResolvePostgressPort());
             // The port is resolved before the archive path is checked, so a missing port fails
             // earlier and with a different message.
             if (string.IsNullOrEmpty(oa.ArchivePath))
@@ -195,8 +195,7 @@ namespace altetro
                 }
                 else
                 {
-                    var quotedSchema = "\"" + schema + "\"";
-                    roleName = quotedSchema;
+                    roleName = "\"" + schema + "\"";
                 }
 
                 // The role's password is its own name, written as is into the statement; this
