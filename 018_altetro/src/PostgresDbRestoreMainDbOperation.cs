@@ -182,51 +182,51 @@ namespace altetro
         public void Execute(CancellationToken cancellationToken)
         {
 
-            Process cmd = new Process();
-            ProcessStartInfo si = cmd.StartInfo;
+            Process process = new Process();
+            ProcessStartInfo startInfo = process.StartInfo;
 
-            si.FileName = directoryHelper.GetPostgresBinPath("pg_restore.exe");
-            si.EnvironmentVariables["PGPASSWORD"] = new ixberen.ValvivexServerConfig2().GetPostgresSuperUserPassword();
+            startInfo.FileName = directoryHelper.GetPostgresBinPath("pg_restore.exe");
+            startInfo.EnvironmentVariables["PGPASSWORD"] = new ixberen.ValvivexServerConfig2().GetPostgresSuperUserPassword();
 
             // -d and --dbname name the same option, so the later --dbname=postgres_new decides the
             // target; --no-password takes the password from PGPASSWORD, set above.
-            si.Arguments = String.Format("--exit-on-error --format=directory --host=127.0.0.1 --port={0} --verbose --username=valvivex --no-password -d postgres --dbname={2} \"{1}\"",
+            startInfo.Arguments = String.Format("--exit-on-error --format=directory --host=127.0.0.1 --port={0} --verbose --username=valvivex --no-password -d postgres --dbname={2} \"{1}\"",
                 this.pgPort,
                 this.backupDir,
                 dbNameNew);
 
-            si.CreateNoWindow = true;
-            si.LoadUserProfile = false;
-            si.UseShellExecute = false;
-            si.WorkingDirectory = directoryHelper.GetTempDir();
+            startInfo.CreateNoWindow = true;
+            startInfo.LoadUserProfile = false;
+            startInfo.UseShellExecute = false;
+            startInfo.WorkingDirectory = directoryHelper.GetTempDir();
 
-            si.RedirectStandardOutput = true;
-            si.RedirectStandardError = true;
+            startInfo.RedirectStandardOutput = true;
+            startInfo.RedirectStandardError = true;
             // pg_restore output is decoded with the system ANSI code page.
-            si.StandardErrorEncoding = System.Text.Encoding.Default;
-            si.StandardOutputEncoding = System.Text.Encoding.Default;
+            startInfo.StandardErrorEncoding = System.Text.Encoding.Default;
+            startInfo.StandardOutputEncoding = System.Text.Encoding.Default;
 
 
-            this.trace.TraceEvent(TraceEventType.Information, 0, si.FileName);
-            this.trace.TraceEvent(TraceEventType.Information, 0, si.WorkingDirectory);
-            this.trace.TraceEvent(TraceEventType.Information, 0, si.Arguments);
+            this.trace.TraceEvent(TraceEventType.Information, 0, startInfo.FileName);
+            this.trace.TraceEvent(TraceEventType.Information, 0, startInfo.WorkingDirectory);
+            this.trace.TraceEvent(TraceEventType.Information, 0, startInfo.Arguments);
 
 
-            cmd.ErrorDataReceived += (sender, e) => this.trace.TraceEvent(TraceEventType.Information, 0, "|ERR|" + e.Data);
-            cmd.OutputDataReceived += (sender, e) => this.trace.TraceEvent(TraceEventType.Information, 0, "|OUT|" + e.Data);
+            process.ErrorDataReceived += (sender, e) => this.trace.TraceEvent(TraceEventType.Information, 0, "|ERR|" + e.Data);
+            process.OutputDataReceived += (sender, e) => this.trace.TraceEvent(TraceEventType.Information, 0, "|OUT|" + e.Data);
             System.Diagnostics.Trace.WriteLine(String.Format("Performing {0}", this.GetType().Name));
 
-            cmd.Start();
+            process.Start();
             // Both streams are read asynchronously so that a full pipe cannot block the child
             // process before WaitForExit.
-            cmd.BeginErrorReadLine();
-            cmd.BeginOutputReadLine();
-            cmd.WaitForExit();
+            process.BeginErrorReadLine();
+            process.BeginOutputReadLine();
+            process.WaitForExit();
 
             // --exit-on-error makes any SQL error give a non-zero exit code, which aborts the
             // restore here.
-            if (cmd.ExitCode != 0)
-                throw new InvalidOperationException(String.Format("Selhal pg_restore. ExitCode:{0}", cmd.ExitCode));
+            if (process.ExitCode != 0)
+                throw new InvalidOperationException(String.Format("Selhal pg_restore. ExitCode:{0}", process.ExitCode));
 
         }
 
