@@ -36,7 +36,7 @@ namespace valvivex.servercore
 		private object aisSubscribeLock = new object();
 		private IAisStart aisUpgradeSubscribers;
 		private Dictionary<Guid, ValvivexArchiver> valvivexArchivers = new Dictionary<Guid, ValvivexArchiver>();
-		private G2ConnectorFactory fa = new G2ConnectorFactory(true);
+		private G2ConnectorFactory g2ConnectorFactory = new G2ConnectorFactory(true);
 		LdapCachedResult ldapCachedResult;
 		private static BooleanSwitch ssIntf = new BooleanSwitch(typeof(Auth).Name.ToLowerInvariant(), String.Format("Protokoluje rozhraní {0}", typeof(Auth)), "1");
 		private static BooleanSwitch ssIntfData = new BooleanSwitch(typeof(Auth).Name.ToLowerInvariant() + "Data", String.Format("Protokoluje DATA rozhraní {0}", typeof(Auth)), "0");
@@ -287,8 +287,8 @@ namespace valvivex.servercore
 				var config = new ValvivexServerConfig2();
 				ServerName = valvivex.serverupdatelib.ServerHostNameResolver.GetServerHostName();
 				ServerPort = "12343";
-				var DatabaseManager = new DatabaseManager(config);
-				ret = DatabaseManager.AisGetInfoByUrl(AisType, AisUrl, out AisManifest, out AisDbId);
+				var manager = new DatabaseManager(config);
+				ret = manager.AisGetInfoByUrl(AisType, AisUrl, out AisManifest, out AisDbId);
 			}
 			catch (Exception e)
 			{
@@ -504,14 +504,14 @@ namespace valvivex.servercore
 				Logger.WriteToLog(ssIntf, "Auth.G2Invoke2", "#invoke-target-dbidc", aisDbId);
 			}
 			var func = inputJsonObject["func"].ToString();
-			var input1 = inputJsonObject["input"].ToString();
-			Logger.WriteToLog(ssIntf, "Auth.G2Invoke2", "func", input1, func, aisInfo);
+			var funcInput = inputJsonObject["input"].ToString();
+			Logger.WriteToLog(ssIntf, "Auth.G2Invoke2", "func", funcInput, func, aisInfo);
 
 			string result;
 			byte[] resultBytes;
-			using (var g2ic = fa.Create(aisInfo))
+			using (var g2ic = g2ConnectorFactory.Create(aisInfo))
 			{
-				result = g2ic.Invoke(func, input1);
+				result = g2ic.Invoke(func, funcInput);
 				resultBytes = Encoding.UTF8.GetBytes(result);
 				Logger.WriteToLog(ssIntf, "Auth.G2Invoke2", "result", g2ic, result, resultBytes.Length);
 			}
@@ -621,8 +621,8 @@ namespace valvivex.servercore
 					 "calling AisUpgradeSubscribers.GetLocalUpdates", username, qs);
 				if (aisUpgradeSubscribers != null)
 				{
-					XmlDocument x = aisUpgradeSubscribers.GetLocalUpdates(username, qs);
-					returnValue = x.DocumentElement;
+					XmlDocument updates = aisUpgradeSubscribers.GetLocalUpdates(username, qs);
+					returnValue = updates.DocumentElement;
 				}
 				else
 				{
@@ -721,8 +721,8 @@ namespace valvivex.servercore
 					 "calling AisUpgradeSubscribers.GetUpdates", username, qs);
 				if (aisUpgradeSubscribers != null)
 				{
-					XmlDocument x = aisUpgradeSubscribers.GetUpdates(username, qs);
-					returnValue = x.DocumentElement;
+					XmlDocument updates = aisUpgradeSubscribers.GetUpdates(username, qs);
+					returnValue = updates.DocumentElement;
 				}
 				else
 				{
@@ -871,14 +871,12 @@ namespace valvivex.servercore
 
 		public Stream UpgradePostgres()
 		{
-			Stream ret = postgresUpgrade.UpgradePostgres();
-			return ret;
+			return postgresUpgrade.UpgradePostgres();
 		}
 
 		public Stream UpgradePostgresStatus()
 		{
-			Stream ret = postgresUpgrade.UpgradePostgresStatus();
-			return ret;
+			return postgresUpgrade.UpgradePostgresStatus();
 		}
 
 		private AdConfig GetAdConfig()
