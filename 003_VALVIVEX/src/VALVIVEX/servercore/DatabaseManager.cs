@@ -224,17 +224,17 @@ namespace valvivex.servercore {
               Certificate
             );
 
-            var ns = LdapToolbox.NormalizeAisUrl(xml);
-            var ess = LdapToolbox.EscapeSqlString(ns);
-            cmd.CommandText = "COMMENT ON DATABASE " + dbName + " IS '" + ess + "';";
-            Logger.WriteToLog(ssIntf, "AisSubscribe", "Comment on Database", dbName, ess, cmd.CommandText );
+            var normalizedXml = LdapToolbox.NormalizeAisUrl(xml);
+            var escapedXml = LdapToolbox.EscapeSqlString(normalizedXml);
+            cmd.CommandText = "COMMENT ON DATABASE " + dbName + " IS '" + escapedXml + "';";
+            Logger.WriteToLog(ssIntf, "AisSubscribe", "Comment on Database", dbName, escapedXml, cmd.CommandText );
             cmd.ExecuteNonQuery();
 
-            XmlDocument xmld = new XmlDocument {
+            XmlDocument manifestDoc = new XmlDocument {
               XmlResolver = null
             };
-            xmld.LoadXml(xml);
-            AisManifest = xmld.DocumentElement;
+            manifestDoc.LoadXml(xml);
+            AisManifest = manifestDoc.DocumentElement;
           }
           Logger.WriteToLog(ssIntf, "AisSubscibe", "Before", "SchemaUpdater.UpdateServiceSchemaWithoutPgStartup");
           PostgresSchemaUpgrade.DbScema.SchemaUpdater.UpdateServiceSchemaWithoutPgStartup(valvivexServerConfig, null);
@@ -330,13 +330,12 @@ namespace valvivex.servercore {
       Logger.WriteToLog(ssIntf, "+dbName2DbId", dbName);
       Guid id;
       if (dbName.StartsWith(AISPREFIX)) {
-        string id_string = dbName.Remove(0, DatabaseManager.AISPREFIX.Length);
+        string idText = dbName.Remove(0, DatabaseManager.AISPREFIX.Length);
         try {
-          id = new Guid(id_string);
+          id = new Guid(idText);
         } catch (Exception e) {
           Logger.WriteToLog(ssIntf, "dbName2DbId", e);
-          var exception = new ArgumentException(string.Format("Zadané jméno databáze \"{0}\" neobsahuje platný guid.", dbName), e);
-          throw exception;
+          throw new ArgumentException(string.Format("Zadané jméno databáze \"{0}\" neobsahuje platný guid.", dbName), e);
         }
       } else {
         var exception = new ArgumentException(string.Format("Zadané jméno databáze \"{0}\" neobsahuje očekávaný prefix \"{1}\".", dbName, AISPREFIX));
