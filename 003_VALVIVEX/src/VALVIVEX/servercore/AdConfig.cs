@@ -13,13 +13,13 @@ namespace valvivex.servercore
 		/// </summary>
 		public AdConfig(ICurrentDomainNameResolver currentDomainNameResolver)
 		{
-			string s;
-            string s2;
-            string s3;
+			string adServer;
+            string adUserName;
+            string adPassword;
 
-            if (!string.IsNullOrEmpty(s = ConfigurationManager.AppSettings["AdServer"]))
+            if (!string.IsNullOrEmpty(adServer = ConfigurationManager.AppSettings["AdServer"]))
 			{
-				DomainName = s;
+				DomainName = adServer;
 			}
 			else
 			{
@@ -36,13 +36,13 @@ namespace valvivex.servercore
 				}
 			}
             // An empty or missing setting leaves UserName and Password null.
-            if (!string.IsNullOrEmpty(s2 = ConfigurationManager.AppSettings["AdUserName"]))
+            if (!string.IsNullOrEmpty(adUserName = ConfigurationManager.AppSettings["AdUserName"]))
             {
-                UserName = s2;
+                UserName = adUserName;
             }
-            if (!string.IsNullOrEmpty(s3 = ConfigurationManager.AppSettings["AdPassword"]))
+            if (!string.IsNullOrEmpty(adPassword = ConfigurationManager.AppSettings["AdPassword"]))
             {
-                Password = s3;
+                Password = adPassword;
             }
         }
 
