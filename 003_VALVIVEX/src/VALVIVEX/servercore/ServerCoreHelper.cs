@@ -54,11 +54,11 @@ namespace valvivex.servercore
             Logger.WriteToLog(ssIntf, "+BackgroundJob");
             // Any other state type, including null, makes the job do nothing apart from the entry
             // and exit log lines.
-            var b = state as BackgroudJobStarter;
-            if (b != null)
+            var starter = state as BackgroudJobStarter;
+            if (starter != null)
             {
-                string cgmserverPath = b.CgmserverPath;
-                var ct = b.Token;
+                string cgmserverPath = starter.CgmserverPath;
+                var ct = starter.Token;
 
                 // Přestartování HCS.MedConnect.Service, jedině pokud má jiný licenční klíč než demo
                 Logger.WriteToLog(ssIntf, "BackgroundJob", "Restarting HCS.MedConnect.Service");
@@ -127,10 +127,10 @@ namespace valvivex.servercore
 
             // The temp\backup tree is removed recursively. A failure here is not caught and
             // reaches the caller.
-            var fbbackupFie = Path.Combine(cgmserverPath, @"temp\backup");
-            if (Directory.Exists(fbbackupFie))
+            var tempBackupDir = Path.Combine(cgmserverPath, @"temp\backup");
+            if (Directory.Exists(tempBackupDir))
             {
-                Directory.Delete(fbbackupFie, true);
+                Directory.Delete(tempBackupDir, true);
             }
 
             Logger.WriteToLog(ssIntf, "-InitBackupDirectories");
@@ -275,12 +275,12 @@ namespace valvivex.servercore
             {
                 // The file is rewritten only when its MD5 matches one known digest; any other
                 // content, or a missing file, is left as is.
-                string fn = Path.Combine(cgmserverPath, @"BIN\medical-net.location");
-                if (File.Exists(fn))
+                string locationPath = Path.Combine(cgmserverPath, @"BIN\medical-net.location");
+                if (File.Exists(locationPath))
                 {
-                    byte[] allBytes = File.ReadAllBytes(fn);
-                    MD5 p = MD5.Create();
-                    byte[] hash = p.ComputeHash(allBytes);
+                    byte[] allBytes = File.ReadAllBytes(locationPath);
+                    MD5 md5 = MD5.Create();
+                    byte[] hash = md5.ComputeHash(allBytes);
                     var builder = new StringBuilder();
                     for (int i = 0; i < hash.Length; i++)
                     {
@@ -297,10 +297,10 @@ namespace valvivex.servercore
                         // The file is read as ASCII and written back with WriteAllText, which
                         // writes UTF-8; this is the same bytes as long as the content is pure
                         // ASCII.
-                        string str = Encoding.ASCII.GetString(allBytes);
-                        var x = Regex.Replace(str, "http://localhost:", "http://127.0.0.1:", RegexOptions.Singleline);
-                        Trace.WriteLine(x);
-                        File.WriteAllText(fn, x);
+                        string content = Encoding.ASCII.GetString(allBytes);
+                        var patched = Regex.Replace(content, "http://localhost:", "http://127.0.0.1:", RegexOptions.Singleline);
+                        Trace.WriteLine(patched);
+                        File.WriteAllText(locationPath, patched);
                     }
                 }
             }
