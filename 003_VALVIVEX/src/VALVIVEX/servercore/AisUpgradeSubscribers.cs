@@ -69,11 +69,11 @@ namespace valvivex.servercore
             {
                 // Ids are compared as strings, because AisUpgradeInfo holds its Dbid as the text
                 // of the Guid.
-                AisUpgradeInfo c = Array.Find(startedAisList, sal => sal.Dbid.Equals(aisManifest.Dbid.ToString()));
-                if ( c!= null)
+                AisUpgradeInfo startedAis = Array.Find(startedAisList, sal => sal.Dbid.Equals(aisManifest.Dbid.ToString()));
+                if ( startedAis!= null)
                 {
-                    Trace.WriteLine(string.Format("yield GetAisListUpdating|{0}|{1}|{2}|{3}|{4}|{5}", c.Dbid, aisManifest.AisType, aisManifest.AisUrl, aisManifest.DbName, c.Serial, string.Join(",", c.ProductCodes ?? new string[0])));
-                    yield return c;
+                    Trace.WriteLine(string.Format("yield GetAisListUpdating|{0}|{1}|{2}|{3}|{4}|{5}", startedAis.Dbid, aisManifest.AisType, aisManifest.AisUrl, aisManifest.DbName, startedAis.Serial, string.Join(",", startedAis.ProductCodes ?? new string[0])));
+                    yield return startedAis;
                 }
             }
             Trace.WriteLine("-GetAisList");
@@ -84,8 +84,7 @@ namespace valvivex.servercore
         /// </summary>
         public System.Xml.XmlDocument GetLocalUpdates(string serial, string queryString)
         {
-            XmlDocument r = this.GetUpdates(serial, queryString, true);
-            return r;
+            return this.GetUpdates(serial, queryString, true);
         }
 
         /// <summary>
@@ -104,8 +103,7 @@ namespace valvivex.servercore
 
         public XmlDocument GetUpdates(string serial, string queryString)
         {
-            XmlDocument r = this.GetUpdates(serial, queryString, false);
-            return r;
+            return this.GetUpdates(serial, queryString, false);
         }
 
         #region IAisUpgradeSubscribers Members
@@ -118,8 +116,7 @@ namespace valvivex.servercore
         {
             ValvivexContainer serviceLocator = new ValvivexContainer();
             IValvivexServerConfig2 cfg = serviceLocator.Resolve<IValvivexServerConfig2>();
-            var r = this.GetAisList(cfg);
-            return r;
+            return this.GetAisList(cfg);
         }
 
         #endregion
@@ -148,11 +145,11 @@ namespace valvivex.servercore
 
             XmlDocument ret = null;
 
-            string deployensFilePath = Path.Combine(CgmserverInfo.GetMxxDirPath(CgmserverInfo.DirType.LOCALCGMSERVERINFO), "deploy.xml");
-            AisUpgradeInfo[] unsy = GetStartedAisList();
+            string deployFilePath = Path.Combine(CgmserverInfo.GetMxxDirPath(CgmserverInfo.DirType.LOCALCGMSERVERINFO), "deploy.xml");
+            AisUpgradeInfo[] startedAisList = GetStartedAisList();
             // Every started entry whose serial matches is processed. When several match, each
             // builds its own document and the last one assigned is returned.
-            foreach (AisUpgradeInfo ui in unsy)
+            foreach (AisUpgradeInfo ui in startedAisList)
             {
                 if (ui.Serial.Equals(serial))
                 {
@@ -163,32 +160,31 @@ namespace valvivex.servercore
                     // Otherwise the incoming query is appended to it.
                     if (string.IsNullOrEmpty(queryString))
                     {
-                        editQuerystringOut = feedbackDocument.FeedbackDocument.CreateNewFeedbackDocument(deployensFilePath, feedbackDocument.OriginEnum.UPDATED);
+                        editQuerystringOut = feedbackDocument.FeedbackDocument.CreateNewFeedbackDocument(deployFilePath, feedbackDocument.OriginEnum.UPDATED);
                     }
                     else
                     {
-                        editQuerystringOut = feedbackDocument.FeedbackDocument.AppendToFeedbackDocument(queryString, deployensFilePath, feedbackDocument.OriginEnum.UPDATED);
+                        editQuerystringOut = feedbackDocument.FeedbackDocument.AppendToFeedbackDocument(queryString, deployFilePath, feedbackDocument.OriginEnum.UPDATED);
                     }
 
-                    StringBuilder uprgradeUrlBld = new StringBuilder("http://updates.example/upgrade/upgrade.php");
+                    StringBuilder upgradeUrlBuilder = new StringBuilder("http://updates.example/upgrade/upgrade.php");
                     // The query string is appended only when the feedback step returned non-blank
                     // text. An empty result leaves the bare URL with no '?'.
                     if (!string.IsNullOrWhiteSpace(editQuerystringOut))
                     {
-                        uprgradeUrlBld.Append('?');
-                        uprgradeUrlBld.Append(editQuerystringOut);
+                        upgradeUrlBuilder.Append('?');
+                        upgradeUrlBuilder.Append(editQuerystringOut);
                     }
                     Trace.WriteLineIf(ssIntf.Enabled, string.Format("{1} editQuerystring {0}", editQuerystringOut, DateTime.Now.ToString("s")));
-                    string uprgradeUrl = uprgradeUrlBld.ToString();
-                    Trace.WriteLine(string.Format("uprgradeUrl {0}", uprgradeUrl));
+                    string upgradeUrl = upgradeUrlBuilder.ToString();
+                    Trace.WriteLine(string.Format("uprgradeUrl {0}", upgradeUrl));
 
                     // The dbid is taken from the same snapshot entry as the key, so each document
                     // pairs the key and dbid of one started system.
-                    var aisUpradeInfo = ui;
-                    string dbid = aisUpradeInfo == null ? null : aisUpradeInfo.Dbid;
+                    string dbid = ui == null ? null : ui.Dbid;
                     webupdateservice.UserUpdatesDocument webUserUpdatesDocument = new webupdateservice.UserUpdatesDocument(serial, key, dbid);
                     // Passing null instead of the upgrade URL asks for local updates only.
-                    ret = webUserUpdatesDocument.GetUserUpdateDocument(localonly ? null : uprgradeUrl);
+                    ret = webUserUpdatesDocument.GetUserUpdateDocument(localonly ? null : upgradeUrl);
                 }
             }
             
