@@ -77,9 +77,9 @@ namespace valvivex.servercore
                 Logger.WriteToLog(itf, "Warmup", "retry", retry);
                 try
                 {
-                    bool? wr = TryWarmupServer(cancelToken);
+                    bool? warmedUp = TryWarmupServer(cancelToken);
                     // Both false and null lead to another attempt.
-                    if (wr.HasValue && wr.Value)
+                    if (warmedUp.HasValue && warmedUp.Value)
                     {
                         Logger.WriteToLog(itf, "Warmup", "Warmup done", retry);
                         break;
@@ -145,24 +145,24 @@ namespace valvivex.servercore
                     }
                 }
                 XmlDocument xmldocument = new XmlDocument();
-                using (HttpWebResponse wr = (HttpWebResponse)webRequest.GetResponse())
+                using (HttpWebResponse response = (HttpWebResponse)webRequest.GetResponse())
                 {
                     cancelToken.ThrowIfCancellationRequested();
                     xmldocument.XmlResolver = null;
                     XmlNamespaceManager manager = new XmlNamespaceManager(xmldocument.NameTable);
                     manager.AddNamespace("s", "http://schemas.xmlsoap.org/soap/envelope/");
-                    using (Stream stream = wr.GetResponseStream())
+                    using (Stream stream = response.GetResponseStream())
                     {
                         cancelToken.ThrowIfCancellationRequested();
                         xmldocument.Load(stream);
                     }
                     cancelToken.ThrowIfCancellationRequested();
-                    Logger.WriteToLog(itf, "pingRequestToServer", "GetResponse", wr.StatusCode, wr.StatusCode != HttpStatusCode.OK ? xmldocument?.OuterXml : null);
+                    Logger.WriteToLog(itf, "pingRequestToServer", "GetResponse", response.StatusCode, response.StatusCode != HttpStatusCode.OK ? xmldocument?.OuterXml : null);
                     // A SOAP fault is only logged and still counts as a successful ping, since it
                     // shows the server answered.
                     if (xmldocument.SelectSingleNode("/s:Envelope/s:Body/s:Fault", manager) != null)
                     {
-                        Logger.WriteToLog(itf, "pingRequestToServer", "SOAP-Fault", wr.StatusCode, xmldocument?.OuterXml);
+                        Logger.WriteToLog(itf, "pingRequestToServer", "SOAP-Fault", response.StatusCode, xmldocument?.OuterXml);
                     }
                 }
                 result = true;
