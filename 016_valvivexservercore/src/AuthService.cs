@@ -430,8 +430,7 @@ namespace valvivex.servercore
             DirectoryInfo rootDirInfo = dirParent.Parent;
             // Trimming first keeps the result from ending in two backslashes when FullName already
             // ends with one.
-            string cgmserverPath_ = rootDirInfo.FullName.TrimEnd('\\') + @"\";
-            return cgmserverPath_;
+            return rootDirInfo.FullName.TrimEnd('\\') + @"\";
         }
         
         protected override void Dispose(bool disposing)

@@ -145,8 +145,7 @@ namespace PostgresSchemaUpgrade.DbScema
                 cmd.Parameters.AddWithValue("@version", schemaVersion);
 
                 Object o = cmd.ExecuteScalar();
-                bool result = Convert.ToInt64(o) > 0;
-                return result;
+                return Convert.ToInt64(o) > 0;
             }
         }
 

@@ -18,8 +18,7 @@ namespace PostgresSchemaUpgrade.DbScema
         {
             bool isEmpty = IsDatabaseEmpty(con);
 
-            MedicusDbEntry result = new MedicusDbEntry(datname, aisUrl, isEmpty);
-            return result;
+            return new MedicusDbEntry(datname, aisUrl, isEmpty);
         }
 
         /// <summary>
@@ -86,8 +85,7 @@ namespace PostgresSchemaUpgrade.DbScema
                     result.Enqueue(it);
             }
 
-            string[] ret = result.ToArray();
-            return ret;
+            return result.ToArray();
         }
 
         /// <summary>
@@ -123,8 +121,7 @@ namespace PostgresSchemaUpgrade.DbScema
                 Trace.WriteLine(string.Format("Survived db {0}", nasi));
             }
 
-            string[] ret = result.ToArray();
-            return ret;
+            return result.ToArray();
         }
 
         /// <summary>

@@ -75,8 +75,7 @@ namespace PostgresSchemaUpgrade.Services {
         public override string ToString() {
             // Unset fields format as empty, for example
             // "ServiceStatus:valvivex.postgres|Running||".
-            var result = string.Format("{0}:{1}|{2}|{3}|{4}", "ServiceStatus", ServiceName, this.Status, this.Win32Error, this.UnExpectedException);
-            return result;
+            return string.Format("{0}:{1}|{2}|{3}|{4}", "ServiceStatus", ServiceName, this.Status, this.Win32Error, this.UnExpectedException);
         }
     }
 }

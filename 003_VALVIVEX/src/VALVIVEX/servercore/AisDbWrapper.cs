@@ -70,35 +70,31 @@ namespace valvivex.servercore {
         writer.WriteEndElement();
         writer.WriteEndDocument();
       }
-      string xml = sb.ToString();
-      return xml;
+      return sb.ToString();
     }
 
     public bool CompareAisUrl(string AisUrl) {
       string thisAddress = AisUrl ?? string.Empty;
       string thatAddress = this.AisUrl ?? string.Empty;
-      bool result = string.Compare(thisAddress.TrimEnd('/'), thatAddress.TrimEnd('/')) == 0;
-      return result;
+      return string.Compare(thisAddress.TrimEnd('/'), thatAddress.TrimEnd('/')) == 0;
     }
 
     public bool CompareCertificate(string certificate) {
       bool result = false;
-      RsaKeyParameters key1 = loadKeyFromPem(certificate);
-      RsaKeyParameters key2 = this.GetPublicKey();
-      if ((key1 != null) && (key2 != null)) {
-        result = key2.Equals(key1);
+      RsaKeyParameters givenKey = loadKeyFromPem(certificate);
+      RsaKeyParameters ownKey = this.GetPublicKey();
+      if ((givenKey != null) && (ownKey != null)) {
+        result = ownKey.Equals(givenKey);
       }
       return result;
     }
 
     public RsaKeyParameters GetPublicKey() {
-      RsaKeyParameters key = loadKeyFromPem(this.Certificate);
-      return key;
+      return loadKeyFromPem(this.Certificate);
     }
 
     internal bool CompareAisType(String AisType) {
-      bool result = string.Compare(AisType, this.AisType, ignoreCase: true) == 0;
-      return result;
+      return string.Compare(AisType, this.AisType, ignoreCase: true) == 0;
     }
     private static RsaKeyParameters loadKeyFromPem(string certificate) {
       RsaKeyParameters key = null;

@@ -34,9 +34,7 @@ namespace valvivex.servercore
             bool isOutOfOfficeHour = (hour > OUT_OF_OFFICE_HOUR_BEGIN || hour < OUT_OF_OFFICE_HOUR_END);
             bool isLongRuntime     = (running > LONG_SERVICE_RUN_HOURS);
 
-            bool restart = isOutOfOfficeHour && isLongRuntime;
-
-            return restart;
+            return isOutOfOfficeHour && isLongRuntime;
         }
 
         /// <summary>

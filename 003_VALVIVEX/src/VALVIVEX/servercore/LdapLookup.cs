@@ -77,9 +77,7 @@ namespace valvivex.servercore
         {
             String hex = String.Join("", Array.ConvertAll<Byte, String>(ObjectGuid.ToByteArray(), b => String.Format(@"\{0:x2}", b)));
 
-            String filter = String.Format(@"(&(ObjectClass=person)((objectGUID={0})))", hex);
-
-            return filter;
+            return String.Format(@"(&(ObjectClass=person)((objectGUID={0})))", hex);
         }
 
         public void Dispose()

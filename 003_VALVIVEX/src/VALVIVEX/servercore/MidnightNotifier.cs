@@ -39,8 +39,7 @@ namespace valvivex.servercore
         static double GetSleepTime()
         {
             var midnight = DateTime.Today.AddDays(1);
-            var diff = (midnight - DateTime.Now).TotalMilliseconds;
-            return diff;
+            return (midnight - DateTime.Now).TotalMilliseconds;
         }
 
         static void OnDayChanged()

@@ -196,9 +196,7 @@ namespace valvivex.servercorelib
         private static string GetJrePath(string cgmserverDir)
         {
             Trace.WriteLine($"cgmserverDir: {cgmserverDir}");
-            var result = string.IsNullOrWhiteSpace(cgmserverDir) ? @"" : Path.Combine(cgmserverDir, @"jre\bin");
-
-            return result;
+            return string.IsNullOrWhiteSpace(cgmserverDir) ? @"" : Path.Combine(cgmserverDir, @"jre\bin");
         }
 
         private static string GetServerConfDir(string cgmserverDir)
@@ -208,9 +206,7 @@ namespace valvivex.servercorelib
             {
                 throw new ArgumentNullException(nameof(cgmserverDir));
             }
-            var result = Path.Combine(cgmserverDir, @"java\etc");
-
-            return result;
+            return Path.Combine(cgmserverDir, @"java\etc");
         }
 
 
