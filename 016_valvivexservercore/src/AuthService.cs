@@ -38,12 +38,12 @@ namespace valvivex.servercore
         /// </summary>
         private CancellationToken ct
         {
-            get { return cancelationTokenSource.Token; }
+            get { return cancellationTokenSource.Token; }
         }
         
         AisUpgradeSubscribers aisUpgradeSubscribers = new AisUpgradeSubscribers();
 
-        private CancellationTokenSource cancelationTokenSource = new CancellationTokenSource();
+        private CancellationTokenSource cancellationTokenSource = new CancellationTokenSource();
 
         /// <summary>
         /// Úloky, které se spusti po startu služby
@@ -93,12 +93,12 @@ namespace valvivex.servercore
             // The clients post text/xml, which Mono reads as raw bytes unless a mapper says XML.
             httpBinding.ContentTypeMapper = new XmlMapper();
             Logger.WriteToLog(ssIntf, "Initialize", "Getting 'upgrade' contract");
-            var upgades = ContractDescription.GetContract(typeof(IUpgrade));
+            var upgradeContract = ContractDescription.GetContract(typeof(IUpgrade));
             Logger.WriteToLog(ssIntf, "Initialize", "Creating 'upgrade' ServiceEndpoint");
-            var upgadesServiceEndpoint = new ServiceEndpoint(upgades, httpBinding, upgradeAddr);
+            var upgradeServiceEndpoint = new ServiceEndpoint(upgradeContract, httpBinding, upgradeAddr);
 
             Logger.WriteToLog(ssIntf, "Initialize", "UpgradeEndpoint 'upgrade' adding behaviour");
-            upgadesServiceEndpoint.Behaviors.Add(new WebHttpBehavior());
+            upgradeServiceEndpoint.Behaviors.Add(new WebHttpBehavior());
 
             var g2Uri = new Uri(String.Format("http://{0}:12385/servercore/G2", IPAddress.Loopback.ToString()));
             var g2Addr = new EndpointAddress(g2Uri);
@@ -109,14 +109,14 @@ namespace valvivex.servercore
             httpBindingG2.HostNameComparisonMode = HostNameComparisonMode.Exact;
             httpBindingG2.MaxReceivedMessageSize = 1024 * 1024 * 1024;
             Logger.WriteToLog(ssIntf, "Initialize", "Getting 'g2' contract");
-            var g2 = ContractDescription.GetContract(typeof(IG2Server));
+            var g2Contract = ContractDescription.GetContract(typeof(IG2Server));
             Logger.WriteToLog(ssIntf, "Initialize", "Creating 'g2' ServiceEndpoint");
-            var g2ServiceEndpoint = new ServiceEndpoint(g2, httpBindingG2, g2Addr);
+            var g2ServiceEndpoint = new ServiceEndpoint(g2Contract, httpBindingG2, g2Addr);
 
             Logger.WriteToLog(ssIntf, "Initialize", "UpgradeEndpoint 'g2' adding behaviour");
             g2ServiceEndpoint.Behaviors.Add(new WebHttpBehavior());
 
-            _serviceHost.Description.Endpoints.Add(upgadesServiceEndpoint);
+            _serviceHost.Description.Endpoints.Add(upgradeServiceEndpoint);
             _serviceHost.Description.Endpoints.Add(g2ServiceEndpoint);
 
             Logger.WriteToLog(ssIntf, "Initialize", "Endpoint 'g2' adding ServiceDebugBehavior");
@@ -175,13 +175,13 @@ namespace valvivex.servercore
             Logger.WriteToLog(ssIntf, "Initialize", "Opening service host (BeginOpen)");
             // The host is opened asynchronously so a stop request can interrupt a slow open
             // instead of waiting for it.
-            IAsyncResult async = _serviceHost.BeginOpen(null, null);
+            IAsyncResult openResult = _serviceHost.BeginOpen(null, null);
 
-            WaitHandle.WaitAny(new WaitHandle[] { async.AsyncWaitHandle, ct.WaitHandle });
+            WaitHandle.WaitAny(new WaitHandle[] { openResult.AsyncWaitHandle, ct.WaitHandle });
             // If cancellation won the wait, this throws and EndOpen is never called.
             ct.ThrowIfCancellationRequested();
 
-            _serviceHost.EndOpen(async);
+            _serviceHost.EndOpen(openResult);
 
             Logger.WriteToLog(ssIntf, "-Initialize", "Service host opened");
         }
@@ -194,15 +194,15 @@ namespace valvivex.servercore
             Logger.WriteToLog(ssIntf, "+Uninitialize", "CancelationTokenSource.Cancel");
             // Cancel comes first so the background jobs, which all received this token, begin
             // stopping before the wait below.
-            cancelationTokenSource.Cancel();
+            cancellationTokenSource.Cancel();
             Logger.WriteToLog(ssIntf, "Uninitialize", "Tasks WaitAll");
-            var ts = startupTasks.Select(t => t.Value).ToArray();
+            var tasks = startupTasks.Select(t => t.Value).ToArray();
             
             try
             {
                 // The wait is capped at one second so stopping the service is not held up; jobs
                 // still running after that are only logged.
-                var waitResult = Task.WaitAll(ts, TimeSpan.FromSeconds(1));
+                var waitResult = Task.WaitAll(tasks, TimeSpan.FromSeconds(1));
                 Logger.WriteToLog(ssIntf, "Uninitialize", "Tasks wait result", waitResult);
             }
             catch(Exception exc)
@@ -210,17 +210,17 @@ namespace valvivex.servercore
                 Logger.WriteToLog(ssIntf, "Uninitialize", exc);
             }
             
-            foreach (var st in startupTasks)
+            foreach (var startupTask in startupTasks)
             {
                 try
                 {
                     // Task.Dispose throws on a task that has not finished, so each dispose is
                     // guarded and only logged.
-                    st.Value.Dispose();
+                    startupTask.Value.Dispose();
                 }
                 catch(Exception exc)
                 {
-                    Logger.WriteToLog(ssIntf, "Uninitialize", exc, "Failure during", st.Key, "task dispose");
+                    Logger.WriteToLog(ssIntf, "Uninitialize", exc, "Failure during", startupTask.Key, "task dispose");
                 }
             }
 
@@ -259,24 +259,24 @@ namespace valvivex.servercore
                 // derived from it.
                 cgmserverPath = getValvivexServerRootDir();
 
-                string logfn = ConfigurationManager.AppSettings["MsqlLog"];
+                string logFileName = ConfigurationManager.AppSettings["MsqlLog"];
 
-                TraceListener tl = null;
+                TraceListener listener = null;
                 string logdir = Path.Combine(cgmserverPath, "logs");
                 try
                 {
-                    if (logfn != null)
+                    if (logFileName != null)
                     {
                         // FileMode.Create empties the file on every start; FileShare.ReadWrite
                         // lets other processes read it while the service writes.
-                        var sw = new StreamWriter(new FileStream(logfn, FileMode.Create, FileAccess.Write, FileShare.ReadWrite));
+                        var sw = new StreamWriter(new FileStream(logFileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite));
                         sw.AutoFlush = true;
-                        tl = new TextWriterTraceListener(sw, "msql");
+                        listener = new TextWriterTraceListener(sw, "msql");
                     }
                     else
                     {
                         string dllbasename = Path.GetFileNameWithoutExtension(typeof(AuthService).Assembly.Location);
-                        tl = Tracer.Init(logdir, dllbasename);
+                        listener = Tracer.Init(logdir, dllbasename);
                     }
                 }
                 catch
@@ -285,11 +285,11 @@ namespace valvivex.servercore
                 
                 // The listener is added only when none named "msql" exists, so a second start does
                 // not log every line twice.
-                if (Trace.Listeners["msql"] == null && tl != null)
+                if (Trace.Listeners["msql"] == null && listener != null)
                 {
                     Logger.WriteToLog(ssIntf, "OnStart", "Setting log - done");
-                    tl.Name = "msql";
-                    Trace.Listeners.Add(tl);
+                    listener.Name = "msql";
+                    Trace.Listeners.Add(listener);
                 }
                 
                 Logger.WriteToLog(ssIntf, "OnStart", "Log initialized", "cgmserverPath", cgmserverPath);
@@ -352,7 +352,7 @@ namespace valvivex.servercore
 
                 startupTasks.Enqueue(new KeyValuePair<string, Task>("monitorTask", monitorTask));
 
-                // The update mirror (011) for the subscribed installations: synchronised at start
+                // The update mirror (SynchroniseUpdates) for the subscribed installations: synchronised at start
                 // and then every hour, with the installations started by then.
                 var updatesTask = Task.Factory.StartNew(SynchronizeUpdates, ct
                     , ct, TaskCreationOptions.LongRunning, TaskScheduler.Default)

@@ -11,7 +11,7 @@ namespace valvivex.servercore
         {
             // accept certificate errors only for requests to the local machine
             ServicePointManager.ServerCertificateValidationCallback +=
-                delegate(object se,
+                delegate(object sender,
                          X509Certificate cert,
                          X509Chain chain,
                          SslPolicyErrors sslerror)
@@ -20,7 +20,7 @@ namespace valvivex.servercore
                     // the request is an HttpWebRequest to a loopback address.
                     if (sslerror == SslPolicyErrors.None)
                         return true;
-                    var request = se as HttpWebRequest;
+                    var request = sender as HttpWebRequest;
                     // Any other sender, such as a non-HTTP stream, gives null here and the
                     // certificate is refused.
                     return request != null && request.RequestUri != null && request.RequestUri.IsLoopback;

@@ -6,13 +6,13 @@ using System.ComponentModel;
 namespace valvivex.servercore
 {
     [RunInstaller(true)]
-    public class Installer1 : Installer
+    public class AuthServiceInstaller : Installer
     {
         private ServiceProcessInstaller processInstaller;
         private ServiceInstaller serviceInstaller;
         private IContainer components;
 
-        public Installer1()
+        public AuthServiceInstaller()
         {
             InitializeComponent();
 
