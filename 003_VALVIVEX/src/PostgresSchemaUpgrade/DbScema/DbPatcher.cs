@@ -67,10 +67,10 @@ namespace PostgresSchemaUpgrade.DbScema
 					// no dashes.
 					string datname = "ais" + dbid.ToString("n");
 					//Get description
-					var des = ReadDescription(conValvivex, datname);
-					if (des != null)
+					var description = ReadDescription(conValvivex, datname);
+					if (description != null)
 					{
-						UpdateManifest(des, out var aisUrl, out var xmlManifest);
+						UpdateManifest(description, out var aisUrl, out var xmlManifest);
 
 						if (xmlManifest != null)
 						{

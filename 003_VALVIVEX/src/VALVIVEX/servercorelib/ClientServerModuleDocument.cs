@@ -195,15 +195,15 @@ namespace valvivex.servercorelib
                 hotfixInfoNode.AppendChild(tmpDoc.ImportNode(summaryInfoHotfixInfoNode, true));
 
                 // hotfix full link
-                var hftf = tmpDoc.CreateElement("hotfixFullFileName");
-                var hftftxt = tmpDoc.CreateTextNode(Path.GetFileName(clientPackagepath));
-                hftf.AppendChild(hftftxt);
-                hotfixInfoNode.AppendChild(hftf);
+                var fileNameElement = tmpDoc.CreateElement("hotfixFullFileName");
+                var fileNameText = tmpDoc.CreateTextNode(Path.GetFileName(clientPackagepath));
+                fileNameElement.AppendChild(fileNameText);
+                hotfixInfoNode.AppendChild(fileNameElement);
 
-                var hftfs = tmpDoc.CreateElement("hotfixSize");
-                var hftfstxt = tmpDoc.CreateTextNode(fileSize.ToString());
-                hftfs.AppendChild(hftfstxt);
-                hotfixInfoNode.AppendChild(hftfs);
+                var sizeElement = tmpDoc.CreateElement("hotfixSize");
+                var sizeText = tmpDoc.CreateTextNode(fileSize.ToString());
+                sizeElement.AppendChild(sizeText);
+                hotfixInfoNode.AppendChild(sizeElement);
 
                 var hftef = tmpDoc.CreateElement("hotfixExeFullFileName");
 

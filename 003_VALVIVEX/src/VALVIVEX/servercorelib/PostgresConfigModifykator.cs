@@ -86,13 +86,13 @@ namespace valvivex.servercorelib
         {
             // PostgreSQL treats a backslash in a quoted value as an escape, so Windows separators
             // are changed to forward slashes, e.g. C:\srv\logs becomes C:/srv/logs.
-            var d = logsDir.Replace(@"\", "/");
+            var logDirectory = logsDir.Replace(@"\", "/");
             // Seven days gives "7d", a unit suffix that PostgreSQL accepts for log_rotation_age.
-            var r = String.Format("{0}d", logRotateDays);
+            var logRotationAge = String.Format("{0}d", logRotateDays);
             Dictionary<string, string> requestedConfParameters =
                 new Dictionary<string, string>();
-            requestedConfParameters.Add("log_directory", d);
-            requestedConfParameters.Add("log_rotation_age", r);
+            requestedConfParameters.Add("log_directory", logDirectory);
+            requestedConfParameters.Add("log_rotation_age", logRotationAge);
             requestedConfParameters.Add("log_min_messages", "info");
             requestedConfParameters.Add("log_min_error_statement", "info");
             requestedConfParameters.Add("log_min_duration_statement", "1s");
