@@ -53,7 +53,6 @@ namespace valvivex.clickbox
         public RegisterFormBase(string idProduct) : this()
         {
             this.idProduct = idProduct;
-            // - #19514 „Problém s neviditelnou klávesnicí při dotykovém ovládání v Amicu – prosím opravit a vydat novou verzi. Díky“
             Icon = GetDefaultIcon();
 
             // aktuálně není ani czech ani slovencina podporovaná, takže se výchozí nastaví na czech.
