@@ -40,10 +40,10 @@ namespace valvivex.clickbox
             // command later inserts more items into the same menu.
             systemMenuHandle = NativeMethods.GetSystemMenu(Handle, false);
             // přidání separatoru
-            NativeMethods.InsertMenu(systemMenuHandle, 5, 3072, 0, string.Empty);
-            NativeMethods.InsertMenu(systemMenuHandle, 6, 1024, RegisterFormBase._OpenLogDir, "&Otevřít adresář s logy");
-            NativeMethods.InsertMenu(systemMenuHandle, 7, 1024, RegisterFormBase._OpenErrorLog, "&Otevřít error log");
-            NativeMethods.InsertMenu(systemMenuHandle, 8, 1024, RegisterFormBase._SystemLogin, "Systémové přihlášení");
+            NativeMethods.InsertMenu(systemMenuHandle, 5, ((int)MFlags.MF_BYPOSITION | (int)MFlags.MF_SEPARATOR), 0, string.Empty);
+            NativeMethods.InsertMenu(systemMenuHandle, 6, ((int)MFlags.MF_BYPOSITION | (int)MFlags.MF_STRING), RegisterFormBase._OpenLogDir, "&Otevřít adresář s logy");
+            NativeMethods.InsertMenu(systemMenuHandle, 7, ((int)MFlags.MF_BYPOSITION | (int)MFlags.MF_STRING), RegisterFormBase._OpenErrorLog, "&Otevřít error log");
+            NativeMethods.InsertMenu(systemMenuHandle, 8, ((int)MFlags.MF_BYPOSITION | (int)MFlags.MF_STRING), RegisterFormBase._SystemLogin, "Systémové přihlášení");
         }
 
         /// <summary>
@@ -90,8 +90,8 @@ namespace valvivex.clickbox
                         IsServiceLogin = form2.ShowDialog() == DialogResult.OK;
                         if (IsServiceLogin)
                         {
-                            NativeMethods.InsertMenu(systemMenuHandle, 9, 1024, RegisterFormBase._DeleteSetting, "Smazat nastavení formuláře");
-                            NativeMethods.InsertMenu(systemMenuHandle, 10, 1024, RegisterFormBase._Unhide, "Zpřístupnit všechny prvky");
+                            NativeMethods.InsertMenu(systemMenuHandle, 9, ((int)MFlags.MF_BYPOSITION | (int)MFlags.MF_STRING), RegisterFormBase._DeleteSetting, "Smazat nastavení formuláře");
+                            NativeMethods.InsertMenu(systemMenuHandle, 10, ((int)MFlags.MF_BYPOSITION | (int)MFlags.MF_STRING), RegisterFormBase._Unhide, "Zpřístupnit všechny prvky");
                         }
                         break;
                     case RegisterFormBase._DeleteSetting:
