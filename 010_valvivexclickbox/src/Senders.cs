@@ -175,7 +175,7 @@ namespace valvivex.clickbox
                 // reused here as the wait limit.
                 int response = WaitHandle.WaitAny(new[] { token.WaitHandle, resultAsyncResult.AsyncWaitHandle }, ((HttpWebRequest)request).Timeout, true);
 
-                if (response == (int)WaitHandle.WaitTimeout)
+                if (response == WaitHandle.WaitTimeout)
                 {
                     request.Abort();
                     // For example, with a 30000 ms Timeout the message reports "(30000 ms)".

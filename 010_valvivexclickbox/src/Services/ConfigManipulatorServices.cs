@@ -176,7 +176,7 @@ namespace valvivex.clickbox.Services
                     {
                         // The id returned by the import becomes the institution uid for the detail
                         // request.
-                        xmlDetail.Add("vxinstitutionuid", new Xml((XmlDocument)outputXml).SelectSingleValue("id"));
+                        xmlDetail.Add("vxinstitutionuid", new Xml(outputXml).SelectSingleValue("id"));
                         using (InstitutionServices service = new InstitutionServices(xmlUser, xmlDetail))
                         {
                             int res2 = service.GetInstitutionProperties();

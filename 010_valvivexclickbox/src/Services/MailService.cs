@@ -93,7 +93,7 @@ namespace valvivex.clickbox.Services
             {
                 // Works on a copy wrapper of the data so the appended element does not change the
                 // caller's document.
-                using (Xml xml = new Xml((XmlDocument)xmlData))
+                using (Xml xml = new Xml(xmlData))
                 {
                     // When exactly one erepositorylinks element exists, a second empty one with
                     // repository, fileid and filename children is appended, so the element is

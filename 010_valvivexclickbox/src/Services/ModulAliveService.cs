@@ -81,9 +81,7 @@ namespace valvivex.clickbox.Services
                 try
                 {
                     GetAlive();
-                    // ResponseXml is cast to XmlDocument here; the cast relies on Xml being
-                    // convertible to XmlDocument.
-                    aliv = new Alive((XmlDocument)this.ResponseXml);
+                    aliv = new Alive(this.ResponseXml);
                 }
                 catch (Exception ex)
                 {
