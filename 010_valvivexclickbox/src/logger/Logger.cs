@@ -271,14 +271,12 @@ namespace valvivex.clickbox.logger
             /*
              * Pokud je v LoggerParams a velikost je > 5KB, tak se zkrat
             */
-            var variable = messageToLog;
-            var args1 = args;
             // Only string arguments are shortened, using the same 5120/1024 rule. Other argument
             // types are formatted in full.
             if (LoggerSettings.Settings.LoggerResponseContentSize > -1)
             {
                 int icount = 0;
-                foreach (object item in args1)
+                foreach (object item in args)
                 {
                     if (item is string x)
                     {
@@ -291,16 +289,15 @@ namespace valvivex.clickbox.logger
                             sb.AppendLine(" ... (zkráceno) ...");
                             sb.AppendLine("");
                             sb.Append(x.Substring(x.Length - 1024, 1024));
-                            // args1 refers to the same array as args, so the shortened strings
-                            // replace the caller's arguments in place.
-                            args1[icount] = sb.ToString();
+                            // The shortened strings replace the caller's arguments in place.
+                            args[icount] = sb.ToString();
                         }
                     }
                     icount++;
                 }
             }
 
-            Console.WriteLine(variable, args1);
+            Console.WriteLine(messageToLog, args);
             if (writeToLog)
                 Listener.WriteLine(string.Format(messageToLog, args));
         }
@@ -859,9 +856,8 @@ namespace valvivex.clickbox.logger
             // The value is local wall-clock time, so a clock change between Method and Result
             // affects the measured duration.
             TimeSpan ts = System.DateTime.Now - startTime;
-            LoggerParams dt = new LoggerParams("Duration (ms)", ts.TotalMilliseconds.ToString());
-            LoggerParams[] n = new LoggerParams[] { dt }.Concat(inParams).ToArray();
-            return n;
+            LoggerParams duration = new LoggerParams("Duration (ms)", ts.TotalMilliseconds.ToString());
+            return new LoggerParams[] { duration }.Concat(inParams).ToArray();
         }
 
         /// <summary>
