@@ -43,19 +43,19 @@ namespace valvivex.clickbox.Communication
         /// callers should check those as well.
         /// </summary>
         public int Send(
-            IRequestWriter responseWriter,
+            IRequestWriter requestWriter,
             IResponse responseReader,
             RequestMethod requestMethod = RequestMethod.POST
         )
         {
-            int num = 0;
+            int errorCode = 0;
             try
             {
                 // Certificate validation is switched back on for every call, even if an earlier
                 // caller turned it off.
                 serverSettings.ServerCertPolicy.BypassCertificateValidation = false;
                 requestSettings.ApiMethod = serviceName;
-                requestSettings.DataWriter = responseWriter;
+                requestSettings.DataWriter = requestWriter;
                 requestSettings.RequestMethod = requestMethod;
                 requestSettings.DataReader = responseReader;
                 Sender.TokenSource = CancellationTokenSource;
@@ -69,7 +69,7 @@ namespace valvivex.clickbox.Communication
                 Output = responseString;
                 LastStatusCode = responseReader.ResponseStatusCode;
                 if (requestSettings.ErrorCode != 0)
-                    num = requestSettings.ErrorCode;
+                    errorCode = requestSettings.ErrorCode;
             }
             catch (Exception ex)
             {
@@ -78,7 +78,7 @@ namespace valvivex.clickbox.Communication
                 Logger.Exception(ex, false);
             }
 
-            return num;
+            return errorCode;
         }
     }
 }
