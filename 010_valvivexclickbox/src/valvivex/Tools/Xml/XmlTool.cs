@@ -32,9 +32,9 @@ namespace valvivex.Tools.Xml {
             XmlDocument xdoc = new XmlDocument();
             xdoc.LoadXml(xmlString);
 
-            XDocument xEdoc3 = xdoc.ToXDocument();
-            RemoveAllNamespaces(xEdoc3.Root);
-            return ToXmlDocument(xEdoc3);
+            XDocument xDocument = xdoc.ToXDocument();
+            RemoveAllNamespaces(xDocument.Root);
+            return ToXmlDocument(xDocument);
         }
 
         /// <summary>
@@ -46,8 +46,7 @@ namespace valvivex.Tools.Xml {
                 xmlDocument.Load(xmlReader);
                 // DocumentElement is already the child of the document, so appending it again
                 // moves it to the last position among the top-level nodes.
-                var elementac1 = xmlDocument.DocumentElement;
-                xmlDocument.AppendChild(elementac1);
+                xmlDocument.AppendChild(xmlDocument.DocumentElement);
             }
             return xmlDocument;
         }
@@ -200,16 +199,16 @@ namespace valvivex.Tools.Xml {
         public static clickbox.Tools.Xml TagNameToLower(this clickbox.Tools.Xml value) {
             if (value == null) return null;
             try {
-                XDocument d1 = value.ToXDocument();
-                d1.Root.Name = d1.Root.Name.LocalName.ToLower();
+                XDocument xDocument = value.ToXDocument();
+                xDocument.Root.Name = xDocument.Root.Name.LocalName.ToLower();
                 // Descendants().Elements() only reaches elements two or more levels below the
                 // root, and some of them more than once. Renaming is idempotent, so the repeats
                 // are harmless.
-                foreach (var descendant in d1.Descendants().Elements()) {
+                foreach (var descendant in xDocument.Descendants().Elements()) {
                     descendant.Name = descendant.Name.LocalName.ToLower();
                 }
 
-                return new clickbox.Tools.Xml(d1.Root.ToString());
+                return new clickbox.Tools.Xml(xDocument.Root.ToString());
             } catch {
                 return value;
             }
