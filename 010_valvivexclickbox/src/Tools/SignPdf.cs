@@ -27,11 +27,11 @@ namespace valvivex.clickbox.Tools {
 				int permissions = 3;
 				PdfReader reader = new PdfReader(fileNamePDF);
 
-				int ir = reader.GetCertificationLevel();
+				int certificationLevel = reader.GetCertificationLevel();
 				// A document certified with no changes allowed cannot take another signature.
-				if (ir == (int)PdfSignatureAppearance.CERTIFIED_NO_CHANGES_ALLOWED) {
+				if (certificationLevel == PdfSignatureAppearance.CERTIFIED_NO_CHANGES_ALLOWED) {
 					throw new System.ApplicationException("Elektronický podpis nelze vložit do dokumentu.\r\nNelze elektronicky podepsat z důvodů certifikace podepisovaného dokumentu.");
-				} else if (ir > (int)PdfSignatureAppearance.NOT_CERTIFIED) {
+				} else if (certificationLevel > PdfSignatureAppearance.NOT_CERTIFIED) {
 					permissions = PdfSignatureAppearance.NOT_CERTIFIED;
 				}
 
@@ -126,8 +126,8 @@ namespace valvivex.clickbox.Tools {
 					sign.SetExternalDigest(new byte[256], hash, "RSA");
 				}
 
-				byte[] sh = PdfPkcs7.GetAuthenticatedAttributeBytes(hash, sap.SignDate, myCert.Ocsp);
-				sign.Update(sh, 0, sh.Length);
+				byte[] authenticatedAttributes = PdfPkcs7.GetAuthenticatedAttributeBytes(hash, sap.SignDate, myCert.Ocsp);
+				sign.Update(authenticatedAttributes, 0, authenticatedAttributes.Length);
 				byte[] encodedSign = sign.GetEncodedPkcs7(hash, sap.SignDate, myCert.Tsc, myCert.Ocsp);
 
 				// A signature larger than the reserved space cannot be written without breaking
@@ -140,9 +140,9 @@ namespace valvivex.clickbox.Tools {
 				byte[] paddedSig = new byte[estimatedSize];
 				System.Array.Copy(encodedSign, 0, paddedSig, 0, encodedSign.Length);
 
-				PdfDictionary dic2 = new PdfDictionary();
-				dic2.Put(PdfName.Contents, new PdfString(paddedSig).SetHexWriting(true));
-				sap.Close(dic2);
+				PdfDictionary signatureContents = new PdfDictionary();
+				signatureContents.Put(PdfName.Contents, new PdfString(paddedSig).SetHexWriting(true));
+				sap.Close(signatureContents);
 
 				reader.Close();
 			}
