@@ -286,9 +286,9 @@ namespace valvivex.clickbox
                 // ", does not parse and is skipped.
                 foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(this.inner.Message, pattern, options))
                 {
-                    if (Int32.TryParse(m.Value.Replace("(", "").Replace(")", ""), out Int32 e))
+                    if (Int32.TryParse(m.Value.Replace("(", "").Replace(")", ""), out Int32 statusCode))
                     {
-                        this.ErrorCode = e;
+                        this.ErrorCode = statusCode;
                         break;
                     }
                 }

@@ -263,9 +263,9 @@ namespace valvivex.clickbox
             if (LicenseManager.UsageMode == LicenseUsageMode.Designtime) { return true; }
 
             // 3. check ProcessName is DevEnv
-            using (System.Diagnostics.Process p1 = System.Diagnostics.Process.GetCurrentProcess())
+            using (System.Diagnostics.Process process = System.Diagnostics.Process.GetCurrentProcess())
             {
-                if (String.Equals(p1.ProcessName.Trim(), "devenv", StringComparison.InvariantCultureIgnoreCase)) { return true; }
+                if (String.Equals(process.ProcessName.Trim(), "devenv", StringComparison.InvariantCultureIgnoreCase)) { return true; }
             }
 
             return false;

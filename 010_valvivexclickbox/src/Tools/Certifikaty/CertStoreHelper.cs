@@ -25,11 +25,11 @@ namespace valvivex.clickbox.Tools.Certifikaty
             X509Certificate2 x509Certificate = null;
             if (ExternalStore != null)
             {
-                x509Certificate = ExternalStore.Find(delegate (X509Certificate2 X)
+                x509Certificate = ExternalStore.Find(delegate (X509Certificate2 candidate)
                 {
                     // With a thumbprint, only the hash is compared. Without one, issuer and serial
                     // are compared, both ignoring case.
-                    return string.IsNullOrEmpty(certificateInfo.Thumbprint) ? string.Equals(X.Issuer, certificateInfo.Issuer, StringComparison.OrdinalIgnoreCase) && string.Equals(X.SerialNumber, certificateInfo.SerialNumber, StringComparison.OrdinalIgnoreCase) : certificateInfo.Thumbprint.Equals(X.GetCertHashString(), StringComparison.OrdinalIgnoreCase);
+                    return string.IsNullOrEmpty(certificateInfo.Thumbprint) ? string.Equals(candidate.Issuer, certificateInfo.Issuer, StringComparison.OrdinalIgnoreCase) && string.Equals(candidate.SerialNumber, certificateInfo.SerialNumber, StringComparison.OrdinalIgnoreCase) : certificateInfo.Thumbprint.Equals(candidate.GetCertHashString(), StringComparison.OrdinalIgnoreCase);
                 });
                 if (x509Certificate != null)
                 {

@@ -36,9 +36,9 @@ namespace valvivex.clickbox.Tools.Certifikaty
                 var ext = InnerCertificate.Extensions["2.5.29.31"]; // CRL Distribution Points - CdoNTAuth.CDO_OID_X509V3_CRL_DISTRIBUTION_POINT
                 if (ext != null)
                 {
-                   var ed = new System.Security.Cryptography.AsnEncodedData(ext.Oid, ext.RawData).Format(false);
-                    var pat4 = new Regex(@"http://[^ \s,]+");
-                    result = Path.GetFileName(pat4.Match(ed).Value);
+                   var crlDistributionPoints = new System.Security.Cryptography.AsnEncodedData(ext.Oid, ext.RawData).Format(false);
+                    var urlPattern = new Regex(@"http://[^ \s,]+");
+                    result = Path.GetFileName(urlPattern.Match(crlDistributionPoints).Value);
                 }
                 return result;
             }
