@@ -84,10 +84,10 @@ namespace valvivex.clickbox
                         }
                         break;
                     case RegisterFormBase._SystemLogin:
-                        var form2 = new ServisniPristupForm();
+                        var serviceLoginForm = new ServisniPristupForm();
                         // Each successful service login inserts the two extra items again, so
                         // repeating it adds duplicate entries at positions 9 and 10.
-                        IsServiceLogin = form2.ShowDialog() == DialogResult.OK;
+                        IsServiceLogin = serviceLoginForm.ShowDialog() == DialogResult.OK;
                         if (IsServiceLogin)
                         {
                             NativeMethods.InsertMenu(systemMenuHandle, 9, ((int)MFlags.MF_BYPOSITION | (int)MFlags.MF_STRING), RegisterFormBase._DeleteSetting, "Smazat nastavení formuláře");

@@ -153,10 +153,10 @@ internal class DataFromMultipartForm : IRequestWriter
 
             // The form field name is always "file", and only the file name part of the key is sent
             // as the filename.
-            var header2 = $"Content-Disposition: form-data; name=\"file\"; filename=\"{Path.GetFileName(fileItem.Key)}\"" +
+            var fileHeader = $"Content-Disposition: form-data; name=\"file\"; filename=\"{Path.GetFileName(fileItem.Key)}\"" +
                 "\r\nContent-Type: application/octet-stream\r\n\r\n";
 
-            var rawDataBytes = Encoding.UTF8.GetBytes(header2);
+            var rawDataBytes = Encoding.UTF8.GetBytes(fileHeader);
             ms.Write(rawDataBytes, 0, rawDataBytes.Length);
 
             var buffer = new byte[1024]; //size of buffer

@@ -81,9 +81,9 @@ namespace valvivex.clickbox.Communication
                     }
                 }
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                Logger.Exception(ex2, true);
+                Logger.Exception(ex, true);
             }
         }
 

@@ -179,8 +179,8 @@ namespace valvivex.clickbox.Services
                         xmlDetail.Add("vxinstitutionuid", new Xml(outputXml).SelectSingleValue("id"));
                         using (InstitutionServices service = new InstitutionServices(xmlUser, xmlDetail))
                         {
-                            int res2 = service.GetInstitutionProperties();
-                            if (res2 == 0)
+                            int detailResult = service.GetInstitutionProperties();
+                            if (detailResult == 0)
                             {
                                 ResponseXml = service.ResponseXml;
                                 // The detail response replaces the import output, so configSaved
@@ -190,7 +190,7 @@ namespace valvivex.clickbox.Services
                             else
                             {
                                 string errorDetailMessage = service.ResponseXml.SelectSingleValue("errorMessage");
-                                ResponseXml.InsertUpdateChild("institutionProperty/error",   res2);
+                                ResponseXml.InsertUpdateChild("institutionProperty/error",   detailResult);
                                 ResponseXml.InsertUpdateChild("institutionProperty/message", errorDetailMessage);
                             }
                         }

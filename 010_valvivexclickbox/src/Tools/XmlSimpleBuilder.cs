@@ -84,10 +84,9 @@ namespace valvivex.clickbox.Tools
         /// <returns></returns>
         public XmlSimpleBuilder Add(XmlNode xmlChild)
         {
-            XDocument doc2 = XDocument.Parse(xmlChild.OuterXml);
+            XDocument childDocument = XDocument.Parse(xmlChild.OuterXml);
 
-            XElement tbl = doc2.Root;
-            doc.Root.Add(tbl);
+            doc.Root.Add(childDocument.Root);
             return this;
         }
 
