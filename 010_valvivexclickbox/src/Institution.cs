@@ -94,17 +94,17 @@ namespace valvivex.clickbox
             // ICP values are written in groups: the first 25 as "icp", the next 25 as "icp_1",
             // then "icp_2" and so on. For example, 60 values give 25 icp, 25 icp_1 and 10 icp_2.
             // Load reads the groups back in the same order.
-            var j = 0;
-            var k = 0;
+            var countInGroup = 0;
+            var group = 0;
             foreach (var icp in IcpList)
             {
-                Add("icp" + (k == 0 ? "" : string.Format("_{0}", k)), icp);
-                j++;
+                Add("icp" + (group == 0 ? "" : string.Format("_{0}", group)), icp);
+                countInGroup++;
 
-                if (j > 24)
+                if (countInGroup > 24)
                 {
-                    k++;
-                    j = 0;
+                    group++;
+                    countInGroup = 0;
                 }
             }
 
@@ -243,8 +243,8 @@ namespace valvivex.clickbox
                 // loop stops at the first suffix with no nodes, so a gap in numbering drops every
                 // later group.
                 int i = 0;
-                bool x = true;
-                while (x)
+                bool moreGroups = true;
+                while (moreGroups)
                 {
                     if (i == 0)
                     {
@@ -253,7 +253,7 @@ namespace valvivex.clickbox
                     else
                     {
                         XmlNodeList icpList = sourceXml.DocumentElement.SelectNodes(string.Format("icp_{0}", i));
-                        x = icpList.Count > 0;
+                        moreGroups = icpList.Count > 0;
                         if (IcpList == null) IcpList = new List<string>();
                         IcpList.AddRange(XmlNodeListToStringList(icpList));
                     }
