@@ -252,9 +252,9 @@ namespace valvivex.clickbox
         {
             try
             {
-                XmlDocument d = new XmlDocument();
-                d.LoadXml(initalizeDocStr);                
-                Initialize(d.DocumentElement);                
+                XmlDocument document = new XmlDocument();
+                document.LoadXml(initalizeDocStr);                
+                Initialize(document.DocumentElement);                
             }
             catch (Exception e)
             {
