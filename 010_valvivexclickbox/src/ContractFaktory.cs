@@ -277,12 +277,12 @@ namespace valvivex.clickbox
                 xmlUserDoc.InsertUpdateChild("timeout", timeout);
                 sendContractNum++;
             }
-            int res = starter.InstitutionContractNew(xmlUserDoc.OuterXml, sXmlInput, out string xmlOutput2);
+            int res = starter.InstitutionContractNew(xmlUserDoc.OuterXml, sXmlInput, out string contractOutput);
             if (res == 0)
             {
                 // A successful call resets the escalation for the next contract.
                 sendContractNum = 1;
-                using (Xml xml = new Xml(xmlOutput2))
+                using (Xml xml = new Xml(contractOutput))
                 {
                     inputFile = xml.SelectSingleNode("result/file")?.InnerText;
                 }
