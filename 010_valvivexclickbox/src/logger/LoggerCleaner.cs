@@ -132,17 +132,17 @@ namespace valvivex.clickbox.logger
                     {
                         string logBase = Path.GetFileNameWithoutExtension(fileLog);
                         string searchPattern = string.Format(fileMask, logBase, DateTime.Today.AddDays(-i).ToString("yyyyMMdd"));
-                        foreach (string fn_ld in Directory.GetFiles(LoggerSettings.Settings.PathLog, $"{searchPattern}.log"))
+                        foreach (string dayLogFile in Directory.GetFiles(LoggerSettings.Settings.PathLog, $"{searchPattern}.log"))
                         {
                             string fileLog_Stem = Path.GetFileNameWithoutExtension(fileLog);
                             string logFileMask = string.Format("{0}_{1}", fileLog_Stem, DateTime.Today.AddDays(-i).ToString("yyyyMMdd"));
                             string fileLog_bare = logFileMask.Replace("*", "");
-                            string currentDir = Path.GetDirectoryName(fn_ld);
+                            string currentDir = Path.GetDirectoryName(dayLogFile);
                             // The zip name is the day mask plus a suffix from CurrentFile, e.g.
                             // "dir\A_B_20240101_<n>.zip"; each file of that day goes through
                             // CompressLog.
                             fileLog_bare = $"{currentDir}\\{fileLog_bare}_{LoggerSettings.Settings.CurrentFile(currentDir + "\\" + fileLog_bare, logFileMask, ".zip")}.zip";
-                            CompressLog(fn_ld, fileLog_bare);
+                            CompressLog(dayLogFile, fileLog_bare);
                         }
                     }
                 }
