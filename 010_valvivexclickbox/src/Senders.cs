@@ -11,12 +11,6 @@ namespace valvivex.clickbox
     [System.Runtime.InteropServices.ComVisible(false)]
     public class Senders : IDisposable
     {
-        /// <summary>
-        /// .NET Framework 4.6 has no named Tls13 member, so the value is cast from its numeric form
-        /// in the SecurityProtocolType enum.
-        /// </summary>
-        private const SecurityProtocolType Tls13Protocol = (SecurityProtocolType)12288;
-
         private delegate void SenderCallback(ValvivexServerSettings serverSettings, RequestSettings requestSettings, CancellationToken token);
         [ThreadStatic]
         private IAsyncResult _asyncResult;
@@ -98,7 +92,7 @@ namespace valvivex.clickbox
                     ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls12;
 
                 if (Helpers.ConfigurationHelper.LoadBool("Tls13", false))
-                    ServicePointManager.SecurityProtocol |= Tls13Protocol;
+                    ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls13;
 
                 // serverSettings.Url is a format string whose {0} receives the API method name.
                 request = WebRequest.Create(String.Format(serverSettings.Url, requestSettings.ApiMethod));

@@ -334,7 +334,7 @@ namespace altetro
             {
                 string result = null;
                 Guid? dbid = ManifestDbId;
-                if (dbid != null) // #11895: Nove bude v manifestu dbid, kdezto backup aplikace 10.x zase dbguid
+                if (dbid != null) // Nove bude v manifestu dbid, kdezto backup aplikace 10.x zase dbguid
                 {
                     string xpath = string.Format(@"/manifest/aisDbs/aisDb[@dbid='{0}']/aisUrl", dbid.Value.ToString("N"));
                     XmlElement el = doc.SelectSingleNode(xpath) as XmlElement;
