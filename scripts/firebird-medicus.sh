@@ -1,6 +1,6 @@
 #!/bin/bash
 # Starts a throwaway Firebird 3 server (Debian's firebird3.0-server) rooted in DIR on 127.0.0.1:PORT and
-# creates DIR/medicus.fdb with the warehouse plug-in's schema (005_ERepositoryMedicusPersistor/db/medicus.sql),
+# creates DIR/medicus.fdb with the warehouse plug-in's schema (ERepositoryMedicusPersistor/db/medicus.sql),
 # owned by the plug-in's login. Prints the server's pid on its last line; stop it with `kill PID`.
 # The plug-in's AIS URL is then 127.0.0.1/PORT:DIR/medicus.fdb (or the same path in capitals).
 # Usage: scripts/firebird-medicus.sh DIR [PORT]   (PORT defaults to 3050)
@@ -43,5 +43,5 @@ until listening; do
 done
 
 { echo "create database '127.0.0.1/$PORT:$DIR/medicus.fdb' user '$USER_NAME' password '$USER_PASSWORD' page_size 16384 default character set UTF8;"
-  cat "$HERE/../005_ERepositoryMedicusPersistor/db/medicus.sql"; } | isql-fb -q -b
+  cat "$HERE/../ERepositoryMedicusPersistor/db/medicus.sql"; } | isql-fb -q -b
 echo "$PID"

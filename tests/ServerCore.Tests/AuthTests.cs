@@ -137,7 +137,7 @@ namespace ServerCore.Tests
         {
             // The change files as servercore.sh lays them out from 016's changefiles/*.sql.
             var dirs = new System.Collections.Generic.List<string>();
-            foreach (var sql in Directory.GetFiles(Path.Combine(host.RepoDir, "016_valvivexservercore", "changefiles"), "*.sql"))
+            foreach (var sql in Directory.GetFiles(Path.Combine(host.RepoDir, "valvivex.servercore", "changefiles"), "*.sql"))
             {
                 var name = Path.GetFileNameWithoutExtension(sql);
                 dirs.Add(Path.Combine(host.Root, "bin", name + "-1"));
