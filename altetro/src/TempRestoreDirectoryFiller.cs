@@ -9,7 +9,7 @@ namespace altetro
 
     /// <summary>
     /// Extracts the archive into a temporary "restore" folder for the restore steps that follow.
-    /// Commit and Rollback both delete that folder, and Rollback may also delete the source
+    /// Commit and Rollback both delete that folder, and Commit may also delete the source
     /// archive.
     /// </summary>
     public class TempRestoreDirectoryFiller : IOperation
@@ -57,6 +57,13 @@ namespace altetro
 
         public void Commit()
         {
+            // With DeleteSourceArchive set, a successful restore removes the archive; a
+            // failed one keeps it, so it can be retried from the same file.
+            if (deleteSourceArchive && File.Exists(this.oa.ArchivePath))
+            {
+                File.Delete(this.oa.ArchivePath);
+            }
+
             this.restoreTempDir.Dispose();
         }
 
@@ -82,13 +89,6 @@ namespace altetro
             if (!this.decompressorDisposed)
             {
                 this.decompressor.Dispose();
-            }
-
-            // With DeleteSourceArchive set, a failed restore also removes the archive, so it
-            // cannot be retried from the same file.
-            if (deleteSourceArchive && File.Exists(this.oa.ArchivePath))
-            {
-                File.Delete(this.oa.ArchivePath);
             }
 
             this.restoreTempDir.Dispose();

@@ -52,4 +52,38 @@ namespace Altetro.Tests
             Assert.Equal("x", File.ReadAllText(archive));
         }
     }
+
+    public class RestoreSourceArchiveTests : IClassFixture<PostgresFixture>
+    {
+        private readonly PostgresFixture pg;
+
+        public RestoreSourceArchiveTests(PostgresFixture pg)
+        {
+            this.pg = pg;
+        }
+
+        [Fact]
+        public void DeleteSourceArchive_KeepsTheArchiveWhenTheRestoreFails_AndDeletesItAfterSuccess()
+        {
+            var ais = "ais" + ArchiverRun.Ais1.ToString("N");
+            pg.CreateAis(ais, "http://127.0.0.1:1/g2/1", "Novak");
+            pg.Sql("postgres", "CREATE ROLE lekar");
+            pg.Sql(ais, "ALTER TABLE pacient OWNER TO lekar");
+            var archive = Path.Combine(pg.Root, "source.7z");
+            string progress;
+            Assert.True(ArchiverRun.Run(ArchiverRun.Config(pg, archive, BasicFunctionType.Backup, BackupType.Full), out progress), progress);
+
+            // the owner role is missing, so pg_restore fails and the restore rolls back
+            pg.Sql(ais, "ALTER TABLE pacient OWNER TO valvivex");
+            pg.Sql("postgres", "DROP ROLE lekar");
+            var restore = new OperationConfig(archive, pg, BackupType.Full, null, BasicFunctionType.Restore, true, false, true, null);
+            Assert.False(ArchiverRun.Run(restore, out progress));
+            Assert.True(File.Exists(archive));
+
+            pg.Sql("postgres", "CREATE ROLE lekar");
+            Assert.True(ArchiverRun.Run(restore, out progress), progress);
+            Assert.False(File.Exists(archive));
+            Assert.Equal("Novak", pg.Sql(ais, "SELECT jmeno FROM pacient"));
+        }
+    }
 }
