@@ -161,6 +161,17 @@ namespace Isin.Tests
         }
 
         [Fact]
+        public void AriCreatedOnItsOwnSendsAnAsyncExamination()
+        {
+            // The host may create the ARI object by its own COM class, not through the starter.
+            var ari = new valvivex.isin.ari.ApiRegistrAri();
+            var uuid = ari.ZalozVysetreniAsync(new IsinExample.HostStream(User), new IsinExample.HostStream("<data><zarizeniBase><pcz>000</pcz><icp>11111111</icp></zarizeniBase><pacientRID>2002</pacientRID><datumNarozeni>1981-01-01</datumNarozeni><datumVysetreni>2026-12-11</datumVysetreni><hlavniDg>J06.9</hlavniDg></data>"));
+            Assert.NotEqual(System.Guid.Empty.ToString(), uuid);
+            for (int i = 0; i < 100 && !f.Registry.Records("ari").Any(r => (string)r["pacientRID"] == "2002"); i++) System.Threading.Thread.Sleep(100);
+            Assert.Contains(f.Registry.Records("ari"), r => (string)r["pacientRID"] == "2002");
+        }
+
+        [Fact]
         public void IsclTreatmentIsStoredAndFound()
         {
             Assert.Equal(0, S.ISCL.LecbaNovaStr(User, "<data><pacient><pacientrid>3001</pacientrid><jmeno>Jan</jmeno><prijmeni>Novák</prijmeni></pacient><diagnoza>C50</diagnoza><datumzahajeni>2026-11-01</datumzahajeni></data>", out var created));

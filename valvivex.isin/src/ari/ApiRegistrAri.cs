@@ -17,10 +17,9 @@ namespace valvivex.isin.ari
         public bool Disposing { get; private set; }
 
         /// <summary>
-        /// Must be assigned before any Async call or event arrives; the constructor never sets it,
-        /// so a null Pickup throws here.
+        /// Holds the Async results; a starter replaces it with its own shared controller.
         /// </summary>
-        internal PickupController Pickup { get; set; }
+        internal PickupController Pickup { get; set; } = new PickupController();
 
         private AriServices service;
 
