@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using System.Xml;
 using valvivex.clickbox;
 using Xunit;
@@ -159,6 +160,25 @@ namespace Clickbox.Tests
                 Assert.True(seen.Done.Wait(10000));
             Assert.Equal(new[] { "0" }, seen.Values);
             Assert.Equal("0", Starter.GetMessageCount());
+        }
+
+        [Fact]
+        public void CountMonitorAsIntervalReportsAMessageThatArrivesLater()
+        {
+            var sender = server.Register("25083325", "intervalsender@example.invalid");
+            var recipient = server.Register("00216224", "interval@example.invalid");
+            var observable = (IObservable<string>)Starter.MonitorMessageCountAsIntervalStr(User, Account(recipient));
+            var seen = new Counts();
+            using (observable.Subscribe(seen))
+            {
+                Assert.True(SpinWait.SpinUntil(() => seen.Values.Count > 0, 10000));
+                Assert.Equal("0", Starter.GetMessageCount());
+                Starter.InboxSendNewMessageStr(User, Account(sender, "<recipient>" + recipient.Uid + "</recipient><subject>Později</subject>"), out string sent);
+                Starter.MessagesCacheSynchorizeStr(User, Account(sender), out string sync);
+                Assert.True(SpinWait.SpinUntil(() => seen.Done.IsSet || seen.Values.Contains("1"), 45000));
+            }
+            Assert.False(seen.Done.IsSet);
+            Assert.Equal("1", Starter.GetMessageCount());
         }
 
         private sealed class Counts : IObserver<string>

@@ -12,8 +12,9 @@ using valvivex.clickbox.Tools;
 namespace valvivex.clickbox
 {
 	/// <summary>
-	/// COM-visible factory that reads the count of new inbox messages once through the starter and
-	/// exposes it as an observable string stream for COM clients.
+	/// COM-visible factory that reads the count of new inbox messages through the starter, once
+	/// (StartRange) or every 30 seconds (StartInterval), and exposes it as an observable string
+	/// stream for COM clients.
 	/// </summary>
 	[ComVisible(true), Guid("E8937379-46F2-4937-A4C7-C15BCB3CD107")
 	]
@@ -119,7 +120,7 @@ namespace valvivex.clickbox
 
 			IObservable<string> observable =
 				Observable.Where(Observable.Select(
-					Observable.Range(1, 1), (_) =>
+					Observable.TakeWhile(Observable.Timer(TimeSpan.Zero, TimeSpan.FromSeconds(30)), (_) => starter != null), (_) =>
 					{
 						Logger.Info("ObservableMonitor.Tick");
 						try
@@ -162,7 +163,8 @@ namespace valvivex.clickbox
 
 		public void Dispose()
 		{
-			// Clearing the starter makes both Start methods return null afterwards.
+			// Clearing the starter makes both Start methods return null afterwards and ends a running
+			// interval at its next tick.
 			starter = null;
 		}
 
