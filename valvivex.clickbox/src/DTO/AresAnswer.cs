@@ -17,16 +17,15 @@ namespace valvivex.clickbox.dto
         /// </summary>
         private const string root = "result/are:Ares_odpovedi";
         /// <summary>
-        /// Static and rebuilt by each constructor, so all Ares objects share the namespace table of
-        /// the most recently parsed answer.
+        /// Namespace table of this answer, handed on to the nested objects with the document.
         /// </summary>
-        private static XmlNamespaceManager nsmgr;
+        private readonly XmlNamespaceManager nsmgr;
 
         /// <summary>
-        /// Static: constructing a second Ares replaces the document that every previously created
-        /// record reads from, because all nested classes look values up lazily here.
+        /// The answer this object was parsed from; the nested objects get the same document and
+        /// look their values up in it lazily.
         /// </summary>
-        public static Xml xmlAres { get; set; } 
+        public Xml xmlAres { get; set; } 
 
         public Odpoved AresOdpoved { get; set; }
 
@@ -47,7 +46,7 @@ namespace valvivex.clickbox.dto
         
         /// <summary>
         /// The XPath queries rely on the prefixes are, dtt and udt registered here; the nested
-        /// objects hold no data of their own and only query xmlAres on access.
+        /// objects keep this document and namespace table and only query them on access.
         /// </summary>
         public Ares(string xml)
         {
@@ -60,7 +59,7 @@ namespace valvivex.clickbox.dto
             nsmgr.AddNamespace("dtt", "http://wwwinfo.mfcr.cz/ares/xml_doc/schemas/ares/ares_datatypes/v_1.0.4");
             nsmgr.AddNamespace("udt", "http://wwwinfo.mfcr.cz/ares/xml_doc/schemas/uvis_datatypes/v_1.0.1");
 
-            AresOdpoved = new Odpoved();
+            AresOdpoved = new Odpoved(xmlAres, nsmgr);
         }
 
         public static int? ToInt(string value, int? defaultValue = null)
@@ -87,6 +86,8 @@ namespace valvivex.clickbox.dto
         public class Odpoved
         {
             private const string root = "result/are:Ares_odpovedi/are:Odpoved";
+            private readonly Xml xmlAres;
+            private readonly XmlNamespaceManager nsmgr;
 
             /// <summary>
             /// No null-conditional here: a missing Pocet_zaznamu element throws rather than
@@ -96,9 +97,11 @@ namespace valvivex.clickbox.dto
 
             public string TypVyhledani => xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Typ_vyhledani", nsmgr).InnerText;
 
-            public Odpoved()
+            public Odpoved(Xml xml, XmlNamespaceManager nsmgr)
             {
-                Zaznam = new AresZaznam();
+                xmlAres = xml;
+                this.nsmgr = nsmgr;
+                Zaznam = new AresZaznam(xml, nsmgr);
             }
 
             public AresZaznam Zaznam { get; set; }
@@ -111,13 +114,17 @@ namespace valvivex.clickbox.dto
         public class AresZaznam
         {
             private const string root = "result/are:Ares_odpovedi/are:Odpoved/are:Zaznam";
+            private readonly Xml xmlAres;
+            private readonly XmlNamespaceManager nsmgr;
             
-            public AresZaznam()
+            public AresZaznam(Xml xml, XmlNamespaceManager nsmgr)
             {
-                ShodaICO = new ShodaICO();
-                TypRegistru = new TypRegistru();
-                PravniForma = new PravniForma();
-                Identifikace = new valvivex.clickbox.dto.Ares.Identifikace();
+                xmlAres = xml;
+                this.nsmgr = nsmgr;
+                ShodaICO = new ShodaICO(xml, nsmgr);
+                TypRegistru = new TypRegistru(xml, nsmgr);
+                PravniForma = new PravniForma(xml, nsmgr);
+                Identifikace = new valvivex.clickbox.dto.Ares.Identifikace(xml, nsmgr);
             }
 
             /// <summary>
@@ -183,19 +190,23 @@ namespace valvivex.clickbox.dto
         {
             public AdresaARES AdresaARES { get; set; }
 
-            public Identifikace()
+            public Identifikace(Xml xml, XmlNamespaceManager nsmgr)
             {
-                AdresaARES = new AdresaARES();
+                AdresaARES = new AdresaARES(xml, nsmgr);
             }
         }
        
         public class AdresaARES
         {
             private const string root = "result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES";
+            private readonly Xml xmlAres;
+            private readonly XmlNamespaceManager nsmgr;
             
-            public AdresaARES()
+            public AdresaARES(Xml xml, XmlNamespaceManager nsmgr)
             {
-                AdresaUIR = new AdresaUIR();
+                xmlAres = xml;
+                this.nsmgr = nsmgr;
+                AdresaUIR = new AdresaUIR(xml, nsmgr);
             }
 
             /// <summary>
@@ -233,7 +244,15 @@ namespace valvivex.clickbox.dto
         public class AdresaUIR
         {
             private const string root = "result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR";
-            
+            private readonly Xml xmlAres;
+            private readonly XmlNamespaceManager nsmgr;
+
+            public AdresaUIR(Xml xml, XmlNamespaceManager nsmgr)
+            {
+                xmlAres = xml;
+                this.nsmgr = nsmgr;
+            }
+
             public int? KodOblasti => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_oblasti", nsmgr)?.InnerText);
 
             public int? KodKraje => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Identifikace/are:Adresa_ARES/dtt:Adresa_UIR/udt:Kod_kraje", nsmgr)?.InnerText);
@@ -274,14 +293,30 @@ namespace valvivex.clickbox.dto
         public class ShodaICO
         {
             private const string root = "result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Shoda_ICO";
-            
+            private readonly Xml xmlAres;
+            private readonly XmlNamespaceManager nsmgr;
+
+            public ShodaICO(Xml xml, XmlNamespaceManager nsmgr)
+            {
+                xmlAres = xml;
+                this.nsmgr = nsmgr;
+            }
+
             public int? Kod => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Shoda_ICO/dtt:Kod", nsmgr).InnerText);
         }
 
         public class TypRegistru
         {
             private const string root = "result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Typ_registru";
-            
+            private readonly Xml xmlAres;
+            private readonly XmlNamespaceManager nsmgr;
+
+            public TypRegistru(Xml xml, XmlNamespaceManager nsmgr)
+            {
+                xmlAres = xml;
+                this.nsmgr = nsmgr;
+            }
+
             public int? Kod => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Typ_registru/dtt:Kod", nsmgr).InnerText);
 
             public string Text => xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Typ_registru/dtt:Text", nsmgr).InnerText;
@@ -291,7 +326,15 @@ namespace valvivex.clickbox.dto
         public class PravniForma
         {
             private const string root = "result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Pravni_forma";
-            
+            private readonly Xml xmlAres;
+            private readonly XmlNamespaceManager nsmgr;
+
+            public PravniForma(Xml xml, XmlNamespaceManager nsmgr)
+            {
+                xmlAres = xml;
+                this.nsmgr = nsmgr;
+            }
+
             public int? KodPF => ToInt(xmlAres.SelectSingleNode("result/are:Ares_odpovedi/are:Odpoved/are:Zaznam/are:Pravni_forma/dtt:Kod_PF", nsmgr).InnerText);
         }
 
