@@ -7,12 +7,11 @@ namespace valvivex.clickbox.dto
     namespace ares
     {
         /// <summary>
-        /// Wraps a company-registry reply; the XML is kept in a static property, so the latest
-        /// constructed instance replaces it for all.
+        /// Wraps a company-registry reply; each instance keeps the XML it was built from.
         /// </summary>
         public class Ares
         {
-            public static Xml xmlAres { get; set; }
+            public Xml xmlAres { get; set; }
 
             public DTO.Ares.AresResult AresOdpoved { get; set; }
             public Ares(Xml xml)
