@@ -87,6 +87,13 @@ namespace NiaZdravel.Tests
         }
 
         [Fact]
+        public void Logout_WithoutAToken_ReturnsFalse()
+        {
+            // The gateway's refusal is the call's result too, not only its XML.
+            Assert.False(nia.LogoutStr(NiaExample.Program.User(hash), out var output), output);
+        }
+
+        [Fact]
         public void Login_WithTheDefaultBrowserMissing_ReportsTheError()
         {
             bool success = true;

@@ -213,9 +213,6 @@ namespace valvivex.nia
                             return ExceptionBuilder.ToXml(new Exception(String.Format("Je požadovana neznámá metoda {0}.", method), new Exception("Požadovaná metoda není v NIA poskytované SÚKLem nalezena.")));
                     }
 
-                    // Overrides the operation's own return value, so a handled failure still
-                    // reports Success true while its XML holds the error element.
-                    this.Success = true;
                     Logger.ResultAndTrace(startDateTime);
 
                     return suklNia.xmlOutput;
