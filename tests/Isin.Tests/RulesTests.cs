@@ -33,7 +33,8 @@ namespace Isin.Tests
         [Fact]
         public void MalformedUserXmlComesBackAsAnErrorCode()
         {
-            Assert.Equal(-17, S.StatusStr("<user>", out _));
+            // XmlException's own code, not the SystemException catch-all's -17.
+            Assert.Equal(-29, S.StatusStr("<user>", out _));
         }
 
         [Fact]

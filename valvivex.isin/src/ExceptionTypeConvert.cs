@@ -149,13 +149,6 @@ namespace valvivex.isin
                 result = "OperationCanceledException";
                 ErrorCode = -52;
             }
-            else if (Exc is SystemException)
-            {
-                // Any SystemException not matched above stops here with -17. A branch below is
-                // reached only for types outside SystemException.
-                result = "SystemException";
-                ErrorCode = -17;
-            }
             else if (Exc is TaskCanceledException)
             {
                 result = "TaskCanceledException";
@@ -325,6 +318,12 @@ namespace valvivex.isin
             {
                 result = "InvalidAsynchronousStateException";
                 ErrorCode = -51;
+            }
+            else if (Exc is SystemException)
+            {
+                // Any SystemException not matched above stops here with -17.
+                result = "SystemException";
+                ErrorCode = -17;
             }
             else
                 result = Exc.GetType().ToString();

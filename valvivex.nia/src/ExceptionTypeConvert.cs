@@ -147,15 +147,9 @@ namespace valvivex.nia
             else if (this.exc is OperationCanceledException)
             {
                 // OperationCanceledException derives from SystemException, so it has to be tested
-                // before the branch below. Its code, -52, is out of sequence.
+                // before the SystemException branch. Its code, -52, is out of sequence.
                 result = "OperationCanceledException";
                 ErrorCode = -52;
-            }
-            else if (this.exc is SystemException)
-            {
-                // Any SystemException not matched above maps to -17.
-                result = "SystemException";
-                ErrorCode = -17;
             }
             else if (this.exc is TaskCanceledException)
             {
@@ -346,6 +340,12 @@ namespace valvivex.nia
                 ErrorCode = -51;
             }
             #endregion
+            else if (this.exc is SystemException)
+            {
+                // Any SystemException not matched above maps to -17.
+                result = "SystemException";
+                ErrorCode = -17;
+            }
             else
             {
                 // Unmapped types report their full type name with code -1.
