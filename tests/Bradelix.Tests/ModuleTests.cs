@@ -197,6 +197,15 @@ namespace Bradelix.Tests
                 .ToList();
             Assert.Empty(wrong);
         }
+
+        // Wait-form settings of the config and the items of a claim on a patient's data.
+
+        [Fact]
+        public void WaitFormConfig_CancelButtonIsReadFromTheConfig()
+        {
+            Assert.False(new ContractConfig("<config><waitform><show>true</show><cancelbutton>false</cancelbutton></waitform></config>").ConfigServer.WaitForm.CancelButton);
+            Assert.True(new ContractConfig("<config><waitform><show>true</show></waitform></config>").ConfigServer.WaitForm.CancelButton);
+        }
     }
 
     [Collection("registries")]

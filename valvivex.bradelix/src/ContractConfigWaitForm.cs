@@ -30,10 +30,8 @@ namespace valvivex.bradelix
         public int? Delay { get; set; }
 
         /// <summary>
-        /// XmlIgnore is present as well, so this element is not read and CancelButton always
-        /// reflects the default "true".
+        /// Kept as a string like _show; a missing element leaves the default "true".
         /// </summary>
-        [XmlIgnore()]
         [XmlElement(ElementName = "cancelbutton")]
         [EditorBrowsable(EditorBrowsableState.Never)]
         [Browsable(false)]
