@@ -206,6 +206,14 @@ namespace Bradelix.Tests
             Assert.False(new ContractConfig("<config><waitform><show>true</show><cancelbutton>false</cancelbutton></waitform></config>").ConfigServer.WaitForm.CancelButton);
             Assert.True(new ContractConfig("<config><waitform><show>true</show></waitform></config>").ConfigServer.WaitForm.CancelButton);
         }
+
+        [Fact]
+        public void PatientDataClaim_ItemsWithTheirDocumentsAreSent()
+        {
+            Assert.Equal(0, s.Pacient.ReklamujUdajStr(Relay, "<data><popisreklamace>Chybné číslo dokladu</popisreklamace><polozkyreklamace><jmeno>Jan</jmeno><doklady><cislo>123456789</cislo><typdokladu>OP</typdokladu></doklady></polozkyreklamace></data>", out var r));
+            Assert.Contains("<cislo>123456789</cislo>", r);
+            Assert.Contains("<typDokladu>OP</typDokladu>", r);
+        }
     }
 
     [Collection("registries")]

@@ -27,10 +27,11 @@ namespace valvivex.bradelix.DTO
         public DTO_Common_Adresa KontaktniAdresa { get; set; }
 
         /// <summary>
-        /// Doklady
+        /// Doklady; the "doklady" element and JSON property are read and written by DokladyList of
+        /// DTO_Common_Osoba, so this property takes part in neither.
         /// </summary>
-        [XmlElement(ElementName = "doklady")]
-        [JsonProperty(PropertyName = "doklady", NullValueHandling = NullValueHandling.Ignore)]
+        [XmlIgnore]
+        [JsonIgnore]
         public DTO_Common_Doklady Doklady { get; set; }
 
         /// <summary>
