@@ -22,7 +22,7 @@ namespace valvivex.bradelix.DU
         /// </summary>
         [XmlElement(ElementName = "vazanydokument")]
         [JsonIgnore]
-        private List<string> _vazanyDokument;
+        public List<string> _vazanyDokument;
 
         [XmlElement(ElementName = "jazyk")]
         [JsonProperty(PropertyName = "jazyk", NullValueHandling = NullValueHandling.Ignore)]
