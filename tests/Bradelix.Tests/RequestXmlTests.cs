@@ -38,5 +38,14 @@ namespace Bradelix.Tests
             var json = JObject.Parse(JsonConvert.SerializeObject(zasilka.Dokumenty[0]));
             Assert.Equal(new[] { "priloha-1.pdf", "priloha-2.pdf" }, json["vazanyDokument"].ToObject<string[]>());
         }
+
+        [Fact]
+        public void ProviderSubscription_CompanyIdOfTheSubjectIsSent()
+        {
+            var odber = FromXml<DTO_Zalozit_Odber>("<data><predmet><ico>12345678</ico><predmettyp>POSKYTOVATEL</predmettyp></predmet><kanaltyp>EMAIL</kanaltyp></data>");
+            var json = JObject.Parse(JsonConvert.SerializeObject(odber));
+            Assert.Equal("12345678", (string)json["predmet"][0]["ico"]);
+            Assert.Equal("POSKYTOVATEL", (string)json["predmet"][0]["predmetTyp"]);
+        }
     }
 }
