@@ -47,5 +47,46 @@ namespace Bradelix.Tests
             Assert.Equal("12345678", (string)json["predmet"][0]["ico"]);
             Assert.Equal("POSKYTOVATEL", (string)json["predmet"][0]["predmetTyp"]);
         }
+
+        /// <summary>Stands for the FHIR converter (not in this repository) and keeps the request it is given.</summary>
+        private sealed class RecordingConverter : IFhirConverter_v3
+        {
+            public string Data;
+            public int? ServerId { get; set; }
+            public bool SilentMode { get; set; }
+            public Exception LastError => null;
+            public JObject ConvertRemote(string xmlConfig, string xmlData, IServerCoreService serverCore, IInitializeDoc initializeDoc)
+            {
+                Data = xmlData;
+                return JObject.Parse("{\"resourceType\":\"Bundle\",\"type\":\"document\"}");
+            }
+            public JObject ConvertRemote(IStream xmlConfig, IStream xmlData, IServerCoreService serverCore, IInitializeDoc initializeDoc) => throw new NotSupportedException();
+            public string ConvertToPdf(byte[] fhirBundle, int serverId, ref string outputFilePath, IInitializeDoc initializeDoc) => throw new NotSupportedException();
+            public string ConvertToPdf(byte[] fhirBundle, JObject metadata, ref string outputFilePath, IInitializeDoc initializeDoc) => throw new NotSupportedException();
+            public string ConvertToPdf(byte[] fhirBundle, XmlDocument metadata, ref string outputFilePath, IInitializeDoc initializeDoc) => throw new NotSupportedException();
+            public string ConvertToPdf(byte[] fhirBundle, IFhirConvertMetadata metadata, ref string outputFilePath, IInitializeDoc initializeDoc) => throw new NotSupportedException();
+            public void Dispose() { }
+        }
+
+        [Fact]
+        public void EReferral_TemplateXmlGoesToTheConverterWithTheDocument()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "bradelix-tests-" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(file, "<zadanka><pacient>7001010001</pacient></zadanka>");
+            var field = typeof(ComStarter).Assembly.GetType("valvivex.bradelix.Helpers.FhirConverterAdapter").GetField("_converter", BindingFlags.NonPublic | BindingFlags.Static);
+            var converter = new RecordingConverter();
+            object previous = field.GetValue(null);
+            field.SetValue(null, converter);
+            try
+            {
+                Assert.Equal(0, s.Zadanka.ZalozitStr(Program.Relay, $"<data><fhirbundle format=\"path\" fhirtemplatexml=\"&lt;sablona&gt;&lt;pole&gt;pacient&lt;/pole&gt;&lt;/sablona&gt;\">{file}</fhirbundle></data>", out var r));
+                Assert.Contains(XElement.Parse(converter.Data).Elements(), e => e.Value == "<sablona><pole>pacient</pole></sablona>");
+            }
+            finally
+            {
+                field.SetValue(null, previous);
+                File.Delete(file);
+            }
+        }
     }
 }

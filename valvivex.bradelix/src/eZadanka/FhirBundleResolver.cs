@@ -136,10 +136,11 @@ namespace valvivex.bradelix.eZadanka
                 new XDocument(
                     new XElement("request",
                         new XElement("xml", new XCData(file.Content)),
-                        new XElement("distributor", bundleDTO.FhirTemplateID))
+                        new XElement("distributor", bundleDTO.FhirTemplateID),
+                        bundleDTO.FhirTemplateXml != null ? new XElement("xmltemplate", bundleDTO.FhirTemplateXml) : null)
                 );
-            // The request sends the file content in CDATA with the template id as "distributor".
-            // FhirTemplateXml is not sent and only helps pass the check in Resolve.
+            // The request sends the file content in CDATA with the template id as "distributor"
+            // and the template XML, when given, as "xmltemplate".
             JObject result = FhirConverterAdapter.FromXmlEncodeRemote(configdoc.Root.ToString(), xmldoc.Root.ToString(), ComStarterCore.ServerCoreService);
 
             if (result == null)
