@@ -69,8 +69,8 @@ namespace valvivex.bradelix
             {
                 json = new JObject(
                     new JProperty("errors",
-                        new JProperty("fieldName", ExceptionType()),
                         new JObject(
+                            new JProperty("fieldName", ExceptionType()),
                             new JProperty("message", originalMessage)
                         )
                     )
