@@ -321,9 +321,8 @@ namespace VALVIVEX.Tools.ADEL.Distributor
                             // every later connection through ConfigContract.
                             Core.Servers.ConfigContract.ServerName = node.SelectSingleNode("uri")?.InnerText.Trim();
                             Core.Servers.ConfigContract.ServerPort = node.SelectSingleNode("port")?.InnerText.Trim();
-                            // Timeout is parsed from the "uri" element, not a timeout element; a
-                            // non-numeric URI falls back to 5000.
-                            Core.Servers.ConfigContract.Timeout = node.SelectSingleNode("uri").InnerText.ToInt(5000);
+                            // A missing or non-numeric timeout element falls back to 5000.
+                            Core.Servers.ConfigContract.Timeout = (node.SelectSingleNode("timeout")?.InnerText).ToInt(5000);
                             Core.Servers.ConfigContract.AutentificationViaToken = node.SelectSingleNode("token").InnerText.ToBool(true);
                         }
                         configXml = null;
