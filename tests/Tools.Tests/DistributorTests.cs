@@ -92,5 +92,54 @@ namespace Tools.Tests
             }
             Assert.ThrowsAny<Exception>(() => invoker.Invoke(0, "/distributor/", "version-cached-info?code=NIC", (string)null));
         }
+
+        /// <summary>The connection data of a host whose server wants the user's SSL certificate.</summary>
+        private sealed class CertificateCore : ICgmserverInvokerCore, ICgmserverInvokerExtendedCore5
+        {
+            public string AisAuthUserId => "lekar";
+            public Guid AisDbId => Guid.Empty;
+            public int AisUserId => 1;
+            public string ClientId => "pc-1";
+            public string ClientVer => "1.0";
+            public string CompName => "ORDINACE";
+            public string G2ExtendedInfo => "";
+            // Named localhost: no connection that other tests left open to 127.0.0.1 is taken
+            // over without a handshake.
+            public string ServerName => "localhost";
+            public string ServerPort => VendorFixture.Port.ToString();
+            public System.Security.Cryptography.X509Certificates.X509Certificate2 SslCertificate { get; set; }
+        }
+
+        [Fact]
+        public void ServerInvokerPresentsTheClientCertificateWithABody()
+        {
+            // A path on the stand-in's port that answers only a client that presented a certificate.
+            var listener = new System.Net.HttpListener();
+            listener.Prefixes.Add($"https://localhost:{VendorFixture.Port}/klient/");
+            listener.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    var context = listener.GetContext();
+                    new StreamReader(context.Request.InputStream).ReadToEnd();
+                    context.Response.StatusCode = context.Request.GetClientCertificate() != null ? 200 : 403;
+                    using (var writer = new StreamWriter(context.Response.OutputStream))
+                        writer.Write("{\"ok\":true}");
+                }
+                catch (System.Net.HttpListenerException) { }
+            }) { IsBackground = true }.Start();
+            try
+            {
+                var (pfx, _) = CertificatesTests.MakeCertificate("MUDr. Klient", "heslo");
+                var core = new CertificateCore { SslCertificate = new System.Security.Cryptography.X509Certificates.X509Certificate2(pfx, "heslo") };
+                var invoker = new ValvivexContainer().Resolve<ICgmserverInvokerFactory>().CreateCgmserverInvoker(0, core);
+                Assert.Equal("{\"ok\":true}", invoker.Invoke(0, "/klient/", "podpis", "{\"dokument\":1}"));
+            }
+            finally
+            {
+                listener.Close();
+            }
+        }
     }
 }

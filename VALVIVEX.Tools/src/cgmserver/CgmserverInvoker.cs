@@ -274,6 +274,15 @@ namespace VALVIVEX.Tools.cgmserver
                 }
             }
 
+            var ext5 = core as valvivex.lib.cgmserver.ICgmserverInvokerExtendedCore5;
+            if (ext5 != null)
+            {
+                if (ext5.SslCertificate != null && webRequest.RequestUri.Scheme == Uri.UriSchemeHttps)
+                {
+                    webRequest.ClientCertificates.Add(ext5.SslCertificate);
+                }
+            }
+
             // The body must be written before the response is requested; an empty body opens no
             // request stream, so no content is sent.
             if (data.Length != 0)
@@ -287,15 +296,6 @@ namespace VALVIVEX.Tools.cgmserver
             {
                 // An empty POST, PUT or DELETE still states its length, as servers require it.
                 webRequest.ContentLength = 0;
-            }
-
-            var ext5 = core as valvivex.lib.cgmserver.ICgmserverInvokerExtendedCore5;
-            if (ext5 != null)
-            {
-                if (ext5.SslCertificate != null && webRequest.RequestUri.Scheme == Uri.UriSchemeHttps)
-                {
-                    webRequest.ClientCertificates.Add(ext5.SslCertificate);
-                }
             }
 
             if (ssIntfContent.Enabled)
