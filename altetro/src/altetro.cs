@@ -402,14 +402,13 @@ namespace altetro
             catch (Exception e)
             {
                 trace.TraceEvent(TraceEventType.Information, 0, e.ToString());
-                throw;
-            }
-            finally
-            {
+                // A failed Init ends the run here, so the stopped services are started again; after
+                // a successful Init they stay stopped until the Execute phase is over.
                 if (config.Function == OperationConfig.BasicFunctionType.Restore)
                 {
                     servicesManipulator.StartServices();
                 }
+                throw;
             }
 
             trace.TraceEvent(TraceEventType.Information, 0, "Execute #1.5");

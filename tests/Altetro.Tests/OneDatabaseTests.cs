@@ -70,6 +70,19 @@ namespace Altetro.Tests
         }
 
         [Fact]
+        public void Restore_StartsTheServicesAgainOnlyAfterTheDatabasesAreRestored()
+        {
+            var archive = BackupAis1("forrestore.7z");
+            string progress;
+
+            Assert.True(ArchiverRun.Run(ArchiverRun.Config(pg, archive, BasicFunctionType.Restore, BackupType.G3AIS, ArchiverRun.Ais1, "http://127.0.0.1:1/g2/1"), out progress), progress);
+
+            Assert.Equal(1, progress.Split(new[] { "+StartServices" }, System.StringSplitOptions.None).Length - 1);
+            Assert.True(progress.IndexOf("+StartServices") > progress.IndexOf("Execute #4"), progress);
+            Assert.Equal("Novak", pg.Sql(ais1, "SELECT jmeno FROM pacient"));
+        }
+
+        [Fact]
         public void PlanPreview_ListsOneDumpPerDatabaseAndTheArchiver()
         {
             var plan = new XmlDocument();
