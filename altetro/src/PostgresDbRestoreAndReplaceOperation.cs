@@ -30,6 +30,8 @@ namespace altetro
 
         private string pgPort;
 
+        private bool renamed;
+
         private string rollbackDatabase;
 
         private string targetDatabaseName;
@@ -113,6 +115,7 @@ namespace altetro
                     npgsqlCommand.ExecuteNonQuery();
                 }
 
+                this.renamed = true;
                 // Terminates again after the rename: the query filters by the target name, which
                 // now belongs to no database, so this catches clients that reconnected under that
                 // name before the new database is created.
@@ -209,6 +212,13 @@ namespace altetro
 
         public void Rollback()
         {
+            // Until Execute has renamed the live database away, the target name still holds it and
+            // there is nothing to undo.
+            if (!this.renamed)
+            {
+                return;
+            }
+
             using (var npgsqlConnection = new NpgsqlConnection(this.connectionString))
             {
                 npgsqlConnection.Open();
@@ -224,8 +234,7 @@ namespace altetro
 
                 using (var npgsqlCommand = npgsqlConnection.CreateCommand())
                 {
-                    // This rename fails if Execute never got as far as renaming, because the
-                    // rollback database then does not exist; the caller only logs that exception.
+                    // Execute got as far as renaming, so the rollback database holds the old data.
                     var commandText = string.Format("ALTER DATABASE {0} RENAME TO {1}", QuoteIdentifier(this.rollbackDatabase), QuoteIdentifier(this.targetDatabaseName));
                     this.trace.TraceEvent(TraceEventType.Information, 0, "PostgresDbRestoreAndReplaceOperation.Rollback|{0}", commandText);
                     npgsqlCommand.CommandText = commandText;

@@ -85,5 +85,27 @@ namespace Altetro.Tests
             Assert.False(File.Exists(archive));
             Assert.Equal("Novak", pg.Sql(ais, "SELECT jmeno FROM pacient"));
         }
+
+        [Fact]
+        public void FailedRestore_KeepsTheDatabasesItHadNotReachedYet()
+        {
+            var failing = "ais44444444444444444444444444444444";
+            var later = "ais55555555555555555555555555555555";
+            pg.CreateAis(failing, "http://127.0.0.1:1/g2/4", "Dvorak");
+            pg.CreateAis(later, "http://127.0.0.1:1/g2/5", "Cerny");
+            pg.Sql("postgres", "CREATE ROLE sestra");
+            pg.Sql(failing, "ALTER TABLE pacient OWNER TO sestra");
+            var archive = Path.Combine(pg.Root, "twodbs.7z");
+            string progress;
+            Assert.True(ArchiverRun.Run(ArchiverRun.Config(pg, archive, BasicFunctionType.Backup, BackupType.Full), out progress), progress);
+
+            // the first database's owner role is missing, so its pg_restore fails before the second one is reached
+            pg.Sql(failing, "ALTER TABLE pacient OWNER TO valvivex");
+            pg.Sql("postgres", "DROP ROLE sestra");
+            Assert.False(ArchiverRun.Run(ArchiverRun.Config(pg, archive, BasicFunctionType.Restore, BackupType.Full), out progress));
+
+            Assert.Equal("Dvorak", pg.Sql(failing, "SELECT jmeno FROM pacient"));
+            Assert.Equal("Cerny", pg.Sql(later, "SELECT jmeno FROM pacient"));
+        }
     }
 }
