@@ -188,6 +188,11 @@ namespace altetro
 
                 cancellationToken.ThrowIfCancellationRequested();
             }
+
+            if (process.ExitCode != 0)
+            {
+                throw new InvalidOperationException(string.Format("Selhal pg_dump. ExitCode:{0}", process.ExitCode));
+            }
         }
 
         public void WriteXml(XmlWriter w)

@@ -56,6 +56,24 @@ namespace Altetro.Tests
         }
 
         [Fact]
+        public void OneDatabaseBackup_FailsWhenPgDumpCannotDumpIt()
+        {
+            var ais2 = "ais" + ArchiverRun.Ais2.ToString("N");
+            var archive = Path.Combine(pg.Root, "notdumped.7z");
+            string progress;
+            pg.Sql("postgres", "ALTER DATABASE " + ais2 + " ALLOW_CONNECTIONS false");
+            try
+            {
+                Assert.False(ArchiverRun.Run(ArchiverRun.Config(pg, archive, BasicFunctionType.Backup, BackupType.G3AIS, ArchiverRun.Ais2, "http://127.0.0.1:1/g2/2"), out progress), progress);
+            }
+            finally
+            {
+                pg.Sql("postgres", "ALTER DATABASE " + ais2 + " ALLOW_CONNECTIONS true");
+            }
+            Assert.False(File.Exists(archive));
+        }
+
+        [Fact]
         public void Clone_CreatesCopyUnderNewDbidWithTheGivenAddress()
         {
             var archive = BackupAis1("forclone.7z");
