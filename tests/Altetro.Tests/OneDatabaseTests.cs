@@ -56,6 +56,24 @@ namespace Altetro.Tests
         }
 
         [Fact]
+        public void OneDatabaseBackup_FailsWhenPgDumpCannotDumpIt()
+        {
+            var ais2 = "ais" + ArchiverRun.Ais2.ToString("N");
+            var archive = Path.Combine(pg.Root, "notdumped.7z");
+            string progress;
+            pg.Sql("postgres", "ALTER DATABASE " + ais2 + " ALLOW_CONNECTIONS false");
+            try
+            {
+                Assert.False(ArchiverRun.Run(ArchiverRun.Config(pg, archive, BasicFunctionType.Backup, BackupType.G3AIS, ArchiverRun.Ais2, "http://127.0.0.1:1/g2/2"), out progress), progress);
+            }
+            finally
+            {
+                pg.Sql("postgres", "ALTER DATABASE " + ais2 + " ALLOW_CONNECTIONS true");
+            }
+            Assert.False(File.Exists(archive));
+        }
+
+        [Fact]
         public void Clone_CreatesCopyUnderNewDbidWithTheGivenAddress()
         {
             var archive = BackupAis1("forclone.7z");
@@ -67,6 +85,19 @@ namespace Altetro.Tests
             Assert.NotEqual(ais1, clone);
             Assert.Equal("Novak", pg.Sql(clone, "SELECT jmeno FROM pacient"));
             Assert.Contains("/g2/1<", (string)pg.Sql("postgres", "SELECT shobj_description(oid, 'pg_database') FROM pg_database WHERE datname = @p0", ais1));
+        }
+
+        [Fact]
+        public void Restore_StartsTheServicesAgainOnlyAfterTheDatabasesAreRestored()
+        {
+            var archive = BackupAis1("forrestore.7z");
+            string progress;
+
+            Assert.True(ArchiverRun.Run(ArchiverRun.Config(pg, archive, BasicFunctionType.Restore, BackupType.G3AIS, ArchiverRun.Ais1, "http://127.0.0.1:1/g2/1"), out progress), progress);
+
+            Assert.Equal(1, progress.Split(new[] { "+StartServices" }, System.StringSplitOptions.None).Length - 1);
+            Assert.True(progress.IndexOf("+StartServices") > progress.IndexOf("Execute #4"), progress);
+            Assert.Equal("Novak", pg.Sql(ais1, "SELECT jmeno FROM pacient"));
         }
 
         [Fact]
