@@ -35,6 +35,20 @@ namespace Isin.Tests
         }
 
         [Fact]
+        public void IsinListSearchesReturnEveryFoundPatient()
+        {
+            // The register holds two patients with the same name and birth number.
+            for (int i = 0; i < 2; i++)
+                f.Registry.Handle("POST", "api/v1/pacienti/VytvorPacientaCizince", new System.Collections.Specialized.NameValueCollection(),
+                    "{\"jmeno\":\"Petr\",\"prijmeni\":\"Černý\",\"rodneCislo\":\"7001010001\"}", "application/json");
+
+            Assert.Equal(0, S.VyhledatSeznamDleJmenoPrijmeniRcStr(User, "<data><jmeno>Petr</jmeno><prijmeni>Černý</prijmeni><rodneCislo>7001010001</rodneCislo></data>", out var list));
+            Assert.Equal(2, Doc(list).SelectNodes("/result/item[rodneCislo='7001010001']").Count);
+            Assert.Equal(0, S.VyhledatMePacientyStr(User, "<data/>", out var mine));
+            Assert.NotNull(Doc(mine).SelectSingleNode("/result/item[id='P2']"));
+        }
+
+        [Fact]
         public void IsinVaccinationGetsADoseAndACertificatePdf()
         {
             Assert.Equal(0, S.VytvorNeboZmenVakcinaciStr(User, "<data><pacientId>P2</pacientId><typOckovaniKod>TET</typOckovaniKod><indikace>P</indikace></data>", out var vaccination));

@@ -774,7 +774,6 @@ namespace valvivex.isin
             {
                 data = MainComStarter.AppendUriOnPracovnik(data, xmlUser);
                 diag = SendToServices.SendToService("api/v1/pacienti", data, RequestMethod.GET, ResponseType.JSON, xmlUser, null, out xmlOutput);
-                UpdatePacientResponse(ref xmlOutput, null, ref diag);
             }
             catch (Exception ex)
             {
@@ -854,8 +853,7 @@ namespace valvivex.isin
         }
 
         /// <summary>
-        /// Returns a list for name and birth number. It uses the same result reshaping as the
-        /// single-patient lookups.
+        /// Returns a list for name and birth number. The reply is returned unchanged.
         /// </summary>
         public int VyhledatSeznamDleJmenoPrijmeniRcStr(string xmlUser, string xmlData, out string xmlOutput)
         {
@@ -877,7 +875,6 @@ namespace valvivex.isin
             {
                 string url = MainComStarter.AppendUriOnPracovnik("VyhledatSeznamDleJmenoPrijmeniRc/" + jmeno + "/" + prijmeni + "/" + rodneCislo, xmlUser);
                 diag = SendToServices.SendToService("api/v1/pacienti", url, RequestMethod.GET, ResponseType.JSON, xmlUser, null, out xmlOutput);
-                UpdatePacientResponse(ref xmlOutput, null, ref diag);
             }
             catch (Exception ex)
             {

@@ -738,10 +738,8 @@ namespace valvivex.isin.isin
             try
             {
                 strUri = ComMainStarter.AppendUriOnPracovnik(strUri, xmlUser);
+                // The list of found patients is returned unchanged, one item per patient.
                 returnValue = SendToServices.SendToService("api/v1/pacienti", strUri, RequestMethod.GET, ResponseType.JSON, xmlUser, null, out xmlOutput, null, true);
-                // The list of found patients is reshaped by UpdatePacientResponse, which reads
-                // only the first item path.
-                UpdatePacientResponse(ref xmlOutput, null, ref returnValue);
             }
             catch (Exception e)
             {
@@ -843,12 +841,10 @@ namespace valvivex.isin.isin
             }
             try
             {
-                // Same segments as the single-patient birth number search, but on the list route.
+                // Same segments as the single-patient birth number search, but on the list route;
+                // the output is returned unchanged, as the list search by birth date does.
                 string Uri = ComMainStarter.AppendUriOnPracovnik("VyhledatSeznamDleJmenoPrijmeniRc/" + jmeno + "/" + prijmeni + "/" + rodneCislo, xmlUser);
                 returnValue = SendToServices.SendToService("api/v1/pacienti", Uri, RequestMethod.GET, ResponseType.JSON, xmlUser, null, out xmlOutput, null, true);
-                // The list response also goes through UpdatePacientResponse, which reads only the
-                // first item path.
-                UpdatePacientResponse(ref xmlOutput, null, ref returnValue);
             }
             catch (Exception e)
             {
