@@ -145,6 +145,43 @@ namespace Tools.Tests
         }
 
         [Fact]
+        public void FailedRequestWithoutAutoShowExceptionIsKeptForGetLastException()
+        {
+            // A port that refuses the connection, and one that takes it and never answers (the wait times out).
+            var silent = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            silent.Start();
+            var closed = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            closed.Start();
+            int closedPort = ((System.Net.IPEndPoint)closed.LocalEndpoint).Port;
+            closed.Stop();
+            try
+            {
+                var assembly = typeof(AdelComStarter).Assembly;
+                var coreType = assembly.GetType("VALVIVEX.Tools.ADEL.WebRequestCoreFaktory");
+                var invokerType = assembly.GetType("VALVIVEX.Tools.ADEL.WebRequestInvoker");
+                foreach (int port in new[] { closedPort, ((System.Net.IPEndPoint)silent.LocalEndpoint).Port })
+                {
+                    var core = Activator.CreateInstance(coreType);
+                    coreType.GetProperty("ServerName").SetValue(core, "127.0.0.1");
+                    coreType.GetProperty("ServerPort").SetValue(core, port.ToString());
+                    coreType.GetProperty("Protokol").SetValue(core, Enum.Parse(assembly.GetType("VALVIVEX.Tools.ADEL.TransferProtokol"), "HTTP"));
+                    coreType.GetProperty("Method").SetValue(core, Enum.Parse(assembly.GetType("VALVIVEX.Tools.ADEL.HttpMethod"), "GET"));
+                    coreType.GetProperty("RestUrl").SetValue(core, "/adel/actuator/health");
+                    coreType.GetProperty("Timeout").SetValue(core, 1000);
+                    var invoker = Activator.CreateInstance(invokerType, core);
+                    invokerType.GetProperty("AutoShowException").SetValue(invoker, false);
+
+                    Assert.Null(invokerType.GetMethod("InvokeWebPost").Invoke(invoker, new object[] { null }));
+                    Assert.NotNull(invokerType.GetMethod("GetLastException").Invoke(invoker, null));
+                }
+            }
+            finally
+            {
+                silent.Stop();
+            }
+        }
+
+        [Fact]
         public void IntroScreenIsDrawnFromTheLocalAdStore()
         {
             string store = MakeAdStore(("intro_screens.xml", IntroScreens), ("jaro.png", "banner"), ("buttons/ok.png", "button"));

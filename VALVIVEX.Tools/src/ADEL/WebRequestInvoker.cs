@@ -126,7 +126,8 @@ namespace VALVIVEX.Tools.ADEL
         /// </summary>
         public byte[] InvokeWebPost(Guid? uuid = null) {
             // Blocking call: returns the response body, or null when the request was cancelled;
-            // web and other failures are rethrown after OnRequestFailed is queued.
+            // web and other failures are kept for GetLastException after OnRequestFailed is queued
+            // and rethrown when AutoShowException is set, else the method returns null.
             ClearException();
             byte[] result = null;
 
@@ -290,7 +291,9 @@ namespace VALVIVEX.Tools.ADEL
                 }
                 // Rethrow keeps the original stack; the failure event is already queued and may
                 // run after the caller sees the exception.
-                throw;
+                lastException = wex;
+                if (AutoShowException)
+                    throw;
             }
             catch (Exception ex) {
                 // Also catches the TimeoutException raised above, so a timeout reports
@@ -301,7 +304,9 @@ namespace VALVIVEX.Tools.ADEL
                     var taskFactory = new TaskFactory();
                     taskFactory.StartNew(() => { OnRequestFailed(this, new EventRequestFailed(ex, uuid)); });
                 }
-                throw;
+                lastException = ex;
+                if (AutoShowException)
+                    throw;
             }
 
             if (resp != null) {
