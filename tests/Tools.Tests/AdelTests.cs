@@ -182,6 +182,26 @@ namespace Tools.Tests
         }
 
         [Fact]
+        public void RequestsBeyondTheDefaultConnectionLimitAreAnswered()
+        {
+            // A host without its own connection setting allows two connections to a server.
+            var servicePoint = System.Net.ServicePointManager.FindServicePoint(new Uri($"http://127.0.0.1:{server.Port}/"));
+            int limit = servicePoint.ConnectionLimit;
+            servicePoint.ConnectionLimit = 2;
+            var starter = new AdelComStarter();
+            try
+            {
+                for (int i = 0; i < 4; i++)
+                    Assert.True(starter.TestServiceStr($"<request>{Config}</request>", out _));
+            }
+            finally
+            {
+                starter.Dispose();
+                servicePoint.ConnectionLimit = limit;
+            }
+        }
+
+        [Fact]
         public void IntroScreenIsDrawnFromTheLocalAdStore()
         {
             string store = MakeAdStore(("intro_screens.xml", IntroScreens), ("jaro.png", "banner"), ("buttons/ok.png", "button"));

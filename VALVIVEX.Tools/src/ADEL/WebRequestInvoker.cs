@@ -323,6 +323,9 @@ namespace VALVIVEX.Tools.ADEL
                         result = rd.ToArray();
                     }
 
+                // Closed once the body is read, so its connection goes back to the pool.
+                resp.Close();
+
                 // Událost informující klienta o tom, že volání na server proběhlo úspěšně
                 // The handlers get a copy of the body read above, so they cannot take it from the
                 // caller by reading the network stream at the same time.
