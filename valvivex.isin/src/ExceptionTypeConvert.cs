@@ -142,17 +142,17 @@ namespace valvivex.isin
                 result = "StackOverflowException";
                 ErrorCode = -16;
             }
+            else if (Exc is TaskCanceledException)
+            {
+                result = "TaskCanceledException";
+                ErrorCode = -18;
+            }
             else if (Exc is OperationCanceledException)
             {
                 // This sits ahead of SystemException, its base, so cancellation gets -52 instead
                 // of -17.
                 result = "OperationCanceledException";
                 ErrorCode = -52;
-            }
-            else if (Exc is TaskCanceledException)
-            {
-                result = "TaskCanceledException";
-                ErrorCode = -18;
             }
             else if (Exc is TimeoutException)
             {

@@ -144,17 +144,17 @@ namespace valvivex.nia
                 result = "StackOverflowException";
                 ErrorCode = -16;
             }
+            else if (this.exc is TaskCanceledException)
+            {
+                result = "TaskCanceledException";
+                ErrorCode = -18;
+            }
             else if (this.exc is OperationCanceledException)
             {
                 // OperationCanceledException derives from SystemException, so it has to be tested
                 // before the SystemException branch. Its code, -52, is out of sequence.
                 result = "OperationCanceledException";
                 ErrorCode = -52;
-            }
-            else if (this.exc is TaskCanceledException)
-            {
-                result = "TaskCanceledException";
-                ErrorCode = -18;
             }
             else if (this.exc is TimeoutException)
             {
