@@ -92,6 +92,11 @@ namespace valvivex.isin
                 result = "NullReferenceException";
                 ErrorCode = -6;
             }
+            else if (Exc is UriFormatException)
+            {
+                result = "UriFormatException";
+                ErrorCode = -20;
+            }
             else if (Exc is FormatException)
             {
                 result = "FormatException";
@@ -158,11 +163,6 @@ namespace valvivex.isin
             {
                 result = "TimeoutException";
                 ErrorCode = -19;
-            }
-            else if (Exc is UriFormatException)
-            {
-                result = "UriFormatException";
-                ErrorCode = -20;
             }
             else if (Exc is AuthenticationException)
             {

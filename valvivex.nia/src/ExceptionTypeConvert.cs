@@ -99,6 +99,11 @@ namespace valvivex.nia
                 result = "NullReferenceException";
                 ErrorCode = -6;
             }
+            else if (this.exc is UriFormatException)
+            {
+                result = "UriFormatException";
+                ErrorCode = -20;
+            }
             else if (this.exc is System.FormatException)
             {
                 result = "FormatException";
@@ -160,11 +165,6 @@ namespace valvivex.nia
             {
                 result = "TimeoutException";
                 ErrorCode = -19;
-            }
-            else if (this.exc is UriFormatException)
-            {
-                result = "UriFormatException";
-                ErrorCode = -20;
             }
             else if (this.exc is System.Security.Authentication.AuthenticationException)
             {
