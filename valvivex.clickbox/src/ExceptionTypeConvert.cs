@@ -88,6 +88,16 @@ namespace valvivex.clickbox
                 result = "ApplicationException";
                 ErrorCode = -1002;
             }
+            else if (exc is CultureNotFoundException)
+            {
+                result = "CultureNotFoundException";
+                ErrorCode = -1027;
+            }
+            else if (exc is InvalidAsynchronousStateException)
+            {
+                result = "InvalidAsynchronousStateException";
+                ErrorCode = -1051;
+            }
             else if (exc is ArgumentException && !(exc is ArgumentNullException))
             {
                 result = "ArgumentException";
@@ -203,11 +213,6 @@ namespace valvivex.clickbox
                 result = "ReadOnlyException";
                 ErrorCode = -1026;
             }
-            else if (exc is CultureNotFoundException)
-            {
-                result = "CultureNotFoundException";
-                ErrorCode = -1027;
-            }
             else if (exc is DirectoryNotFoundException)
             {
                 result = "DirectoryNotFoundException";
@@ -322,11 +327,6 @@ namespace valvivex.clickbox
             {
                 result = "InvalidProgramException";
                 ErrorCode = -1050;
-            }
-            else if (exc is InvalidAsynchronousStateException)
-            {
-                result = "InvalidAsynchronousStateException";
-                ErrorCode = -1051;
             }
             else if (exc is SystemException)
             {

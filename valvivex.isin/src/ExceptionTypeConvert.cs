@@ -77,6 +77,16 @@ namespace valvivex.isin
                 result = "ArgumentNullException";
                 ErrorCode = -4;
             }
+            else if (Exc is CultureNotFoundException)
+            {
+                result = "CultureNotFoundException";
+                ErrorCode = -27;
+            }
+            else if (Exc is System.ComponentModel.InvalidAsynchronousStateException)
+            {
+                result = "InvalidAsynchronousStateException";
+                ErrorCode = -51;
+            }
             else if (Exc is ArgumentException)
             {
                 result = "ArgumentException";
@@ -194,11 +204,6 @@ namespace valvivex.isin
                 result = "ReadOnlyException";
                 ErrorCode = -26;
             }
-            else if (Exc is CultureNotFoundException)
-            {
-                result = "CultureNotFoundException";
-                ErrorCode = -27;
-            }
             else if (Exc is DirectoryNotFoundException)
             {
                 result = "DirectoryNotFoundException";
@@ -313,11 +318,6 @@ namespace valvivex.isin
             {
                 result = "InvalidProgramException";
                 ErrorCode = -50;
-            }
-            else if (Exc is System.ComponentModel.InvalidAsynchronousStateException)
-            {
-                result = "InvalidAsynchronousStateException";
-                ErrorCode = -51;
             }
             else if (Exc is SystemException)
             {

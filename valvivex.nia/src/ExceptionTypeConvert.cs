@@ -84,6 +84,16 @@ namespace valvivex.nia
                 result = "ArgumentNullException";
                 ErrorCode = -4;
             }
+            else if (this.exc is CultureNotFoundException)
+            {
+                result = "CultureNotFoundException";
+                ErrorCode = -27;
+            }
+            else if (this.exc is InvalidAsynchronousStateException)
+            {
+                result = "InvalidAsynchronousStateException";
+                ErrorCode = -51;
+            }
             else if (this.exc is System.ArgumentException)
             {
                 result = "ArgumentException";
@@ -196,11 +206,6 @@ namespace valvivex.nia
             {
                 result = "ReadOnlyException";
                 ErrorCode = -26;
-            }
-            else if (this.exc is CultureNotFoundException)
-            {
-                result = "CultureNotFoundException";
-                ErrorCode = -27;
             }
             #endregion
             #region IO
@@ -320,7 +325,7 @@ namespace valvivex.nia
             #region Runtime
             else if (this.exc is ArrayTypeMismatchException)
             {
-                // Runtime codes are -48 to -51.
+                // Runtime codes are -48 to -50.
                 result = "ArrayTypeMismatchException";
                 ErrorCode = -48;
             }
@@ -333,11 +338,6 @@ namespace valvivex.nia
             {
                 result = "InvalidProgramException";
                 ErrorCode = -50;
-            }
-            else if (this.exc is InvalidAsynchronousStateException)
-            {
-                result = "InvalidAsynchronousStateException";
-                ErrorCode = -51;
             }
             #endregion
             else if (this.exc is SystemException)
