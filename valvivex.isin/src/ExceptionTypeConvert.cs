@@ -244,11 +244,6 @@ namespace valvivex.isin
                 result = "SerializationException";
                 ErrorCode = -35;
             }
-            else if (Exc is IOException)
-            {
-                result = "IOException";
-                ErrorCode = -36;
-            }
             else if (Exc is FileLoadException)
             {
                 result = "FileLoadException";
@@ -268,6 +263,11 @@ namespace valvivex.isin
             {
                 result = "EndOfStreamException";
                 ErrorCode = -40;
+            }
+            else if (Exc is IOException)
+            {
+                result = "IOException";
+                ErrorCode = -36;
             }
             else if (Exc is RankException)
             {

@@ -214,11 +214,6 @@ namespace valvivex.nia
                 result = "DirectoryNotFoundException";
                 ErrorCode = -28;
             }
-            else if (this.exc is System.IO.IOException)
-            {
-                result = "IOException";
-                ErrorCode = -36;
-            }
             else if (this.exc is FileLoadException)
             {
                 result = "FileLoadException";
@@ -238,6 +233,11 @@ namespace valvivex.nia
             {
                 result = "EndOfStreamException";
                 ErrorCode = -40;
+            }
+            else if (this.exc is System.IO.IOException)
+            {
+                result = "IOException";
+                ErrorCode = -36;
             }
             else if (this.exc is RankException)
             {
