@@ -233,6 +233,11 @@ namespace valvivex.clickbox
                 result = "XsltException";
                 ErrorCode = -1031;
             }
+            else if (exc is XmlSchemaInferenceException)
+            {
+                result = "XmlSchemaInferenceException";
+                ErrorCode = -1034;
+            }
             else if (exc is XmlSchemaException)
             {
                 result = "XmlSchemaException";
@@ -242,11 +247,6 @@ namespace valvivex.clickbox
             {
                 result = "XmlSyntaxException";
                 ErrorCode = -1033;
-            }
-            else if (exc is XmlSchemaInferenceException)
-            {
-                result = "XmlSchemaInferenceException";
-                ErrorCode = -1034;
             }
             else if (exc is SerializationException)
             {

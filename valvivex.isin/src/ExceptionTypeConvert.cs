@@ -224,6 +224,11 @@ namespace valvivex.isin
                 result = "XsltException";
                 ErrorCode = -31;
             }
+            else if (Exc is XmlSchemaInferenceException)
+            {
+                result = "XmlSchemaInferenceException";
+                ErrorCode = -34;
+            }
             else if (Exc is XmlSchemaException)
             {
                 result = "XmlSchemaException";
@@ -233,11 +238,6 @@ namespace valvivex.isin
             {
                 result = "XmlSyntaxException";
                 ErrorCode = -33;
-            }
-            else if (Exc is XmlSchemaInferenceException)
-            {
-                result = "XmlSchemaInferenceException";
-                ErrorCode = -34;
             }
             else if (Exc is SerializationException)
             {

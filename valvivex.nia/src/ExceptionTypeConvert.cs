@@ -283,6 +283,11 @@ namespace valvivex.nia
                 result = "XsltException";
                 ErrorCode = -31;
             }
+            else if (this.exc is XmlSchemaInferenceException)
+            {
+                result = "XmlSchemaInferenceException";
+                ErrorCode = -34;
+            }
             else if (this.exc is XmlSchemaException)
             {
                 result = "XmlSchemaException";
@@ -292,11 +297,6 @@ namespace valvivex.nia
             {
                 result = "XmlSyntaxException";
                 ErrorCode = -33;
-            }
-            else if (this.exc is XmlSchemaInferenceException)
-            {
-                result = "XmlSchemaInferenceException";
-                ErrorCode = -34;
             }
             else if (this.exc is System.Runtime.Serialization.SerializationException)
             {
