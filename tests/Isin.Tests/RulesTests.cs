@@ -38,6 +38,21 @@ namespace Isin.Tests
         }
 
         [Fact]
+        public void DerivedExceptionsKeepTheirOwnErrorCodes()
+        {
+            // Each is tested ahead of its base (ArgumentException, FormatException, OperationCanceledException,
+            // XmlSchemaException, IOException), whose codes -3, -7, -52, -32 and -36 they would otherwise get.
+            Assert.Equal(-27, ExceptionWriter.ToErrorCode(new System.Globalization.CultureNotFoundException()));
+            Assert.Equal(-51, ExceptionWriter.ToErrorCode(new System.ComponentModel.InvalidAsynchronousStateException()));
+            Assert.Equal(-20, ExceptionWriter.ToErrorCode(new System.UriFormatException()));
+            Assert.Equal(-18, ExceptionWriter.ToErrorCode(new System.Threading.Tasks.TaskCanceledException()));
+            Assert.Equal(-34, ExceptionWriter.ToErrorCode(new System.Xml.Schema.XmlSchemaInferenceException()));
+            Assert.Equal(-37, ExceptionWriter.ToErrorCode(new System.IO.FileLoadException()));
+            Assert.Equal(-38, ExceptionWriter.ToErrorCode(new System.IO.FileNotFoundException()));
+            Assert.Equal(-40, ExceptionWriter.ToErrorCode(new System.IO.EndOfStreamException()));
+        }
+
+        [Fact]
         public void DoseDeleteWithoutAnIdIsRefusedBeforeSending()
         {
             Assert.Equal(-4, S.SmazatDavkuStr(User, "<data><id></id></data>", out var output));
