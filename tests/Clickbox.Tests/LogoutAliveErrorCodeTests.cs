@@ -45,5 +45,14 @@ namespace Clickbox.Tests
             Assert.Equal(-1019, new ExceptionWriter(new TimeoutException()).ErrorCode);
             Assert.Equal(-1038, new ExceptionWriter(new FileNotFoundException()).ErrorCode);
         }
+
+        [Fact]
+        public void ArgumentAndSchemaSubtypesKeepTheirOwnErrorCodes()
+        {
+            // Not ArgumentException's -1003 nor XmlSchemaException's -1032, their bases.
+            Assert.Equal(-1027, new ExceptionWriter(new CultureNotFoundException()).ErrorCode);
+            Assert.Equal(-1051, new ExceptionWriter(new System.ComponentModel.InvalidAsynchronousStateException()).ErrorCode);
+            Assert.Equal(-1034, new ExceptionWriter(new System.Xml.Schema.XmlSchemaInferenceException()).ErrorCode);
+        }
     }
 }
