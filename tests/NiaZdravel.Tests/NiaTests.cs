@@ -115,6 +115,23 @@ namespace NiaZdravel.Tests
         }
 
         [Fact]
+        public void ExceptionTypeConvert_GivesDerivedExceptionsTheirOwnCodes()
+        {
+            // The mapping has no caller in nia yet; it is internal, so it is reached by reflection. Each
+            // type is tested ahead of its base, whose code (-3, -7, -52, -32, -36) it would otherwise get.
+            var convert = typeof(ComStarter).Assembly.GetType("valvivex.nia.ExceptionTypeConvert", true);
+            int code(System.Exception e) => (int)convert.GetProperty("ErrorCode").GetValue(System.Activator.CreateInstance(convert, e));
+            Assert.Equal(-27, code(new System.Globalization.CultureNotFoundException()));
+            Assert.Equal(-51, code(new System.ComponentModel.InvalidAsynchronousStateException()));
+            Assert.Equal(-20, code(new System.UriFormatException()));
+            Assert.Equal(-18, code(new System.Threading.Tasks.TaskCanceledException()));
+            Assert.Equal(-34, code(new System.Xml.Schema.XmlSchemaInferenceException()));
+            Assert.Equal(-37, code(new System.IO.FileLoadException()));
+            Assert.Equal(-38, code(new System.IO.FileNotFoundException()));
+            Assert.Equal(-40, code(new System.IO.EndOfStreamException()));
+        }
+
+        [Fact]
         public void VendorServer_WithoutTheCertificate_IsNotCalled()
         {
             nia.StatusStr(NiaExample.Program.User("00"), out var output);
