@@ -77,6 +77,16 @@ namespace valvivex.isin
                 result = "ArgumentNullException";
                 ErrorCode = -4;
             }
+            else if (Exc is CultureNotFoundException)
+            {
+                result = "CultureNotFoundException";
+                ErrorCode = -27;
+            }
+            else if (Exc is System.ComponentModel.InvalidAsynchronousStateException)
+            {
+                result = "InvalidAsynchronousStateException";
+                ErrorCode = -51;
+            }
             else if (Exc is ArgumentException)
             {
                 result = "ArgumentException";
@@ -91,6 +101,11 @@ namespace valvivex.isin
             {
                 result = "NullReferenceException";
                 ErrorCode = -6;
+            }
+            else if (Exc is UriFormatException)
+            {
+                result = "UriFormatException";
+                ErrorCode = -20;
             }
             else if (Exc is FormatException)
             {
@@ -142,6 +157,11 @@ namespace valvivex.isin
                 result = "StackOverflowException";
                 ErrorCode = -16;
             }
+            else if (Exc is TaskCanceledException)
+            {
+                result = "TaskCanceledException";
+                ErrorCode = -18;
+            }
             else if (Exc is OperationCanceledException)
             {
                 // This sits ahead of SystemException, its base, so cancellation gets -52 instead
@@ -149,20 +169,10 @@ namespace valvivex.isin
                 result = "OperationCanceledException";
                 ErrorCode = -52;
             }
-            else if (Exc is TaskCanceledException)
-            {
-                result = "TaskCanceledException";
-                ErrorCode = -18;
-            }
             else if (Exc is TimeoutException)
             {
                 result = "TimeoutException";
                 ErrorCode = -19;
-            }
-            else if (Exc is UriFormatException)
-            {
-                result = "UriFormatException";
-                ErrorCode = -20;
             }
             else if (Exc is AuthenticationException)
             {
@@ -194,11 +204,6 @@ namespace valvivex.isin
                 result = "ReadOnlyException";
                 ErrorCode = -26;
             }
-            else if (Exc is CultureNotFoundException)
-            {
-                result = "CultureNotFoundException";
-                ErrorCode = -27;
-            }
             else if (Exc is DirectoryNotFoundException)
             {
                 result = "DirectoryNotFoundException";
@@ -219,6 +224,11 @@ namespace valvivex.isin
                 result = "XsltException";
                 ErrorCode = -31;
             }
+            else if (Exc is XmlSchemaInferenceException)
+            {
+                result = "XmlSchemaInferenceException";
+                ErrorCode = -34;
+            }
             else if (Exc is XmlSchemaException)
             {
                 result = "XmlSchemaException";
@@ -229,20 +239,10 @@ namespace valvivex.isin
                 result = "XmlSyntaxException";
                 ErrorCode = -33;
             }
-            else if (Exc is XmlSchemaInferenceException)
-            {
-                result = "XmlSchemaInferenceException";
-                ErrorCode = -34;
-            }
             else if (Exc is SerializationException)
             {
                 result = "SerializationException";
                 ErrorCode = -35;
-            }
-            else if (Exc is IOException)
-            {
-                result = "IOException";
-                ErrorCode = -36;
             }
             else if (Exc is FileLoadException)
             {
@@ -263,6 +263,11 @@ namespace valvivex.isin
             {
                 result = "EndOfStreamException";
                 ErrorCode = -40;
+            }
+            else if (Exc is IOException)
+            {
+                result = "IOException";
+                ErrorCode = -36;
             }
             else if (Exc is RankException)
             {
@@ -313,11 +318,6 @@ namespace valvivex.isin
             {
                 result = "InvalidProgramException";
                 ErrorCode = -50;
-            }
-            else if (Exc is System.ComponentModel.InvalidAsynchronousStateException)
-            {
-                result = "InvalidAsynchronousStateException";
-                ErrorCode = -51;
             }
             else if (Exc is SystemException)
             {

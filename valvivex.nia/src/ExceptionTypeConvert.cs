@@ -84,6 +84,16 @@ namespace valvivex.nia
                 result = "ArgumentNullException";
                 ErrorCode = -4;
             }
+            else if (this.exc is CultureNotFoundException)
+            {
+                result = "CultureNotFoundException";
+                ErrorCode = -27;
+            }
+            else if (this.exc is InvalidAsynchronousStateException)
+            {
+                result = "InvalidAsynchronousStateException";
+                ErrorCode = -51;
+            }
             else if (this.exc is System.ArgumentException)
             {
                 result = "ArgumentException";
@@ -98,6 +108,11 @@ namespace valvivex.nia
             {
                 result = "NullReferenceException";
                 ErrorCode = -6;
+            }
+            else if (this.exc is UriFormatException)
+            {
+                result = "UriFormatException";
+                ErrorCode = -20;
             }
             else if (this.exc is System.FormatException)
             {
@@ -144,6 +159,11 @@ namespace valvivex.nia
                 result = "StackOverflowException";
                 ErrorCode = -16;
             }
+            else if (this.exc is TaskCanceledException)
+            {
+                result = "TaskCanceledException";
+                ErrorCode = -18;
+            }
             else if (this.exc is OperationCanceledException)
             {
                 // OperationCanceledException derives from SystemException, so it has to be tested
@@ -151,20 +171,10 @@ namespace valvivex.nia
                 result = "OperationCanceledException";
                 ErrorCode = -52;
             }
-            else if (this.exc is TaskCanceledException)
-            {
-                result = "TaskCanceledException";
-                ErrorCode = -18;
-            }
             else if (this.exc is TimeoutException)
             {
                 result = "TimeoutException";
                 ErrorCode = -19;
-            }
-            else if (this.exc is UriFormatException)
-            {
-                result = "UriFormatException";
-                ErrorCode = -20;
             }
             else if (this.exc is System.Security.Authentication.AuthenticationException)
             {
@@ -197,22 +207,12 @@ namespace valvivex.nia
                 result = "ReadOnlyException";
                 ErrorCode = -26;
             }
-            else if (this.exc is CultureNotFoundException)
-            {
-                result = "CultureNotFoundException";
-                ErrorCode = -27;
-            }
             #endregion
             #region IO
             else if (this.exc is DirectoryNotFoundException)
             {
                 result = "DirectoryNotFoundException";
                 ErrorCode = -28;
-            }
-            else if (this.exc is System.IO.IOException)
-            {
-                result = "IOException";
-                ErrorCode = -36;
             }
             else if (this.exc is FileLoadException)
             {
@@ -233,6 +233,11 @@ namespace valvivex.nia
             {
                 result = "EndOfStreamException";
                 ErrorCode = -40;
+            }
+            else if (this.exc is System.IO.IOException)
+            {
+                result = "IOException";
+                ErrorCode = -36;
             }
             else if (this.exc is RankException)
             {
@@ -278,6 +283,11 @@ namespace valvivex.nia
                 result = "XsltException";
                 ErrorCode = -31;
             }
+            else if (this.exc is XmlSchemaInferenceException)
+            {
+                result = "XmlSchemaInferenceException";
+                ErrorCode = -34;
+            }
             else if (this.exc is XmlSchemaException)
             {
                 result = "XmlSchemaException";
@@ -287,11 +297,6 @@ namespace valvivex.nia
             {
                 result = "XmlSyntaxException";
                 ErrorCode = -33;
-            }
-            else if (this.exc is XmlSchemaInferenceException)
-            {
-                result = "XmlSchemaInferenceException";
-                ErrorCode = -34;
             }
             else if (this.exc is System.Runtime.Serialization.SerializationException)
             {
@@ -320,7 +325,7 @@ namespace valvivex.nia
             #region Runtime
             else if (this.exc is ArrayTypeMismatchException)
             {
-                // Runtime codes are -48 to -51.
+                // Runtime codes are -48 to -50.
                 result = "ArrayTypeMismatchException";
                 ErrorCode = -48;
             }
@@ -333,11 +338,6 @@ namespace valvivex.nia
             {
                 result = "InvalidProgramException";
                 ErrorCode = -50;
-            }
-            else if (this.exc is InvalidAsynchronousStateException)
-            {
-                result = "InvalidAsynchronousStateException";
-                ErrorCode = -51;
             }
             #endregion
             else if (this.exc is SystemException)
