@@ -48,6 +48,14 @@ namespace Bradelix.Tests
             Assert.Equal("POSKYTOVATEL", (string)json["predmet"][0]["predmetTyp"]);
         }
 
+        [Fact]
+        public void NewPatient_OtherNumberOfTheAddressIsSentUnderItsCamelCaseKey()
+        {
+            var pacient = FromXml<valvivex.bradelix.KRP.DTO_Zalozit_Pacient>("<data><jmeno>Jan</jmeno><prijmeni>Novák</prijmeni><adresa><obec>Praha</obec><cislojine>12a</cislojine></adresa></data>");
+            var json = JObject.Parse(JsonConvert.SerializeObject(pacient));
+            Assert.Equal("12a", (string)json["adresa"]["cisloJine"]);
+        }
+
         /// <summary>Stands for the FHIR converter (not in this repository) and keeps the request it is given.</summary>
         private sealed class RecordingConverter : IFhirConverter_v3
         {

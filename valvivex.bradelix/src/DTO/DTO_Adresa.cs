@@ -77,11 +77,8 @@ namespace valvivex.bradelix.DTO
         [JsonProperty(PropertyName = "cisloOrientacni", NullValueHandling = NullValueHandling.Ignore)]
         public string CisloOrientacni { get; set; }
 
-        /// <summary>
-        /// The JSON key starts with a capital letter, unlike every other key in this class.
-        /// </summary>
         [XmlElement(ElementName = "cislojine")]
-        [JsonProperty(PropertyName = "CisloJine", NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty(PropertyName = "cisloJine", NullValueHandling = NullValueHandling.Ignore)]
         public string CisloJine { get; set; }
 
         [XmlElement(ElementName = "pobox")]
