@@ -23,7 +23,7 @@ public class WebResponseStream : WebResponse
 
     public override bool IsFromCache { get; }
 
-    public bool IsMutuallyAuthenticated { get; set; }
+    public override bool IsMutuallyAuthenticated { get; }
 
     public HttpStatusCode? StatusCode { get; private set; }
 
