@@ -12,7 +12,7 @@ namespace valvivex.bradelix.ServerClient
         public override WebHeaderCollection Headers { get; } = new WebHeaderCollection();
         public override bool SupportsHeaders { get; }
         public override bool IsFromCache { get; }
-        public bool IsMutuallyAuthenticated { get; set; }
+        public override bool IsMutuallyAuthenticated { get; }
         public HttpStatusCode? StatusCode { get; private set; }
         public string Server { get; private set; }
         public Version ProtocolVersion { get; private set; }
