@@ -56,6 +56,14 @@ namespace Bradelix.Tests
             Assert.Equal("12a", (string)json["adresa"]["cisloJine"]);
         }
 
+        [Fact]
+        public void NewPatient_AddressWithoutRuianIdIsSentWithoutOne()
+        {
+            var pacient = FromXml<valvivex.bradelix.KRP.DTO_Zalozit_Pacient>("<data><jmeno>John</jmeno><prijmeni>Smith</prijmeni><adresa><stat>GB</stat><obec>London</obec><ulice>Baker Street</ulice><cisloorientacni>221b</cisloorientacni></adresa></data>");
+            var json = JObject.Parse(JsonConvert.SerializeObject(pacient));
+            Assert.Null(json["adresa"]["ruianId"]);
+        }
+
         /// <summary>Stands for the FHIR converter (not in this repository) and keeps the request it is given.</summary>
         private sealed class RecordingConverter : IFhirConverter_v3
         {

@@ -13,12 +13,11 @@ namespace valvivex.bradelix.DTO
     public class DTO_Adresa : DTO_ElementMetadata
     {
         /// <summary>
-        /// A long is never null, so NullValueHandling has no effect here and a missing element is
-        /// sent as 0.
+        /// A missing element leaves the key out of the JSON.
         /// </summary>
         [XmlElement(ElementName = "ruianid")]
         [JsonProperty(PropertyName = "ruianId", NullValueHandling = NullValueHandling.Ignore)]
-        public long RuianId { get; set; }
+        public long? RuianId { get; set; }
 
         [XmlElement(ElementName = "stat")]
         [JsonProperty(PropertyName = "stat", NullValueHandling = NullValueHandling.Ignore)]
