@@ -13,12 +13,11 @@ namespace valvivex.bradelix.DTO
     public class DTO_Adresa : DTO_ElementMetadata
     {
         /// <summary>
-        /// A long is never null, so NullValueHandling has no effect here and a missing element is
-        /// sent as 0.
+        /// A missing element leaves the key out of the JSON.
         /// </summary>
         [XmlElement(ElementName = "ruianid")]
         [JsonProperty(PropertyName = "ruianId", NullValueHandling = NullValueHandling.Ignore)]
-        public long RuianId { get; set; }
+        public long? RuianId { get; set; }
 
         [XmlElement(ElementName = "stat")]
         [JsonProperty(PropertyName = "stat", NullValueHandling = NullValueHandling.Ignore)]
@@ -77,11 +76,8 @@ namespace valvivex.bradelix.DTO
         [JsonProperty(PropertyName = "cisloOrientacni", NullValueHandling = NullValueHandling.Ignore)]
         public string CisloOrientacni { get; set; }
 
-        /// <summary>
-        /// The JSON key starts with a capital letter, unlike every other key in this class.
-        /// </summary>
         [XmlElement(ElementName = "cislojine")]
-        [JsonProperty(PropertyName = "CisloJine", NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty(PropertyName = "cisloJine", NullValueHandling = NullValueHandling.Ignore)]
         public string CisloJine { get; set; }
 
         [XmlElement(ElementName = "pobox")]
