@@ -84,9 +84,7 @@ namespace valvivex.clickbox
             Add("liferegistrationdate", LifeRegistrationDate);
             Add("lifeactivationdate", LifeActivationDate);
             Add("clickboxactivationlinkdate", ClickboxActivationLinkDate);
-            // This writes Active under the same element name as LifeActivationDate. Load reads
-            // that name both as a date string and as the Active flag.
-            Add("lifeactivationdate", Active);
+            Add("active", Active);
             Add("lifeactivated", LifeActivated);
 
             foreach (var icz in IczList) Add("icz", icz);
@@ -184,7 +182,7 @@ namespace valvivex.clickbox
                 LifeActivationDate = TryValue("lifeactivationdate");
                 ClickboxActivationLinkDate = TryValue("clickboxactivationlinkdate");
 
-                Active = TryBoolValue("lifeactivationdate", null);
+                Active = TryBoolValue("active", null);
                 LifeActivated = TryBoolValue("lifeactivated", null);
 
                 TestAccount = TryBoolValue("internal", false) ?? false;
