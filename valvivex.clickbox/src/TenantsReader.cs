@@ -73,6 +73,7 @@ namespace valvivex.clickbox
         {
             IsLoaded = false;
             var ts = new TenantsInfoService(new Xml(userXml));
+            ts.GetInstitutionCount(null, out _);
             XmlNodeList tenantList = ts.TenantXml.DocumentElement.SelectNodes("tenants");
             foreach (XmlElement tenantItem in tenantList)
             {
