@@ -42,7 +42,7 @@ namespace valvivex.clickbox
             {
                 foreach (var inst in tenant.LifeInstitutions)
                 {
-                    maxTarif = Math.Max(maxTarif, inst.Tarif.TarifId);
+                    maxTarif = Math.Max(maxTarif, inst.Tarif?.TarifId ?? 0);
                 }
             }
             return maxTarif;
@@ -60,7 +60,7 @@ namespace valvivex.clickbox
             {
                 foreach (var inst in tenant.LifeInstitutions)
                 {
-                    if (changed < (inst.Tarif.LastModifiedAt ?? DateTime.MinValue))
+                    if (changed < (inst.Tarif?.LastModifiedAt ?? DateTime.MinValue))
                     {
                         changed = (inst.Tarif.LastModifiedAt ?? DateTime.MinValue);
                     }
