@@ -95,5 +95,11 @@ namespace ServerCore.Tests
             }
             Assert.Equal("<result/>", ServerCoreHost.Http(ServerCoreHost.G2Url + "/UpgradePostgres", "", "text/xml").Item2);
         }
+
+        [Fact]
+        public void IsServiceRegistered_is_false_for_a_service_that_is_not_installed()
+        {
+            Assert.False(new PostgresSchemaUpgrade.Services.ServiceWrapper("valvivex.notinstalled").IsServiceRegistered());
+        }
     }
 }

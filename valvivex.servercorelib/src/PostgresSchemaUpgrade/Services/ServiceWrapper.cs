@@ -148,8 +148,8 @@ namespace PostgresSchemaUpgrade.Services
 		}
 
 		/// <summary>
-		/// Constructing a ServiceController does not contact the service, so a true result here
-		/// only means the constructor accepted the name.
+		/// Constructing a ServiceController does not contact the service; reading Status does, so
+		/// a service that is not installed throws there and the result is false.
 		/// </summary>
 		public bool IsServiceRegistered()
 		{
@@ -157,8 +157,9 @@ namespace PostgresSchemaUpgrade.Services
 			bool result;
 			try
 			{
-				using (new ServiceController(this.serviceName))
+				using (ServiceController serviceController = new ServiceController(this.serviceName))
 				{
+					ServiceControllerStatus serviceControllerStatus = serviceController.Status;
 					result = true;
 				}
 			}
