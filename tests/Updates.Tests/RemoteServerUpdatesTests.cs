@@ -27,6 +27,7 @@ namespace Updates.Tests
             public string Base;
             public int Installs, Cleans;
             public string Report = "0\r\nHotovo";
+            public string Log = LOG;
             private readonly string certDir;
             private readonly int port;
 
@@ -72,7 +73,7 @@ namespace Updates.Tests
                         Cleans++;
                     else if (path == "/logs/R1.log")
                     {
-                        byte[] log = Encoding.Unicode.GetBytes(LOG);
+                        byte[] log = Encoding.Unicode.GetBytes(Log);
                         string range = c.Request.Headers["Range"];
                         int from = range == null ? 0 : int.Parse(range.Substring(6).TrimEnd('-'));
                         if (from >= log.Length) c.Response.StatusCode = 416;
@@ -155,6 +156,25 @@ namespace Updates.Tests
                 Assert.StartsWith("Instalace všech balíčků proběhla úspěšně.", shown[0]);
                 Assert.Contains("chybový kód: 1603", shown[1]);
                 Assert.Contains("Fatal error", shown[1]);
+            }
+        }
+
+        [Fact]
+        public void LogReadingEndsWhenTheServerBecomesUnreachableBeforeTheLogIsFinished()
+        {
+            ServicePointManager.ServerCertificateValidationCallback = (s, c, ch, e) => true;
+            ServicePointManager.DefaultConnectionLimit = 64;
+            using (var server = new FakeServer { Log = LOG.Substring(0, LOG.IndexOf("=== Verbose logging stopped")) })
+            {
+                var log = new LogFile(new Uri(server.Base + "logs/R1.log"));
+                // The server goes away once the first part of the log is read.
+                log.ProgressReadingLog += (s, e) => server.Listener.Stop();
+                bool? processing = null;
+                var reader = new Thread(() => processing = log.Read()) { IsBackground = true };
+                reader.Start();
+
+                Assert.True(reader.Join(90000));
+                Assert.False(processing);
             }
         }
     }

@@ -224,6 +224,10 @@ namespace valvivex.update
                             if (processing) OnStopReadingLog();
                         }
                     }
+                    // readFromWeb waited in vain: no answer (server unreachable) or an error instead
+                    // of a part of the log or 416 (nothing new yet), so no more of the log comes.
+                    else if (returnStatusCode != HttpStatusCode.OK && returnStatusCode != HttpStatusCode.PartialContent && returnStatusCode != HttpStatusCode.RequestedRangeNotSatisfiable)
+                        processing = false;
                     Thread.Sleep(100);
                 }
             }
@@ -371,6 +375,7 @@ namespace valvivex.update
                 {
                     stateTimer.Dispose();
                     stateTimer = null;
+                    returnStatusCode = fs.StatusCode;
                     if (fs.StatusCode == HttpStatusCode.OK || fs.StatusCode == HttpStatusCode.PartialContent)
                     {
                         responseStream = fs.ResponseStream;
