@@ -116,9 +116,10 @@ namespace valvivex.serverupdatelib
                         sc.Start();
                     }
 
-                    // WaitForStatus has no timeout here, so this waits until the service reaches
-                    // Running. Any failure is only traced.
-                    sc.WaitForStatus(ServiceControllerStatus.Running);
+                    // The wait ends after 30 s (the time Windows gives a service to start), so a
+                    // service that fails to start and stays stopped or paused throws a timeout. Any
+                    // failure is only traced.
+                    sc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
                     Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|Bits service status po startu|{1}|{2}", ssIntf.DisplayName, DateTime.Now.ToString("o"), sc.Status.ToString()));
                     
                 }
