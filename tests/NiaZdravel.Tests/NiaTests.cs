@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Security.Cryptography.X509Certificates;
+using System.Text.RegularExpressions;
 using System.Xml;
 using valvivex.nia;
 using Xunit;
@@ -13,6 +16,7 @@ namespace NiaZdravel.Tests
     [Collection("servers")]
     public class NiaTests
     {
+        private readonly ComStarter starter;
         private readonly ComSuklNia nia;
         private readonly string hash;
 
@@ -21,7 +25,7 @@ namespace NiaZdravel.Tests
             var certificate = NiaExample.Program.ClientCertificate();
             CertStore.ExternalStore = new List<X509Certificate2> { certificate };
             hash = certificate.GetCertHashString();
-            var starter = new ComStarter();
+            starter = new ComStarter();
             starter.Init(string.Format(NiaExample.Program.InitializeDoc, Servers.Port));
             nia = starter.Sukl;
         }
@@ -112,6 +116,38 @@ namespace NiaZdravel.Tests
             var user = new valvivex.nia.extended.Xml("<user><Timeout /></user>");
             user.InsertUpdateChild("Timeout", 1400);
             Assert.Equal("<user><Timeout>1400</Timeout></user>", user.OuterXml);
+        }
+
+        [Fact]
+        public void VendorServer_Calls_CarryTheLoginClientAndVersionOfTheHost()
+        {
+            // The library writes each request's headers to the console; the host signed user 7 in.
+            starter.Login("7");
+            var log = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(log);
+            try
+            {
+                nia.StatusStr(NiaExample.Program.User(hash), out _);
+                nia.StatusStr(NiaExample.Program.User(hash), out _);
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            string[] Header(string name)
+            {
+                var values = new List<string>();
+                foreach (Match m in Regex.Matches(log.ToString(), "Request.Headers." + name + ": >>(.*)<<"))
+                    values.Add(m.Groups[1].Value);
+                return values.ToArray();
+            }
+            Assert.Equal(new[] { "7", "7" }, Header("X-VALVIVEX-AISUSERID"));
+            var clients = Header("X-VALVIVEX-CLIENTID");
+            Assert.Equal(2, clients.Length);
+            Assert.Equal(clients[0], clients[1]);
+            var version = typeof(ComStarter).Assembly.GetName().Version.ToString();
+            Assert.Equal(new[] { version, version }, Header("X-VALVIVEX-CLIENTVER"));
         }
 
         [Fact]

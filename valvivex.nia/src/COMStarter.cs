@@ -64,12 +64,14 @@ namespace valvivex.nia
        
 
         /// <summary>
-        /// This method, SetAlcatrazService and SetTokenService only log their arguments.
+        /// Signs the user in to Core, whose login the gateway requests send; SetAlcatrazService
+        /// and SetTokenService only log their arguments.
         /// </summary>
         [ComVisible(false)]
         public void Login(string userId)
         {
             logger.Logger.MethodAndTrace(new logger.LoggerParams("userId", userId));
+            Core?.Login(userId);
 
             logger.Logger.ResultAndTrace();
         }

@@ -16,7 +16,7 @@ namespace valvivex.nia
 
         public InitializeDocW initializeXml { get; set; }
 
-        private string _clientVer = null;
+        private string _clientVer = typeof(ModulCore).Assembly.GetName().Version.ToString();
 
         private string clientId { get; set; } = Guid.NewGuid().ToString("N");
 

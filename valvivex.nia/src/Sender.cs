@@ -117,9 +117,9 @@ namespace valvivex.nia
                 // other ids only get the bearer token and client certificate.
                 if (request.ServerId == 3 || request.ServerId == -3)
                 {
-                    // ModulCore is created per request to read the host configuration and is
-                    // disposed once the headers are copied.
-                    using (ModulCore core = new ModulCore(ComStarter.InitializeDoc))
+                    // The core the host's Init built, with its login, client id and version; it
+                    // stays with ComStarter, so it is not disposed here.
+                    ModulCore core = ComStarter.Core;
                     {
                         _httpWebRequest.Headers.Add("Authorization", "Basic " + request.ValvivexAuthorization);
                         _httpWebRequest.Headers.Add("X-VALVIVEX-AISURL", core.AisUrl);
