@@ -11,7 +11,7 @@ namespace valvivex.isin.ocko
         /// Holds the HTTP status, response text and error messages of the remote call for this
         /// record.
         /// </summary>
-        ockovani.modules.OckoCommonProperty Result { get; set; }
+        OckoCommonProperty Result { get; set; }
 
         Xml SaveToXml(string root = "result");
 
