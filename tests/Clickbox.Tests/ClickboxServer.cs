@@ -24,6 +24,10 @@ namespace Clickbox.Tests
         public int Port { get; }
         public ComStarter Starter { get; }
 
+        /// <summary>A call (its name after /clickbox/) this server refuses with 400 and <see cref="Refusal"/> while set.</summary>
+        public string RefusedCall { get; set; }
+        public const string Refusal = "Změnu tarifu server odmítl.";
+
         public ClickboxServer()
         {
             Port = FreePort();
@@ -74,7 +78,17 @@ namespace Clickbox.Tests
                     string path = context.Request.Url.AbsolutePath;
                     try
                     {
-                        if (!path.StartsWith(routes.Prefix) || !routes.Handle(context, path.Substring(routes.Prefix.Length)))
+                        if (RefusedCall != null && path == routes.Prefix + RefusedCall)
+                        {
+                            new StreamReader(context.Request.InputStream).ReadToEnd();
+                            byte[] refused = Encoding.UTF8.GetBytes(new JObject { ["errorMessage"] = Refusal }.ToString());
+                            context.Response.StatusCode = 400;
+                            context.Response.ContentType = "application/json; charset=utf-8";
+                            context.Response.ContentLength64 = refused.Length;
+                            context.Response.OutputStream.Write(refused, 0, refused.Length);
+                            context.Response.OutputStream.Close();
+                        }
+                        else if (!path.StartsWith(routes.Prefix) || !routes.Handle(context, path.Substring(routes.Prefix.Length)))
                         {
                             context.Response.StatusCode = 404;
                             context.Response.Close();
@@ -132,7 +146,7 @@ namespace Clickbox.Tests
             File.Copy(pem, Path.Combine(trust, hash + ".0"), true);
         }
 
-        private static string Run(string file, string arguments)
+        internal static string Run(string file, string arguments)
         {
             var start = new ProcessStartInfo(file, arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             using (var process = Process.Start(start))

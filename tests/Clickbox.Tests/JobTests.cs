@@ -231,6 +231,34 @@ namespace Clickbox.Tests
         }
 
         [Fact]
+        public void RegistrationWhoseTariffTheServerRefusesIsNoSuccess()
+        {
+            // The wizard signs the contract with the example's test certificate, and the example's user plays it.
+            ClickboxServer.Run("sh", "\"" + System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "test-certificate.sh") + "\" \"" + System.IO.Path.GetTempPath() + "\"");
+            string input = "<data><ico>64384128</ico><availableico>64384128</availableico><sapid>10064384</sapid><organisationname>Ordinace Tarif s.r.o.</organisationname>"
+                + "<zarizeni>Ordinace Tarif s.r.o.</zarizeni><pracoviste>Ambulance</pracoviste><communicationemail>tarif@example.invalid</communicationemail><email>tarif@example.invalid</email>"
+                + "<city>Brno</city><street>Lidická</street><popisne>12</popisne><postalcode>602 00</postalcode><phoneoffice>542 123 456</phoneoffice><phonemobile>602 123 456</phonemobile>"
+                + "<tarif>1</tarif><doktor><firstname>Jana</firstname><lastname>Nováková</lastname><idclk>123456789</idclk><odb>001</odb><icp>12345678</icp><participant>1</participant></doktor></data>";
+            server.RefusedCall = "contract-tarif";
+            // Controls the wizard makes off its window's thread would leave those worker threads a Windows Forms
+            // context that nothing pumps, and a later test's calls continuing there would wait for good.
+            System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+            try
+            {
+                ClickboxExample.WizardUser.Start(null);
+                Starter.InstitutionRegisterStr(0, User, input, out string output);
+                Assert.Contains(ClickboxServer.Refusal, output);
+                Assert.NotEqual("true", Value(output, "/result/life-registered"));
+            }
+            finally
+            {
+                ClickboxExample.WizardUser.Stop();
+                System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
+                server.RefusedCall = null;
+            }
+        }
+
+        [Fact]
         public void ContractFetchListsTheContractsOfTheCompany()
         {
             Assert.Equal(0, Starter.InstitutionContractFetchStr(User, "<data><sapid>00000000</sapid></data>", out string output));

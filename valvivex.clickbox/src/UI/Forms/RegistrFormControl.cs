@@ -608,11 +608,13 @@ namespace valvivex.clickbox.UI.Forms
             // The response object owns the parsed result and is disposed when this handler ends.
             using (RegisterInstitutionResponse registerInstitutionResponse = new RegisterInstitutionResponse(res, xmlOutput))
             {   
+                // The answer of a failed tarif push, or the error of storing the identifiers.
+                Xml tarifError = null;
                 try
                 {
                     // LifeUID and LifeKey are stored before checking the response. The tarif is
                     // then pushed to the server in ADD mode even if the response later reports an
-                    // error.
+                    // error; a failure of either is reported after the response's own errors.
                     if (FormMode == FormMode.ADD)
                     {
                         //Store lifeUID and lifeKey
@@ -623,13 +625,15 @@ namespace valvivex.clickbox.UI.Forms
                         Xml tarifXml = new Xml(Contract.BuildNccTarifInfoXml(false).Root.ToString());
                         using (ContractService contractService = new ContractService(xmlUser, tarifXml))
                         {
-                            contractService.TarifChange();
+                            if (contractService.TarifChange() != 0)
+                                tarifError = contractService.ResponseXml;
                         }
                     }
                 }
                 catch (Exception exc)
                 {
                     LastException = exc;
+                    tarifError = ExceptionWriter.ToXml(exc);
                 }
 
                 // The error control is passed to GenerateErrorXml so the returned result matches
@@ -691,7 +695,16 @@ namespace valvivex.clickbox.UI.Forms
                     return;
                 }
 
-
+                // A registration whose tarif was not stored on the server is no success: the
+                // failure is shown with close only and becomes the result.
+                if (tarifError != null)
+                {
+                    ShowErrorControl(null, tarifError.ToString(), OnClick_btnClose, null);
+                    resultXml = tarifError.ToString();
+                    IsEdited = false;
+                    logger.Logger.ResultAndTrace();
+                    return;
+                }
 
                 #region ToResultXml
                 // Sets the identifiers again on the shared contract before it is added to the
