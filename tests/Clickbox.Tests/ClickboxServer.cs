@@ -81,12 +81,7 @@ namespace Clickbox.Tests
                         if (RefusedCall != null && path == routes.Prefix + RefusedCall)
                         {
                             new StreamReader(context.Request.InputStream).ReadToEnd();
-                            byte[] refused = Encoding.UTF8.GetBytes(new JObject { ["errorMessage"] = Refusal }.ToString());
-                            context.Response.StatusCode = 400;
-                            context.Response.ContentType = "application/json; charset=utf-8";
-                            context.Response.ContentLength64 = refused.Length;
-                            context.Response.OutputStream.Write(refused, 0, refused.Length);
-                            context.Response.OutputStream.Close();
+                            VendorServer.ClickboxRoutes.Error(context, 400, Refusal);
                         }
                         else if (!path.StartsWith(routes.Prefix) || !routes.Handle(context, path.Substring(routes.Prefix.Length)))
                         {

@@ -519,7 +519,7 @@ namespace VendorServer
                 .GroupBy(p => p[0])
                 .ToDictionary(g => g.Key, g => g.First().Length > 1 ? Uri.UnescapeDataString(g.First()[1]) : "");
 
-        private static bool Error(HttpListenerContext context, int status, string message) =>
+        internal static bool Error(HttpListenerContext context, int status, string message) =>
             Json(context, status, new JObject { ["errorMessage"] = message });
 
         private static bool Json(HttpListenerContext context, int status, JObject value) =>
